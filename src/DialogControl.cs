@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DialogControl : MonoBehaviour
+{
+    public float AnimTime = 0.1f;
+}

@@ -1,0 +1,10 @@
+namespace ZALDENEX.Net
+{
+	/// <summary>
+	/// Notifies that an event change happened.
+	/// </summary>
+	public interface ISendChangeEvent
+	{
+		void SendChangeEvent();
+	}
+}

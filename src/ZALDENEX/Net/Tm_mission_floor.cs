@@ -1,0 +1,33 @@
+using System;
+namespace ZALDENEX.Net {
+public class Tm_mission_floor:IMsgPack {
+public Tm_mission_floor_list[] items;
+public void Parse(object[] obj) {
+items = MsgPackHelper.ParseArrayList<Tm_mission_floor_list>(obj);
+}
+}
+/// <summary>
+/// One floor row of seven integers, positions 0 to 6.
+/// </summary>
+public class Tm_mission_floor_list:IMsgPack{
+public Int32 mission_scenario_id;
+public Int32 floor_start;
+public Int32 floor_end;
+public Int32 event_battle_id;
+public Int32 event_treasure_id;
+public Int32 event_other_id;
+public Int32 type;
+/// <summary>
+/// floor_start and floor_end are copied as given; nothing here checks that start is not after end.
+/// </summary>
+public void Parse(object[] obj) {
+mission_scenario_id = Convert.ToInt32(obj[0]);
+floor_start = Convert.ToInt32(obj[1]);
+floor_end = Convert.ToInt32(obj[2]);
+event_battle_id = Convert.ToInt32(obj[3]);
+event_treasure_id = Convert.ToInt32(obj[4]);
+event_other_id = Convert.ToInt32(obj[5]);
+type = Convert.ToInt32(obj[6]);
+}
+}
+}
