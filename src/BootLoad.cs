@@ -1,10 +1,10 @@
 using System;
 using System.Collections;
 using MeldavelMC.Unity;
+using MeldavelMC.Unity.Net;
 using ZALDENEX;
 using ZALDENEX.IO;
 using ZALDENEX.Net;
-using ZALDENEXDeviceAPI;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

@@ -705,6 +705,8 @@ public class InfoPopup : UnityEngine.MonoBehaviour
 /// </summary>
 public class ItemIconAtlas : BaseAtlas
 {
+	/// <summary>アイコンの大きさ(装備マークの中サイズは装備アイコン)</summary>
+	public static class IconSizeType { public const int eNormalM = (int)ZALDENEX.Net.ServerDefine.PRESENT_TYPE_EQUIP; }
 	const string ATLAS_FILE_NAME = "At_item_icon";
 	public Action<UIAtlas> DidLoad;
 

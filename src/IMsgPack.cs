@@ -1,7 +1,10 @@
-public interface IMsgPack
+namespace ZALDENEX.Net
 {
-	/// <summary>
-	/// Fills the object from a decoded MessagePack array.
-	/// </summary>
-	void Parse( object[] obj );
+	public interface IMsgPack
+	{
+		/// <summary>
+		/// Fills the object from a decoded MessagePack array.
+		/// </summary>
+		void Parse( object[] obj );
+	}
 }

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using ZALDENEX.Net;
+using ServerDefine = ZALDENEX.Net.ServerDefineMission;
 
 
 // パネル情報

@@ -2,7 +2,6 @@ using System;
 using ZALDENEX.Net;
 using System.Collections.Generic;
 using MeldavelMC.Unity.IO;
-using UIDefine;
 
 /// <summary>
 /// Bridges the shop screen and the Google Play billing plugin: it queries product details, builds

@@ -210,6 +210,11 @@ public class UIFooter : MCView, System.IDisposable
 		return TutorialMng.Inst.Home.GetEnableBtn(index);
 	}
 	
+	private void SetButtonEnable(GameObject obj, bool isEnable)
+	{
+		obj.GetComponent<UIButton>().SetEnable(isEnable);
+	}
+	
 	private void SetDisp(bool bDisp)
 	{
 		EState state = bDisp ? EState.eAppear : EState.eHide;

@@ -97,7 +97,7 @@ public class UIMng : MonoBehaviour
 		GameObject goCard = null;
 		// The card effect is picked by starting language: Japanese gets the JP prefab, every other
 		// language the EN one.
-		if( Localization.instance.StartingLanguage == SystemLanguage.Japanese )
+		if( Localization.instance.StartingLanguage == NCLanguage.Japanese )
 		{
 			goCard = GameObject.Instantiate(m_Card_JP) as GameObject;
 		}

@@ -27,6 +27,7 @@ public class ZALDENEXApp : UnityEngine.MonoBehaviour {
 		None = 0,
 		Fatal = 1,
 		LackOfLocalStorage = 2,
+		Other = 3,
 	}
 
 	// クライアント全体のエラー状態管理

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Master;
-using Master.ItemData;
 using ZaldenexAsset.UI;
 using UI.Common;
 

@@ -73,7 +73,7 @@ namespace App
                 ZALDENEXApp.SharedInstance.CardAssets.LoadCardAtlas(
                     CardResourceDefine.ESpriteType.eSmall,
                     CardResources.MakeFileName( Info.BaseCardData.TemplateID ),
-                    m_Sprite, null, ZaldenexAsset.ResourceManagerBase.LoadType.Thread, true );
+                    m_Sprite, null, ResourceManagerBase.LoadType.Thread, true );
             }
         }
 

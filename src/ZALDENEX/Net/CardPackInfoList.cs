@@ -1,4 +1,3 @@
-using ZALDENEX.NetWork;
 using System.Linq;
 using System.IO;
 using ZALDENEX.IO;

@@ -1,4 +1,3 @@
-using ZALDENEX.NetWork;
 using System.IO;
 using ZALDENEX.IO;
 using System;

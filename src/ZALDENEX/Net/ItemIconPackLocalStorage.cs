@@ -1,6 +1,5 @@
 using MeldavelMC.Unity;
 using MeldavelMC.Unity.Net;
-using MeldavelMC.Unity.Net.Protocol.ZaldenexDownload;
 using System;
 using ZALDENEX.IO;
 

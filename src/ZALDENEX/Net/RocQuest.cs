@@ -1,5 +1,4 @@
 using System;
-using Runtime;
 using MsgPack;
 
 namespace ZALDENEX.Net

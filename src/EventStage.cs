@@ -1,0 +1,234 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// イベントステージ(会話演出)。イベントのコマンドを順に流す: キャラの入退場、背景、効果、メッセージ(タップで送る)、
+/// 待ち、確認(はい/いいえでタスクへ飛ぶ)、終了。
+/// </summary>
+public class EventStage : MonoBehaviour
+{
+	public enum ECloseMode
+	{
+		eAuto,		// 終了コマンドで閉じる
+	}
+
+	private const float MES_AUTO_TIME = 2.0f;	// タッチを受けないときのメッセージ表示時間
+
+	public static EventStage Inst { get; private set; }
+
+	public event Action DidClose;
+
+	private EventStageData m_Data;
+	private int m_Index;
+	private bool m_isWait;
+	private bool? m_Answer;
+	private object[] m_FormatArgs;
+	private bool m_isTouchEnable = true;
+	private Timer m_Timer = new Timer( 0.0f );
+	private int[] m_Chara = new int[(int)EventStageDefine.EPos.eMax];
+
+	public bool isOpen { get; private set; }
+	public ECloseMode CloseMode { get; private set; }
+	public UILabel.Effect Outline { get; private set; }
+	public string Name { get; private set; }
+	public string Mes { get; private set; }
+	/// <summary>表示中の確認ダイアログのメッセージ(無ければ空)</summary>
+	public string DlgMes { get; private set; }
+	public EventDataDefine.EBgType BGType { get; private set; }
+	public EventDataDefine.ETalkEfffect Effect { get; private set; }
+
+	public static EventStage Create( GameObject prefab, GameObject parent )
+	{
+		GameObject go = Instantiate( prefab ) as GameObject;
+		EventStage stage = go.GetComponent<EventStage>();
+		if( stage == null )
+		{
+			stage = go.AddComponent<EventStage>();
+		}
+		stage.Init( parent );
+		return stage;
+	}
+
+	public static EventStage Create( GameObject parent )
+	{
+		return Create( MCSceneAssets.Load( "Common/EventStage" ), parent );
+	}
+
+	void Awake()
+	{
+		Inst = this;
+	}
+
+	void OnDestroy()
+	{
+		if( Inst == this ) Inst = null;
+	}
+
+	public void Init( GameObject uiRoot )
+	{
+		ParentChild.MakeParentChild( uiRoot, gameObject );
+	}
+
+	public void SetTouchEnable( bool enable )
+	{
+		m_isTouchEnable = enable;
+	}
+
+	/// <summary>メッセージに入れる値({0}...)</summary>
+	public void SetFormatText( object[] args )
+	{
+		m_FormatArgs = args;
+	}
+
+	/// <summary>イベントIDのイベントを始める(データが無ければ false)</summary>
+	public bool Open( int id, ECloseMode mode, UILabel.Effect defalutOutline = UILabel.Effect.None )
+	{
+		if( !GameMng.Inst.QuestMng.EventDataMng.Load( id ) )
+		{
+			return false;
+		}
+		CloseMode = mode;
+		Outline = defalutOutline;
+		return Play( new EventCmdCreator().CreateEvStageData() );
+	}
+
+	/// <summary>一言だけのイベントを始める(isFadeIn ならキャラはフェードで入る)</summary>
+	public bool Open( EventSimpleInfo info, bool isFadeIn )
+	{
+		CloseMode = ECloseMode.eAuto;
+		return Play( info.CreateStageData( isFadeIn ) );
+	}
+
+	public bool IsClose()
+	{
+		return !isOpen;
+	}
+
+	/// <summary>確認ダイアログの答え</summary>
+	public void Answer( bool isYes )
+	{
+		m_Answer = isYes;
+	}
+
+	/// <summary>指定の位置にいるキャラ(いなければ0)</summary>
+	public int GetChara( EventStageDefine.EPos pos )
+	{
+		return pos < EventStageDefine.EPos.eMax ? m_Chara[(int)pos] : 0;
+	}
+
+	private bool Play( EventStageData data )
+	{
+		if( data == null )
+		{
+			return false;
+		}
+		m_Data = data;
+		m_Index = 0;
+		m_isWait = false;
+		Array.Clear( m_Chara, 0, m_Chara.Length );
+		Name = Mes = DlgMes = string.Empty;
+		isOpen = true;
+		gameObject.SetActive( true );
+		return true;
+	}
+
+	void Update()
+	{
+		bool tap = m_isTouchEnable && AppMng.Inst.InputMng.IsDown();
+		while( isOpen && Step( tap ) )
+		{
+			tap = false;
+		}
+	}
+
+	/// <summary>今のコマンドを進める。すぐ次へ進めるなら true。</summary>
+	private bool Step( bool tap )
+	{
+		EventCmdData cmd = m_Data.Cmds[m_Index];
+		switch( cmd.Cmd )
+		{
+		case EventStageDefine.ECmd.eCharaApp:
+			if( cmd.Pos < EventStageDefine.EPos.eMax ) m_Chara[(int)cmd.Pos] = cmd.Chara;
+			break;
+		case EventStageDefine.ECmd.eCharaDis:
+			if( cmd.Pos < EventStageDefine.EPos.eMax ) m_Chara[(int)cmd.Pos] = 0;
+			break;
+		case EventStageDefine.ECmd.eBGSet:
+			BGType = cmd.BGType;
+			break;
+		case EventStageDefine.ECmd.eEffect:
+			Effect = cmd.Effect;
+			break;
+		case EventStageDefine.ECmd.eMesWndDis:
+			Name = Mes = string.Empty;
+			break;
+		case EventStageDefine.ECmd.eMes:
+			if( !m_isWait )
+			{
+				Name = cmd.Name;
+				Mes = m_FormatArgs != null ? Localization.Localize( cmd.Mes, m_FormatArgs ) : Localization.Localize( cmd.Mes );
+				m_Timer.Set( MES_AUTO_TIME );
+				m_isWait = true;
+				return false;
+			}
+			if( !( m_isTouchEnable ? tap : m_Timer.Update() ) ) return false;
+			break;
+		case EventStageDefine.ECmd.eWait:
+		case EventStageDefine.ECmd.eAction:
+			// アクション0は強制ストップ(タップ待ち)、それ以外は ActTime ミリ秒待つ
+			if( cmd.Cmd == EventStageDefine.ECmd.eAction && cmd.ActType == 0 )
+			{
+				if( !tap ) return false;
+				break;
+			}
+			if( !m_isWait )
+			{
+				m_Timer.Set( cmd.Cmd == EventStageDefine.ECmd.eWait ? cmd.WaitTime : cmd.ActTime / 1000.0f );
+				m_isWait = true;
+			}
+			if( !m_Timer.Update() ) return false;
+			break;
+		case EventStageDefine.ECmd.eDialog:
+			if( !m_isWait )
+			{
+				DlgMes = Localization.Localize( cmd.DlgMes );
+				m_Answer = null;
+				m_isWait = true;
+			}
+			if( m_Answer == null ) return false;
+			DlgMes = string.Empty;
+			m_isWait = false;
+			return Jump( m_Answer.Value ? cmd.TaskYes : cmd.TaskNo );
+		case EventStageDefine.ECmd.eExit:
+			Close();
+			return false;
+		}
+		m_isWait = false;
+		if( ++m_Index >= m_Data.Cmds.Length )
+		{
+			Close();
+			return false;
+		}
+		return true;
+	}
+
+	/// <summary>タスクIDへ飛ぶ(0か見つからなければ終了)</summary>
+	private bool Jump( int taskId )
+	{
+		m_Index = taskId != 0 ? m_Data.IndexOfTask( taskId ) : -1;
+		if( m_Index < 0 )
+		{
+			Close();
+			return false;
+		}
+		return true;
+	}
+
+	private void Close()
+	{
+		isOpen = false;
+		Name = Mes = string.Empty;
+		m_FormatArgs = null;
+		if( DidClose != null ) DidClose();
+	}
+}

@@ -1,0 +1,35 @@
+using System;
+using UnityEngine;
+
+namespace ZALDENEX.Common
+{
+	/// <summary>
+	/// ミッションの確認ウインドウ。メッセージを出し、タップで決定(DidEnter)する。
+	/// </summary>
+	public class MUIWnd : MonoBehaviour, IDisposable
+	{
+		public Action DidEnter;
+		public string Text { get; private set; }
+
+		public static MUIWnd Open( string text )
+		{
+			MUIWnd wnd = new GameObject( "MUIWnd" ).AddComponent<MUIWnd>();
+			wnd.Text = text;
+			return wnd;
+		}
+
+		public void Dispose()
+		{
+			DidEnter = null;
+			Destroy( gameObject );
+		}
+
+		void Update()
+		{
+			if( AppMng.Inst.InputMng.IsDown() && DidEnter != null )
+			{
+				DidEnter();
+			}
+		}
+	}
+}

@@ -1,0 +1,98 @@
+using UnityEngine;
+
+/// <summary>
+/// ミッション画面のUI管理。3Dボタン、イベントUI、部屋の背景、システムメッセージ、会話(EventStage)、フッターをまとめる。
+/// </summary>
+public class MissionUIManager : MonoBehaviour
+{
+	/// <summary>部屋の背景</summary>
+	public class RoomBG
+	{
+		public bool isDisp { get; private set; }
+		public void DispArea()	{ isDisp = true; }
+		public void Undisp()	{ isDisp = false; }
+	}
+
+	/// <summary>
+	/// システムメッセージ。isTap ならタップで、そうでなければ一定時間で閉じる。
+	/// IsDisp は表示し終わった(閉じた)ら true。
+	/// </summary>
+	public class SystemWnd
+	{
+		private const float DISP_TIME = 2.0f;
+		private Timer m_Timer = new Timer( 0.0f );
+		private bool m_isTap;
+
+		public string Text { get; private set; }
+		public bool isOpen { get; private set; }
+
+		public void Disp( string key, bool isTap = false )
+		{
+			Text = Localization.Localize( key );
+			m_isTap = isTap;
+			m_Timer.Set( DISP_TIME );
+			isOpen = true;
+		}
+
+		public bool IsDisp()
+		{
+			return !isOpen;
+		}
+
+		public void Update()
+		{
+			if( !isOpen ) return;
+			bool end = m_isTap ? AppMng.Inst.InputMng.IsDown() : m_Timer.Update();
+			if( end )
+			{
+				isOpen = false;
+			}
+		}
+	}
+
+	/// <summary>ウインドウ管理</summary>
+	public class WndManager
+	{
+		public SystemWnd SysWnd { get; private set; }
+		public WndManager() { SysWnd = new SystemWnd(); }
+	}
+
+	[SerializeField] private EventStage m_EventStage;
+
+	public MUI3DBtnMng Btn3DMng { get; private set; }
+	public MEventUIMng EventUIMng { get; private set; }
+	public RoomBG RoomBGMng { get; private set; }
+	public WndManager WndMng { get; private set; }
+	public EventStage EventStage { get { return m_EventStage; } }
+	/// <summary>クエスト情報の表示を更新するか</summary>
+	public bool isUpdateQuestText { get; private set; }
+
+	void Awake()
+	{
+		Btn3DMng = new MUI3DBtnMng();
+		EventUIMng = new MEventUIMng();
+		RoomBGMng = new RoomBG();
+		WndMng = new WndManager();
+		isUpdateQuestText = true;
+	}
+
+	void Update()
+	{
+		WndMng.SysWnd.Update();
+	}
+
+	/// <summary>フッターの操作を許す/止める(index は -1 で全体)</summary>
+	public void SetEnableFooter( bool enable, int index = -1 )
+	{
+		if( UIFooter.SharedInstance != null )
+		{
+			UIFooter.SharedInstance.SetEnableCtrl( enable );
+		}
+	}
+
+	/// <summary>結果の反映待ちの間はクエスト情報の表示を止める</summary>
+	public void DisableUpdateQuestText()
+	{
+		isUpdateQuestText = false;
+	}
+}

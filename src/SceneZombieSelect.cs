@@ -1,0 +1,68 @@
+using UnityEngine;
+
+/// <summary>
+/// デッドマン(カード)のハブ画面。モードボタンで合成・売却・吸収(合成画面へ)、デッキ編成、図鑑へ
+/// 移り、装備はこの画面の上に装備一覧を開く。戻るでホームへ。
+/// </summary>
+public class SceneZombieSelect : SceneBase
+{
+	[SerializeField] private App.ZombieSelectUIMng	m_UIMng;
+
+	private UIEquipListController m_GearList;
+
+	private void Start()
+	{
+		m_UIMng.Init( this );
+	}
+
+	public void PressStageBtn( int idx )
+	{
+		ZombieMergeDefine.EMode mode = (ZombieMergeDefine.EMode)idx;
+		switch( mode )
+		{
+		case ZombieMergeDefine.EMode.eDeck:
+			AppMng.Inst.SetNextScene( Define.EScene.eDeckEdit );
+			break;
+		case ZombieMergeDefine.EMode.eGear:
+			OpenGearList();
+			break;
+		case ZombieMergeDefine.EMode.eZukan:
+			// 図鑑の情報を取り直してから移る
+			m_UIMng.DisableBtn();
+			App.SceneZukan.GoToZukan( ( bool success ) =>
+			{
+				if( success )	AppMng.Inst.SetNextScene( Define.EScene.eZukan );
+				else			m_UIMng.EnableBtn();
+			} );
+			break;
+		default:
+			GameMng.Inst.ZombieMergeInfo.Init( mode, ZombieMergeDefine.ESubMode.eReturn );
+			AppMng.Inst.SetNextScene( Define.EScene.eZombieMergeEmpower );
+			break;
+		}
+	}
+
+	// 装備一覧(表示・合成・破棄)
+	private void OpenGearList()
+	{
+		GameObject go = Object.Instantiate( MCSceneAssets.Load( "Equip/UIEquipList" ) ) as GameObject;
+		m_GearList = go.GetComponentInChildren<UIEquipListController>();
+		m_GearList.Init();
+		m_UIMng.DisableBtn();
+		UIInfobar.SharedInstance.SetInformation( "RECENT_FIX_MESSAGE_042", true );
+	}
+
+	// 戻る(インフォバー): 装備一覧を閉じる、またはホームへ
+	private void PressReturnBtn()
+	{
+		if( m_GearList != null )
+		{
+			Object.Destroy( m_GearList.transform.root.gameObject );
+			m_GearList = null;
+			m_UIMng.EnableBtn();
+			UIInfobar.SharedInstance.SetInformation( "RECENT_FIX_MESSAGE_005", true );
+			return;
+		}
+		AppMng.Inst.SetNextScene( Define.EScene.eHome );
+	}
+}

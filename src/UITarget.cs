@@ -1,0 +1,55 @@
+using UnityEngine;
+
+/// <summary>
+/// 照準。カメラからレティクル (BulletShotPos) の方向に Ray を飛ばし、何に当たっているかを持つ。
+/// </summary>
+public class UITarget : MonoBehaviour
+{
+	private const float RAY_DIST = 1000.0f;
+	private static readonly Color TARGET_COLOR = Color.red;
+
+	[SerializeField] private UISprite m_Sprite = null;		// レティクル
+	private Transform m_MainCamera;
+	private Transform m_BulletShotPos;
+	private Color m_DefaultColor = Color.white;
+	private bool m_Disp = false;
+	private RaycastHit m_HitInfo;
+
+	public HuntDefine.EHitColi HitColi { get; private set; }
+	public RaycastHit HitInfo { get { return m_HitInfo; } }
+	public bool IsTarget { get { return HitColi != HuntDefine.EHitColi.eNone; } }
+
+	public void Init()
+	{
+		GameObject cam = GameObject.Find( "Main Camera" );
+		GameObject shotPos = GameObject.Find( "Main Camera/BulletShotPos" );
+		m_MainCamera = ( cam != null ) ? cam.transform : null;
+		m_BulletShotPos = ( shotPos != null ) ? shotPos.transform : null;
+		if( m_Sprite != null ) m_DefaultColor = m_Sprite.color;
+		SetDisp( false );
+	}
+
+	public void SetDisp( bool disp )
+	{
+		m_Disp = disp;
+		if( m_Sprite != null ) m_Sprite.enabled = disp;
+		if( !disp ) HitColi = HuntDefine.EHitColi.eNone;
+	}
+
+	private void Update()
+	{
+		if( !m_Disp || m_MainCamera == null || m_BulletShotPos == null ) return;
+		HitColi = HuntDefine.EHitColi.eNone;
+		Ray ray = new Ray( m_MainCamera.position, m_BulletShotPos.position - m_MainCamera.position );
+		if( Physics.Raycast( ray, out m_HitInfo, RAY_DIST ) && m_HitInfo.collider != null ) {
+			if( m_HitInfo.collider.GetComponent<HEnemyColi>() != null ) {
+				HitColi = HuntDefine.EHitColi.eEnemy;
+			} else if( m_HitInfo.collider.GetComponent<GimmickBase>() != null ) {
+				HitColi = HuntDefine.EHitColi.eGimmick;
+			} else if( m_HitInfo.collider.GetComponent<ThrowBase>() != null ) {
+				HitColi = HuntDefine.EHitColi.eThrow;
+			}
+		}
+		if( m_Sprite != null ) m_Sprite.color = IsTarget ? TARGET_COLOR : m_DefaultColor;
+	}
+}

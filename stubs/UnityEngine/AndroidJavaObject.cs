@@ -1,0 +1,29 @@
+// Stand-in for the Unity engine (headless): AndroidJavaObject, a Java object reference with no Android device behind it.
+// Calls that yield a Java object give another such reference; every other call yields its default (null, 0, false).
+using System;
+
+namespace UnityEngine
+{
+	public class AndroidJavaObject : IDisposable
+	{
+		readonly string m_ClassName;
+
+		public AndroidJavaObject(string className, params object[] args) { m_ClassName = className; }
+
+		internal static T Answer<T>(string member)
+		{
+			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(member);
+			return default(T);
+		}
+
+		// With no device the call reaches nothing.
+		public void Call(string methodName, params object[] args) { }
+		public T Call<T>(string methodName, params object[] args) { return Answer<T>(m_ClassName + "." + methodName); }
+		public T Get<T>(string fieldName) { return Answer<T>(m_ClassName + "." + fieldName); }
+		public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(m_ClassName + "." + methodName); }
+		public T GetStatic<T>(string fieldName) { return Answer<T>(m_ClassName + "." + fieldName); }
+
+		// No Java reference is held, so there is nothing to release.
+		public void Dispose() { }
+	}
+}

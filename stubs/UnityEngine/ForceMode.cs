@@ -1,0 +1,11 @@
+// Stand-in for the Unity engine (headless): ForceMode, how Rigidbody.AddForce applies a force.
+namespace UnityEngine
+{
+	public enum ForceMode
+	{
+		Force = 0,
+		Impulse = 1,
+		VelocityChange = 2,
+		Acceleration = 5
+	}
+}

@@ -1,0 +1,14 @@
+// Stand-in for the Unity engine (headless): SystemLanguage, the device's language.
+namespace UnityEngine
+{
+	public enum SystemLanguage
+	{
+		Chinese = 6,
+		English = 10,
+		French = 14,
+		German = 15,
+		Japanese = 22,
+		Korean = 23,
+		Unknown = 42,
+	}
+}

@@ -1,0 +1,12 @@
+// Stand-in for the Unity engine (headless): Texture, an empty art object with a size.
+namespace UnityEngine
+{
+	public class Texture : Object
+	{
+		internal int m_Width;
+		internal int m_Height;
+
+		public virtual int width { get { return m_Width; } }
+		public virtual int height { get { return m_Height; } }
+	}
+}
