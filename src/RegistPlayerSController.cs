@@ -48,10 +48,6 @@ public class RegistPlayerSController
 				}
 				view.ResetBtn();
 				string playerName = view.PlayerName;
-				// 名前が空なら入力待ちのまま
-				if( string.IsNullOrEmpty( playerName ) ){
-					break;
-				}
 				view.IsEnableButton = false;
 				m_sceneTitle.SubStep = (int)ERegistStep.eRequest;
 				ZALDENEXApp.SharedInstance.RequestCreatePlayer( playerName, view.InviteCode, DidCreatePlayer );

@@ -25,8 +25,13 @@ public class TUINewRegister : MCView
 		gameObject.SetActive( false );
 	}
 
+	// The name field starts with the name the server recommends.
 	public void Open()
 	{
+		if( string.IsNullOrEmpty( _InputName.text ) )
+		{
+			_InputName.text = GameMng.Inst.PlayerInfo.RecommendName;
+		}
 		IsPressOK = false;
 		gameObject.SetActive( true );
 		IsEnableButton = true;

@@ -149,7 +149,21 @@ namespace ZALDENEXServer
 				a.LoginDays++;
 			}
 			objects.Add( RocLogin( a, now ) );
+			if( !a.IsCreated ) {
+				objects.Add( new object[] { ROC_PLAYERNAME_RECOMMEND, ToBase64( FreeName() ), ToBase64( "" ) } );
+			}
 			return SUCCESS;
+		}
+
+		/// <summary>A name no player has yet, offered to a new account.</summary>
+		private string FreeName()
+		{
+			for( int n = m_state.Players.Count + 1; ; n++ ) {
+				string name = "Hunter" + n;
+				if( !m_state.Players.Exists( p => p.Name == name ) ) {
+					return name;
+				}
+			}
 		}
 
 		/// <summary>Name and invite code are Base64 of UTF-8; the invite code, when given, is a player's search id.</summary>

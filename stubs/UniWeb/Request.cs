@@ -49,6 +49,7 @@ namespace UniWeb.HTTP
 					msg.Content.Headers.TryAddWithoutValidation( h.Key, h.Value );
 				}
 			}
+			UnityEngine.Engine.RequestStarted();
 			Task.Run( async () => {
 				try {
 					using( HttpResponseMessage res = await ms_Client.SendAsync( msg, m_Cancel.Token ) ) {
@@ -58,6 +59,7 @@ namespace UniWeb.HTTP
 					exception = e;
 				}
 				m_IsDone = true;
+				UnityEngine.Engine.RequestEnded();
 			} );
 		}
 

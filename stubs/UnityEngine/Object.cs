@@ -91,7 +91,11 @@ namespace UnityEngine
 				foreach (Component c in go.m_components)
 					if (type.IsInstanceOfType(c) && !c.m_destroyed) r.Add(c);
 			}
-			return r.ToArray();
+			// As in Unity, the array is of the type asked for (scripts cast it to T[]).
+			if (!typeof(Object).IsAssignableFrom(type)) return r.ToArray();
+			Object[] typed = (Object[])Array.CreateInstance(type, r.Count);
+			r.CopyTo(typed);
+			return typed;
 		}
 	}
 }

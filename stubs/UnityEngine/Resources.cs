@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (headless): Resources, the assets built into the game. Prefabs are placeholder objects,
-// art is an empty object, and a TextAsset exists only where a file ships for it.
+// art is an empty object, and a TextAsset exists only where a file ships for it. A prefab that a job needs ships as a
+// view file `<path>.prefab`: one line a node, `child/path : Type field=value ; Type ...` (see README).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,7 +39,7 @@ namespace UnityEngine
 				Object prefab;
 				string key = typeof(GameObject).FullName + ":" + path;
 				if (!s_cache.TryGetValue(key, out prefab) || !prefab)
-					s_cache[key] = prefab = GameObject.CreatePlaceholder(assetName, true);
+					s_cache[key] = prefab = BuildView(assetName, FindFile(path + ".prefab"));
 				if (type == typeof(Object) || type == typeof(GameObject)) return prefab;
 				return ((GameObject)prefab).GetComponent(type);
 			}
@@ -56,6 +57,65 @@ namespace UnityEngine
 			return o;
 		}
 
+		// A placeholder prefab carrying the nodes, components and values its view file names.
+		static GameObject BuildView(string name, string file)
+		{
+			GameObject root = GameObject.CreatePlaceholder(name, true);
+			if (file == null) return root;
+			foreach (string raw in File.ReadAllLines(file))
+			{
+				string line = raw.Trim();
+				if (line.Length == 0 || line[0] == '#') continue;
+				int colon = line.IndexOf(':');
+				string path = (colon < 0 ? line : line.Substring(0, colon)).Trim();
+				GameObject node = path == "." ? root : root.transform.FindPath(path.Split('/'), 0, true).gameObject;
+				if (colon < 0) continue;
+				foreach (string spec in line.Substring(colon + 1).Split(';'))
+				{
+					string[] words = spec.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+					if (words.Length == 0) continue;
+					if (words[0] == "inactive") { node.SetActive(false); continue; }
+					Type type = FindType(words[0]);
+					if (type == null) throw new ArgumentException("view " + file + ": no type " + words[0]);
+					Component c = node.AddComponent(type);
+					for (int i = 1; i < words.Length; i++) SetValue(root, c, words[i]);
+				}
+			}
+			return root;
+		}
+
+		static Type FindType(string name)
+		{
+			foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+				foreach (Type t in a.GetTypes())
+					if (t.Name == name && typeof(Component).IsAssignableFrom(t)) return t;
+			return null;
+		}
+
+		// field=value: numbers, bools, enums, text, x,y[,z] vectors, and a node path ("." the root) for an object reference.
+		static void SetValue(GameObject root, Component c, string assignment)
+		{
+			int eq = assignment.IndexOf('=');
+			string member = assignment.Substring(0, eq), text = assignment.Substring(eq + 1);
+			const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+			System.Reflection.FieldInfo f = null;
+			for (Type t = c.GetType(); f == null && t != null; t = t.BaseType) f = t.GetField(member, flags | System.Reflection.BindingFlags.DeclaredOnly);
+			System.Reflection.PropertyInfo p = f == null ? c.GetType().GetProperty(member, flags) : null;
+			Type ft = f != null ? f.FieldType : p.PropertyType;
+			object v;
+			string[] n = text.Split(',');
+			if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
+			{
+				GameObject node = text == "." ? root : root.transform.FindPath(text.Split('/'), 0, true).gameObject;
+				v = ft == typeof(GameObject) ? (object)node : node.GetComponent(ft);
+			}
+			else if (ft == typeof(Vector3)) v = new Vector3(float.Parse(n[0]), float.Parse(n[1]), n.Length > 2 ? float.Parse(n[2]) : 0f);
+			else if (ft == typeof(Vector2)) v = new Vector2(float.Parse(n[0]), float.Parse(n[1]));
+			else if (ft.IsEnum) v = Enum.Parse(ft, text);
+			else v = Convert.ChangeType(text, ft, System.Globalization.CultureInfo.InvariantCulture);
+			if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
+		}
+
 		static string FindFile(string path)
 		{
 			string root = Environment.GetEnvironmentVariable("ZALDENEX_RESOURCES_DIR");
@@ -65,7 +125,7 @@ namespace UnityEngine
 			if (!Directory.Exists(dir)) return null;
 			string name = Path.GetFileName(full);
 			foreach (string f in Directory.GetFiles(dir))
-				if (Path.GetFileNameWithoutExtension(f) == name || Path.GetFileName(f) == name) return f;
+				if (Path.GetFileName(f) == name || (Path.GetFileNameWithoutExtension(f) == name && Path.GetExtension(f) != ".prefab")) return f;
 			return null;
 		}
 

@@ -25,6 +25,7 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			m_Url = url;
+			Engine.RequestStarted();
 			Task.Run(delegate { return Run(url); });
 		}
 
@@ -65,6 +66,7 @@ namespace UnityEngine
 			finally
 			{
 				m_Done = true;
+				Engine.RequestEnded();
 			}
 		}
 

@@ -45,6 +45,7 @@ namespace ZALDENEX.IO
 		/// </summary>
 		public static void Delete( string path )
 		{
+			if( !System.IO.File.Exists( path ) ) return;
 			System.IO.File.Delete( path );
 		}
 	}
