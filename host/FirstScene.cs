@@ -13,6 +13,16 @@ namespace ZALDENEXHost
 		{
 			Engine.RegisterLevel( "Title", BuildTitleLevel );
 			Engine.RegisterLevel( "Reboot", Reboot );
+			// Each level's scene object carries its scene class (Define.EScene without the "e").
+			Engine.RegisterLevel( "Hunt", typeof( SceneHunt ) );
+			Engine.RegisterLevel( "Colosseum", typeof( SceneColosseum ) );
+			Engine.RegisterLevel( "Mission", typeof( SceneMission ) );
+			Engine.RegisterLevel( "DeckEdit", typeof( SceneDeckEdit ) );
+			Engine.RegisterLevel( "ZombieSelect", typeof( SceneZombieSelect ) );
+			Engine.RegisterLevel( "CharSelect", typeof( CharSelect ) );
+			Engine.RegisterLevel( "Pay", typeof( ScenePay ) );
+			Engine.RegisterLevel( "ZombieMergeEmpower", typeof( SceneZombieMergeEmpower ) );
+			Engine.RegisterLevel( "Zukan", typeof( App.SceneZukan ) );
 		}
 
 		// The whole first scene: the persistent managers, then the title level.

@@ -6,7 +6,7 @@ namespace ZALDENEXServer
 	/// <summary>
 	/// An account (the client's account id) and, once PLAYER_CREATE succeeded, its player. Times are unix seconds.
 	/// </summary>
-	public class Account
+	public partial class Account
 	{
 		public class Card
 		{

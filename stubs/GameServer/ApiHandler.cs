@@ -10,7 +10,7 @@ namespace ZALDENEXServer
 	/// <summary>
 	/// Answers POST /api/&lt;command&gt; with [result code, server time, player id, [object, ...]].
 	/// </summary>
-	public class ApiHandler
+	public partial class ApiHandler
 	{
 		// Result codes (ServerResultCode.cs).
 		public const int SUCCESS = 0;
@@ -48,11 +48,33 @@ namespace ZALDENEXServer
 		private ServerData m_data;
 		private ServerState m_state;
 
+		// A job's command: answers from the account of a created player (a) and the request's form.
+		private delegate int JobCommand( Dictionary<string, string> form, Account a, List<object> objects, ulong now );
+		private Dictionary<string, JobCommand> m_jobCommands = new Dictionary<string, JobCommand>();
+
 		public ApiHandler( ServerData data, ServerState state )
 		{
 			m_data = data;
 			m_state = state;
+			AddHomeCommands();
+			AddHuntCommands();
+			AddColosseumCommands();
+			AddMissionCommands();
+			AddCampaignCommands();
+			AddCardCommands();
+			AddSocialCommands();
+			AddShopCommands();
 		}
+
+		// Each job's commands, in ApiHandler.<Job>.cs.
+		partial void AddHomeCommands();
+		partial void AddHuntCommands();
+		partial void AddColosseumCommands();
+		partial void AddMissionCommands();
+		partial void AddCampaignCommands();
+		partial void AddCardCommands();
+		partial void AddSocialCommands();
+		partial void AddShopCommands();
 
 		public byte[] Handle( string command, Dictionary<string, string> form )
 		{
@@ -123,6 +145,10 @@ namespace ZALDENEXServer
 				objects.Add( new object[] { ROC_PLAYER_TUTORIAL, a.TutorialCount, ( a.TutorialCount >= end ) ? 1 : 0 } );
 				break;
 			default:
+				JobCommand job;
+				if( m_jobCommands.TryGetValue( command, out job ) ) {
+					return job( form, a, objects, now );
+				}
 				return FAILURE;
 			}
 			return SUCCESS;

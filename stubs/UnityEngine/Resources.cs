@@ -25,6 +25,9 @@ namespace UnityEngine
 			return o;
 		}
 
+		// The prefab at the path when a view file ships for it, else null.
+		internal static GameObject LoadView(string path) { return FindFile(path + ".prefab") == null ? null : (GameObject)Load(path, typeof(GameObject)); }
+
 		static Object Create(string path, Type type)
 		{
 			string assetName = Path.GetFileName(path);
@@ -62,6 +65,7 @@ namespace UnityEngine
 		{
 			GameObject root = GameObject.CreatePlaceholder(name, true);
 			if (file == null) return root;
+			List<Component> added = new List<Component>();
 			foreach (string raw in File.ReadAllLines(file))
 			{
 				string line = raw.Trim();
@@ -77,10 +81,15 @@ namespace UnityEngine
 					if (words[0] == "inactive") { node.SetActive(false); continue; }
 					Type type = FindType(words[0]);
 					if (type == null) throw new ArgumentException("view " + file + ": no type " + words[0]);
+					// The view's values come first; the references it leaves empty are filled after the whole view is built.
+					node.m_placeholder = false;
 					Component c = node.AddComponent(type);
+					node.m_placeholder = true;
 					for (int i = 1; i < words.Length; i++) SetValue(root, c, words[i]);
+					added.Add(c);
 				}
 			}
+			foreach (Component c in added) Engine.FillPlaceholderFields(c);
 			return root;
 		}
 

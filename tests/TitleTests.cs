@@ -1,0 +1,121 @@
+using System.IO;
+using MeldavelMC.Unity;
+using UnityEngine;
+using Xunit;
+using ZALDENEX;
+using ZALDENEXHost;
+using ZALDENEXServer;
+
+namespace ZALDENEXTests
+{
+	// Boot, title and a new player, from the host's first scene.
+	public class TitleTests : GameTestBase
+	{
+		static int CachedFiles()
+		{
+			return Directory.Exists( MCSystem.CachesDirectoryPath ) ? Directory.GetFiles( MCSystem.CachesDirectoryPath, "*", SearchOption.AllDirectories ).Length : 0;
+		}
+
+		// The same device starting again: a new first scene on the same data folder.
+		static void Restart()
+		{
+			Engine.Reset();
+			FirstScene.RegisterLevels();
+			FirstScene.Build();
+		}
+
+		[Fact]
+		public void BootDownloadsOnceAndASecondStartUsesTheCaches()
+		{
+			Assert.True( Boot() );
+			int files = CachedFiles();
+			Assert.True( files > 10 );
+			string param = Path.Combine( ClientDefine.ParameterDirectoryPath, "Tm_card.dat" );
+			System.DateTime written = File.GetLastWriteTimeUtc( param );
+
+			Restart();
+			Assert.True( Boot() );
+			Assert.Equal( files, CachedFiles() );
+			Assert.Equal( written, File.GetLastWriteTimeUtc( param ) );
+		}
+
+		[Fact]
+		public void NewPlayerIsCreatedLoggedInAndKeptInTheKeyChain()
+		{
+			Assert.True( NewPlayer( "ゾンビ太郎" ) );
+			string accountId = ZALDENEXApp.SharedInstance.LocalData.Login.AccountID;
+			Account account = Server.State.FindAccount( accountId );
+			Assert.Equal( "ゾンビ太郎", account.Name );
+			Assert.Equal( accountId, KeyChainBinding.GetItem( ClientDefine.KeyAccountID ) );
+			Assert.Equal( "ゾンビ太郎", GameMng.Inst.PlayerInfo.Name );
+		}
+
+		[Fact]
+		public void KnownAccountLogsInAndTheFetchChainFillsThePlayer()
+		{
+			Assert.True( NewPlayer( "Known" ) );
+			Restart();
+			Assert.True( Boot() );
+			Assert.Equal( "Known", GameMng.Inst.PlayerInfo.Name );
+			Assert.True( GameMng.Inst.PlayerInfo.Card.Num > 0 );
+			Assert.Equal( Server.State.FindAccount( ZALDENEXApp.SharedInstance.LocalData.Login.AccountID ).Coin, GameMng.Inst.PlayerInfo.Value.Coin );
+		}
+
+		[Fact]
+		public void EmptyOrTakenNamesAreRefused()
+		{
+			Account other = Server.State.AddAccount( "other" );
+			other.Name = "Taken";
+			Server.State.AddPlayer( other );
+
+			Assert.True( Boot() );
+			Tap( "Button_Start" );
+			Assert.True( Until( () => GameObject.Find( "Button_OK" ) != null ) );
+			UIInput name = GameObject.Find( "_InputName" ).GetComponent<UIInput>();
+			name.text = "";
+			Tap( "Button_OK" );
+			Engine.Step();
+			Assert.Single( Server.State.Players );
+			Assert.NotNull( GameObject.Find( "Button_OK" ) );
+
+			name.text = "Taken";
+			Tap( "Button_OK" );
+			Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)" ) != null ) );
+			Assert.Single( Server.State.Players );
+			Assert.Equal( LoginData.State.New, ZALDENEXApp.SharedInstance.LocalData.Login.NowState );
+		}
+
+		[Fact]
+		public void BootRetriesWhileTheServerIsDownAndEndsOnceItAnswers()
+		{
+			Server.Stop();
+			Assert.False( Until( () => ZALDENEXApp.IsReady, 300 ) );
+			Assert.Null( GameObject.Find( "Button_Start" ) );
+
+			GameServer again = GameServer.Start();
+			System.Environment.SetEnvironmentVariable( "ZALDENEX_BOOT_URL", again.Url );
+			try { Assert.True( Boot() ); }
+			finally { again.Stop(); }
+		}
+
+		[Fact]
+		public void CacheClearAsksThenClearsAndReboots()
+		{
+			Assert.True( Boot() );
+			string param = Path.Combine( ClientDefine.ParameterDirectoryPath, "Tm_card.dat" );
+			System.DateTime written = File.GetLastWriteTimeUtc( param );
+			ZALDENEXApp before = ZALDENEXApp.SharedInstance;
+
+			Tap( "Button_CacheClear" );
+			Tap( "Button_No" );
+			Frames( 60 );
+			Assert.Same( before, ZALDENEXApp.SharedInstance );
+
+			Tap( "Button_CacheClear" );
+			Tap( "Button_Yes" );
+			Assert.True( Until( () => ZALDENEXApp.SharedInstance != before ) );
+			Assert.True( Boot() );
+			Assert.True( File.GetLastWriteTimeUtc( param ) > written );
+		}
+	}
+}
