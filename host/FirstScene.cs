@@ -23,6 +23,12 @@ namespace ZALDENEXHost
 			Engine.RegisterLevel( "Pay", typeof( ScenePay ) );
 			Engine.RegisterLevel( "ZombieMergeEmpower", typeof( SceneZombieMergeEmpower ) );
 			Engine.RegisterLevel( "Zukan", typeof( App.SceneZukan ) );
+			Engine.RegisterLevel( "Azito", typeof( SceneAzito ) );
+			Engine.RegisterLevel( "Home", typeof( SceneHome ) );
+			Engine.RegisterLevel( "CardBattle", typeof( SceneCardBattle ) );
+			Engine.RegisterLevel( "MedalExchange", typeof( SceneMedalExchange ) );
+			Engine.RegisterLevel( "Pay", () => UnityEngine.Object.Instantiate( Resources.Load( "Scene/Pay/ScenePay" ) ) );	// its scene file: the shop UI under Root2D
+			Engine.RegisterLevel( "Campaign", typeof( SceneCampaign ) );
 		}
 
 		// The whole first scene: the persistent managers, then the title level.
@@ -35,8 +41,9 @@ namespace ZALDENEXHost
 			loc.StartingLanguage = NCLanguage.Japanese;
 			Add<FadeCtrl>( "FadeCtrl" );
 			Add<NotificationControl>( "NotificationControl" );
-			Add<LifeCycleControl>( "LifeCycleControl" );
-			Add<StoreKitEventListenerCreater>( "StoreKitEventListenerCreater" );
+			// Kept for the whole run like the managers above: they save on pause/quit and listen to the billing plug-in.
+			UnityEngine.Object.DontDestroyOnLoad( Add<LifeCycleControl>( "LifeCycleControl" ).gameObject );
+			UnityEngine.Object.DontDestroyOnLoad( Add<StoreKitEventListenerCreater>( "StoreKitEventListenerCreater" ).gameObject );
 
 			GameObject app = Engine.CreateSceneObject( "ZALDENEXApp" );
 			Child<CardAssetManager>( app, "CardAssetManager" );
@@ -74,12 +81,13 @@ namespace ZALDENEXHost
 			scene.m_loginCampaignView = campaign;
 		}
 
-		// "Reboot": every restart goes through it; it clears the run and starts the first scene again.
+		// "Reboot": every restart goes through it; it clears the run and starts the first scene again. A hunt result
+		// kept for resending (HuntControl) lives on.
 		static void Reboot()
 		{
 			foreach( GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>() )
 			{
-				if( go != null && go.transform.parent == null ) UnityEngine.Object.DestroyImmediate( go );
+				if( go != null && go.transform.parent == null && go.GetComponents<HuntControl>().Length == 0 ) UnityEngine.Object.DestroyImmediate( go );
 			}
 			Build();
 		}

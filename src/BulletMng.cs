@@ -84,12 +84,12 @@ public class BulletMng
 	public void CreateBullet()
 	{
 		GameObject prefab = MCSceneAssets.Load<GameObject>( BULLET_PREFAB );
-		GameObject shotPos = GameObject.Find( "Main Camera/BulletShotPos" );
+		GameObject shotPos = GameObject.Find( "BulletShotPos" );
 		if( prefab == null || shotPos == null ) return;
 		GameObject bullet = Object.Instantiate( prefab ) as GameObject;
 		bullet.tag = "ShotBullet";
 		bullet.transform.position = shotPos.transform.position;
-		bullet.transform.forward = Camera.main.transform.forward;
+		bullet.transform.forward = shotPos.transform.parent.forward;
 		Object.Destroy( bullet, BULLET_LIFE );
 	}
 

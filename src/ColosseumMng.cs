@@ -23,6 +23,8 @@ public class ColosseumMng
 	public ColosseumRivalInfo BattleRivalInfo { get; private set; }
 	/// <summary>最後のバトルの相手デッキ</summary>
 	public BattleDeckInfo RivalDeck { get; private set; }
+	/// <summary>最後のバトルのログ(RocColosseumBattle.BattleLog の行)</summary>
+	public object[] BattleLog { get; private set; }
 
 	/// <summary>参加中のリーグに残り対戦数がある</summary>
 	public bool InSession
@@ -160,6 +162,7 @@ public class ColosseumMng
 		{
 			RivalDeck = new BattleDeckInfo( roc.RivalCardList );
 		}
+		BattleLog = roc.BattleLog;
 		GameMng.Inst.CurrentCardBattleWin = ( roc.Result == (int)ColosseumDefine.ERivalState.eWin );
 		UpdateRivalList();
 	}

@@ -26,6 +26,8 @@ public class Define
 		ePay,
 		eZombieMergeEmpower,
 		eZukan,
+		eCampaign,
+		eAzito,		// アクセス(フレンド・プレゼント・メッセージ・トレード)
 		eMax
 	}
 }

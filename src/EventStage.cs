@@ -26,6 +26,8 @@ public class EventStage : MonoBehaviour
 	private bool m_isTouchEnable = true;
 	private Timer m_Timer = new Timer( 0.0f );
 	private int[] m_Chara = new int[(int)EventStageDefine.EPos.eMax];
+	private bool m_isTap;
+	[SerializeField] private UILabel m_Label;	// 名前とメッセージ
 
 	public bool isOpen { get; private set; }
 	public ECloseMode CloseMode { get; private set; }
@@ -134,11 +136,18 @@ public class EventStage : MonoBehaviour
 
 	void Update()
 	{
-		bool tap = m_isTouchEnable && AppMng.Inst.InputMng.IsDown();
+		bool tap = m_isTouchEnable && ( m_isTap || AppMng.Inst.InputMng.IsDown() );
+		m_isTap = false;
 		while( isOpen && Step( tap ) )
 		{
 			tap = false;
 		}
+	}
+
+	/// <summary>ステージがタップされた(次のフレームでメッセージを送る)</summary>
+	void OnClick()
+	{
+		m_isTap = true;
 	}
 
 	/// <summary>今のコマンドを進める。すぐ次へ進めるなら true。</summary>
@@ -160,13 +169,14 @@ public class EventStage : MonoBehaviour
 			Effect = cmd.Effect;
 			break;
 		case EventStageDefine.ECmd.eMesWndDis:
-			Name = Mes = string.Empty;
+			Name = Mes = m_Label.text = string.Empty;
 			break;
 		case EventStageDefine.ECmd.eMes:
 			if( !m_isWait )
 			{
 				Name = cmd.Name;
 				Mes = m_FormatArgs != null ? Localization.Localize( cmd.Mes, m_FormatArgs ) : Localization.Localize( cmd.Mes );
+				m_Label.text = string.IsNullOrEmpty( Name ) ? Mes : Name + ": " + Mes;
 				m_Timer.Set( MES_AUTO_TIME );
 				m_isWait = true;
 				return false;
@@ -227,7 +237,7 @@ public class EventStage : MonoBehaviour
 	private void Close()
 	{
 		isOpen = false;
-		Name = Mes = string.Empty;
+		Name = Mes = m_Label.text = string.Empty;
 		m_FormatArgs = null;
 		if( DidClose != null ) DidClose();
 	}

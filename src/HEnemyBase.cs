@@ -20,6 +20,7 @@ public class HEnemyBase : MonoBehaviour
 	private const float GAUGE_HEIGHT = 1.6f;		// ゲージ位置(モデル原点からの高さ)
 	private const string GAUGE_PREFAB = "Hunt/UI/UI_HPGauge";
 	private const string GAUGE_PARENT = "UIHunt/UICamera/Anchor/Panel";
+	private const string COLI_PREFAB = "Hunt/Enemy/EnemyColi";
 
 	private HEnemyEmitter m_Emitter;
 	private HuntCardInfo m_Info;
@@ -67,7 +68,11 @@ public class HEnemyBase : MonoBehaviour
 		}
 		GaugePosObj = gaugePos.gameObject;
 
-		// 当たり判定: 頭は弱点
+		// 当たり判定: 頭は弱点。コライダーの無いモデルには共通の当たり判定を付ける
+		if( GetComponentsInChildren<Collider>().Length == 0 ) {
+			GameObject coliPrefab = MCSceneAssets.Load( COLI_PREFAB );
+			if( coliPrefab != null ) ParentChild.MakeParentChild( gameObject, Instantiate( coliPrefab ) as GameObject );
+		}
 		foreach( Collider coli in GetComponentsInChildren<Collider>() ) {
 			HEnemyColi enemyColi = coli.gameObject.AddComponent<HEnemyColi>();
 			enemyColi.Init( this, coli.gameObject.name.Contains( "Head" ) );

@@ -14,6 +14,17 @@ public class HEnemyColi : MonoBehaviour
 		m_IsCritical = isCritical;
 	}
 
+	/// <summary>
+	/// 敵へのタッチ (UICamera が当たったコライダーに送る): 射撃ボタンを押して離したのと同じく、そこを狙って撃つ
+	/// </summary>
+	private void OnPress( bool isDown )
+	{
+		SceneHunt scene = SceneHunt.SharedInstance;
+		if( scene == null || !scene.UIManager.BulletMng.Button.IsShoot ) return;
+		if( isDown ) scene.Target.Aim( GetComponent<Collider>() );
+		scene.SendMessage( isDown ? "BtnShootMouseOver" : "BtnShootMouseOut" );
+	}
+
 	public void HitCalc( Collider coli, Vector3 hitPos )
 	{
 		if( m_Enemy == null || coli == null || !coli.enabled ) return;

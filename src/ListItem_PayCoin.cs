@@ -33,7 +33,8 @@ namespace UIDefine
 
 			Tm_android_shop_list_list info = Array.Find( Purchase_Android.GetGoogleInfoList(), i => PurchaseBase.GetProductID( i.android_id ) == detail.Sku );
 			m_LabelCoin.text = info != null ? info.coin.ToString() : string.Empty;
-			m_LabelPrice.text = detail.PriceValue_ + " " + detail.CurrencyCode;
+			// The shop row's price in yen, as the screen shows its totals.
+			m_LabelPrice.text = info != null ? string.Format( "￥{0:n0}", info.price ) : detail.PriceValue_;
 			setLabelCoinBonus();
 		}
 

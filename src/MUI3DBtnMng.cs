@@ -64,6 +64,12 @@ public class MUI3DBtnMng
 		m_Valid[(int)( isLeft ? EBtnType.eJuncL : EBtnType.eJuncR )] = false;
 	}
 
+	/// <summary>ボタンが出ていて押せるか</summary>
+	public bool IsDisp( EBtnType type )
+	{
+		return m_isEnable && m_Valid[(int)type];
+	}
+
 	public void SetEnable( bool enable )
 	{
 		m_isEnable = enable;

@@ -58,6 +58,8 @@ public class MissionUIManager : MonoBehaviour
 	}
 
 	[SerializeField] private EventStage m_EventStage;
+	/// <summary>3Dボタン(MUI3DBtnMng.EBtnType の順)。タップで押したボタンになる。</summary>
+	private GameObject[] m_Btn3D = new GameObject[(int)MUI3DBtnMng.EBtnType.eMax];
 
 	public MUI3DBtnMng Btn3DMng { get; private set; }
 	public MEventUIMng EventUIMng { get; private set; }
@@ -74,11 +76,28 @@ public class MissionUIManager : MonoBehaviour
 		RoomBGMng = new RoomBG();
 		WndMng = new WndManager();
 		isUpdateQuestText = true;
+		for( int i = 0; i < m_Btn3D.Length; i++ )
+		{
+			m_Btn3D[i] = new GameObject( "Button_" + ( (MUI3DBtnMng.EBtnType)i ).ToString().Substring( 1 ) );
+			m_Btn3D[i].transform.parent = transform;
+			UIButtonMessage msg = m_Btn3D[i].AddComponent<UIButtonMessage>();
+			msg.target = gameObject;
+			msg.functionName = "OnTapBtn3D";
+		}
 	}
 
 	void Update()
 	{
 		WndMng.SysWnd.Update();
+		for( int i = 0; i < m_Btn3D.Length; i++ )
+		{
+			m_Btn3D[i].SetActive( Btn3DMng.IsDisp( (MUI3DBtnMng.EBtnType)i ) );
+		}
+	}
+
+	void OnTapBtn3D( GameObject btn )
+	{
+		Btn3DMng.Press( (MUI3DBtnMng.EBtnType)System.Array.IndexOf( m_Btn3D, btn ) );
 	}
 
 	/// <summary>フッターの操作を許す/止める(index は -1 で全体)</summary>

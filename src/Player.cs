@@ -799,6 +799,7 @@ public class PlayerInfo
     public void UpdateFrom(RocPlayerTutorial rocPlayerTutorial)
     {
         m_TutorialCount = rocPlayerTutorial.TutorialCount;
+        if( m_IsTutorialEnd == 0 && rocPlayerTutorial.IsTutorialEnd == 1 ) AdXCtrl.TutorialClear();
         m_IsTutorialEnd = rocPlayerTutorial.IsTutorialEnd;
         GameMng.Inst.TutorialMng.UpdateFrom(rocPlayerTutorial);
     }

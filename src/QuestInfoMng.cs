@@ -20,6 +20,12 @@ public class QuestInfoMng
 		return m_List.Find( i => i.ID == id );
 	}
 
+	/// <summary>指定種類のクエスト(届いた順)</summary>
+	public List<QuestInfo> GetQuestListByType( QuestDefine.EType type )
+	{
+		return m_List.FindAll( i => i.Type == type );
+	}
+
 	/// <summary>受注中の指定種類のクエスト(無ければ null)</summary>
 	public QuestInfo GetExecQuestByType( QuestDefine.EType type )
 	{

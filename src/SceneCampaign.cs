@@ -21,10 +21,10 @@ public class SceneCampaign : SceneBase
 	{
 		PlayerCampaignInfo campaign = GameMng.Inst.PlayerInfo.Campaign;
 		ZALDENEXNetManager.SharedInstance.NetAPI.Campaign.RequestCampaignGet( true, ( success ) => {
-			if( !success || !campaign.IsExist )
+			if( !success || !campaign.IsExist || campaign.PlayerState != CampaignDefine.EPlayerState.eStart )
 			{
-				// 開催中のキャンペーンが無ければホームへ戻る
-				AppMng.Inst.SetNextScene( Define.EScene.eHome );
+				// 開催中のキャンペーンが無いか参加していなければホームへ戻る
+				StartCoroutine( GoHome() );
 				return;
 			}
 			ZALDENEXNetManager.SharedInstance.NetAPI.Campaign.RequestCampaignGetQuestList( ( success2 ) => {
@@ -33,6 +33,18 @@ public class SceneCampaign : SceneBase
 				} );
 			} );
 		} );
+	}
+
+	// この画面への切り替えがまだ終わっていなければ(切り替え中は受け付けられない)次のフレームで頼み直す
+	private System.Collections.IEnumerator GoHome()
+	{
+		bool refused = true;
+		while( refused )
+		{
+			refused = false;
+			AppMng.Inst.SetNextScene( Define.EScene.eHome, 0.3f, 0.1f, 0.3f, ( changed ) => { refused = !changed; } );
+			yield return null;
+		}
 	}
 
 	// 最新クエストのリスト
@@ -47,7 +59,7 @@ public class SceneCampaign : SceneBase
 		m_CUIMng.OpenQuestList( CUIQuestList.EMode.eFinish );
 	}
 
-	// 選んだクエスト(無ければ受注中、それも無ければ先頭)でのチームメンバーの達成状況
+	// 選んだクエスト(無ければ受注中、それも無ければ先頭)でのチームメンバーの達成状況. メンバーを取り寄せてから出す
 	public void SetTeamInfo()
 	{
 		CampaignQuestInfo quest = m_SelectQuest;
@@ -57,7 +69,14 @@ public class SceneCampaign : SceneBase
 			CampaignQuestInfo[] all = GameMng.Inst.PlayerInfo.Campaign.GetQuestList();
 			quest = active.Length > 0 ? active[0] : ( all.Length > 0 ? all[0] : null );
 		}
-		m_CUIMng.OpenTeamInfo( quest );
+		if( quest == null )
+		{
+			m_CUIMng.OpenTeamInfo( null );
+			return;
+		}
+		ZALDENEXNetManager.SharedInstance.NetAPI.Campaign.RequestCampaignGetTeam( quest.ID, ( success ) => {
+			m_CUIMng.OpenTeamInfo( quest );
+		} );
 	}
 
 	// キャンペーンの詳細(Webページ)

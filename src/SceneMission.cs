@@ -26,6 +26,7 @@ public class SceneMission : SceneBase
 	[SerializeField] private MissionUIManager	m_UIMng;
 	[SerializeField] private MUIEffectMng		m_EffectMng;
 	[SerializeField] private MUIDirectionMng	m_DirMng;
+	[SerializeField] private UIHeader			m_Header;	// HP と回復ボタン
 
 	private MEventMng m_EventMng;
 	private EStep m_Step;

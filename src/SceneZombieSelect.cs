@@ -1,4 +1,5 @@
 using UnityEngine;
+using ZALDENEX.Net;
 
 /// <summary>
 /// デッドマン(カード)のハブ画面。モードボタンで合成・売却・吸収(合成画面へ)、デッキ編成、図鑑へ
@@ -6,13 +7,23 @@ using UnityEngine;
 /// </summary>
 public class SceneZombieSelect : SceneBase
 {
-	[SerializeField] private App.ZombieSelectUIMng	m_UIMng;
+	private App.ZombieSelectUIMng	m_UIMng;
 
 	private UIEquipListController m_GearList;
 
+	// 画面(モードボタン・カード枚数)を作り、カード枠の購入数(コインショップ)を取り直す
 	private void Start()
 	{
+		UIBase = Object.Instantiate( MCSceneAssets.Load( "ZombieSelect/UI_ZombieSelect" ) ) as GameObject;
+		m_UIMng = UIBase.GetComponent<App.ZombieSelectUIMng>();
 		m_UIMng.Init( this );
+		NetCommand.REQ_API_COIN_GET_COIN_SHOP_LIST.ToRequest().ConnectToServer( ( NetResponse res ) =>
+		{
+			if( !res.IsError )
+			{
+				GameMng.Inst.PlayerInfo.Shop.UpdateFrom( res.Find( ServerClassCode.RocCoinShopList ) as RocCoinShopList );
+			}
+		} );
 	}
 
 	public void PressStageBtn( int idx )

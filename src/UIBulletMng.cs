@@ -22,6 +22,9 @@ public class UIBulletMng : MonoBehaviour
 			m_Sprite = root.GetComponentInChildren<UISprite>( true );
 		}
 
+		/// <summary>撃てる (押せる) 状態か</summary>
+		public bool IsShoot { get { return m_IsShoot && !m_IsLock && m_Root.activeInHierarchy; } }
+
 		public void SetDispShootBtn( bool disp )
 		{
 			m_Root.SetActive( disp );

@@ -21,10 +21,10 @@ public class UITarget : MonoBehaviour
 
 	public void Init()
 	{
-		GameObject cam = GameObject.Find( "Main Camera" );
-		GameObject shotPos = GameObject.Find( "Main Camera/BulletShotPos" );
-		m_MainCamera = ( cam != null ) ? cam.transform : null;
+		// レティクルの点 (BulletShotPos) はメインカメラの子
+		GameObject shotPos = GameObject.Find( "BulletShotPos" );
 		m_BulletShotPos = ( shotPos != null ) ? shotPos.transform : null;
+		m_MainCamera = ( shotPos != null ) ? shotPos.transform.parent : null;
 		if( m_Sprite != null ) m_DefaultColor = m_Sprite.color;
 		SetDisp( false );
 	}
@@ -36,11 +36,18 @@ public class UITarget : MonoBehaviour
 		if( !disp ) HitColi = HuntDefine.EHitColi.eNone;
 	}
 
-	private void Update()
+	/// <summary>タッチした当たり判定を狙う: カメラからその中心への Ray で当たる物</summary>
+	public void Aim( Collider coli )
 	{
-		if( !m_Disp || m_MainCamera == null || m_BulletShotPos == null ) return;
+		if( !m_Disp || m_MainCamera == null || coli == null ) return;
+		BoxCollider box = coli as BoxCollider;
+		Vector3 point = ( box != null ) ? coli.transform.TransformPoint( box.center ) : coli.transform.position;
+		Cast( new Ray( m_MainCamera.position, point - m_MainCamera.position ) );
+	}
+
+	private void Cast( Ray ray )
+	{
 		HitColi = HuntDefine.EHitColi.eNone;
-		Ray ray = new Ray( m_MainCamera.position, m_BulletShotPos.position - m_MainCamera.position );
 		if( Physics.Raycast( ray, out m_HitInfo, RAY_DIST ) && m_HitInfo.collider != null ) {
 			if( m_HitInfo.collider.GetComponent<HEnemyColi>() != null ) {
 				HitColi = HuntDefine.EHitColi.eEnemy;
@@ -51,5 +58,11 @@ public class UITarget : MonoBehaviour
 			}
 		}
 		if( m_Sprite != null ) m_Sprite.color = IsTarget ? TARGET_COLOR : m_DefaultColor;
+	}
+
+	private void Update()
+	{
+		if( !m_Disp || m_MainCamera == null || m_BulletShotPos == null ) return;
+		Cast( new Ray( m_MainCamera.position, m_BulletShotPos.position - m_MainCamera.position ) );
 	}
 }

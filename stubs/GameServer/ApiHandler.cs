@@ -115,11 +115,17 @@ namespace ZALDENEXServer
 				}
 				objects.Add( PlayerStatus( target ) );
 				break;
-			case "equip_get_list":		objects.Add( new object[] { ROC_EQUIP_LIST, new object[0] } );	break;	// no equipment is ever given
+			case "equip_get_list":
+				List<object> gear = new List<object>();
+				foreach( Account.Equip e in a.Equips ) {
+					gear.Add( RocGear( e ) );
+				}
+				objects.Add( new object[] { ROC_EQUIP_LIST, gear.ToArray() } );
+				break;
 			case "card_get_list":
 				List<object> cards = new List<object>();
 				foreach( Account.Card card in a.Cards ) {
-					cards.Add( RocCard( a, card ) );
+					cards.Add( FullCard( a, card ) );
 				}
 				objects.Add( new object[] { ROC_CARD_LIST, cards.ToArray() } );
 				break;
@@ -134,9 +140,8 @@ namespace ZALDENEXServer
 				}
 				objects.Add( new object[] { ROC_ITEM_LIST, items.ToArray() } );
 				break;
-			case "quest_get_list":		objects.Add( new object[] { ROC_QUEST_LIST, new object[0], new object[0] } );	break;	// no quest taken
-			case "hunt_get_list":		objects.Add( new object[] { ROC_HUNT_LIST, new object[0], 0, 0, new object[0], new object[0] } );	break;	// no hunt open
-			case "campaign_get":		break;	// no campaign running: no RocCampaign
+			case "quest_get_list":		objects.Add( RocQuestListOf( a ) );	break;
+			case "hunt_get_list":		objects.Add( HuntList( a, now ) );		break;
 			case "loginbonus_gain":		LoginBonusGain( a, objects, now );		break;
 			case "logincampaign_gain":	LoginCampaignGain( a, objects, now );	break;
 			case "player_increment_tutorial":
@@ -330,13 +335,13 @@ namespace ZALDENEXServer
 			int end = m_data.Settings.GetProperty( "tutorialEnd" ).GetInt32();
 			return new object[] { ROC_PLAYER_SYNC, ToBase64( a.Name ), a.Icon, a.TutorialCount, ( a.TutorialCount >= end ) ? 1 : 0, a.Gp,
 				a.Level, a.Exp, 1, 0, a.Hp, a.MaxHp, a.HpDate, a.MaxCard, a.Cards.Count, 0, a.MaxFriend,
-				a.NormalTicket, a.SpecialTicket, a.ColosseumTicket, 0, a.Coin, 0, a.Coin, 0 };
+				a.NormalTicket, a.SpecialTicket, a.ColosseumTicket, 0, a.Coin, a.Medal, a.Coin, 0 };
 		}
 
 		private object[] PlayerAsync( Account a, ulong now )
 		{
-			return new object[] { ROC_PLAYER_ASYNC, a.PlayerId, 0, 0, a.Presents.Count, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0,
-				( OpenLoginBonus( a, now ) != null ) ? 1 : 0, 0, 0UL, 0, 0, 0, new object[0], 0, a.Coin, a.Coin, 0 };
+			return new object[] { ROC_PLAYER_ASYNC, a.PlayerId, 0, 0, a.Presents.Count, 0, 0, 0, a.PurchaseMonth, 0, 0, 0, 0, 0, 0,
+				( OpenLoginBonus( a, now ) != null ) ? 1 : 0, 0, 0UL, 0, 0, 0, new object[0], a.ColosseumTicketPurchase, a.Coin, a.Coin, 0 };
 		}
 
 		private object[] PlayerStatus( Account a )

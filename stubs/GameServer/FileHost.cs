@@ -105,7 +105,8 @@ namespace ZALDENEXServer
 
 		/// <summary>
 		/// &lt;ID&gt;.dat, raw: int32 ID, int32 Version, int32 count, {string image id, int32 size, bundle}. Each bundle is the
-		/// engine stand-in's placeholder: the UTF-8 list of its asset names, here the one prefab named like the image.
+		/// engine stand-in's placeholder: the UTF-8 list of its asset names, here the one prefab named like the image; an event
+		/// pack's entries are the events' rows.
 		/// </summary>
 		private byte[] Pack( string type, string file )
 		{
@@ -119,7 +120,9 @@ namespace ZALDENEXServer
 					writer.Write( pack.GetProperty( "version" ).GetInt32() );
 					writer.Write( pack.GetProperty( "assets" ).GetArrayLength() );
 					foreach( JsonElement asset in pack.GetProperty( "assets" ).EnumerateArray() ) {
-						byte[] bundle = Encoding.UTF8.GetBytes( asset.GetString() + ".prefab\n" );
+						// An event pack entry holds the event's rows (EventDataMP_list) as MessagePack.
+						byte[] bundle = ( type == "eventdata" ) ? new BoxingPacker().Pack( m_data.Rows( "Tm_eventdata_" + asset.GetString() ) )
+							: Encoding.UTF8.GetBytes( asset.GetString() + ".prefab\n" );
 						writer.Write( asset.GetString() );
 						writer.Write( bundle.Length );
 						writer.Write( bundle );

@@ -78,8 +78,9 @@ public class IABPlugin
 		ms_OrderNo++;
 		string json = string.Format( "{{\"orderId\":\"TEST.{0}\",\"productId\":\"{1}\",\"purchaseTime\":{2},\"purchaseState\":0,\"developerPayload\":\"{3}\",\"purchaseToken\":\"{4}\"}}",
 			ms_OrderNo, sku, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), developerPayload, Guid.NewGuid().ToString( "N" ) );
-		// Unsigned: the stand-in store holds no signing key.
-		IabPurchase purchase = new IabPurchase( sku, IabPurchase.PurchaseStateKind.Purchased, json, string.Empty );
+		// The stand-in store holds no Google key: its signature is a digest of the purchase data.
+		string signature = Convert.ToBase64String( System.Security.Cryptography.SHA256.HashData( System.Text.Encoding.UTF8.GetBytes( json ) ) );
+		IabPurchase purchase = new IabPurchase( sku, IabPurchase.PurchaseStateKind.Purchased, json, signature );
 		ms_Owned[sku] = purchase;
 		IABReceiver.PostPurchase( purchase, null );
 	}

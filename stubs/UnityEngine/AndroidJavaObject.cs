@@ -16,8 +16,13 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		// With no device the call reaches nothing.
-		public void Call(string methodName, params object[] args) { }
+		// With no device the call reaches nothing; it is kept (class, method, arguments), the last ones only.
+		public static readonly System.Collections.Generic.List<object[]> Calls = new System.Collections.Generic.List<object[]>();
+		public void Call(string methodName, params object[] args)
+		{
+			if (Calls.Count >= 100) Calls.RemoveAt(0);
+			Calls.Add(new object[] { m_ClassName, methodName, args });
+		}
 		public T Call<T>(string methodName, params object[] args) { return Answer<T>(m_ClassName + "." + methodName); }
 		public T Get<T>(string fieldName) { return Answer<T>(m_ClassName + "." + fieldName); }
 		public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(m_ClassName + "." + methodName); }

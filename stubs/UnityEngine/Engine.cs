@@ -88,11 +88,26 @@ namespace UnityEngine
 		}
 		public static void RegisterLevel(string name, Type rootBehaviour)
 		{
-			RegisterLevel(name, delegate { GameObject.CreatePlaceholder(name, false).AddComponent(rootBehaviour); });
+			// A level that ships a view (Resources/Level/<name>.prefab) is built from its nodes; else a blank placeholder.
+			RegisterLevel(name, delegate
+			{
+				GameObject view = Resources.LoadView("Level/" + name);
+				GameObject go = (object)view == null ? GameObject.CreatePlaceholder(name, false) : (GameObject)Object.Instantiate(view);
+				go.name = name;
+				if (go.GetComponents(rootBehaviour).Length == 0) go.AddComponent(rootBehaviour);
+			});
 		}
 
-		// An object of a scene file: a placeholder whose serialized references are filled as its components are added.
-		public static GameObject CreateSceneObject(string name) { return GameObject.CreatePlaceholder(name, false); }
+		// An object of a scene file: a placeholder whose serialized references are filled as its components are added;
+		// one that ships a view (Resources/Level/<name>.prefab) is built from its nodes.
+		public static GameObject CreateSceneObject(string name)
+		{
+			GameObject view = Resources.LoadView("Level/" + name);
+			if ((object)view == null) return GameObject.CreatePlaceholder(name, false);
+			GameObject go = (GameObject)Object.Instantiate(view);
+			go.name = name;
+			return go;
+		}
 
 		internal static string LevelName(int index) { return index >= 0 && index < s_levelNames.Count ? s_levelNames[index] : null; }
 		internal static int LevelIndex(string name) { return s_levelNames.IndexOf(name); }
@@ -552,10 +567,15 @@ namespace UnityEngine
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(ft);
 					else if ((ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)) && !ft.IsAbstract && Fillable(go, ft))
 					{
-						GameObject child = GameObject.CreatePlaceholder(f.Name, go.m_asset);
-						child.m_placeholderDepth = go.m_placeholderDepth + 1;
-						child.m_transform.SetParent(go.m_transform, false);
-						v = ft == typeof(GameObject) ? (object)child : ft == typeof(Transform) ? child.m_transform : child.AddComponent(ft);
+						// A child of the field's name (a node of a view) is the reference; else a new placeholder child.
+						Transform named = go.m_transform.FindPath(new[] { f.Name }, 0, false);
+						GameObject child = (object)named != null ? named.gameObject : GameObject.CreatePlaceholder(f.Name, go.m_asset);
+						if ((object)named == null)
+						{
+							child.m_placeholderDepth = go.m_placeholderDepth + 1;
+							child.m_transform.SetParent(go.m_transform, false);
+						}
+						v = ft == typeof(GameObject) ? (object)child : ft == typeof(Transform) ? child.m_transform : (object)named != null && child.GetComponents(ft).Length > 0 ? child.GetComponents(ft)[0] : child.AddComponent(ft);
 					}
 					if (v != null) f.SetValue(c, v);
 				}

@@ -118,6 +118,13 @@ namespace UnityEngine
 				GameObject node = text == "." ? root : root.transform.FindPath(text.Split('/'), 0, true).gameObject;
 				v = ft == typeof(GameObject) ? (object)node : node.GetComponent(ft);
 			}
+			else if (ft.IsArray)
+			{
+				// a count for an array field: that many new elements
+				Array a = Array.CreateInstance(ft.GetElementType(), int.Parse(text));
+				for (int i = 0; i < a.Length && ft.GetElementType().IsClass && !typeof(Object).IsAssignableFrom(ft.GetElementType()); i++) a.SetValue(Activator.CreateInstance(ft.GetElementType()), i);
+				v = a;
+			}
 			else if (ft == typeof(Vector3)) v = new Vector3(float.Parse(n[0]), float.Parse(n[1]), n.Length > 2 ? float.Parse(n[2]) : 0f);
 			else if (ft == typeof(Vector2)) v = new Vector2(float.Parse(n[0]), float.Parse(n[1]));
 			else if (ft.IsEnum) v = Enum.Parse(ft, text);

@@ -95,6 +95,9 @@ namespace ZALDENEX.Net
 		// Total lose count.
 		public Int32 TotalLoseCount				{ get { return( this._TotalLoseCount ^ (Int32)0x7D7D7D7D ); } set { this._TotalLoseCount = value ^ (Int32)0x7D7D7D7D; } }
 
+		/// <summary>Battle log rows: [event, player, card index, ability template id, status index, attack count]</summary>
+		public object[] BattleLog				{ get; protected set; }
+
 		/// <summary>オブジェクトから値を取得</summary>
 		// Obtain the value from "obj".
 		public void Parse( object[] obj )
@@ -127,6 +130,7 @@ namespace ZALDENEX.Net
 			// A nil element converts to 0 rather than failing.
 			this.TotalWinCount			  = Convert.ToInt32( obj[13] );
 			this.TotalLoseCount			  = Convert.ToInt32( obj[14] );
+			this.BattleLog				  = ( obj.Length > 15 ) ? obj[15] as object[] : null;
 		}
 	}
 }

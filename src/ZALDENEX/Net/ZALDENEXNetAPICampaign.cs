@@ -32,6 +32,14 @@ public class ZALDENEXNetAPICampaign
 		ZALDENEXNetAPI.Send( req, didEnd );
 	}
 
+	/// <summary>The team members and their counts for the quest.</summary>
+	public void RequestCampaignGetTeam( int campaignQuestId, Action<bool> didEnd )
+	{
+		ReqApiCampaignGetTeam req = (ReqApiCampaignGetTeam)NetCommand.REQ_API_CAMPAIGN_GET_TEAM.ToRequest();
+		req.campaign_quest_id = campaignQuestId;
+		ZALDENEXNetAPI.Send( req, didEnd );
+	}
+
 	public void RequestCampaignGetActivityList( Action<bool> didEnd )
 	{
 		ZALDENEXNetAPI.Send( NetCommand.REQ_API_CAMPAIGN_GET_ACTIVITY_LIST.ToRequest(), didEnd );

@@ -30,6 +30,8 @@ namespace ZaldenexAsset.UI
 			direction.m_Effect = effect;
 			direction.m_Pages = pages;
 			inputLock.Lock();
+			// ページの並びを先に確定させる(一覧の移動はページの位置を見る)
+			list.GetComponentInChildren<UIGrid>().Reposition();
 			direction.Play( 0, didReady );
 		}
 

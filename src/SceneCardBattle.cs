@@ -1,0 +1,110 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using BattleDefine;
+
+/// <summary>
+/// カードバトル: replays the battle log of the last colosseum battle (the player's arena deck against the
+/// rival's cards), one event at a time, then shows win or lose (GameMng.CurrentCardBattleWin) and goes back
+/// to the colosseum. Skip jumps to the end.
+/// </summary>
+public class SceneCardBattle : SceneBase
+{
+	private static readonly float EVENT_WAIT = 0.5f;	// 1イベントの表示時間
+
+	[SerializeField] private UILabel m_LabelPlayer1 = null;	// 自分の場のカード
+	[SerializeField] private UILabel m_LabelPlayer2 = null;	// 相手の場のカード
+	[SerializeField] private UILabel m_LabelEvent = null;
+	[SerializeField] private UILabel m_LabelResult = null;
+	[SerializeField] private GameObject m_ButtonNext = null;
+
+	private BattleDeckInfo[] m_Decks;
+	private List<IBattleLogInfo> m_Events = new List<IBattleLogInfo>();
+	private bool m_IsSkip = false;
+
+	/// <summary>再生するイベント(ログの順)</summary>
+	public List<IBattleLogInfo> Events { get { return m_Events; } }
+
+	void Start()
+	{
+		ColosseumMng mng = GameMng.Inst.ColosseumMng;
+		m_Decks = new BattleDeckInfo[] { new BattleDeckInfo( GameMng.Inst.PlayerInfo.Deck.ArenaDeck ), mng.RivalDeck };
+		object[] rows = ( mng.BattleLog != null ) ? mng.BattleLog : new object[0];
+		IBattleLogData next = null;
+		for( int i = rows.Length - 1; i >= 0; --i )
+		{
+			object[] row = (object[])rows[i];
+			BattleLogData data = ToLogData( row );
+			m_Events.Insert( 0, ToEvent( (EBattleEvent)Convert.ToInt32( row[0] ), data, next ) );
+			next = data;
+		}
+		m_ButtonNext.SetActive( false );
+		m_LabelResult.text = string.Empty;
+		StartCoroutine( Replay() );
+	}
+
+	/// <summary>Row: [event, player, card index, ability template id, status index, attack count]</summary>
+	private BattleLogData ToLogData( object[] row )
+	{
+		EBattlePlayer player = (EBattlePlayer)Convert.ToInt32( row[1] );
+		int cardIdx = Convert.ToInt32( row[2] );
+		BattleDeckInfo deck = m_Decks[(int)player];
+		BattleLogCard card = ( deck != null && cardIdx >= 0 && cardIdx < deck.CardNum ) ? deck.Card[cardIdx].Card : null;
+		return new BattleLogData( player, cardIdx, card, Convert.ToInt32( row[3] ), Convert.ToInt32( row[4] ), Convert.ToInt32( row[5] ) );
+	}
+
+	private static IBattleLogInfo ToEvent( EBattleEvent ev, BattleLogData data, IBattleLogData next )
+	{
+		switch( ev )
+		{
+		case EBattleEvent.eCardIn:	return new BattleLogInfoEntree( data );
+		case EBattleEvent.eAttack:	return new BattleLogInfoAttack( data );
+		case EBattleEvent.eAbility:	return new BattleLogInfoAbility( data, next );
+		case EBattleEvent.ePoison:	return new BattleLogInfoPoison( data );
+		case EBattleEvent.eRepeat:	return new BattleLogInfoRepeat( data );
+		}
+		return new BattleLogInfoEnd();
+	}
+
+	IEnumerator Replay()
+	{
+		foreach( IBattleLogInfo info in m_Events )
+		{
+			Show( info );
+			if( !m_IsSkip )
+			{
+				yield return new WaitForSeconds( EVENT_WAIT );
+			}
+		}
+		m_LabelResult.text = Localization.Localize( GameMng.Inst.CurrentCardBattleWin ? "CARDBATTLE_RESULT_WIN" : "CARDBATTLE_RESULT_LOSE" );
+		m_ButtonNext.SetActive( true );
+	}
+
+	/// <summary>場のカード名とイベントの表示</summary>
+	private void Show( IBattleLogInfo info )
+	{
+		BattleLogInfoEntree entree = info as BattleLogInfoEntree;
+		if( entree != null )
+		{
+			BattleLogCard card = m_Decks[(int)entree.PlayerIdx].Card[entree.CardIdx].Card;
+			UILabel label = ( entree.PlayerIdx == EBattlePlayer.ePlayer1 ) ? m_LabelPlayer1 : m_LabelPlayer2;
+			string name = LocalizeName.CardName( card.TemplateID );
+			label.text = ( ( name.Length > 0 ) ? name : card.TemplateID.ToString() ) + " Lv" + card.Level;
+		}
+		m_LabelEvent.text = Localization.Localize( "CARDBATTLE_EVENT_" + info.BattleEvent.ToString().Substring( 1 ).ToUpper() ) + " " + info.GetBattleEventResult().ToString();
+	}
+
+	/// <summary>スキップボタン</summary>
+	void BtnSkip()
+	{
+		m_IsSkip = true;
+	}
+
+	/// <summary>次へボタン: コロシアムへ戻る</summary>
+	void BtnNext()
+	{
+		m_ButtonNext.SetActive( false );
+		AppMng.Inst.SetNextScene( Define.EScene.eColosseum, 0.3f, 0.1f, 0.3f );
+	}
+}

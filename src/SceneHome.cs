@@ -1,0 +1,119 @@
+using UnityEngine;
+using System.Collections.Generic;
+using ZALDENEX.Net;
+
+/// <summary>
+/// ホーム。フッター(ハント・コロシアム・酒場・デッドマン・キャンペーン・アクセス)、右下のショートカット
+/// (メール・プレゼント)、天気と時計、お知らせと近況の流れる情報バーを出し、フッターのボタンでそれぞれの画面へ移る。
+/// </summary>
+public class SceneHome : SceneBase
+{
+	[SerializeField] private UIInfobarScroll m_Ticker;	// お知らせと近況
+	private UIFooter	m_Footer;
+	private bool		m_isConnect;	// 通信中・画面移動中はボタンを受け付けない
+
+	void Start()
+	{
+		m_Footer = UIFooter.Open();
+		m_Footer.DidHunt		= OnHunt;
+		m_Footer.DidColosseum	= OnColosseum;
+		m_Footer.DidBar			= OnBar;
+		m_Footer.DidDeadman		= OnDeadman;
+		m_Footer.DidCampaign	= OnCampaign;
+		m_Footer.DidAccess		= OnAccess;
+		m_Footer.Disp();
+
+		UIWeather.Open( UICam );
+
+		// プレゼント・メッセージの数を取り直してからショートカットを出す
+		AccessMng.RequestSynchroPlayerData( ( success ) => {
+			if( this == null ) return;
+			UIShortCutR shortCut = UIShortCutR.Open( UICam, false );
+			shortCut.DidMail		= OnAccess;	// メールとプレゼントはアクセスの画面にある
+			shortCut.DidPresent	= OnAccess;
+			shortCut.Disp();
+			m_Footer.UpdateTicket();
+		} );
+		GameMng.Inst.RecentMng.RequestNewsAndRecent( ( success ) => {
+			if( this != null ) SetTicker();
+		} );
+	}
+
+	void Update()
+	{
+		m_Ticker.UpdateScroll();
+	}
+
+	// お知らせのタイトルと近況(誰が何をしたか)を並べて流す
+	private void SetTicker()
+	{
+		m_Ticker.Init( null );
+		foreach( RocNews news in GameMng.Inst.RecentMng.News )
+		{
+			m_Ticker.AddChildLabel( news.Title, true );
+		}
+		foreach( RocRecent recent in GameMng.Inst.RecentMng.Recents )
+		{
+			m_Ticker.AddChildLabel( recent.TargetPlayerName + " " + Localization.Localize( "RECENT_TYPE_" + recent.RecentType.ToString( "00" ) ), true );
+		}
+		m_Ticker.isDisp = true;
+		m_Ticker.ResetTextPos( 0.0f );
+	}
+
+	// 画面移動. 一度決まったら他のボタンは効かない
+	private bool Lock()
+	{
+		if( m_isConnect ) return false;
+		m_isConnect = true;
+		return true;
+	}
+
+	private void Unlock()
+	{
+		m_isConnect = false;
+	}
+
+	// ハント: 開いているフィールドの先頭でハントを始めてハント画面へ
+	private void OnHunt()
+	{
+		List<HuntStageInfo> fields = GameMng.Inst.HuntInfo.GetValidFieldInfo();
+		if( fields.Count == 0 || !Lock() ) return;
+		int huntId = fields[0].HuntID;
+		GameMng.Inst.HuntInfo.Init();
+		GameMng.Inst.HuntInfo.RequestHuntStart( huntId, (ServerDefine)0, 0, ( success, code ) => {
+			if( !success )
+			{
+				Unlock();
+				return;
+			}
+			GameMng.Inst.HuntInfo.HuntStart( huntId );
+			AppMng.Inst.SetNextScene( Define.EScene.eHunt );
+		} );
+	}
+
+	private void OnColosseum()
+	{
+		if( Lock() ) SceneColosseum.GoToColosseum();
+	}
+
+	// 酒場: クエストボードを開く
+	private void OnBar()
+	{
+		UIQuestBoard.Open();
+	}
+
+	private void OnDeadman()
+	{
+		if( Lock() ) AppMng.Inst.SetNextScene( Define.EScene.eZombieSelect );
+	}
+
+	private void OnCampaign()
+	{
+		if( Lock() ) AppMng.Inst.SetNextScene( Define.EScene.eCampaign );
+	}
+
+	private void OnAccess()
+	{
+		if( Lock() ) AppMng.Inst.SetNextScene( Define.EScene.eAzito );
+	}
+}

@@ -1,0 +1,106 @@
+using System.Collections.Generic;
+using UnityEngine;
+using ZALDENEX.Net;
+
+/// <summary>
+/// 酒場(Bar)のクエストボード。ホームのフッターの Bar ボタンで開く。ミッションのクエストとその状態を出し、
+/// 挑戦(ミッションへ)・続き・あきらめる・報酬の受け取りを送る。
+/// </summary>
+public class UIQuestBoard : MCView
+{
+	private QuestInfo m_Quest;
+	private bool m_isConnect;
+
+	public static UIQuestBoard Open()
+	{
+		GameObject go = Instantiate( MCSceneAssets.Load( "Bar/UIQuestBoard" ) ) as GameObject;
+		return go.GetComponent<UIQuestBoard>();
+	}
+
+	void Start()
+	{
+		InitInternalLabel();
+		InitInternalButton();
+		Send( NetCommand.REQ_API_QUEST_READ, 0, ReadNew );
+	}
+
+	/// <summary>発生したばかりのクエストは出す前に既読にする</summary>
+	private void ReadNew()
+	{
+		List<QuestInfo> list = QuestInfoMng.Inst.GetQuestListByType( QuestDefine.EType.eMission );
+		if( list.Count > 0 && list[0].QuestState == QuestDefine.EState.eOccur )
+		{
+			Send( NetCommand.REQ_API_QUEST_READ, list[0].ID, null );
+			return;
+		}
+		Disp();
+	}
+
+	/// <summary>最初のミッションクエストとその状態、状態で押せるボタンを出す</summary>
+	private void Disp()
+	{
+		List<QuestInfo> list = QuestInfoMng.Inst.GetQuestListByType( QuestDefine.EType.eMission );
+		m_Quest = list.Count > 0 ? list[0] : null;
+		QuestDefine.EState state = m_Quest != null ? m_Quest.QuestState : QuestDefine.EState.eIdle;
+		Labels["Label_Title"].text = m_Quest != null ? m_Quest.Title : Localization.Localize( "QUEST_NONE" );
+		Labels["Label_State"].text = Localization.Localize( "QUEST_STATE_" + state.ToString().Substring( 1 ).ToUpper() );
+		Buttons["Button_Start"].gameObject.SetActive( state == QuestDefine.EState.eOccur || state == QuestDefine.EState.eCheck
+			|| state == QuestDefine.EState.eExec || state == QuestDefine.EState.eComplete );
+		Buttons["Button_GiveUp"].gameObject.SetActive( state == QuestDefine.EState.eExec );
+		Buttons["Button_Bonus"].gameObject.SetActive( state == QuestDefine.EState.eClear );
+	}
+
+	private void Send( NetCommand cmd, int questId, System.Action didSuccess )
+	{
+		if( m_isConnect ) return;
+		m_isConnect = true;
+		// 通信中はボタンを出さない
+		Buttons["Button_Start"].gameObject.SetActive( false );
+		Buttons["Button_GiveUp"].gameObject.SetActive( false );
+		Buttons["Button_Bonus"].gameObject.SetActive( false );
+		ReqApiBase req = cmd.ToRequest();
+		req.GetType().GetField( "quest_template_id" ).SetValue( req, questId );
+		ZALDENEXNetAPI.Send( req, success => {
+			m_isConnect = false;
+			if( this == null ) return;
+			if( success && didSuccess != null )
+			{
+				didSuccess();
+				return;
+			}
+			Disp();
+		} );
+	}
+
+	/// <summary>挑戦(受注中なら続き): ミッションへ</summary>
+	void OnStart()
+	{
+		if( m_Quest == null ) return;
+		System.Action enter = () => {
+			GameMng.Inst.MissionInfo.QuestInfo = QuestInfoMng.Inst.GetQuestInfo( m_Quest.ID );
+			AppMng.Inst.SetNextScene( Define.EScene.eMission );
+			Destroy( gameObject );
+		};
+		if( m_Quest.QuestState == QuestDefine.EState.eExec )
+		{
+			enter();
+			return;
+		}
+		Send( NetCommand.REQ_API_QUEST_START, m_Quest.ID, enter );
+	}
+
+	void OnGiveUp()
+	{
+		if( m_Quest != null ) Send( NetCommand.REQ_API_QUEST_GIVEUP, m_Quest.ID, null );
+	}
+
+	void OnBonus()
+	{
+		if( m_Quest != null ) Send( NetCommand.REQ_API_QUEST_GAIN_BONUS, m_Quest.ID, null );
+	}
+
+	void OnClose()
+	{
+		Destroy( gameObject );
+	}
+}

@@ -1,0 +1,7 @@
+namespace ZALDENEX.Net
+{
+	/// <summary>REQ_API_NEWS_GET_LIST (only the common fields)</summary>
+	public class ReqApiNewsGetList : ReqApiBase
+	{
+	}
+}

@@ -1,0 +1,343 @@
+// Stand-in for the game's server: quests (the bar), missions (dungeon floors) and the medicine. Quests come from Tm_quest;
+// a mission's floors from Tm_mission (floor count, steps a floor) and its rooms from Tm_mission_event_room (a room sits
+// on the hex of its position; the last hex of every floor but the last holds the stairs).
+using System;
+using System.Collections.Generic;
+
+namespace ZALDENEXServer
+{
+	public partial class ApiHandler
+	{
+		private const int ROC_MISSION = 75;
+		private const int ROC_MISSION_HEX = 83;
+		private const int ROC_MISSION_HEXINFO = 84;
+		private const int ROC_MISSION_LIST = 85;
+		private const int ROC_MISSION_ROOM = 86;
+		private const int ROC_MISSION_STEP = 87;
+		private const int ROC_QUEST = 113;
+		private const int ROC_QUEST_GAIN_BONUS = 114;
+
+		// QuestDefine.EState, EType, EReward; EventData.EventType; ServerDefineMission.MISSION_EVENT_TYPE.
+		private const int QUEST_OCCUR = 1, QUEST_CHECK = 2, QUEST_EXEC = 3, QUEST_CLEAR = 4, QUEST_COMPLETE = 5;
+		private const int QUEST_TYPE_MISSION = 1;
+		private const int REWARD_ITEM = 2, REWARD_MONEY = 3, REWARD_COIN = 8;
+		private const int HEX_NONE = 0, HEX_ROOM = 1, HEX_STAIRS = 7;
+		private const int ROOM_EVENT_CLEAR = 1;
+		private const int ITEM_TYPE_MEDICINE = 0;
+
+		partial void AddMissionCommands()
+		{
+			m_jobCommands["quest_read"] = QuestRead;
+			m_jobCommands["quest_start"] = QuestStart;
+			m_jobCommands["quest_giveup"] = QuestGiveup;
+			m_jobCommands["quest_gain_bonus"] = QuestGainBonus;
+			m_jobCommands["mission_get_lastinfo"] = MissionGetLastinfo;
+			m_jobCommands["mission_enter"] = MissionEnter;
+			m_jobCommands["mission_step"] = MissionStep;
+			m_jobCommands["mission_process"] = MissionProcess;
+			m_jobCommands["item_use"] = ItemUse;
+		}
+
+		/// <summary>The Tm_quest row of the id, null for none.</summary>
+		private object[] QuestRow( int id )
+		{
+			return Array.Find( m_data.Rows( "Tm_quest" ), r => Convert.ToInt32( ( (object[])r )[0] ) == id ) as object[];
+		}
+
+		/// <summary>The player's quests, each quest whose occur level (column 11) the player has reached occurring once.</summary>
+		public object[] RocQuestListOf( Account a )
+		{
+			foreach( object[] row in m_data.Rows( "Tm_quest" ) ) {
+				int id = Convert.ToInt32( row[0] );
+				if( !a.Quests.ContainsKey( id ) && Convert.ToInt32( row[11] ) <= a.Level ) {
+					a.Quests[id] = new Account.Quest { TemplateId = id, State = QUEST_OCCUR };
+				}
+			}
+			List<object> quests = new List<object>();
+			foreach( Account.Quest q in a.Quests.Values ) {
+				quests.Add( RocQuest( a, q ) );
+			}
+			return new object[] { ROC_QUEST_LIST, quests.ToArray(), new object[0] };
+		}
+
+		private object[] RocQuest( Account a, Account.Quest q )
+		{
+			object[] mission = ( a.CurrentMission != null && a.CurrentMission.QuestId == q.TemplateId ) ? new object[] { RocMission( a ) } : new object[0];
+			object[] roc = new object[28];
+			for( int i = 0; i < roc.Length; i++ ) {
+				roc[i] = 0;
+			}
+			roc[0] = ROC_QUEST; roc[1] = q.TemplateId; roc[2] = q.StartDate; roc[4] = q.State;
+			roc[6] = new object[0]; roc[7] = mission; roc[8] = q.ClearCount;
+			return roc;
+		}
+
+		/// <summary>Marks the quest read (an occurred quest becomes checked); answers with the quest list.</summary>
+		private int QuestRead( Dictionary<string, string> form, Account a, List<object> objects, ulong now )
+		{
+			object[] list = RocQuestListOf( a );
+			Account.Quest q;
+			if( a.Quests.TryGetValue( IntField( form, "quest_template_id" ), out q ) && q.State == QUEST_OCCUR ) {
+				q.State = QUEST_CHECK;
+				list = RocQuestListOf( a );
+			}
+			objects.Add( list );
+			return SUCCESS;
+		}
+
+		/// <summary>
+		/// Takes a quest that has occurred (or a completed one that can restart, column 6) while no other quest of its type is
+		/// taken; a mission quest starts at the first hex of floor 0.
+		/// </summary>
+		private int QuestStart( Dictionary<string, string> form, Account a, List<object> objects, ulong now )
+		{
+			RocQuestListOf( a );
+			Account.Quest q;
+			object[] row = QuestRow( IntField( form, "quest_template_id" ) );
+			if( row == null || !a.Quests.TryGetValue( Convert.ToInt32( row[0] ), out q ) ) {
+				return ERR_PLAYER_BADREQUEST;
+			}
+			bool startable = q.State == QUEST_OCCUR || q.State == QUEST_CHECK || ( q.State == QUEST_COMPLETE && Convert.ToInt32( row[6] ) != 0 );
+			foreach( Account.Quest other in a.Quests.Values ) {
+				if( other.State == QUEST_EXEC && Convert.ToInt32( QuestRow( other.TemplateId )[3] ) == Convert.ToInt32( row[3] ) ) {
+					startable = false;
+				}
+			}
+			if( !startable ) {
+				return FAILURE;
+			}
+			q.State = QUEST_EXEC;
+			q.StartDate = now;
+			if( Convert.ToInt32( row[3] ) == QUEST_TYPE_MISSION ) {
+				a.CurrentMission = new Account.Mission { QuestId = q.TemplateId, ScenarioId = Convert.ToInt32( row[1] ) };
+			}
+			objects.Add( RocQuestListOf( a ) );
+			return SUCCESS;
+		}
+
+		/// <summary>Gives up a taken quest that may be given up (column 7); it goes back to checked and its mission ends.</summary>
+		private int QuestGiveup( Dictionary<string, string> form, Account a, List<object> objects, ulong now )
+		{
+			Account.Quest q;
+			object[] row = QuestRow( IntField( form, "quest_template_id" ) );
+			if( row == null || !a.Quests.TryGetValue( Convert.ToInt32( row[0] ), out q ) || q.State != QUEST_EXEC || Convert.ToInt32( row[7] ) == 0 ) {
+				return FAILURE;
+			}
+			q.State = QUEST_CHECK;
+			if( a.CurrentMission != null && a.CurrentMission.QuestId == q.TemplateId ) {
+				a.CurrentMission = null;
+			}
+			objects.Add( RocQuestListOf( a ) );
+			return SUCCESS;
+		}
+
+		/// <summary>
+		/// The reward of a cleared quest (the first clear's reward_0_*, a later clear's reward_1_*, and the matching EXP):
+		/// GP, coins or items straight to the player; the quest is complete.
+		/// </summary>
+		private int QuestGainBonus( Dictionary<string, string> form, Account a, List<object> objects, ulong now )
+		{
+			Account.Quest q;
+			object[] row = QuestRow( IntField( form, "quest_template_id" ) );
+			if( row == null || !a.Quests.TryGetValue( Convert.ToInt32( row[0] ), out q ) || q.State != QUEST_CLEAR ) {
+				return FAILURE;
+			}
+			int set = ( q.ClearCount == 0 ) ? 0 : 1;
+			List<object> bonus = new List<object>();
+			for( int i = 0; i < 2; i++ ) {
+				int col = 19 + set * 7 + i * 3;
+				int type = Convert.ToInt32( row[col] ), id = Convert.ToInt32( row[col + 1] ), value = Convert.ToInt32( row[col + 2] );
+				if( type == REWARD_MONEY ) {
+					a.Gp += value;
+				} else if( type == REWARD_COIN ) {
+					a.Coin += value;
+				} else if( type == REWARD_ITEM ) {
+					AddItem( a, id, value );
+				} else {
+					continue;
+				}
+				bonus.Add( new object[] { ROC_PRESENT_INFO, 0, now, now, 1, type, id, "", "", "", value, 0, 0, 0, new object[0], 0 } );
+			}
+			int oldExp = a.Exp, oldLevel = a.Level;
+			GainExp( a, Convert.ToInt32( row[33 + set] ) );
+			q.State = QUEST_COMPLETE;
+			q.ClearCount++;
+			objects.Add( new object[] { ROC_QUEST_GAIN_BONUS, bonus.ToArray(), new object[0], -1, new object[] { RocQuest( a, q ) },
+				oldExp, a.Exp, oldLevel, a.Level, new object[0] } );
+			objects.Add( RocQuestListOf( a ) );
+			objects.Add( PlayerSync( a ) );
+			return SUCCESS;
+		}
+
+		private int MissionGetLastinfo( Dictionary<string, string> form, Account a, List<object> objects, ulong now )
+		{
+			objects.Add( new object[] { ROC_MISSION_LIST, ( a.CurrentMission != null ) ? new object[] { RocMission( a ) } : new object[0] } );
+			return SUCCESS;
+		}
+
+		/// <summary>Enters the mission of the taken quest: where the player stands.</summary>
+		private int MissionEnter( Dictionary<string, string> form, Account a, List<object> objects, ulong now )
+		{
+			if( !InMission( a, form ) ) {
+				return FAILURE;
+			}
+			AddMissionPlace( a, objects );
+			return SUCCESS;
+		}
+
+		/// <summary>One step: costs the mission's move HP and gives its move EXP; stairs lead to the next floor.</summary>
+		private int MissionStep( Dictionary<string, string> form, Account a, List<object> objects, ulong now )
+		{
+			if( !InMission( a, form ) ) {
+				return FAILURE;
+			}
+			Account.Mission m = a.CurrentMission;
+			object[] tm = MissionRow( m.ScenarioId );
+			int floors = Convert.ToInt32( tm[9] ), steps = Convert.ToInt32( tm[10] ), hp = Convert.ToInt32( tm[1] ), exp = Convert.ToInt32( tm[2] );
+			bool stairs = HexEvent( a, m.Floor, m.Hex ) == HEX_STAIRS;
+			if( a.Hp < hp || ( !stairs && m.Hex + 1 >= steps ) || ( stairs && m.Floor + 1 >= floors ) ) {
+				return FAILURE;
+			}
+			int oldHp = a.Hp, oldExp = a.Exp, oldLevel = a.Level;
+			a.Hp -= hp;
+			GainExp( a, exp );
+			if( stairs ) {
+				m.Floor++;
+				m.Hex = 0;
+			} else {
+				m.Hex++;
+			}
+			objects.Add( new object[] { ROC_MISSION_STEP, oldHp, a.Hp, a.HpDate, a.MaxHp, a.MaxHp, oldExp, a.Exp, oldLevel, a.Level,
+				a.MaxCard, a.MaxCard, a.MaxFriend, a.MaxFriend, new object[0], new object[0], new object[0], new object[0], new object[0],
+				new object[0], new object[0], exp, 0 } );
+			objects.Add( PlayerSync( a ) );
+			return SUCCESS;
+		}
+
+		/// <summary>
+		/// Settles the hex: with is_room the player enters its room (once); a clear room (event type CLEAR whose event is
+		/// one of the mission's clear events) clears the quest.
+		/// </summary>
+		private int MissionProcess( Dictionary<string, string> form, Account a, List<object> objects, ulong now )
+		{
+			if( !InMission( a, form ) ) {
+				return FAILURE;
+			}
+			Account.Mission m = a.CurrentMission;
+			if( IntField( form, "is_room" ) != 0 ) {
+				object[] room = RoomRow( m.ScenarioId, m.Floor, m.Hex );
+				int key = m.Floor * 1000 + ( ( room != null ) ? Convert.ToInt32( room[2] ) : 0 );
+				if( room == null || m.RoomsDone.Contains( key ) ) {
+					return FAILURE;
+				}
+				m.RoomsDone.Add( key );
+				object[] tm = MissionRow( m.ScenarioId );
+				for( int col = 11; col <= 25 && Convert.ToInt32( room[5] ) == ROOM_EVENT_CLEAR; col += 2 ) {	// clear_event_id_0..7
+					if( Convert.ToInt32( room[6] ) != 0 && Convert.ToInt32( tm[col] ) == Convert.ToInt32( room[6] ) ) {
+						a.Quests[m.QuestId].State = QUEST_CLEAR;
+						objects.Add( RocQuestListOf( a ) );
+						break;
+					}
+				}
+			}
+			AddMissionPlace( a, objects );
+			return SUCCESS;
+		}
+
+		/// <summary>Uses medicine: each restores its Tm_item value of HP, up to the maximum.</summary>
+		private int ItemUse( Dictionary<string, string> form, Account a, List<object> objects, ulong now )
+		{
+			Account.Item item = a.Items.Find( i => i.Index == IntField( form, "item_index" ) );
+			int count = IntField( form, "use_num" );
+			object[] tm = ( item != null ) ? Array.Find( m_data.Rows( "Tm_item" ), r => Convert.ToInt32( ( (object[])r )[0] ) == item.TemplateId ) as object[] : null;
+			if( tm == null || Convert.ToInt32( tm[1] ) != ITEM_TYPE_MEDICINE || count <= 0 || item.Count < count || a.Hp >= a.MaxHp ) {
+				return FAILURE;
+			}
+			item.Count -= count;
+			a.Hp = Math.Min( a.MaxHp, a.Hp + Convert.ToInt32( tm[2] ) * count );
+			List<object> items = new List<object>();
+			foreach( Account.Item i in a.Items ) {
+				items.Add( new object[] { ROC_ITEM, i.TemplateId, i.Index, i.Count, 0 } );
+			}
+			objects.Add( new object[] { ROC_ITEM_LIST, items.ToArray() } );
+			objects.Add( PlayerSync( a ) );
+			return SUCCESS;
+		}
+
+		private bool InMission( Account a, Dictionary<string, string> form )
+		{
+			return a.CurrentMission != null && a.CurrentMission.QuestId == IntField( form, "quest_template_id" )
+				&& a.Quests[a.CurrentMission.QuestId].State == QUEST_EXEC;
+		}
+
+		private void AddMissionPlace( Account a, List<object> objects )
+		{
+			Account.Mission m = a.CurrentMission;
+			int steps = Convert.ToInt32( MissionRow( m.ScenarioId )[10] );
+			objects.Add( RocMission( a ) );
+			objects.Add( new object[] { ROC_MISSION_HEXINFO, new object[] { RocMissionHex( a, m.Floor, m.Hex ) },
+				( m.Hex + 1 < steps ) ? new object[] { RocMissionHex( a, m.Floor, m.Hex + 1 ) } : new object[0] } );
+		}
+
+		private object[] RocMission( Account a )
+		{
+			Account.Mission m = a.CurrentMission;
+			return new object[] { ROC_MISSION, m.ScenarioId, m.QuestId, m.Floor, m.Hex, a.Quests[m.QuestId].ClearCount, a.Quests[m.QuestId].State,
+				0, 0, 0, 0, 0, 0, 0, 0 };
+		}
+
+		private object[] RocMissionHex( Account a, int floor, int hex )
+		{
+			object[] room = RoomRow( a.CurrentMission.ScenarioId, floor, hex );
+			object[] rooms = new object[0];
+			if( room != null ) {
+				int index = Convert.ToInt32( room[2] );
+				int count = a.CurrentMission.RoomsDone.Contains( floor * 1000 + index ) ? 1 : 0;
+				rooms = new object[] { new object[] { ROC_MISSION_ROOM, index, count, count, new object[0], new object[0] } };
+			}
+			return new object[] { ROC_MISSION_HEX, hex, HexEvent( a, floor, hex ), 0, 0, rooms };
+		}
+
+		private int HexEvent( Account a, int floor, int hex )
+		{
+			object[] tm = MissionRow( a.CurrentMission.ScenarioId );
+			if( RoomRow( a.CurrentMission.ScenarioId, floor, hex ) != null ) {
+				return HEX_ROOM;
+			}
+			return ( hex + 1 == Convert.ToInt32( tm[10] ) && floor + 1 < Convert.ToInt32( tm[9] ) ) ? HEX_STAIRS : HEX_NONE;
+		}
+
+		private object[] MissionRow( int scenario )
+		{
+			return Array.Find( m_data.Rows( "Tm_mission" ), r => Convert.ToInt32( ( (object[])r )[0] ) == scenario ) as object[];
+		}
+
+		/// <summary>The Tm_mission_event_room row on the hex (column 3 its position), null for none.</summary>
+		private object[] RoomRow( int scenario, int floor, int hex )
+		{
+			return Array.Find( m_data.Rows( "Tm_mission_event_room" ), r => Convert.ToInt32( ( (object[])r )[0] ) == scenario
+				&& Convert.ToInt32( ( (object[])r )[1] ) == floor && Convert.ToInt32( ( (object[])r )[3] ) == hex ) as object[];
+		}
+
+		/// <summary>EXP raises the level while Tm_player_levelup's total EXP (column 2) of the next level is reached.</summary>
+		private void GainExp( Account a, int exp )
+		{
+			a.Exp += exp;
+			foreach( object[] row in m_data.Rows( "Tm_player_levelup" ) ) {
+				if( Convert.ToInt32( row[0] ) == a.Level + 1 && a.Exp >= Convert.ToInt32( row[2] ) ) {
+					a.Level++;
+				}
+			}
+		}
+
+		private void AddItem( Account a, int templateId, int count )
+		{
+			Account.Item item = a.Items.Find( i => i.TemplateId == templateId );
+			if( item == null ) {
+				item = new Account.Item { Index = a.NextIndex++, TemplateId = templateId };
+				a.Items.Add( item );
+			}
+			item.Count += count;
+		}
+	}
+}

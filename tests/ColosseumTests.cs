@@ -1,0 +1,146 @@
+using UnityEngine;
+using Xunit;
+using ZALDENEX;
+using ZALDENEXServer;
+
+namespace ZALDENEXTests
+{
+	// The colosseum: leagues, entry checks, rivals, the card battle, ranking, tickets and the medal exchange.
+	public class ColosseumTests : GameTestBase
+	{
+		Account Me { get { return Server.State.FindAccount( ZALDENEXApp.SharedInstance.LocalData.Login.AccountID ); } }
+
+		// A player past the tutorial, logged in again so the client knows it.
+		bool Veteran( int tickets = 5 )
+		{
+			if( !NewPlayer() ) return false;
+			Me.TutorialCount = 12;
+			Me.ColosseumTicket = tickets;
+			bool done = false;
+			AccessMng.RequestSynchroPlayerData( ok => done = ok );
+			return Until( () => done ) && TutorialMng.Inst.IsEnd;
+		}
+
+		bool ToColosseum()
+		{
+			// The footer takes taps once its opening animation has ended.
+			for( int i = 0; i < 100 && AppMng.Inst.NowScene != Define.EScene.eColosseum; i++ ) {
+				if( GameObject.Find( "Button_colosseum" ) != null ) Tap( "Button_colosseum" );
+				Frames( 10 );
+			}
+			return Until( () => GameObject.Find( "League0000/Button_Nyujo" ) != null );
+		}
+
+		[Fact]
+		public void JoinFightAndSeeTheResult()
+		{
+			Assert.True( Veteran() );
+			Assert.True( ToColosseum() );
+			Tap( "League0000/Button_Nyujo" );
+			Assert.True( Until( () => GameObject.Find( "Button_Yes" ) != null ) );
+			Tap( "Button_Yes" );
+			Assert.True( Until( () => GameObject.Find( "r_00000/Button_Battle" ) != null ) );
+			Assert.Equal( 4, Me.ColosseumTicket );
+			Tap( "r_00000/Button_Battle" );
+			Assert.True( Until( () => GameObject.Find( "Button_Next" ) != null ) );
+			Assert.Equal( "CARDBATTLE_RESULT_WIN", GameObject.Find( "Label_Result" ).GetComponent<UILabel>().text );
+			Assert.True( GameMng.Inst.CurrentCardBattleWin );
+			Assert.Equal( 10, Me.FindLeague( 1, 0 ).Point );
+			Assert.Equal( 1, Me.Medal );
+			Tap( "Button_Next" );
+			Assert.True( Until( () => GameObject.Find( "r_00000/Tex_Result" ) != null ) );
+			Assert.Equal( "text_WIN", GameObject.Find( "r_00000/Tex_Result" ).GetComponent<UISprite>().spriteName );
+		}
+
+		// Joins league 0 from the league list and waits for its rivals.
+		void Join()
+		{
+			Assert.True( Veteran() );
+			Assert.True( ToColosseum() );
+			Tap( "League0000/Button_Nyujo" );
+			Assert.True( Until( () => GameObject.Find( "Button_Yes" ) != null ) );
+			Tap( "Button_Yes" );
+			Assert.True( Until( () => GameObject.Find( "r_00001/Button_Battle" ) != null ) );
+		}
+
+		[Fact]
+		public void TheStrongRivalWinsAndTheBattleIsUsedUp()
+		{
+			Join();
+			Tap( "r_00001/Button_Battle" );
+			Assert.True( Until( () => GameObject.Find( "Button_Next" ) != null ) );
+			Assert.Equal( "CARDBATTLE_RESULT_LOSE", GameObject.Find( "Label_Result" ).GetComponent<UILabel>().text );
+			Assert.False( GameMng.Inst.CurrentCardBattleWin );
+			Account.League league = Me.FindLeague( 1, 0 );
+			Assert.Equal( 1, league.Lose );
+			Assert.Equal( 0, league.Point );
+			Assert.Equal( 1, league.Least );
+			Tap( "Button_Next" );
+			Assert.True( Until( () => GameObject.Find( "r_00001/Tex_Result" ) != null ) );
+			Assert.Equal( "text_LOSE", GameObject.Find( "r_00001/Tex_Result" ).GetComponent<UISprite>().spriteName );
+			Assert.False( GameObject.Find( "r_00001/Button_Battle" ).GetComponent<Collider>().enabled );
+		}
+
+		[Fact]
+		public void ADeckTooSmallForTheLeagueIsTurnedAwayWithoutTakingATicket()
+		{
+			Assert.True( Veteran() );
+			Assert.True( ToColosseum() );
+			Tap( "League0001/Button_Nyujo" );
+			Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)" ) != null ) );
+			Assert.Equal( 5, Me.ColosseumTicket );
+			Assert.Null( Me.FindLeague( 1, 1 ) );
+		}
+
+		[Fact]
+		public void WithoutATicketTheEntryOffersTheTicketShop()
+		{
+			Assert.True( Veteran( 0 ) );
+			Assert.True( ToColosseum() );
+			Assert.Equal( 0, GameMng.Inst.PlayerInfo.Value.ColosseumTicket );
+			Tap( "League0000/Button_Nyujo" );
+			Assert.True( Until( () => GameObject.Find( "Dialog_SystemYesNo(Clone)" ) != null ) );
+			Assert.Null( Me.FindLeague( 1, 0 ) );
+		}
+
+		[Fact]
+		public void TheRankingListsTheLeaguesPlayers()
+		{
+			Account other = Server.State.AddAccount( "rival" );
+			other.Name = "Ace";
+			Server.State.AddPlayer( other );
+			other.Leagues[1000] = new Account.League { Point = 50 };
+			Join();
+			Tap( "Button_Ranking" );
+			Assert.True( Until( () => GameObject.Find( "UIColRankingWnd(Clone)/Grid/row_001" ) != null ) );
+			Assert.Equal( "Ace", GameObject.Find( "UIColRankingWnd(Clone)/Grid/row_000/Label_Name" ).GetComponent<UILabel>().text );
+			Assert.Equal( Me.Name, GameObject.Find( "UIColRankingWnd(Clone)/Grid/row_001/Label_Name" ).GetComponent<UILabel>().text );
+		}
+
+		[Fact]
+		public void MedalsAreExchangedForItemsUntilTheyRunOut()
+		{
+			Assert.True( Veteran() );
+			Me.Medal = 1;
+			int items = Me.Items.Find( i => i.TemplateId == 1 ).Count;
+			Assert.True( ToColosseum() );
+			Tap( "Button_Rule" );
+			Assert.True( Until( () => GameObject.Find( "Item_1/Button_Exchange" ) != null ) );
+			Assert.Equal( "1", GameObject.Find( "Label_Medal" ).GetComponent<UILabel>().text );
+			Tap( "Item_1/Button_Exchange" );
+			Assert.True( Until( () => GameObject.Find( "Button_Yes" ) != null ) );
+			Tap( "Button_Yes" );
+			Assert.True( Until( () => GameObject.Find( "Label_Medal" ).GetComponent<UILabel>().text == "0" ) );
+			Assert.Equal( 0, Me.Medal );
+			Assert.Equal( items + 1, Me.Items.Find( i => i.TemplateId == 1 ).Count );
+			Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)" ) != null ) );
+			Tap( "Button_Ok" );
+			Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)" ) == null ) );
+			// Out of medals: refused before asking the server.
+			Tap( "Item_1/Button_Exchange" );
+			Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)" ) != null ) );
+			Assert.Null( GameObject.Find( "Dialog_SystemYesNo(Clone)" ) );
+			Assert.Equal( items + 1, Me.Items.Find( i => i.TemplateId == 1 ).Count );
+		}
+	}
+}

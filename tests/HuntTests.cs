@@ -1,0 +1,80 @@
+using UnityEngine;
+using Xunit;
+using ZALDENEX;
+using ZALDENEX.Net;
+using ZALDENEXServer;
+
+namespace ZALDENEXTests
+{
+	// The hunt: HUNT_START from the hunt entry, the hunt scene, HUNT_END with the cards won, and its resend after a reboot.
+	public class HuntTests : GameTestBase
+	{
+
+		Account Me { get { return Server.State.FindAccount( ZALDENEXApp.SharedInstance.LocalData.Login.AccountID ); } }
+
+		// A player past the tutorial (its hunt is the real one), logged in again so the client knows it.
+		bool Veteran()
+		{
+			if( !NewPlayer() ) return false;
+			Me.TutorialCount = 12;
+			bool done = false;
+			AccessMng.RequestSynchroPlayerData( ok => done = ok );
+			return Until( () => done ) && TutorialMng.Inst.IsEnd;
+		}
+
+		// The Home footer's Hunt button: HUNT_START, then the hunt scene (or the server's error dialog).
+		bool TapHunt()
+		{
+			if( !Until( () => GameObject.Find( "Button_hunt" ) != null ) ) return false;
+			Frames( 60 );
+			Tap( "Button_hunt" );
+			return Until( () => SceneHunt.SharedInstance != null || GameObject.Find( "Dialog_SystemOk(Clone)" ) != null )
+				&& SceneHunt.SharedInstance != null;
+		}
+
+		[Fact]
+		public void HuntStartUsesATicketAndDealsTheStagesZombies()
+		{
+			Assert.True( Veteran() );
+			Assert.Single( GameMng.Inst.HuntInfo.GetValidFieldInfo() );
+			int tickets = Me.NormalTicket;
+			Assert.True( TapHunt() );
+			Assert.Equal( tickets - 1, Me.NormalTicket );
+			Assert.Equal( tickets - 1, GameMng.Inst.PlayerInfo.Value.HuntTicket );
+			Assert.Equal( 3, Me.RunningHunt.Cards.Count );
+			Assert.Equal( 1, GameMng.Inst.HuntInfo.Stage );
+		}
+
+		[Fact]
+		public void WithoutATicketTheHuntDoesNotStart()
+		{
+			Assert.True( Veteran() );
+			Me.NormalTicket = 0;
+			Assert.False( TapHunt() );
+			Tap( "Button_Ok" );
+			Frames( 30 );
+			Assert.Null( Me.RunningHunt );
+			Assert.Null( SceneHunt.SharedInstance );
+			Assert.Equal( Define.EScene.eHome, AppMng.Inst.NowScene );
+		}
+	
+
+		// A HUNT_END the server refused for an app update is kept (HuntControl) and sent again by the next boot.
+		[Fact]
+		public void AKeptHuntEndIsResentAtTheNextBoot()
+		{
+			Assert.True( Veteran() );
+			Assert.True( TapHunt() );
+			System.Collections.ArrayList won = new System.Collections.ArrayList();
+			won.Add( new HuntCardGetInfo( GameMng.Inst.HuntInfo.GetHuntCardInfo(), HuntDefine.EResType.eNormal, 1 ) );
+			int cards = Me.Cards.Count;
+			HuntControl.Create( true, 1, won, new SendHuntInfo( new System.Collections.Generic.List<int>(), new System.Collections.Generic.List<int>(),
+				new System.Collections.Generic.List<int>(), new System.Collections.Generic.List<int>(), 0, 0 ), new int[0], 30, new int[0] );
+			ZALDENEXApp.SharedInstance.Reboot();
+			Assert.True( Boot() );
+			Assert.Null( Me.RunningHunt );
+			Assert.Equal( cards + 1, Me.Cards.Count );
+			Assert.Null( HuntControl.Inst );
+		}
+	}
+}

@@ -1,0 +1,200 @@
+using UnityEngine;
+using Xunit;
+using ZALDENEX;
+using ZALDENEX.Net;
+using ZALDENEXServer;
+
+namespace ZALDENEXTests
+{
+	// Quests at the bar and the mission (dungeon floors) they lead to, from a new player.
+	public class MissionTests : GameTestBase
+	{
+		static Account Player( GameServer server )
+		{
+			return server.State.FindAccount( ZALDENEXApp.SharedInstance.LocalData.Login.AccountID );
+		}
+
+		static string Label( string name )
+		{
+			GameObject go = GameObject.Find( name );
+			return go != null ? go.GetComponent<UILabel>().text : null;
+		}
+
+		// The hex the client stands on.
+		static MissionFloorArea Client()
+		{
+			return GameMng.Inst.MissionInfo.FloorMng.CurrentFloor;
+		}
+
+		// Taps walk and waits for the next hex and its button.
+		void Walk( string next )
+		{
+			Account.Mission m = Player( Server ).CurrentMission;
+			int at = m.Floor * 100 + m.Hex;
+			Tap( "Button_Walk" );
+			Assert.True( Until( () => m.Floor * 100 + m.Hex != at && Client().HexIndex == m.Hex && GameObject.Find( next ) != null ) );
+		}
+
+		// A new player past the tutorial (the bar opens after it), at Home.
+		void NewVeteran()
+		{
+			Assert.True( NewPlayer() );
+			Player( Server ).TutorialCount = 12;
+			bool done = false;
+			AccessMng.RequestSynchroPlayerData( ok => done = ok );
+			Assert.True( Until( () => done ) );
+			Assert.True( Until( () => GameMng.Inst.ThisScene<SceneHome>() != null && UIFooter.SharedInstance != null && !UIFooter.TryMoveCheck() ) );
+			Frames( 30 );
+		}
+
+		// The bar: the Home footer's Bar button.
+		static void OpenBar()
+		{
+			Tap( "Button_bar" );
+			Assert.True( Until( () => !string.IsNullOrEmpty( Label( "Label_State" ) ) ) );
+		}
+
+		// Takes the quest at the bar and waits in the mission's first hex.
+		void EnterMission()
+		{
+			NewVeteran();
+			OpenBar();
+			Tap( "Button_Start" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eMission && GameObject.Find( "Button_Walk" ) != null ) );
+		}
+
+		[Fact]
+		public void QuestTakenAtTheBarIsWalkedToItsClearingRoomAndRewarded()
+		{
+			NewVeteran();
+			OpenBar();
+			Assert.Equal( "Basement Rescue", Label( "Label_Title" ) );
+			Tap( "Button_Start" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eMission && GameObject.Find( "Button_Walk" ) != null ) );
+			Account me = Player( Server );
+			Assert.Equal( 3, me.Quests[1].State );	// taken
+			// Floor 0: a talk room on the left, then the stairs down.
+			Walk( "Button_DoorL" );
+			Tap( "Button_DoorL" );
+			Assert.True( Until( () => Label( "m_Label" ) == "Doc: The stairs lead down." ) );
+			Tap( "m_EventStage" );
+			Assert.True( Until( () => GameObject.Find( "Button_DoorL" ) == null && GameObject.Find( "Button_Walk" ) != null ) );
+			Assert.Single( me.CurrentMission.RoomsDone );
+			Walk( "Button_Walk" );
+			Walk( "Button_Walk" );
+			Assert.Equal( 1, me.CurrentMission.Floor );
+			// Floor 1: the clearing room on the right cannot be passed by.
+			Walk( "Button_DoorR" );
+			Assert.Null( GameObject.Find( "Button_Walk" ) );
+			Tap( "Button_DoorR" );
+			Assert.True( Until( () => Label( "m_Label" ) == "Doc: You found them. Well done." ) );
+			Tap( "m_EventStage" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eHome ) );
+			Assert.Equal( 4, me.Quests[1].State );	// cleared
+			Assert.Equal( 16, GameMng.Inst.PlayerInfo.HP );
+			// Back at the bar the reward is taken: 500 GP, two medicines, 60 EXP on the 20 walked (level 2 at 50).
+			Assert.True( Until( () => GameMng.Inst.ThisScene<SceneHome>() != null && !UIFooter.TryMoveCheck() ) );
+			Frames( 30 );
+			int gp = me.Gp;
+			OpenBar();
+			Assert.Equal( "QUEST_STATE_CLEAR", Label( "Label_State" ) );
+			Tap( "Button_Bonus" );
+			Assert.True( Until( () => Label( "Label_State" ) == "QUEST_STATE_COMPLETE" ) );
+			Assert.Equal( gp + 500, me.Gp );
+			Assert.Equal( 5, me.Items[0].Count );
+			Assert.Equal( 2, me.Level );
+			Assert.Equal( me.Gp, GameMng.Inst.PlayerInfo.Value.GP );
+		}
+
+		[Fact]
+		public void TalkRoomPlaysItsStoryEventUntilTapped()
+		{
+			EnterMission();
+			// Event 9001 came with the event pack at boot.
+			Walk( "Button_DoorL" );
+			Tap( "Button_DoorL" );
+			Assert.True( Until( () => Label( "m_Label" ) == "Doc: The stairs lead down." ) );
+			Frames( 200 );
+			Assert.Null( GameObject.Find( "Button_Walk" ) );
+			Tap( "m_EventStage" );
+			Assert.True( Until( () => GameObject.Find( "Button_Walk" ) != null ) );
+			Assert.Equal( "", Label( "m_Label" ) );
+		}
+
+		[Fact]
+		public void PassingTheTalkRoomByLeavesItUnentered()
+		{
+			EnterMission();
+			Walk( "Button_DoorL" );
+			Walk( "Button_Walk" );
+			Assert.Empty( Player( Server ).CurrentMission.RoomsDone );
+			Assert.Equal( MissionFloorArea.EType.eStairs, Client().Type );
+		}
+
+		[Fact]
+		public void WalkingWithoutHpOpensTheRecoverShopAndMedicineRefillsIt()
+		{
+			EnterMission();
+			Account me = Player( Server );
+			me.Hp = 0;
+			bool done = false;
+			AccessMng.RequestSynchroPlayerData( ok => done = ok );
+			Assert.True( Until( () => done ) );
+			Tap( "Button_Walk" );
+			Assert.True( Until( () => GameObject.Find( "UIRecoverShop(Clone)" ) != null ) );
+			Assert.Equal( 0, me.CurrentMission.Hex );
+			// The shop's use button: one medicine restores its 10 HP.
+			done = false;
+			ZALDENEXNetManager.SharedInstance.NetAPI.Item.RequestMedicineUse( ok => done = ok );
+			Assert.True( Until( () => done ) );
+			Assert.Equal( 10, me.Hp );
+			Assert.Equal( 10, GameMng.Inst.PlayerInfo.HP );
+			Assert.Equal( 2, GameMng.Inst.PlayerInfo.Value.Item.Medicine.Item_Count );
+		}
+
+		[Fact]
+		public void GivingUpEndsTheMissionAndTheQuestCanBeTakenAgain()
+		{
+			NewVeteran();
+			Account me = Player( Server );
+			me.Quests[1] = new Account.Quest { TemplateId = 1, State = 3 };
+			me.CurrentMission = new Account.Mission { QuestId = 1, ScenarioId = 1, Floor = 1 };
+			OpenBar();
+			Assert.Equal( "QUEST_STATE_EXEC", Label( "Label_State" ) );
+			Tap( "Button_GiveUp" );
+			Assert.True( Until( () => Label( "Label_State" ) == "QUEST_STATE_CHECK" ) );
+			Assert.Null( me.CurrentMission );
+			Assert.Null( GameObject.Find( "Button_Bonus" ) );
+			Tap( "Button_Start" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eMission && GameObject.Find( "Button_Walk" ) != null ) );
+			Assert.Equal( 0, me.CurrentMission.Floor );
+		}
+
+		// The server refuses the request: its error dialog, then the failure.
+		static void Refused( ReqApiBase req )
+		{
+			bool? result = null;
+			ZALDENEXNetAPI.Send( req, ok => result = ok );
+			Assert.True( Until( () => GameObject.Find( "Button_Ok" ) != null ) );
+			Tap( "Button_Ok" );
+			Assert.True( Until( () => result != null ) );
+			Assert.False( result.Value );
+		}
+
+		[Fact]
+		public void UnclearedQuestGivesNoRewardAndATakenQuestCannotStartAgain()
+		{
+			EnterMission();
+			Account me = Player( Server );
+			int gp = me.Gp;
+			ReqApiQuestGainBonus bonus = (ReqApiQuestGainBonus)NetCommand.REQ_API_QUEST_GAIN_BONUS.ToRequest();
+			bonus.quest_template_id = 1;
+			Refused( bonus );
+			Assert.Equal( gp, me.Gp );
+			ReqApiQuestStart start = (ReqApiQuestStart)NetCommand.REQ_API_QUEST_START.ToRequest();
+			start.quest_template_id = 1;
+			Refused( start );
+			Assert.Equal( 3, me.Quests[1].State );
+		}
+	}
+}

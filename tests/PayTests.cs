@@ -1,0 +1,106 @@
+using UnityEngine;
+using Xunit;
+using ZALDENEX;
+using ZALDENEX.Net;
+using ZALDENEXServer;
+
+namespace ZALDENEXTests
+{
+	// The coin shop (ScenePay) from a new player: the age check, the product list and purchases on the billing stand-in.
+	public class PayTests : GameTestBase
+	{
+		Account Me { get { return Server.State.FindAccount( ZALDENEXApp.SharedInstance.LocalData.Login.AccountID ); } }
+
+		static string Text( string path )
+		{
+			return GameObject.Find( path ).GetComponent<UILabel>().text;
+		}
+
+		// A new player opens the shop as the code does (COIN_BONUS_EVENT first) and answers the age question.
+		void OpenShop( string ageButton )
+		{
+			Assert.True( NewPlayer() );
+			Frames( 60 );	// the change to the next scene ends
+			ScenePay.GoToScenePay( null );
+			Assert.True( Until( () => GameObject.Find( ageButton ) != null ) );
+			Tap( ageButton );
+			Assert.True( Until( () => GameObject.Find( "Grid/002" ) != null ) );
+		}
+
+		[Fact]
+		public void ShopListsTheOfferedProductsAndACancelledPurchaseGrantsNothing()
+		{
+			OpenShop( "Button_20More" );
+			Assert.Equal( 1, Me.BirthType );
+			// Sorted by view_priority; the row with draw_flag 0 is not offered.
+			Assert.Equal( "26", Text( "Grid/000/Label_Coin" ) );
+			Assert.Equal( "￥600", Text( "Grid/001/Label_Price" ) );
+			Assert.Null( GameObject.Find( "Grid/003" ) );
+			Assert.Equal( "50", Text( "MoneyNum/Label_coin" ) );
+
+			Tap( "Grid/000" );
+			Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)" ) != null ) );
+			Assert.Equal( "IAB_PURCHASE_CANCEL", Text( "Dialog_SystemOk(Clone)/Root/scale/Label" ) );
+			Assert.Equal( 50, Me.Coin );
+			Assert.Empty( Me.Receipts );
+			Assert.Equal( 50, GameMng.Inst.PlayerInfo.Value.Coin );
+		}
+
+		[Fact]
+		public void PaidPurchaseIsCreditedWithTheEventBonusAndCountsForTheUnderTwentyTotal()
+		{
+			OpenShop( "Button_16_19" );
+			Assert.Equal( 0, Me.BirthType );
+			Assert.Equal( "￥30,000", Text( "MoneyBalance/Label_ManeyBalance" ) );
+
+			IABPlugin.TestSetNextPurchasePaid( true );
+			Tap( "Grid/001" );	// 5 coins for 600 yen, 2 more while the coin bonus event lasts
+			Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)/Root/scale/Button_Ok" ) != null ) );
+			Assert.Equal( "IAP_SUCCESS", Text( "Dialog_SystemOk(Clone)/Root/scale/Label" ) );
+			Tap( "Button_Ok" );
+			Frames( 2 );
+			Assert.Equal( 57, Me.Coin );
+			Assert.Single( Me.Receipts );
+			Assert.Equal( "57", Text( "MoneyNum/Label_coin" ) );
+			Assert.Equal( "￥600", Text( "MoneyBalance/Label_Maney" ) );
+			// The event's one bonus is used: the shop no longer shows it.
+			Assert.False( GameMng.Inst.PlayerInfo.CoinBonusEvent.isBonusEventCoinActive );
+			Assert.Null( GameObject.Find( "CoinBonus/Label_Bonus" ) );
+
+			// The next purchase is cancelled again: the paid state was for one purchase only.
+			Tap( "Grid/001" );
+			Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)/Root/scale/Label" ) != null && Text( "Dialog_SystemOk(Clone)/Root/scale/Label" ) == "IAB_PURCHASE_CANCEL" ) );
+			Assert.Equal( 57, Me.Coin );
+		}
+
+		[Fact]
+		public void AReceiptIsCreditedOnceAndOneWithoutSignatureNotAtAll()
+		{
+			Assert.True( NewPlayer() );
+			Frames( 60 );
+			string receipt = "{\"orderId\":\"GPA.1\",\"productId\":\"coin_0120\",\"purchaseTime\":0,\"purchaseState\":0}";
+			Assert.Equal( ServerResultCode.SUCCESS, Purchase( receipt, "c2lnbg==" ) );
+			Assert.Equal( ServerResultCode.ERR_PURCHASE_EXISTS, Purchase( receipt, "c2lnbg==" ) );
+			Assert.NotEqual( ServerResultCode.SUCCESS, Purchase( receipt.Replace( "GPA.1", "GPA.2" ), "" ) );
+			Assert.Equal( 50 + 1 + 1, Me.Coin );	// the product's coin and the event's bonus, once
+			Assert.Equal( 52, GameMng.Inst.PlayerInfo.Value.Coin );
+		}
+
+		ServerResultCode Purchase( string receipt, string signature )
+		{
+			ReqApiCoinPurchaseGoogleplay req = (ReqApiCoinPurchaseGoogleplay)NetCommand.REQ_API_COIN_PURCHASE_GOOGLEPLAY.ToRequest();
+			req.item_template_id = 901;
+			req.quantity = 1;
+			req.receipt = WWW.EscapeURL( receipt );
+			req.signature = WWW.EscapeURL( signature );
+			ServerResultCode code = ServerResultCode.NETWORK_ERROR;
+			bool done = false;
+			req.ConnectToServer( res => { code = res.ResultCode; done = true; } );
+			// A refusal is shown in an error dialog first.
+			Assert.True( Until( () => done || GameObject.Find( "Button_Ok" ) != null ) );
+			if( !done ) Tap( "Button_Ok" );
+			Assert.True( Until( () => done ) );
+			return code;
+		}
+	}
+}

@@ -1,0 +1,243 @@
+using System;
+using UnityEngine;
+using Xunit;
+using ZALDENEX;
+using ZALDENEXServer;
+
+namespace ZALDENEXTests
+{
+	// Player icon select, and the Access hub (Azito): friends, cheers, mail and presents, with a second player in the server.
+	public class SocialTests : GameTestBase
+	{
+		const int ICON_OPEN = 0x0F000001, ICON_LOCKED = 0x0F000002;
+
+		Account Me { get { return Server.State.FindAccount( ZALDENEXApp.SharedInstance.LocalData.Login.AccountID ); } }
+
+		static string Text( string path ) { return GameObject.Find( path ).GetComponent<UILabel>().text; }
+
+		static bool Settled() { return Until( () => GameMng.Inst.Scene != null && !MCUIManager.SharedInstance.LockInput ); }
+
+		Account Other( string name )
+		{
+			Account o = Server.State.AddAccount( "other-" + name );
+			o.Name = name;
+			o.Level = 1;
+			o.MaxFriend = 20;
+			Server.State.AddPlayer( o );
+			return o;
+		}
+
+		bool Veteran()
+		{
+			if( !NewPlayer() ) return false;
+			Me.TutorialCount = 12;
+			bool done = false;
+			AccessMng.RequestSynchroPlayerData( ok => done = ok );
+			bool home = Until( () => done && GameMng.Inst.ThisScene<SceneHome>() != null && UIFooter.SharedInstance != null && !UIFooter.TryMoveCheck() );
+			Frames( 30 );
+			return home;
+		}
+
+		// The colosseum's Chara button: the avatar list, then the select screen.
+		void ToCharSelect()
+		{
+			Tap( "Button_colosseum" );
+			Assert.True( Until( () => GameObject.Find( "Button_Chara" ) != null ) && Settled() );
+			Tap( "Button_Chara" );
+			Assert.True( Until( () => GameMng.Inst.ThisScene<CharSelect>() != null ) && Settled() );
+		}
+
+		void ToAzito()
+		{
+			Tap( "Button_access" );
+			Assert.True( Until( () => GameMng.Inst.ThisScene<SceneAzito>() != null ) && Settled() );
+			Assert.True( Until( () => Text( "UI/Label_Present" ).Length > 0 ) );
+		}
+
+		void TapAndWait( string button, Func<bool> cond )
+		{
+			Tap( button );
+			Assert.True( Until( cond ) );
+			Frames( 5 );
+		}
+
+		// A refusal from the server shows the error dialog; OK closes it and ends the request.
+		static void DismissError()
+		{
+			Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)/Root/scale/Button_Ok" ) != null ) );
+			Frames( 30 );
+			Tap( "Dialog_SystemOk(Clone)/Root/scale/Button_Ok" );
+		}
+
+		[Fact]
+		public void PickedAvatarBecomesTheIconAndBackReturnsToTheColosseum()
+		{
+			Assert.True( Veteran() );
+			ToCharSelect();
+			Assert.Equal( "ICON_NAME_00000000", Text( "CharacterSelect/Label_Name" ) );
+			Tap( "CharPanel02" );
+			Assert.True( Until( () => Me.Icon == ICON_OPEN ) );
+			Assert.Equal( "ICON_NAME_0f000001", Text( "CharacterSelect/Label_Name" ) );
+			Assert.Null( GameObject.Find( "CharPanel02/Text_NEW" ) );
+			Assert.Equal( ICON_OPEN, GameMng.Inst.PlayerInfo.PlayerIcon );
+			Tap( "_ButtonReturn" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eColosseum ) );
+			Assert.Equal( ICON_OPEN, Me.Icon );
+		}
+
+		[Fact]
+		public void LockedAvatarIsASilhouetteAndHiddenOnesAreNotListed()
+		{
+			Assert.True( Veteran() );
+			ToCharSelect();
+			Assert.NotNull( GameObject.Find( "CharPanel05" ) );
+			Assert.Null( GameObject.Find( "CharPanel04" ) );	// startup 99, not won
+			Tap( "CharPanel03" );
+			Assert.True( Until( () => !MCUIManager.SharedInstance.LockInput ) );
+			Assert.Equal( new string( '?', "ICON_NAME_0f000002".Length ), Text( "CharacterSelect/Label_Name" ) );
+			Assert.Equal( Color.black, GameObject.Find( "CharacterSelect/Sprite_Chara" ).GetComponent<UITexture>().color );
+			Assert.Equal( 0, GameMng.Inst.PlayerInfo.PlayerIcon );
+			Tap( "_ButtonReturn" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eColosseum ) );
+			Assert.Equal( 0, Me.Icon );
+		}
+
+		[Fact]
+		public void WearingAnAvatarNotOwnedIsRefused()
+		{
+			Assert.True( NewPlayer() );
+			bool? result = null;
+			ZALDENEXNetManager.SharedInstance.NetAPI.Icon.RequestApiIconSet( ICON_LOCKED, s => result = s );
+			DismissError();
+			Assert.True( Until( () => result != null ) );
+			Assert.False( result.Value );
+			Assert.Equal( 0, Me.Icon );
+		}
+
+		[Fact]
+		public void InTheTutorialTheScreenAdvancesTheTutorialAndReturnsHome()
+		{
+			Assert.True( NewPlayer() && Settled() );
+			int step = Me.TutorialCount;
+			bool listed = false;
+			ZALDENEXNetManager.SharedInstance.NetAPI.Icon.RequestApiIconGetList( s => { listed = s; AppMng.Inst.SetNextScene( Define.EScene.eCharSelect ); } );
+			Assert.True( Until( () => listed && GameMng.Inst.ThisScene<CharSelect>() != null ) );
+			Assert.True( Until( () => Me.TutorialCount == step + 1 ) && Settled() );
+			Tap( "_ButtonReturn" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eHome ) );
+		}
+
+		[Fact]
+		public void AccessShowsARequestToAcceptThenCheersTheNewFriend()
+		{
+			Assert.True( Veteran() );
+			Account rival = Other( "Rival" );
+			ulong now = (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			rival.Friends[Me.PlayerId] = new Account.Friend { State = 1, RegisterDate = now };
+			Me.Friends[rival.PlayerId] = new Account.Friend { State = 2, IsNew = true, RegisterDate = now };
+			ToAzito();
+			Assert.Equal( "Rival", Text( "UI/Label_Request" ) );
+			Assert.Equal( "", Text( "UI/Label_Friend" ) );
+
+			TapAndWait( "Button_Accept", () => Text( "UI/Label_Friend" ) == "Rival" );
+			Assert.Equal( "", Text( "UI/Label_Request" ) );
+			Assert.Equal( 3, rival.FriendOf( Me.PlayerId ).State );
+
+			TapAndWait( "Button_Cheer", () => Text( "UI/Label_Point" ) == "1" );
+			Assert.Equal( 1, rival.CheerPoint );
+			Tap( "Button_Cheer" );	// once a day a friend: nothing left to cheer
+			Frames( 30 );
+			Assert.Equal( 1, Me.CheerPoint );
+		}
+
+		[Fact]
+		public void SearchAPlayerByNameAndSendARequestWithAMessage()
+		{
+			Assert.True( Veteran() );
+			Account zed = Other( "Zed" );
+			ToAzito();
+			GameObject.Find( "UI/Input_Search" ).GetComponent<UIInput>().text = "Ze";
+			TapAndWait( "Button_Search", () => Text( "UI/Label_Found" ) == "Zed" );
+			GameObject.Find( "UI/Input_Message" ).GetComponent<UIInput>().text = "よろしく";
+			TapAndWait( "Button_Apply", () => zed.FriendOf( Me.PlayerId ) != null );
+			Assert.Equal( 2, zed.FriendOf( Me.PlayerId ).State );
+			Assert.Equal( "よろしく", System.Text.Encoding.UTF8.GetString( Convert.FromBase64String( zed.FriendOf( Me.PlayerId ).Message ) ) );
+			Assert.Equal( 1, Me.FriendOf( zed.PlayerId ).State );
+		}
+
+		[Fact]
+		public void CheerPointsBuyAGachaPresentThatIsReceivedWithTheRest()
+		{
+			Assert.True( Veteran() );
+			Me.CheerPoint = 12;
+			ToAzito();
+			int presents = Me.Presents.Count;
+			TapAndWait( "Button_Gacha", () => Text( "UI/Label_Point" ) == "2" );
+			Assert.Equal( presents + 1, Me.Presents.Count );
+			Assert.Equal( ( presents + 1 ).ToString(), Text( "UI/Label_Present" ) );
+			Assert.Equal( 20, Me.Presents[Me.Presents.Count - 1].Type );
+			Tap( "Button_Gacha" );	// 2 points are not enough
+			DismissError();
+			Frames( 60 );
+			Assert.Equal( 2, Me.CheerPoint );
+
+			int gp = Me.Gp, medicine = Me.Items.Find( i => i.TemplateId == 1 ).Count;
+			TapAndWait( "Button_Receive", () => Text( "UI/Label_Present" ) == "0" );
+			Assert.Empty( Me.Presents );
+			Assert.True( Me.Gp == gp + 500 || Me.Items.Find( i => i.TemplateId == 1 ).Count == medicine + 1 );
+			Assert.Equal( Me.Gp, GameMng.Inst.PlayerInfo.Value.GP );
+		}
+
+		[Fact]
+		public void UnreadMailIsReadAndAnswered()
+		{
+			Assert.True( Veteran() );
+			Account rival = Other( "Rival" );
+			Me.Mails.Add( new Account.Mail { PlayerId = rival.PlayerId, RegisterDate = (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+				Title = Convert.ToBase64String( System.Text.Encoding.UTF8.GetBytes( "Hi" ) ), Text = Convert.ToBase64String( System.Text.Encoding.UTF8.GetBytes( "Trade?" ) ) } );
+			ToAzito();
+			Assert.Equal( "1", Text( "UI/Label_Mail" ) );
+			TapAndWait( "Button_Reply", () => !MCUIManager.SharedInstance.LockInput );	// no text: nothing sent
+			Assert.Empty( rival.Mails );
+			GameObject.Find( "UI/Input_Message" ).GetComponent<UIInput>().text = "Sure";
+			TapAndWait( "Button_Reply", () => Text( "UI/Label_Mail" ) == "0" );
+			Assert.False( Me.Mails[0].IsNew );
+			Assert.Single( rival.Mails );
+			Assert.Equal( Me.PlayerId, rival.Mails[0].PlayerId );
+			Assert.Equal( Me.Mails[0].Title, rival.Mails[0].Title );
+		}
+
+		[Fact]
+		public void PresentToAFriendTakesOnlyFreeTradableCards()
+		{
+			Assert.True( NewPlayer() );
+			Account rival = Other( "Rival" );
+			Me.Friends[rival.PlayerId] = new Account.Friend { State = 3 };
+			rival.Friends[Me.PlayerId] = new Account.Friend { State = 3 };
+			Account.Card inDeck = Me.Cards.Find( c => Me.DeckPosition( 0, c.Index ) >= 0 );
+			Me.Cards.Add( new Account.Card { Index = Me.NextIndex++, TemplateId = 203, Level = 1, LevelMax = 30, Abilities = new int[3] } );	// disable_trade
+			Me.Cards.Add( new Account.Card { Index = Me.NextIndex++, TemplateId = 201, Level = 1, LevelMax = 30, Abilities = new int[3] } );
+			bool synced = false;
+			AccessMng.RequestSynchroAfterPresent( s => synced = s );
+			Assert.True( Until( () => synced ) );
+
+			Assert.False( Send( rival, inDeck.Index ) );
+			Assert.False( Send( rival, Me.Cards[Me.Cards.Count - 2].Index ) );
+			int free = Me.Cards[Me.Cards.Count - 1].Index;
+			Assert.True( Send( rival, free ) );
+			Assert.Null( Me.Cards.Find( c => c.Index == free ) );
+			Assert.Null( GameMng.Inst.PlayerInfo.Card.GetCardByID( free ) );
+			Assert.Equal( 201, rival.PresentExtras[rival.Presents[0].Index].Entries[0][1] );
+		}
+
+		bool Send( Account to, int cardIndex )
+		{
+			bool? result = null;
+			AttachmentEncoder encode = new AttachmentEncoder( new AttachmentInfo[] { new AttachmentInfo( GameMng.Inst.PlayerInfo.Card.GetCardByID( cardIndex ) ) } );
+			GameMng.Inst.PlayerInfo.Present.RequesetSendPresent( to.PlayerId, "gift", encode, s => result = s );
+			if( !Until( () => result != null, 60 ) ) DismissError();
+			Assert.True( Until( () => result != null ) );
+			return result.Value;
+		}
+	}
+}
