@@ -23,6 +23,7 @@ namespace ZALDENEXHost
 			Engine.RegisterLevel( "Pay", typeof( ScenePay ) );
 			Engine.RegisterLevel( "ZombieMergeEmpower", typeof( SceneZombieMergeEmpower ) );
 			Engine.RegisterLevel( "Zukan", typeof( App.SceneZukan ) );
+			Engine.RegisterLevel( "HuntResult", typeof( SceneHuntResult ) );
 			Engine.RegisterLevel( "Azito", typeof( SceneAzito ) );
 			Engine.RegisterLevel( "Home", typeof( SceneHome ) );
 			Engine.RegisterLevel( "CardBattle", typeof( SceneCardBattle ) );

@@ -26,6 +26,8 @@ public class HEnemyEmitter : MonoBehaviour
 	public bool IsInitEnd { get; private set; }
 	public bool IsStop { get; private set; }
 	public GameObject MainCamera { get; private set; }
+	/// <summary>カードを全部出し切り、最後の敵も倒した</summary>
+	public bool IsAllDead { get { return m_IsCardEnd && m_EnemyList.Count == 0; } }
 
 	/// <summary>残りの敵の数</summary>
 	public int RestCount

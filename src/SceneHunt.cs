@@ -728,9 +728,9 @@ public class SceneHunt : SceneBase
                 // dismissed.
                 if ( !TutorialMng.Inst.IsEnd ){
                     m_UIMng.Tutorial.SetEndGameStart();
-                    StartTutorial();
                     m_Step = EStep.eWait;
                     m_SubStep = 0;
+                    StartTutorial();	// may end at once (no popup pages) and resume the game
                 } else {
                     m_UIMng.BulletMng.Button.SetShootBullet( true, true );
                     m_Step = EStep.eGame;

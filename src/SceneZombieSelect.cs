@@ -53,13 +53,22 @@ public class SceneZombieSelect : SceneBase
 		}
 	}
 
-	// 装備一覧(表示・合成・破棄)
+	// 装備一覧(表示・合成・破棄): 装備の情報を取り直してから開く
 	private void OpenGearList()
+	{
+		m_UIMng.DisableBtn();
+		GameMng.Inst.PlayerInfo.Equip.ReqEquipGetList( ( bool success ) =>
+		{
+			if( success )	ShowGearList();
+			else			m_UIMng.EnableBtn();
+		} );
+	}
+
+	private void ShowGearList()
 	{
 		GameObject go = Object.Instantiate( MCSceneAssets.Load( "Equip/UIEquipList" ) ) as GameObject;
 		m_GearList = go.GetComponentInChildren<UIEquipListController>();
 		m_GearList.Init();
-		m_UIMng.DisableBtn();
 		UIInfobar.SharedInstance.SetInformation( "RECENT_FIX_MESSAGE_042", true );
 	}
 

@@ -56,6 +56,12 @@ public class UICardAnim : MonoBehaviour
 		return m_IsTouchUp;
 	}
 
+	/// <summary>カードへのタップ (UICamera) も画面タッチと同じく閉じる</summary>
+	private void OnClick()
+	{
+		if( m_Step == EStep.eEnd ) m_IsTouchUp = true;
+	}
+
 	private void Update()
 	{
 		m_Time += AppMng.DeltaTime;

@@ -36,10 +36,11 @@ public class UITimer : MonoBehaviour
 		UpdateLabel();
 	}
 
-	/// <summary>時間切れ。カード獲得演出中は終わらせない</summary>
+	/// <summary>時間切れか、最後の敵を倒した。カード獲得演出中は終わらせない</summary>
 	public bool IsEnd( bool isCardGet )
 	{
-		return !isCardGet && m_RestTime <= 0f;
+		HEnemyEmitter emitter = ( SceneHunt.SharedInstance != null ) ? SceneHunt.SharedInstance.EnemyEmitter : null;
+		return !isCardGet && ( m_RestTime <= 0f || ( emitter != null && emitter.IsAllDead ) );
 	}
 
 	/// <summary>ハントしていた時間(秒)</summary>

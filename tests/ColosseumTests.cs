@@ -104,6 +104,29 @@ namespace ZALDENEXTests
 		}
 
 		[Fact]
+		public void ATicketBoughtWithCoinsInTheShopTheEntryOffers()
+		{
+			Assert.True( Veteran( 0 ) );
+			Me.Coin = 25;
+			bool done = false;
+			AccessMng.RequestSynchroPlayerData( ok => done = ok );
+			Assert.True( Until( () => done ) && ToColosseum() );
+			Tap( "League0000/Button_Nyujo" );
+			Tap( "Button_Buy" );
+			// A ticket row has no item slots, so it sorts as invalid (view priority int.MaxValue) and is named after that.
+			Assert.True( Until( () => GameObject.Find( "UIColShop(Clone)/Panel/List/1_ShopItem_2147483647/Button_Buy" ) != null ) );
+			Assert.Equal( "25", GameObject.Find( "UIColShop(Clone)/Panel/Label_Coin" ).GetComponent<UILabel>().text );
+			Tap( "1_ShopItem_2147483647/Button_Buy" );
+			Tap( "Button_Yes" );
+			Tap( "Button_Ok" );
+			Assert.True( Until( () => GameObject.Find( "UIColShop(Clone)/Panel/Label_Coin" ).GetComponent<UILabel>().text == "15" ) );
+			Assert.Equal( 1, Me.ColosseumTicket );
+			Assert.Equal( 15, Me.Coin );
+			Assert.Equal( 1, GameMng.Inst.PlayerInfo.Value.ColosseumTicket );
+			Assert.Equal( "9", GameObject.Find( "UIColShop(Clone)/Panel/Label_Limit" ).GetComponent<UILabel>().text );
+		}
+
+		[Fact]
 		public void TheRankingListsTheLeaguesPlayers()
 		{
 			Account other = Server.State.AddAccount( "rival" );

@@ -32,6 +32,36 @@ namespace ZALDENEXTests
 				&& SceneHunt.SharedInstance != null;
 		}
 
+		// The stage: a tap on the panel starts it, each zombie is tapped (shot) and each card won tapped away, until the last one falls.
+		bool ShootAll()
+		{
+			if( !Until( () => SceneHunt.SharedInstance.IsGameStart && GameObject.Find( "PanelTouch" ) != null ) ) return false;
+			Frames( 30 );
+			Tap( "PanelTouch" );
+			while( Until( () => AppMng.Inst.NowScene != Define.EScene.eHunt || ( GameObject.Find( "Body" ) != null && SceneHunt.SharedInstance.UIManager.BulletMng.Button.IsShoot ) )
+				&& AppMng.Inst.NowScene == Define.EScene.eHunt ) {
+				Frames( 40 );
+				Tap( "Body" );
+				if( Until( () => SceneHunt.SharedInstance.IsCardGet && GameObject.Find( "CardParent" ).GetComponent<UICardAnim>().IsEnd(), 300 ) ) Tap( "CardParent" );
+			}
+			return Until( () => AppMng.Inst.NowScene == Define.EScene.eHuntResult );
+		}
+
+		[Fact]
+		public void ANewPlayersHuntWinsTheZombiesCards()
+		{
+			Assert.True( NewPlayer() );
+			int cards = Me.Cards.Count;
+			Assert.True( TapHunt() );
+			Assert.True( ShootAll() );
+			Assert.Equal( cards + 3, Me.Cards.Count );
+			Assert.True( Until( () => GameObject.Find( "Label_CardNum" ) != null ) );
+			Assert.Equal( "3", GameObject.Find( "Label_CardNum" ).GetComponent<UILabel>().text );
+			Frames( 60 );
+			Tap( "Button_OK" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eHome && GameObject.Find( "Button_hunt" ) != null ) );
+		}
+
 		[Fact]
 		public void HuntStartUsesATicketAndDealsTheStagesZombies()
 		{

@@ -143,13 +143,37 @@ namespace ZALDENEXTests
 			Tap( "Button_Walk" );
 			Assert.True( Until( () => GameObject.Find( "UIRecoverShop(Clone)" ) != null ) );
 			Assert.Equal( 0, me.CurrentMission.Hex );
-			// The shop's use button: one medicine restores its 10 HP.
-			done = false;
-			ZALDENEXNetManager.SharedInstance.NetAPI.Item.RequestMedicineUse( ok => done = ok );
-			Assert.True( Until( () => done ) );
+			// The shop's use button: one medicine restores its 10 HP, then the shop closes.
+			Tap( "Button_Use" );
+			Tap( "Button_Yes" );
+			Tap( "Button_Ok" );
+			Assert.True( Until( () => GameObject.Find( "UIRecoverShop(Clone)" ) == null ) );
 			Assert.Equal( 10, me.Hp );
 			Assert.Equal( 10, GameMng.Inst.PlayerInfo.HP );
 			Assert.Equal( 2, GameMng.Inst.PlayerInfo.Value.Item.Medicine.Item_Count );
+		}
+
+		[Fact]
+		public void MedicineBoughtWithCoinsInTheRecoverShopIsUsedAtOnceWhenHpIsShort()
+		{
+			EnterMission();
+			Account me = Player( Server );
+			me.Hp = 0;
+			me.Coin = 5;
+			bool done = false;
+			AccessMng.RequestSynchroPlayerData( ok => done = ok );
+			Assert.True( Until( () => done ) );
+			Tap( "Button_Walk" );
+			Tap( "1_ShopItem_01/Button_Buy" );
+			Tap( "Button_Yes" );
+			Tap( "Button_Ok" );	// bought: the shop goes on to the use prompt
+			Assert.True( Until( () => me.Coin == 0 && GameObject.Find( "Dialog_SystemYesNo(Clone)" ) != null ) );
+			Tap( "Button_Yes" );
+			Tap( "Button_Ok" );
+			Assert.True( Until( () => GameObject.Find( "UIRecoverShop(Clone)" ) == null ) );
+			Assert.Equal( 10, me.Hp );
+			Assert.Equal( 3, me.Items.Find( i => i.TemplateId == 1 ).Count );
+			Assert.Equal( 0, GameMng.Inst.PlayerInfo.Value.Coin );
 		}
 
 		[Fact]

@@ -47,6 +47,21 @@ namespace ZALDENEXTests
 		}
 
 		[Fact]
+		public void TheCoinBreakdownOpensOnceAndCloses()
+		{
+			OpenShop( "Button_20More" );
+			Tap( "PSP2_Coin_BreakDown" );
+			Assert.True( Until( () => GameObject.Find( "coinInfoPopupPrefab(Clone)" ) != null ) );
+			Assert.Equal( "50", Text( "coinInfoPopupPrefab(Clone)/m_LabelCoin" ) );
+			Assert.Equal( "0", Text( "coinInfoPopupPrefab(Clone)/m_LabelDeposit" ) );
+			Tap( "PSP2_Coin_BreakDown" );	// already open: no second one
+			Assert.Single( Object.FindObjectsOfType<UIDefine.CoinInfoPopup>() );
+			Tap( "coinInfoPopupPrefab(Clone)/Button_Close" );
+			Assert.True( Until( () => GameObject.Find( "coinInfoPopupPrefab(Clone)" ) == null ) );
+			Assert.False( UIDefine.CoinInfoPopup.Exists );
+		}
+
+		[Fact]
 		public void PaidPurchaseIsCreditedWithTheEventBonusAndCountsForTheUnderTwentyTotal()
 		{
 			OpenShop( "Button_16_19" );

@@ -303,7 +303,7 @@ namespace ZALDENEXServer
 			if( row == null ) {
 				return ERR_PLAYER_BADREQUEST;
 			}
-			int type = Convert.ToInt32( row[1] ), value = Convert.ToInt32( row[3] ), price = Convert.ToInt32( row[4] );
+			int type = Convert.ToInt32( row[1] ), value = Convert.ToInt32( row[3] ), price = Convert.ToInt32( row[4] ), bought = a.ColosseumTicketPurchase;
 			if( a.Coin < price ) {
 				return ERR_COIN_SHORT;
 			}
@@ -321,7 +321,7 @@ namespace ZALDENEXServer
 			a.Coin -= price;
 			objects.Add( Sync( a ) );
 			object[] async = PlayerAsync( a, now );
-			async[ASYNC_TICKET_PURCHASE] = a.ColosseumTicketPurchase;
+			async[ASYNC_TICKET_PURCHASE] = bought;	// the shop adds what it bought itself (UIColTicketShop.BuyItem)
 			objects.Add( async );
 			return SUCCESS;
 		}

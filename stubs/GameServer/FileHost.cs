@@ -87,7 +87,7 @@ namespace ZALDENEXServer
 			return packs;
 		}
 
-		/// <summary>zlib of [int32 count]{int32 ID, int32 Version}.</summary>
+		/// <summary>zlib of [int32 count]{int32 ID, int32 Version}; a map pack (one split) adds int32 SplitID 0, SplitCount 0 (count - 1).</summary>
 		private byte[] VersionList( string type )
 		{
 			List<JsonElement> packs = Packs( type );
@@ -97,6 +97,10 @@ namespace ZALDENEXServer
 				foreach( JsonElement pack in packs ) {
 					writer.Write( pack.GetProperty( "id" ).GetInt32() );
 					writer.Write( pack.GetProperty( "version" ).GetInt32() );
+					if( type == "abundle_map" ) {
+						writer.Write( 0 );
+						writer.Write( 0 );
+					}
 				}
 				writer.Flush();
 				return ZlibStream.CompressBuffer( stream.ToArray() );
@@ -110,14 +114,28 @@ namespace ZALDENEXServer
 		/// </summary>
 		private byte[] Pack( string type, string file )
 		{
+			bool map = ( type == "abundle_map" );
 			foreach( JsonElement pack in Packs( type ) ) {
-				if( file != pack.GetProperty( "id" ).GetInt32() + ".dat" ) {
+				if( file != pack.GetProperty( "id" ).GetInt32() + ( map ? "_0.dat" : ".dat" ) ) {
 					continue;
 				}
 				using( MemoryStream stream = new MemoryStream() )
 				using( BinaryWriter writer = new BinaryWriter( stream ) ) {
 					writer.Write( pack.GetProperty( "id" ).GetInt32() );
 					writer.Write( pack.GetProperty( "version" ).GetInt32() );
+					if( map ) {
+						// <ID>_0.dat, the pack's only split: SplitID 0, SplitCount 0, MapIDList (the map's name), the split's id, its bundle.
+						string name = pack.GetProperty( "assets" )[0].GetString();
+						byte[] mapBundle = Encoding.UTF8.GetBytes( name + ".prefab\n" );
+						writer.Write( 0 );
+						writer.Write( 0 );
+						writer.Write( name );
+						writer.Write( pack.GetProperty( "id" ).GetInt32() + "_0" );
+						writer.Write( mapBundle.Length );
+						writer.Write( mapBundle );
+						writer.Flush();
+						return stream.ToArray();
+					}
 					writer.Write( pack.GetProperty( "assets" ).GetArrayLength() );
 					foreach( JsonElement asset in pack.GetProperty( "assets" ).EnumerateArray() ) {
 						// An event pack entry holds the event's rows (EventDataMP_list) as MessagePack.

@@ -136,6 +136,10 @@ namespace ZALDENEXServer
 				context.Response.Close();
 			} catch( HttpListenerException ) {
 				// the client went away
+			} catch( ObjectDisposedException ) {
+				// the server was stopped while answering
+			} catch( InvalidOperationException ) {
+				// the answer was already under way when the reply failed
 			}
 		}
 	}

@@ -54,7 +54,8 @@ namespace UnityEngine
 			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) || (type == typeof(Object) && prefab))
 			{
 				if (!prefab) return null;
-				GameObject go = GameObject.CreatePlaceholder(assetName, true);
+				// a prefab whose view ships as Resources/Bundle/<name>.prefab is built from it
+				GameObject go = Resources.LoadView("Bundle/" + assetName) ?? GameObject.CreatePlaceholder(assetName, true);
 				o = type == typeof(GameObject) || type == typeof(Object) ? (Object)go : go.GetComponent(type);
 			}
 			else o = Resources.CreateArt(assetName, type == typeof(Object) ? typeof(Texture2D) : type);

@@ -481,6 +481,16 @@ namespace UnityEngine
 			return (object)comp != null ? map[comp] : dst;
 		}
 
+		// A copy of a view node beside it (Resources view files), its references pointing into the copy; answers the new components.
+		internal static List<Component> CopyNode(GameObject src, string name)
+		{
+			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+			List<Component> made = new List<Component>();
+			CloneTree(src, src.m_transform.m_parent, map, made).name = name;
+			foreach (Component c in made) RemapFields(c, map);
+			return made;
+		}
+
 		static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map, List<Component> made)
 		{
 			GameObject dst = new GameObject(src.name, true);
@@ -567,14 +577,13 @@ namespace UnityEngine
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(ft);
 					else if ((ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)) && !ft.IsAbstract && Fillable(go, ft))
 					{
-						// A child of the field's name (a node of a view) is the reference; else a new placeholder child.
+						// A child of the field's name (a node of a view) is the reference; else a new placeholder child, or for a
+						// field named as a prefab a placeholder asset outside the tree (copied only when instantiated).
 						Transform named = go.m_transform.FindPath(new[] { f.Name }, 0, false);
-						GameObject child = (object)named != null ? named.gameObject : GameObject.CreatePlaceholder(f.Name, go.m_asset);
-						if ((object)named == null)
-						{
-							child.m_placeholderDepth = go.m_placeholderDepth + 1;
-							child.m_transform.SetParent(go.m_transform, false);
-						}
+						bool prefab = (object)named == null && f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
+						GameObject child = (object)named != null ? named.gameObject : GameObject.CreatePlaceholder(f.Name, go.m_asset || prefab);
+						if ((object)named == null) child.m_placeholderDepth = go.m_placeholderDepth + 1;
+						if ((object)named == null && !prefab) child.m_transform.SetParent(go.m_transform, false);
 						v = ft == typeof(GameObject) ? (object)child : ft == typeof(Transform) ? child.m_transform : (object)named != null && child.GetComponents(ft).Length > 0 ? child.GetComponents(ft)[0] : child.AddComponent(ft);
 					}
 					if (v != null) f.SetValue(c, v);

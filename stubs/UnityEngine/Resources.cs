@@ -70,6 +70,9 @@ namespace UnityEngine
 			{
 				string line = raw.Trim();
 				if (line.Length == 0 || line[0] == '#') continue;
+				// "path < source": a copy of the earlier node source beside it, named by the path's last part
+				int lt = line.IndexOf('<');
+				if (lt > 0) { added.AddRange(Engine.CopyNode(root.transform.FindPath(line.Substring(lt + 1).Trim().Split('/'), 0, true).gameObject, System.IO.Path.GetFileName(line.Substring(0, lt).Trim()))); continue; }
 				int colon = line.IndexOf(':');
 				string path = (colon < 0 ? line : line.Substring(0, colon)).Trim();
 				GameObject node = path == "." ? root : root.transform.FindPath(path.Split('/'), 0, true).gameObject;
@@ -79,6 +82,7 @@ namespace UnityEngine
 					string[] words = spec.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 					if (words.Length == 0) continue;
 					if (words[0] == "inactive") { node.SetActive(false); continue; }
+					if (words[0].StartsWith("tag=")) { node.tag = words[0].Substring(4); continue; }
 					Type type = FindType(words[0]);
 					if (type == null) throw new ArgumentException("view " + file + ": no type " + words[0]);
 					// The view's values come first; the references it leaves empty are filled after the whole view is built.
@@ -105,7 +109,7 @@ namespace UnityEngine
 		static void SetValue(GameObject root, Component c, string assignment)
 		{
 			int eq = assignment.IndexOf('=');
-			string member = assignment.Substring(0, eq), text = assignment.Substring(eq + 1);
+			string member = assignment.Substring(0, eq), text = assignment.Substring(eq + 1).Replace("%20", " ");	// %20: a space in a node name
 			const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
 			System.Reflection.FieldInfo f = null;
 			for (Type t = c.GetType(); f == null && t != null; t = t.BaseType) f = t.GetField(member, flags | System.Reflection.BindingFlags.DeclaredOnly);
@@ -117,6 +121,18 @@ namespace UnityEngine
 			{
 				GameObject node = text == "." ? root : root.transform.FindPath(text.Split('/'), 0, true).gameObject;
 				v = ft == typeof(GameObject) ? (object)node : node.GetComponent(ft);
+			}
+			else if (ft.IsArray && !char.IsDigit(text[0]))
+			{
+				// node paths for an array of references
+				Type et = ft.GetElementType();
+				Array a = Array.CreateInstance(et, n.Length);
+				for (int i = 0; i < n.Length; i++)
+				{
+					GameObject node = root.transform.FindPath(n[i].Split('/'), 0, true).gameObject;
+					a.SetValue(et == typeof(GameObject) ? (object)node : node.GetComponent(et), i);
+				}
+				v = a;
 			}
 			else if (ft.IsArray)
 			{

@@ -1,0 +1,92 @@
+using System;
+using UnityEngine;
+using Xunit;
+using ZALDENEX;
+using ZALDENEX.Net;
+using ZALDENEXServer;
+
+namespace ZALDENEXTests
+{
+	// The merge screen (from the card hub): merge a base card with sacrifices, sell cards.
+	public class MergeTests : GameTestBase
+	{
+		Account Me { get { return Server.State.FindAccount( ZALDENEXApp.SharedInstance.LocalData.Login.AccountID ); } }
+
+		// A player past the tutorial, from Home through the footer's Deadman to the hub's mode button.
+		void ToMerge( string mode )
+		{
+			Assert.True( NewPlayer() );
+			Assert.True( Until( () => GameMng.Inst.ThisScene<SceneHome>() != null && UIFooter.SharedInstance != null && !UIFooter.TryMoveCheck() ) );
+			Me.TutorialCount = 12;
+			Me.Decks[0][3] = Me.Decks[0][4] = Account.NO_CARD;	// two cards leave the field deck: they can be sacrificed or sold
+			bool done = false;
+			AccessMng.RequestSynchroPlayerData( ok => done = ok );
+			Assert.True( Until( () => done ) );
+			done = false;
+			ZALDENEXNetAPI.Send( NetCommand.REQ_API_DECK_GET_LIST.ToRequest(), ok => done = ok );
+			Assert.True( Until( () => done ) );
+			Tap( "Button_deadman" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eZombieSelect && GameObject.Find( "Button_Merge" ) != null ) );
+			Tap( mode );
+			Assert.True( Until( () => GameMng.Inst.ThisScene<SceneZombieMergeEmpower>() != null ) );
+			Frames( 30 );
+		}
+
+		static bool Shown( string name ) { GameObject go = GameObject.Find( name ); return go != null && go.activeInHierarchy; }
+
+		[Fact]
+		public void MergingTheFocusedCardWithAPickedSacrificeLevelsItUp()
+		{
+			ToMerge( "Button_Merge" );
+			MergeCardDeck deck = GameMng.Inst.ThisScene<SceneZombieMergeEmpower>().GetMergeCardDeck();
+			int baseId = deck.MergeBase.UniqueCardID, level = deck.MergeBase.Level, gp = GameMng.Inst.PlayerInfo.Value.GP;
+			Tap( "Button_Mix" );
+			Tap( "MultiSelect/Button" );
+			Frames( 30 );
+			Tap( "Card02" );
+			int mateId = deck.GetSelectList()[0];
+			Tap( "Button_SelectOK" );
+			Tap( "Button_SelectOK" );
+			int total = deck.GetTotalLevel(), cost = deck.GetTotalCost();
+			Tap( "Button_MergeOK" );
+			Assert.True( Until( () => GameMng.Inst.PlayerInfo.Card.GetCardByID( mateId ) == null ) );
+			Assert.True( total > level );
+			Assert.Equal( total, GameMng.Inst.PlayerInfo.Card.GetCardByID( baseId ).Level );
+			Assert.Equal( total, Me.FindCard( baseId ).Level );
+			Assert.Equal( gp - cost, GameMng.Inst.PlayerInfo.Value.GP );
+			Assert.Null( Me.FindCard( mateId ) );
+		}
+
+		[Fact]
+		public void SellingAPickedCardGivesItsPrice()
+		{
+			ToMerge( "Button_Sell" );
+			Frames( 30 );
+			int gp = GameMng.Inst.PlayerInfo.Value.GP, count = Me.Cards.Count;
+			Tap( "Card02" );
+			int uid = AJUICardScroll.SharedInstance.getFocusUid();
+			int price = new MergeCardInfo( GameMng.Inst.PlayerInfo.Card.GetCardByID( uid ) ).SellRankMoney;
+			Tap( "Button_SellOK" );
+			Tap( "Button_SellYes" );
+			Assert.True( Until( () => GameMng.Inst.PlayerInfo.Card.GetCardByID( uid ) == null ) );
+			Assert.Equal( gp + price, GameMng.Inst.PlayerInfo.Value.GP );
+			Assert.Equal( gp + price, Me.Gp );
+			Assert.Equal( count - 1, Me.Cards.Count );
+		}
+
+		// A card of a deck is not offered: picking it again only unpicks, and nothing is sold without a pick.
+		[Fact]
+		public void DeckCardsAreNotOfferedAndAnEmptyPickSellsNothing()
+		{
+			ToMerge( "Button_Sell" );
+			Frames( 30 );
+			Tap( "Card02" );
+			Tap( "Card02" );
+			Assert.Equal( 0, GameMng.Inst.ThisScene<SceneZombieMergeEmpower>().GetSelectCount() );
+			Assert.False( GameObject.Find( "Button_SellOK" ).GetComponent<UIButton>().isEnabled );
+			for( int i = 0; i < 3; i++ ) Tap( "Button_Right" );
+			Assert.False( GameMng.Inst.PlayerInfo.Deck.IsFindInDeck( AJUICardScroll.SharedInstance.getFocusCard() ) );
+			Assert.Equal( 5, Me.Cards.Count );
+		}
+	}
+}
