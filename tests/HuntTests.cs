@@ -60,6 +60,10 @@ namespace ZALDENEXTests
 			Frames( 60 );
 			Tap( "Button_OK" );
 			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eHome && GameObject.Find( "Button_hunt" ) != null ) );
+			// The hunt's start took the tutorial's first step (HuntInfo.RequestHuntStart).
+			Assert.Equal( (int)TutorialDefine.ETutorialRivision.eHunt1Complete, Me.TutorialCount );
+			Assert.True( TutorialMng.Inst.IsRevision( TutorialDefine.ETutorialRivision.eHunt1Complete ) );
+			Assert.Equal( (int)TutorialDefine.ETutorialEvent.Hunt2Prologue, TutorialMng.Inst.GetDone() );
 		}
 
 		[Fact]
