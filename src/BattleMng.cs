@@ -10,6 +10,8 @@ using ZALDENEX.Net;
 public class BattleMng
 {
 	private const string DECK_RESOURCE = "Battle/TutorialBattleDeck";
+	/// <summary>フィールドで戦うオリバーの行(コロシアムの5人の後)</summary>
+	public const int OLIVER_DECK = 5;
 
 	private TutorialBattleDeck_list[] m_DeckList = new TutorialBattleDeck_list[0];
 

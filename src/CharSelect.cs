@@ -137,7 +137,7 @@ public class CharSelect : SceneBase
 		}
 		else
 		{
-			AppMng.Inst.SetNextScene ( Define.EScene.eColosseum, 0.3f, 0.1f, 0.3f, null, false );
+			AppMng.Inst.SetNextScene ( AppMng.Inst.PreScene == Define.EScene.eHome ? Define.EScene.eHome : Define.EScene.eColosseum, 0.3f, 0.1f, 0.3f, null, false );
 		}
 	}
 

@@ -30,9 +30,9 @@ public class HomeTutorialMng
 		if( step < TutorialDefine.ETutorialEvent.eBeforeFieldDeck )	return TutorialDefine.EBtn.eHunt;		// ハント1,2
 		if( step < TutorialDefine.ETutorialEvent.eCardbattle )		return TutorialDefine.EBtn.eCard;		// フィールド編成
 		if( step < TutorialDefine.ETutorialEvent.eBeforeMission )	return TutorialDefine.EBtn.eHunt;		// フィールドでの対決
+		if( step == TutorialDefine.ETutorialEvent.eInColiseum && TutorialMng.Inst.IsDone( TutorialDefine.ETutorialRivision.eQuestComplete ) )	return TutorialDefine.EBtn.eColosseum;	// クエスト完了後: コロシアムで編成
 		if( step < TutorialDefine.ETutorialEvent.eDeckColEdit )		return TutorialDefine.EBtn.eQuest;		// クエスト受注～ミッション
-		if( step < TutorialDefine.ETutorialEvent.eSelectColiseum )	return TutorialDefine.EBtn.eCard;		// コロシアム編成
-		if( step < TutorialDefine.ETutorialEvent.eBeforeMerge )		return TutorialDefine.EBtn.eColosseum;	// コロシアム3戦
+		if( step < TutorialDefine.ETutorialEvent.eBeforeMerge )		return TutorialDefine.EBtn.eColosseum;	// コロシアム編成・3戦
 		if( step < TutorialDefine.ETutorialEvent.eBeforePrologue )	return TutorialDefine.EBtn.eCard;		// 合成・覚醒
 		return TutorialDefine.EBtn.eHunt;															// プロローグ
 	}

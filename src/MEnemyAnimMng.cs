@@ -9,22 +9,16 @@ public class MEnemyAnimMng
 	private bool m_isPlay;
 
 	public M3DEnemyDefine.EEnemyType EnemyType { get; private set; }
-	/// <summary>出現アニメを読み込んだか</summary>
+	/// <summary>出現アニメを読み込み中か(ヘッドレスでは読み込むものが無い)</summary>
 	public bool isLoad { get; private set; }
 	/// <summary>出現し終わり、戦闘へ移ってよいか</summary>
 	public bool isSceneJump { get { return m_isPlay && m_Timer.Update(); } }
-
-	public MEnemyAnimMng()
-	{
-		isLoad = true;
-	}
 
 	/// <summary>扉の前での遭遇を用意する(再生は SetEnablePlay から)</summary>
 	public void PlayDoorEncount( M3DEnemyDefine.EEnemyType type )
 	{
 		EnemyType = type;
 		m_isPlay = false;
-		isLoad = true;
 	}
 
 	public void SetEnablePlay()

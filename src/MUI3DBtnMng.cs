@@ -70,9 +70,14 @@ public class MUI3DBtnMng
 		return m_isEnable && m_Valid[(int)type];
 	}
 
+	/// <summary>操作の可否。止めたときは押されたボタンも消す(通信中に同じ選択を繰り返さない)</summary>
 	public void SetEnable( bool enable )
 	{
 		m_isEnable = enable;
+		if( !enable )
+		{
+			ResetSelect();
+		}
 	}
 
 	public void ResetSelect()

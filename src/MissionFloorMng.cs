@@ -67,6 +67,13 @@ public class MissionFloorMng
 		req.is_win = isWin ? 1 : 0;
 		ZALDENEXNetAPI.Send( req, success => {
 			m_isCache = success && Caches[ServerClassCode.RocMission] != null;
+			// 部屋の戦闘: コロシアムと同じくバトルシーンがその結果を再生する
+			RocColosseumBattle battle = success ? Caches.LastResultBase.Find( ServerClassCode.RocColosseumBattle ) as RocColosseumBattle : null;
+			if( battle != null )
+			{
+				GameMng.Inst.isColosseumBattle = false;
+				GameMng.Inst.ColosseumMng.UpdateFrom( battle );
+			}
 			if( didEnd != null )
 			{
 				didEnd( success );
@@ -101,11 +108,14 @@ public class MissionFloorMng
 		LastFloor = null;
 	}
 
-	/// <summary>戦闘から戻った。勝ったら戦闘の部屋を踏破済みとして残す。</summary>
+	/// <summary>戦闘から戻った。勝ったら戦闘の部屋を踏破済みとして残し、負けたら戦闘の部屋を残す(放棄として扱う)。</summary>
 	public void SetBattleEnd( bool isWin )
 	{
 		LastFloor = isWin ? LastBattleFloor : null;
-		LastBattleFloor = null;
+		if( isWin )
+		{
+			LastBattleFloor = null;
+		}
 	}
 
 	public bool IsMissionStateClear()

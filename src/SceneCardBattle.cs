@@ -7,7 +7,7 @@ using BattleDefine;
 /// <summary>
 /// カードバトル: replays the battle log of the last colosseum battle (the player's arena deck against the
 /// rival's cards), one event at a time, then shows win or lose (GameMng.CurrentCardBattleWin) and goes back
-/// to the colosseum. Skip jumps to the end.
+/// to the colosseum. Skip jumps to the end. In the tutorial the rival is a scripted one (Oliver or an arena rival).
 /// </summary>
 public class SceneCardBattle : SceneBase
 {
@@ -29,8 +29,17 @@ public class SceneCardBattle : SceneBase
 	void Start()
 	{
 		ColosseumMng mng = GameMng.Inst.ColosseumMng;
-		m_Decks = new BattleDeckInfo[] { new BattleDeckInfo( GameMng.Inst.PlayerInfo.Deck.ArenaDeck ), mng.RivalDeck };
+		PlayerDeckInfo deck = GameMng.Inst.PlayerInfo.Deck;
+		m_Decks = new BattleDeckInfo[] { new BattleDeckInfo( IsVsOliver ? deck.FieldDeck : deck.ArenaDeck ), mng.RivalDeck };
 		object[] rows = ( mng.BattleLog != null ) ? mng.BattleLog : new object[0];
+		if( !TutorialMng.Inst.IsEnd && TutorialMng.Inst.Colosseum.BattleDeck != null )
+		{
+			// チュートリアルの相手はカードを持たない台本の相手: 自分のカードが出て攻撃し、勝つ
+			m_Decks[1] = new BattleDeckInfo( new ZALDENEX.Net.RocColosseumRivalCard[0] );
+			rows = ScriptedLog( m_Decks[0].CardNum );
+			m_LabelPlayer2.text = Localization.Localize( TutorialMng.Inst.Colosseum.BattleDeck.enemy_name );
+			GameMng.Inst.CurrentCardBattleWin = true;
+		}
 		IBattleLogData next = null;
 		for( int i = rows.Length - 1; i >= 0; --i )
 		{
@@ -42,6 +51,36 @@ public class SceneCardBattle : SceneBase
 		m_ButtonNext.SetActive( false );
 		m_LabelResult.text = string.Empty;
 		StartCoroutine( Replay() );
+	}
+
+	/// <summary>フィールドでのオリバーとの対決(チュートリアルでその段階が済む前)</summary>
+	private static bool IsVsOliver { get { return !TutorialMng.Inst.IsDone( TutorialDefine.ETutorialRivision.eVsOliverComplete ); } }
+
+	/// <summary>オリバーとの対決へ: 台本の相手を読み込んでカードバトルへ</summary>
+	public static void VsOliver()
+	{
+		TutorialMng.Inst.Colosseum.Init();
+		TutorialMng.Inst.Colosseum.Load( BattleMng.OLIVER_DECK, ( success ) => {
+			GameMng.Inst.isColosseumBattle = false;
+			AppMng.Inst.SetNextScene( Define.EScene.eCardBattle, 0.3f, 0.1f, 0.3f );
+		} );
+	}
+
+	/// <summary>台本のログ: 自分のカードの登場、相手の攻撃、自分のカードの攻撃、終了</summary>
+	private static object[] ScriptedLog( int cardNum )
+	{
+		List<object> rows = new List<object>();
+		for( int i = 0; i < cardNum; ++i )
+		{
+			rows.Add( new object[] { (int)EBattleEvent.eCardIn, (int)EBattlePlayer.ePlayer1, i, 0, 0, 0 } );
+		}
+		rows.Add( new object[] { (int)EBattleEvent.eAttack, (int)EBattlePlayer.ePlayer2, -1, 0, 0, 1 } );
+		for( int i = 0; i < cardNum; ++i )
+		{
+			rows.Add( new object[] { (int)EBattleEvent.eAttack, (int)EBattlePlayer.ePlayer1, i, 0, 0, 1 } );
+		}
+		rows.Add( new object[] { (int)EBattleEvent.eEnd, (int)EBattlePlayer.ePlayer1, -1, 0, 0, 0 } );
+		return rows.ToArray();
 	}
 
 	/// <summary>Row: [event, player, card index, ability template id, status index, attack count]</summary>
@@ -105,6 +144,13 @@ public class SceneCardBattle : SceneBase
 	void BtnNext()
 	{
 		m_ButtonNext.SetActive( false );
-		AppMng.Inst.SetNextScene( Define.EScene.eColosseum, 0.3f, 0.1f, 0.3f );
+		if( !TutorialMng.Inst.IsEnd && IsVsOliver )
+		{
+			// オリバーとの対決が済んだ: チュートリアルを進めてホームへ
+			TutorialMng.Inst.RequestPlayerIncrementTutorial( TutorialDefine.ETutorialRivision.eVsOliverComplete, () => AppMng.Inst.SetNextScene( Define.EScene.eHome, 0.3f, 0.1f, 0.3f ) );
+			return;
+		}
+		// ミッションの戦闘部屋からならミッションへ戻る
+		AppMng.Inst.SetNextScene( GameMng.Inst.MissionInfo.isBattle ? Define.EScene.eMission : Define.EScene.eColosseum, 0.3f, 0.1f, 0.3f );
 	}
 }

@@ -18,6 +18,8 @@ public class SceneDeckEdit : SceneBase
 	private EventNoticer	m_Noticer = new EventNoticer();
 	private Define.EScene	m_ReturnScene;
 	private bool			m_IsChanged;
+	// チュートリアルのデッキ編成の段階なら、送ったあとに済ませるリビジョン(それ以外は eMax)
+	private TutorialDefine.ETutorialRivision m_TutorialBorder = TutorialDefine.ETutorialRivision.eMax;
 
 	public DeckEditMenu DeckEditMenu	{ get { return m_DeckEditMenu; } }
 
@@ -36,6 +38,10 @@ public class SceneDeckEdit : SceneBase
 		{
 			exec.Init();
 		}
+		// クエスト完了後にコロシアムから来たら、アリーナデッキの編成の段階へ
+		if( !TutorialMng.Inst.IsEnd && m_ReturnScene == Define.EScene.eColosseum && TutorialMng.Inst.GetDone() == (int)TutorialDefine.ETutorialEvent.eInColiseum && TutorialMng.Inst.IsDone( TutorialDefine.ETutorialRivision.eQuestComplete ) )	TutorialMng.Inst.Done();
+		if( !TutorialMng.Inst.IsEnd && TutorialMng.Inst.GetDone() == (int)TutorialDefine.ETutorialEvent.eDeckFieldEdit )	m_TutorialBorder = TutorialDefine.ETutorialRivision.eDeckFieldComplete;
+		if( !TutorialMng.Inst.IsEnd && TutorialMng.Inst.GetDone() == (int)TutorialDefine.ETutorialEvent.eDeckColEdit )	m_TutorialBorder = TutorialDefine.ETutorialRivision.eDeckAreanaComplete;
 		IEditExecute.ExecContext.DeckType = m_ReturnScene == Define.EScene.eColosseum ? PlayerDeckInfo.EDeckType.eArena : PlayerDeckInfo.EDeckType.eField;
 		m_DeckEditMenu.DispUpdate( Decks.GetDeckByType( IEditExecute.ExecContext.DeckType ) );
 
@@ -138,11 +144,18 @@ public class SceneDeckEdit : SceneBase
 		req.card_list = Decks.GetDeckByType( type ).GetCardIDAry();
 		ZALDENEXNetAPI.Send( req, ( bool success ) =>
 		{
-			if( success )
+			if( !success )
 			{
-				Decks.UpdateType = type;
-				AppMng.Inst.SetNextScene( m_ReturnScene );
+				return;
 			}
+			Decks.UpdateType = type;
+			if( m_TutorialBorder == TutorialDefine.ETutorialRivision.eMax )
+			{
+				AppMng.Inst.SetNextScene( m_ReturnScene );
+				return;
+			}
+			// チュートリアルのデッキが決まった: 段階を済ませてコロシアムへ、ハブからはホームへ(ハブは戻れないので)
+			TutorialMng.Inst.RequestPlayerIncrementTutorial( m_TutorialBorder, () => AppMng.Inst.SetNextScene( m_ReturnScene == Define.EScene.eColosseum ? m_ReturnScene : Define.EScene.eHome ) );
 		} );
 	}
 }

@@ -76,10 +76,29 @@ public class SceneHome : SceneBase
 	// ハント: 開いているフィールドの先頭でハントを始めてハント画面へ
 	private void OnHunt()
 	{
+		// チュートリアル: フィールドでオリバーと対決
+		if( !TutorialMng.Inst.IsEnd && TutorialMng.Inst.GetDone() == (int)TutorialDefine.ETutorialEvent.eCardbattle )
+		{
+			if( Lock() ) SceneCardBattle.VsOliver();
+			return;
+		}
+		// チュートリアルの締め (覚醒の後): プロローグ
+		if( TutorialMng.Inst.IsRevision( TutorialDefine.ETutorialRivision.eBoostComplete ) )
+		{
+			if( Lock() ) StartCoroutine( Prologue() );
+			return;
+		}
 		List<HuntStageInfo> fields = GameMng.Inst.HuntInfo.GetValidFieldInfo();
 		if( fields.Count == 0 || !Lock() ) return;
 		int huntId = fields[0].HuntID;
 		GameMng.Inst.HuntInfo.Init();
+		// 最初のハントはチュートリアルの固定ハント: HUNT_START を送らず自分のカードで遊ぶ (段階は結果画面で進める)
+		if( TutorialMng.Inst.IsRevision( TutorialDefine.ETutorialRivision.eOpening ) )
+		{
+			GameMng.Inst.HuntInfo.HuntStart( huntId );
+			AppMng.Inst.SetNextScene( Define.EScene.eHunt );
+			return;
+		}
 		GameMng.Inst.HuntInfo.RequestHuntStart( huntId, (ServerDefine)0, 0, ( success, code ) => {
 			if( !success )
 			{
@@ -87,7 +106,29 @@ public class SceneHome : SceneBase
 				return;
 			}
 			GameMng.Inst.HuntInfo.HuntStart( huntId );
+			HRQuestCheck.Open();	// 実行中のハントクエスト(キャンペーン)を終了時に報告する
 			AppMng.Inst.SetNextScene( Define.EScene.eHunt );
+		} );
+	}
+
+	// プロローグ: ePrologue1～3 の会話を見せてアバター選択へ (eEndPrologue: そこの会話の後でチュートリアルが終わる)。
+	// この段階の会話0は覚醒の締め(合成画面)なので1番から(EditDone と同じ)
+	private System.Collections.IEnumerator Prologue()
+	{
+		EventStage stage = EventStage.Create( EVENT_STAGE, UIBase );
+		TutorialMng.Inst.SetNextEvent();
+		for( TutorialMng.Inst.Done(); TutorialMng.Inst.GetDone() < (int)TutorialDefine.ETutorialEvent.eEndPrologue; TutorialMng.Inst.Done() )
+		{
+			if( stage.Open( TutorialMng.Inst.GetTutorialEventId(), EventStage.ECloseMode.eAuto ) )
+			{
+				while( stage.isOpen ) yield return null;
+			}
+			TutorialMng.Inst.SetNextEvent();
+		}
+		// アイコンの配置を取ってからキャラ選択へ (コロシアムからと同じ)
+		ZALDENEXNetManager.SharedInstance.NetAPI.Icon.RequestApiIconGetList( ( success ) => {
+			if( success ) AppMng.Inst.SetNextScene( Define.EScene.eCharSelect );
+			else Unlock();
 		} );
 	}
 

@@ -11,6 +11,7 @@ public class SceneHuntResult : SceneBase
 	[SerializeField] private UILabel	m_NewNum = null;		// 新しく図鑑に載った数
 	[SerializeField] private UILabel	m_CardNames = null;		// 獲得カード名 (1行1枚)
 	[SerializeField] private GameObject	m_BtnOk = null;
+	private bool		m_isOk;		// OK は一度だけ
 
 	void Start()
 	{
@@ -29,6 +30,21 @@ public class SceneHuntResult : SceneBase
 
 	private void OnOk()
 	{
+		if( m_isOk ) return;
+		m_isOk = true;
+		// 最初の固定ハント(チュートリアル)の後はここで段階を進め、タイトルが飛ばしたログインキャンペーンとボーナスも受け取る
+		if( TutorialMng.Inst.IsRevision( TutorialDefine.ETutorialRivision.eOpening ) )
+		{
+			TutorialMng.Inst.RequestPlayerIncrementTutorialEx( () => AppMng.Inst.SetNextScene( Define.EScene.eHome ) );
+			return;
+		}
+		// キャンペーンのハントクエストを達成していれば知らせてから
+		HRQuestCheck check = HRQuestCheck.Find();
+		if( check != null )
+		{
+			check.CompleteNotice( () => AppMng.Inst.SetNextScene( Define.EScene.eHome ) );
+			return;
+		}
 		AppMng.Inst.SetNextScene( Define.EScene.eHome );
 	}
 }

@@ -201,7 +201,9 @@ public class SceneMission : SceneBase
 	void RewardLastEventSuccess()
 	{
 		m_DirMng.EventClear();
-		End( Define.EScene.eHome );
+		// チュートリアルではダンジョン踏破の段階へ進めてから戻る
+		m_Step = EStep.eConnect;
+		TutorialMng.Inst.RequestPlayerIncrementTutorial( TutorialDefine.ETutorialRivision.eDungeonClear, () => End( Define.EScene.eHome ) );
 	}
 
 	/// <summary>戦闘へ移る</summary>

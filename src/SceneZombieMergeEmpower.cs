@@ -16,6 +16,7 @@ public class SceneZombieMergeEmpower : SceneBase
 	private MergeCardDeck		m_Deck = new MergeCardDeck();
 	private ZMEUIAbilitySelect	m_AbilitySelect = new ZMEUIAbilitySelect();
 	private UICardScroll		m_Scroll;
+	private bool				m_TutorialWait;	// チュートリアルの会話が閉じるのを待つ
 
 	private ZombieMergeInfo Info	{ get { return GameMng.Inst.ZombieMergeInfo; } }
 	private bool IsSellMode			{ get { return Info.Mode == ZombieMergeDefine.EMode.eSell || Info.Mode == ZombieMergeDefine.EMode.eScrap; } }
@@ -49,6 +50,51 @@ public class SceneZombieMergeEmpower : SceneBase
 		m_UIMng.Init( m_Deck.MergeBase ?? new MergeCardInfo( null ), m_Deck.CardMax );
 		m_AbilitySelect.Init();
 		SetTop();
+		TutorialTalk( TutorialDefine.ETutorialEvent.eMergeButton );
+		TutorialTalk( TutorialDefine.ETutorialEvent.eCocktailButton );
+	}
+
+	private void Update()
+	{
+		if( m_TutorialWait && m_UIMng.Tutorial.IsEnd() )
+		{
+			m_TutorialWait = false;
+			OnTutorialTalkEnd();
+		}
+	}
+
+	//------------------------------------------------------------------
+	// チュートリアル
+
+	// 今の段階が step なら、その会話を出す
+	private void TutorialTalk( TutorialDefine.ETutorialEvent step )
+	{
+		if( TutorialMng.Inst.IsEnd || TutorialMng.Inst.Merge.TutorialStep != (int)step )
+		{
+			return;
+		}
+		m_UIMng.Tutorial.Display( true );
+		m_TutorialWait = true;
+	}
+
+	// 会話が閉じた: 次に押させるボタンを有効にする
+	private void OnTutorialTalkEnd()
+	{
+		switch( (TutorialDefine.ETutorialEvent)TutorialMng.Inst.Merge.TutorialStep )
+		{
+		case TutorialDefine.ETutorialEvent.eMergeButton:
+		case TutorialDefine.ETutorialEvent.eCocktailButton:
+			TutorialMng.Inst.Merge.Next();
+			OnFocusBase( m_Deck.MergeBase != null ? m_Deck.MergeBase.Card : null );
+			break;
+		case TutorialDefine.ETutorialEvent.eSacrificeSelect:
+			TutorialMng.Inst.Merge.Next();
+			m_UIMng.Tutorial.SetIsDispIconMerge( true );
+			break;
+		case TutorialDefine.ETutorialEvent.eMergeExec:
+			m_UIMng.Mergecost.SetEnableExecBtn( true );
+			break;
+		}
 	}
 
 	private void OnDestroy()
@@ -80,8 +126,8 @@ public class SceneZombieMergeEmpower : SceneBase
 	public void SetSubMode( ZombieMergeDefine.ESubMode subMode )
 	{
 		Info.SubMode = subMode;
+		CloseScroll();	// 一覧を閉じるとステータス窓も閉じるので、先に閉じる
 		m_UIMng.SetScene( subMode );
-		CloseScroll();
 		switch( subMode )
 		{
 		case ZombieMergeDefine.ESubMode.eSelectSacrifice_Single:
@@ -102,6 +148,9 @@ public class SceneZombieMergeEmpower : SceneBase
 		case ZombieMergeDefine.ESubMode.eMergeConfirm:
 		case ZombieMergeDefine.ESubMode.eReDeathConfirm:
 			m_UIMng.SacrificeList.CreateList( m_Deck.Card );
+			break;
+		case ZombieMergeDefine.ESubMode.eSelectEmpower:
+			m_UIMng.CocktailList.CreateList( m_Deck.MergeBase.Card, true );
 			break;
 		}
 	}
@@ -165,7 +214,11 @@ public class SceneZombieMergeEmpower : SceneBase
 		m_UIMng.StatusMng.SetDisp_L( true );
 		m_UIMng.Button.SetDispCardBtn( true, info.IsAddReDeathPoint );
 		if( TutorialMng.Inst.IsEnd )	m_UIMng.Button.SetEnableCardBtn( info );
-		else							m_UIMng.Button.SetEnableBtnTutorial( info );
+		else
+		{
+			m_UIMng.Button.SetEnableBtnTutorial( info );
+			m_UIMng.Tutorial.SetDispIcon( true, card.BaseCard.Rank );
+		}
 	}
 
 	//------------------------------------------------------------------
@@ -177,6 +230,7 @@ public class SceneZombieMergeEmpower : SceneBase
 		m_Deck.InitSelectList( false );
 		m_Deck.UpdateSelectList();
 		SetSubMode( ZombieMergeDefine.ESubMode.eSelectMerge );
+		TutorialTalk( TutorialDefine.ETutorialEvent.eSacrificeSelect );
 	}
 
 	private void BtnReDeath_OnClick()
@@ -190,6 +244,7 @@ public class SceneZombieMergeEmpower : SceneBase
 	private void BtnEmpower_OnClick()
 	{
 		SetSubMode( ZombieMergeDefine.ESubMode.eSelectEmpower );
+		TutorialTalk( TutorialDefine.ETutorialEvent.eCocktailExec );
 	}
 
 	public void BtnSacrificeSingle_OnClick()
@@ -214,6 +269,10 @@ public class SceneZombieMergeEmpower : SceneBase
 		bool isSelecting = Info.SubMode != ZombieMergeDefine.ESubMode.eSelectMerge;
 		m_Deck.MergeEstimate();
 		SetSubMode( isSelecting ? ZombieMergeDefine.ESubMode.eSelectMerge : ZombieMergeDefine.ESubMode.eMergeConfirm );
+		if( !isSelecting )
+		{
+			TutorialTalk( TutorialDefine.ETutorialEvent.eMergeExec );
+		}
 	}
 
 	public void BtnReDeathSelectOK_OnClick()
@@ -237,11 +296,18 @@ public class SceneZombieMergeEmpower : SceneBase
 		req.sacrifice_card_list = Info.SacrificeList;
 		ZALDENEXNetAPI.Send( req, ( bool success ) =>
 		{
-			if( success )
+			if( !success )
 			{
-				Info.ForcePurgeEquipInSacrificeList();
+				Reload( mergeBase.UniqueCardID );
+				return;
 			}
-			Reload( mergeBase.UniqueCardID );
+			Info.ForcePurgeEquipInSacrificeList();
+			// チュートリアルの合成はここで済む: 段階を進め、戻る(ホームへ)を指す
+			TutorialMng.Inst.RequestPlayerIncrementTutorial( TutorialDefine.ETutorialRivision.eMergeComplete, () =>
+			{
+				Reload( mergeBase.UniqueCardID );
+				UITutorialReturnIcon.Create();
+			} );
 		} );
 	}
 
@@ -307,6 +373,12 @@ public class SceneZombieMergeEmpower : SceneBase
 			{
 				int rise = m_Deck.EmPowerExec( info.RiseVal * num, info.Status );
 				m_UIMng.CocktailList.SetDispEmPowerNum( info.Status, rise, () => m_UIMng.StatusMng.SetDisp_Empower( true ) );
+				// チュートリアルの覚醒が済んだ(段階はカクテルの OK で進んでいる)
+				if( !TutorialMng.Inst.IsEnd && TutorialMng.Inst.Merge.TutorialStep == (int)TutorialDefine.ETutorialEvent.eCocktailExec )
+				{
+					TutorialMng.Inst.Merge.Next();
+					TutorialTalk( TutorialDefine.ETutorialEvent.eCocktailEnd );
+				}
 			}
 			if( didEnd != null )
 			{
@@ -369,7 +441,8 @@ public class SceneZombieMergeEmpower : SceneBase
 		{
 			CloseScroll();
 			Info.Dispose();
-			AppMng.Inst.SetNextScene( Define.EScene.eZombieSelect );
+			// チュートリアル中のハブは戻れないので、ホームへ戻る
+			AppMng.Inst.SetNextScene( TutorialMng.Inst.IsEnd ? Define.EScene.eZombieSelect : Define.EScene.eHome );
 			return;
 		}
 		switch( Info.SubMode )

@@ -55,8 +55,14 @@ public class UIColosseumTutorial : MonoBehaviour
 			return;
 		}
 
-		m_Section	= GetSection();
 		m_IsEnd		= false;
+		if( !TutorialMng.Inst.IsDone( TutorialDefine.ETutorialEvent.eDeckColEdit ) )
+		{
+			// アリーナデッキの編成前: 話はデッキ編集で、ここは編成ボタンだけ(UIColosseumOption.TutorialLock)
+			m_Arrow.SetActive( false );
+			return;
+		}
+		m_Section	= GetSection();
 		m_Arrow.SetActive( m_Section != ESection.eEnd );
 		EventStage.Inst.DidClose += OnEventClose;
 		EventStage.Inst.Open( TutorialMng.Inst.GetTutorialEventId( 0 ), EventStage.ECloseMode.eAuto );

@@ -36,11 +36,12 @@ public class UIQuestBoard : MCView
 		Disp();
 	}
 
-	/// <summary>最初のミッションクエストとその状態、状態で押せるボタンを出す</summary>
+	/// <summary>完了していない最初のミッションクエスト(全て完了なら最初のもの)とその状態、状態で押せるボタンを出す</summary>
 	private void Disp()
 	{
 		List<QuestInfo> list = QuestInfoMng.Inst.GetQuestListByType( QuestDefine.EType.eMission );
-		m_Quest = list.Count > 0 ? list[0] : null;
+		m_Quest = list.Find( q => q.QuestState != QuestDefine.EState.eComplete );
+		if( m_Quest == null && list.Count > 0 ) m_Quest = list[0];
 		QuestDefine.EState state = m_Quest != null ? m_Quest.QuestState : QuestDefine.EState.eIdle;
 		Labels["Label_Title"].text = m_Quest != null ? m_Quest.Title : Localization.Localize( "QUEST_NONE" );
 		Labels["Label_State"].text = Localization.Localize( "QUEST_STATE_" + state.ToString().Substring( 1 ).ToUpper() );
@@ -76,11 +77,12 @@ public class UIQuestBoard : MCView
 	void OnStart()
 	{
 		if( m_Quest == null ) return;
-		System.Action enter = () => {
+		// チュートリアルではクエスト受注で1段階進めてからミッションへ(済んでいれば送らない)
+		System.Action enter = () => TutorialMng.Inst.RequestPlayerIncrementTutorial( TutorialDefine.ETutorialRivision.eRecieveQuestComplete, () => {
 			GameMng.Inst.MissionInfo.QuestInfo = QuestInfoMng.Inst.GetQuestInfo( m_Quest.ID );
 			AppMng.Inst.SetNextScene( Define.EScene.eMission );
 			Destroy( gameObject );
-		};
+		} );
 		if( m_Quest.QuestState == QuestDefine.EState.eExec )
 		{
 			enter();
@@ -96,7 +98,8 @@ public class UIQuestBoard : MCView
 
 	void OnBonus()
 	{
-		if( m_Quest != null ) Send( NetCommand.REQ_API_QUEST_GAIN_BONUS, m_Quest.ID, null );
+		// チュートリアルでは報酬の受け取りでクエスト完了の段階へ
+		if( m_Quest != null ) Send( NetCommand.REQ_API_QUEST_GAIN_BONUS, m_Quest.ID, () => TutorialMng.Inst.RequestPlayerIncrementTutorial( TutorialDefine.ETutorialRivision.eQuestComplete, Disp ) );
 	}
 
 	void OnClose()

@@ -201,14 +201,15 @@ public class ZMEUITutorial : MonoBehaviour
 	}
 
 	/// <summary>
-	/// didEnd is added to the shared event stage's close event, so each call adds another handler
-	/// to that event.
+	/// didEnd runs once, when this event closes (the handler takes itself off the stage's event).
 	/// </summary>
 	private void StartEvent(int eventID, Action didEnd)
 	{
 		if (didEnd != null)
 		{
-			EventStage.Inst.DidClose += didEnd;
+			Action once = null;
+			once = delegate { EventStage.Inst.DidClose -= once; didEnd(); };
+			EventStage.Inst.DidClose += once;
 		}
 		EventStage.Inst.Open(eventID, EventStage.ECloseMode.eAuto, UILabel.Effect.None);
 	}

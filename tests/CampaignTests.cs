@@ -13,8 +13,6 @@ namespace ZALDENEXTests
 	{
 		const int HUNT_QUEST = 101, TEAM = 2;
 
-		Account Me { get { return Server.State.FindAccount( ZALDENEXApp.SharedInstance.LocalData.Login.AccountID ); } }
-
 		// A command posted to the stand-in as the campaign's web page does; its result code.
 		int Post( string command, string fields = "" )
 		{

@@ -8,8 +8,6 @@ namespace ZALDENEXTests
 	// The colosseum: leagues, entry checks, rivals, the card battle, ranking, tickets and the medal exchange.
 	public class ColosseumTests : GameTestBase
 	{
-		Account Me { get { return Server.State.FindAccount( ZALDENEXApp.SharedInstance.LocalData.Login.AccountID ); } }
-
 		// A player past the tutorial, logged in again so the client knows it.
 		bool Veteran( int tickets = 5 )
 		{

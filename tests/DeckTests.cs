@@ -9,8 +9,6 @@ namespace ZALDENEXTests
 	// Deck editing (a slot, a card from the scroll, the update on leaving; auto-edit) and gear (the list, equipping a card).
 	public class DeckTests : GameTestBase
 	{
-		Account Me { get { return Server.State.FindAccount( ZALDENEXApp.SharedInstance.LocalData.Login.AccountID ); } }
-
 		// A player past the tutorial, from Home to the card hub.
 		void ToHub()
 		{
@@ -109,6 +107,29 @@ namespace ZALDENEXTests
 			Tap( "_ButtonReturn" );
 			Assert.True( Until( () => GameObject.Find( "UIEquipList(Clone)" ) == null ) );
 			Assert.Equal( Define.EScene.eZombieSelect, AppMng.Inst.NowScene );
+		}
+
+		[Fact]
+		public void TheGearListSortsByLevelAndFiltersToTheFavourites()
+		{
+			ToHub();
+			Account.Equip low = new Account.Equip { Index = Me.NextIndex++, TemplateId = 1, LevelMax = 10 };
+			Account.Equip high = new Account.Equip { Index = Me.NextIndex++, TemplateId = 1, Level = 7, LevelMax = 10, Favorite = true };
+			Me.Equips.Add( low );
+			Me.Equips.Add( high );
+			Tap( "Button_Gear" );
+			Assert.True( Until( () => GameObject.Find( "EquipPanel001/Icon02" ) != null ) );
+			Frames( 30 );
+			System.Func<string, int, bool> shows = ( icon, index ) => GameObject.Find( "EquipPanel001/" + icon ).GetComponent<UIEquipListPanelIcon>().IsMatchIndex( index );
+			Tap( "Button_Sort" );
+			Tap( "Button_LvLow" );
+			Assert.True( Until( () => shows( "Icon01", low.Index ) && shows( "Icon02", high.Index ) ) );
+			Tap( "Button_Sort" );
+			Tap( "Button_LvHi" );
+			Assert.True( Until( () => shows( "Icon01", high.Index ) && shows( "Icon02", low.Index ) ) );
+			Tap( "Button_Filter" );
+			Tap( "Button_Favorite" );
+			Assert.True( Until( () => shows( "Icon01", high.Index ) && GameObject.Find( "EquipPanel001/Icon02" ).GetComponent<UIEquipListPanelIcon>().isNullable ) );
 		}
 
 		[Fact]

@@ -56,6 +56,24 @@ namespace ZALDENEXTests
 			return Until( () => TitleStep( TitleSController.ETitleStep.eGameStart ) );
 		}
 
+		protected Account Me { get { return Server.State.FindAccount( ZALDENEXApp.SharedInstance.LocalData.Login.AccountID ); } }
+
+		protected static bool AtHome()
+		{
+			return Until( () => GameMng.Inst.ThisScene<SceneHome>() != null && UIFooter.SharedInstance != null && !UIFooter.TryMoveCheck()
+				&& GameObject.Find( "UI_ShortCutR(Clone)" ) != null );
+		}
+
+		/// <summary>A new player whose tutorial the server has taken to the revision, back on Home as after a restart.</summary>
+		protected bool AtRevision( TutorialDefine.ETutorialRivision rev )
+		{
+			if( !NewPlayer() || !AtHome() ) return false;
+			Me.TutorialCount = (int)rev;
+			SceneHome home = GameMng.Inst.ThisScene<SceneHome>();
+			AppMng.Inst.SetNextScene( Define.EScene.eHome, isForce: true );
+			return Until( () => GameMng.Inst.ThisScene<SceneHome>() != home && GameMng.Inst.PlayerInfo.TutorialCount == (int)rev ) && AtHome();
+		}
+
 		/// <summary>Boots, starts, registers a player under the name (the recommended one if null), and waits for the next scene.</summary>
 		protected static bool NewPlayer( string name = null )
 		{

@@ -9,14 +9,6 @@ namespace ZALDENEXTests
 	// The Home hub (footer, shortcuts, ticker) and, on the way there, the login bonus and the login campaign.
 	public class HomeTests : GameTestBase
 	{
-		Account Me { get { return Server.State.FindAccount( ZALDENEXApp.SharedInstance.LocalData.Login.AccountID ); } }
-
-		static bool AtHome()
-		{
-			return Until( () => GameMng.Inst.ThisScene<SceneHome>() != null && UIFooter.SharedInstance != null && !UIFooter.TryMoveCheck()
-				&& GameObject.Find( "UI_ShortCutR(Clone)" ) != null );
-		}
-
 		static bool Enabled( string name )
 		{
 			return GameObject.Find( name ).GetComponent<UIButton>().isEnabled;

@@ -10,8 +10,6 @@ namespace ZALDENEXTests
 	public class HuntTests : GameTestBase
 	{
 
-		Account Me { get { return Server.State.FindAccount( ZALDENEXApp.SharedInstance.LocalData.Login.AccountID ); } }
-
 		// A player past the tutorial (its hunt is the real one), logged in again so the client knows it.
 		bool Veteran()
 		{
@@ -48,9 +46,9 @@ namespace ZALDENEXTests
 		}
 
 		[Fact]
-		public void ANewPlayersHuntWinsTheZombiesCards()
+		public void AHuntWinsTheZombiesCards()
 		{
-			Assert.True( NewPlayer() );
+			Assert.True( Veteran() );
 			int cards = Me.Cards.Count;
 			Assert.True( TapHunt() );
 			Assert.True( ShootAll() );
@@ -60,10 +58,34 @@ namespace ZALDENEXTests
 			Frames( 60 );
 			Tap( "Button_OK" );
 			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eHome && GameObject.Find( "Button_hunt" ) != null ) );
-			// The hunt's start took the tutorial's first step (HuntInfo.RequestHuntStart).
-			Assert.Equal( (int)TutorialDefine.ETutorialRivision.eHunt1Complete, Me.TutorialCount );
-			Assert.True( TutorialMng.Inst.IsRevision( TutorialDefine.ETutorialRivision.eHunt1Complete ) );
-			Assert.Equal( (int)TutorialDefine.ETutorialEvent.Hunt2Prologue, TutorialMng.Inst.GetDone() );
+			Assert.Equal( (int)TutorialDefine.ETutorialRivision.eEndTutorial, Me.TutorialCount );
+		}
+
+		[Fact]
+		public void AHuntForTheTeamsHuntQuestCountsItsZombiesAndTellsTheClear()
+		{
+			Assert.True( Veteran() );
+			Account mate = Server.State.AddAccount( "mate" );
+			Server.State.AddPlayer( mate );
+			foreach( Account member in new[] { mate, Me } ) {
+				member.CampaignId = 1;
+				member.CampaignTeam = 2;
+				member.CampaignQuests[101] = new Account.CampaignQuest { QuestId = 101, State = 1 };
+			}
+			mate.CampaignQuests[101].HuntCount = 28;	// of the 30 the quest asks
+			bool listed = false;
+			ZALDENEXNetManager.SharedInstance.NetAPI.Campaign.RequestCampaignGet( false, ok =>
+				ZALDENEXNetManager.SharedInstance.NetAPI.Campaign.RequestCampaignGetQuestList( done => listed = done ) );
+			Assert.True( Until( () => listed ) );
+			Assert.True( TapHunt() && ShootAll() );
+			Assert.Equal( 3, Me.CampaignQuests[101].HuntCount );
+			Assert.Equal( 2, Me.CampaignQuests[101].State );	// cleared for the team
+			Frames( 60 );
+			Tap( "Button_OK" );
+			Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)" ) != null ) );
+			Frames( 30 );
+			Tap( "Dialog_SystemOk(Clone)/Root/scale/Button_Ok" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eHome ) );
 		}
 
 		[Fact]

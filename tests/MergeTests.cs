@@ -10,8 +10,6 @@ namespace ZALDENEXTests
 	// The merge screen (from the card hub): merge a base card with sacrifices, sell cards.
 	public class MergeTests : GameTestBase
 	{
-		Account Me { get { return Server.State.FindAccount( ZALDENEXApp.SharedInstance.LocalData.Login.AccountID ); } }
-
 		// A player past the tutorial, from Home through the footer's Deadman to the hub's mode button.
 		void ToMerge( string mode )
 		{
@@ -87,6 +85,26 @@ namespace ZALDENEXTests
 			for( int i = 0; i < 3; i++ ) Tap( "Button_Right" );
 			Assert.False( GameMng.Inst.PlayerInfo.Deck.IsFindInDeck( AJUICardScroll.SharedInstance.getFocusCard() ) );
 			Assert.Equal( 5, Me.Cards.Count );
+		}
+
+		// Past the tutorial the drinks open from the focused card's Empower button; a drink used raises the card's stat.
+		[Fact]
+		public void ADrinkUsedOnTheFocusedCardRaisesItsStat()
+		{
+			ToMerge( "Button_Merge" );
+			Me.Items.Add( new Account.Item { Index = Me.NextIndex++, TemplateId = 11, Count = 3 } );	// an hp drink
+			bool done = false;
+			ZALDENEXNetAPI.Send( NetCommand.REQ_API_ITEM_GET_LIST.ToRequest(), ok => done = ok );
+			Assert.True( Until( () => done ) );
+			int uid = AJUICardScroll.SharedInstance.getFocusUid();
+			Tap( "Button_Empower" );
+			Tap( "11" );
+			Tap( "Button_Add" );
+			Tap( "Button_Add" );
+			Tap( "Button_OK" );
+			Assert.True( Until( () => Me.Items.Find( i => i.TemplateId == 11 ).Count == 1 ) );
+			Assert.Equal( 20, Me.GrowthOf( uid ).Ext[0] );
+			Assert.Equal( 12, Me.TutorialCount );
 		}
 	}
 }

@@ -194,6 +194,77 @@ namespace ZALDENEXTests
 			Assert.Equal( 0, me.CurrentMission.Floor );
 		}
 
+		// Quest 2 (battle rooms) taken at the bar by a player past the tutorial; waits in the mission's first hex.
+		void EnterBattleMission()
+		{
+			Assert.True( AtRevision( TutorialDefine.ETutorialRivision.eEndTutorial ) );
+			Me.Quests[1] = new Account.Quest { TemplateId = 1, State = 5, ClearCount = 1 };	// the first quest done
+			Me.Quests[2] = new Account.Quest { TemplateId = 2, State = 2 };
+			OpenBar();
+			Assert.Equal( "Cellar Raid", Label( "Label_Title" ) );
+			Tap( "Button_Start" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eMission && GameObject.Find( "Button_Walk" ) != null ) );
+		}
+
+		// Enters the battle room through its door: the encounter, then the card battle replays the fight to its result.
+		static void Fight( string door, string result )
+		{
+			Tap( door );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eCardBattle && GameObject.Find( "Button_Next" ) != null ) );
+			Assert.Equal( result, Label( "Label_Result" ) );
+			Assert.True( GameMng.Inst.MissionInfo.isBattle );
+			Tap( "Button_Next" );
+		}
+
+		[Fact]
+		public void BattleRoomWonGivesItsGpAndIsPassed()
+		{
+			EnterBattleMission();
+			int gp = Me.Gp;
+			Walk( "Button_DoorL" );
+			Fight( "Button_DoorL", "CARDBATTLE_RESULT_WIN" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eMission && GameObject.Find( "Button_Walk" ) != null ) );
+			Assert.Null( GameObject.Find( "Button_DoorL" ) );
+			Assert.Single( Me.CurrentMission.RoomsWon );
+			Assert.Equal( gp + 50, Me.Gp );
+			Assert.Equal( Me.Gp, GameMng.Inst.PlayerInfo.Value.GP );
+			Walk( "Button_DoorR" );
+		}
+
+		[Fact]
+		public void BattleRoomLostCostsHpAndOffersTheDoorAgain()
+		{
+			EnterBattleMission();
+			Walk( "Button_DoorL" );
+			Walk( "Button_DoorR" );
+			int hp = Me.Hp;
+			Fight( "Button_DoorR", "CARDBATTLE_RESULT_LOSE" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eMission && Me.Hp == hp - 5 && GameObject.Find( "Button_DoorR" ) != null ) );
+			Assert.Empty( Me.CurrentMission.RoomsWon );
+			Assert.Equal( 2, Me.CurrentMission.Hex );
+			Assert.True( Until( () => GameMng.Inst.PlayerInfo.HP == hp - 5 ) );
+		}
+
+		[Fact]
+		public void BranchTakenOnTheWrongSideLeadsBackToIt()
+		{
+			EnterBattleMission();
+			Walk( "Button_DoorL" );
+			Walk( "Button_DoorR" );
+			Walk( "Button_JuncL" );
+			bool left = Client().Branch_Correct == MissionFloorArea.EBranchDir.eLeft;
+			string right = left ? "Button_JuncL" : "Button_JuncR", wrong = left ? "Button_JuncR" : "Button_JuncL";
+			int hp = Me.Hp;
+			Tap( wrong );
+			Assert.True( Until( () => Client().IsEventDone && GameObject.Find( right ) != null ) );
+			Assert.Equal( 3, Me.CurrentMission.Hex );
+			Assert.Equal( 1, Me.CurrentMission.Misses[3] );
+			Assert.Equal( hp - 1, Me.Hp );
+			Assert.Null( GameObject.Find( wrong ) );
+			Tap( right );
+			Assert.True( Until( () => Me.CurrentMission.Hex == 4 && Client().HexIndex == 4 ) );
+		}
+
 		// The server refuses the request: its error dialog, then the failure.
 		static void Refused( ReqApiBase req )
 		{

@@ -11,8 +11,6 @@ namespace ZALDENEXTests
 	// The player's model as the login fetch chain and later replies fill it, through the client's own request path.
 	public class PlayerModelTests : GameTestBase
 	{
-		Account Me { get { return Server.State.FindAccount( ZALDENEXApp.SharedInstance.LocalData.Login.AccountID ); } }
-
 		static void Fetch( NetCommand command )
 		{
 			bool? ok = null;

@@ -9,8 +9,6 @@ namespace ZALDENEXTests
 	// Home's lower-right shortcuts: mail and present lead to the Access level (Azito), where the box is.
 	public class ShortcutTests : GameTestBase
 	{
-		Account Me { get { return Server.State.FindAccount( ZALDENEXApp.SharedInstance.LocalData.Login.AccountID ); } }
-
 		static string Text( string path ) { return GameObject.Find( path ).GetComponent<UILabel>().text; }
 
 		// Past the tutorial with a present of 300 GP waiting; the shortcut shows once Home has resynced.

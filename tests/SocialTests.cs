@@ -11,8 +11,6 @@ namespace ZALDENEXTests
 	{
 		const int ICON_OPEN = 0x0F000001, ICON_LOCKED = 0x0F000002;
 
-		Account Me { get { return Server.State.FindAccount( ZALDENEXApp.SharedInstance.LocalData.Login.AccountID ); } }
-
 		static string Text( string path ) { return GameObject.Find( path ).GetComponent<UILabel>().text; }
 
 		static bool Settled() { return Until( () => GameMng.Inst.Scene != null && !MCUIManager.SharedInstance.LockInput ); }
@@ -112,19 +110,6 @@ namespace ZALDENEXTests
 			Assert.True( Until( () => result != null ) );
 			Assert.False( result.Value );
 			Assert.Equal( 0, Me.Icon );
-		}
-
-		[Fact]
-		public void InTheTutorialTheScreenAdvancesTheTutorialAndReturnsHome()
-		{
-			Assert.True( NewPlayer() && Settled() );
-			int step = Me.TutorialCount;
-			bool listed = false;
-			ZALDENEXNetManager.SharedInstance.NetAPI.Icon.RequestApiIconGetList( s => { listed = s; AppMng.Inst.SetNextScene( Define.EScene.eCharSelect ); } );
-			Assert.True( Until( () => listed && GameMng.Inst.ThisScene<CharSelect>() != null ) );
-			Assert.True( Until( () => Me.TutorialCount == step + 1 ) && Settled() );
-			Tap( "_ButtonReturn" );
-			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eHome ) );
 		}
 
 		[Fact]

@@ -7,8 +7,6 @@ namespace ZALDENEXTests
 	// The first-run tutorial's steps (PLAYER_INCREMENT_TUTORIAL) as the scenes ask for them.
 	public class TutorialTests : GameTestBase
 	{
-		Account Me { get { return Server.State.FindAccount( ZALDENEXApp.SharedInstance.LocalData.Login.AccountID ); } }
-
 		static void Wait( System.Action<System.Action> request )
 		{
 			bool done = false;

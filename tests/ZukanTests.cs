@@ -8,13 +8,11 @@ namespace ZALDENEXTests
 	// The card collection (zukan): from the card hub's Zukan mode to the index, a page, a card's detail and back.
 	public class ZukanTests : GameTestBase
 	{
-		Account Me { get { return Server.State.FindAccount( ZALDENEXApp.SharedInstance.LocalData.Login.AccountID ); } }
-
 		static string Text( string path ) { return GameObject.Find( path ).GetComponent<UILabel>().text; }
 
 		static bool Settled() { return Until( () => GameMng.Inst.Scene != null && !MCUIManager.SharedInstance.LockInput ); }
 
-		static bool AtHome()
+		static new bool AtHome()
 		{
 			bool home = Until( () => GameMng.Inst.ThisScene<SceneHome>() != null && UIFooter.SharedInstance != null && !UIFooter.TryMoveCheck() );
 			Frames( 30 );

@@ -60,6 +60,8 @@ namespace App
             if ( !TutorialMng.Inst.IsEnd)
             {
 				this.m_Infobar.BtnInvalid();
+				// フィールド編成の前の段階は、ハブに来たことで済ませて編成の段階へ進める(合成・覚醒の前は Merge.Init).
+				if( TutorialMng.Inst.GetDone() == (int)TutorialDefine.ETutorialEvent.eBeforeFieldDeck )	TutorialMng.Inst.Done();
                 TutorialMng.Inst.Merge.Init();
 
                 UIMergeSelectTutorial.Open();

@@ -14,7 +14,10 @@ namespace ZALDENEXServer
 			public int ClearCount;
 		}
 
-		/// <summary>The mission of the quest being played: floor and hex, and the rooms entered (floor * 1000 + room index).</summary>
+		/// <summary>
+		/// The mission of the quest being played: floor and hex, the rooms entered and the battle rooms won (floor * 1000 + room
+		/// index), and the battle room just lost (-1 for none).
+		/// </summary>
 		public class Mission
 		{
 			public int QuestId;
@@ -22,6 +25,11 @@ namespace ZALDENEXServer
 			public int Floor;
 			public int Hex;
 			public List<int> RoomsDone = new List<int>();
+			public List<int> RoomsWon = new List<int>();
+			public int LostRoom = -1;
+			public Dictionary<int, int> Answers = new Dictionary<int, int>();	// a branch's right side (floor * 1000 + hex)
+			public Dictionary<int, int> Misses = new Dictionary<int, int>();	// wrong choices made at a branch
+			public int FromBranch = -1;		// the branch hex of the last step, until its choice is settled
 		}
 
 		public Dictionary<int, Quest> Quests = new Dictionary<int, Quest>();

@@ -11,6 +11,7 @@ namespace ZALDENEXServer
 		public List<string> Receipts = new List<string>();	// order ids of the receipts credited
 		public Dictionary<int, int> CoinBonusUsed = new Dictionary<int, int>();		// coin bonus event id: bonuses given
 		public Dictionary<int, int> ItemEventPurchase = new Dictionary<int, int>();	// item bonus event id: yen paid during it
+		public List<ulong[]> Deposits = new List<ulong[]>();	// deposit products: item, issued, last paid day, days left, days paid
 		public Dictionary<int, int> CoinShop = new Dictionary<int, int>();			// coin shop item template id: count bought
 	}
 }

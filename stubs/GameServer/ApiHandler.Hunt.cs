@@ -176,6 +176,13 @@ namespace ZALDENEXServer
 					a.HuntedCardIds.Add( hunted.TemplateId );
 				}
 			}
+			// A campaign hunt quest counts the zombies killed (one killed_list entry each) and comes back with its state.
+			int campaignQuest = IntField( form, "campaign_quest_template_id" );
+			object[] campaign = ( campaignQuest != 0 ) ? PlayerCampaign( a, now, false ) : null;
+			if( campaign != null ) {
+				AddCampaignCount( a, campaignQuest, Field( form, "killed_list" ).Split( new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries ).Length, now );
+				objects.Add( RocCampaignQuest( a, campaign, campaignQuest ) );
+			}
 			run.Cards = won;
 			a.LastHunt = run;
 			a.RunningHunt = null;

@@ -21,8 +21,10 @@ namespace ZALDENEXServer
 		private const int QUEST_OCCUR = 1, QUEST_CHECK = 2, QUEST_EXEC = 3, QUEST_CLEAR = 4, QUEST_COMPLETE = 5;
 		private const int QUEST_TYPE_MISSION = 1;
 		private const int REWARD_ITEM = 2, REWARD_MONEY = 3, REWARD_COIN = 8;
-		private const int HEX_NONE = 0, HEX_ROOM = 1, HEX_STAIRS = 7;
+		private const int HEX_NONE = 0, HEX_ROOM = 1, HEX_BRANCH = 4, HEX_BRANCH_START = 6, HEX_STAIRS = 7;
 		private const int ROOM_EVENT_CLEAR = 1;
+		private const int ROOM_WON = 2;		// RocMissionRoom.State of a room whose battle was won
+		private const int ESCAPE_HP = 5;	// HP a lost battle costs (MEventDoorBattle's reward on coming back)
 		private const int ITEM_TYPE_MEDICINE = 0;
 
 		partial void AddMissionCommands()
@@ -194,7 +196,8 @@ namespace ZALDENEXServer
 			Account.Mission m = a.CurrentMission;
 			object[] tm = MissionRow( m.ScenarioId );
 			int floors = Convert.ToInt32( tm[9] ), steps = Convert.ToInt32( tm[10] ), hp = Convert.ToInt32( tm[1] ), exp = Convert.ToInt32( tm[2] );
-			bool stairs = HexEvent( a, m.Floor, m.Hex ) == HEX_STAIRS;
+			int from = HexEvent( a, m.Floor, m.Hex );
+			bool stairs = from == HEX_STAIRS;
 			if( a.Hp < hp || ( !stairs && m.Hex + 1 >= steps ) || ( stairs && m.Floor + 1 >= floors ) ) {
 				return FAILURE;
 			}
@@ -205,6 +208,7 @@ namespace ZALDENEXServer
 				m.Floor++;
 				m.Hex = 0;
 			} else {
+				m.FromBranch = ( from == HEX_BRANCH || from == HEX_BRANCH_START ) ? m.Hex : -1;
 				m.Hex++;
 			}
 			objects.Add( new object[] { ROC_MISSION_STEP, oldHp, a.Hp, a.HpDate, a.MaxHp, a.MaxHp, oldExp, a.Exp, oldLevel, a.Level,
@@ -216,7 +220,7 @@ namespace ZALDENEXServer
 
 		/// <summary>
 		/// Settles the hex: with is_room the player enters its room (once); a clear room (event type CLEAR whose event is
-		/// one of the mission's clear events) clears the quest.
+		/// one of the mission's clear events) clears the quest. A room with an enemy group is fought for (BattleRoom).
 		/// </summary>
 		private int MissionProcess( Dictionary<string, string> form, Account a, List<object> objects, ulong now )
 		{
@@ -224,9 +228,28 @@ namespace ZALDENEXServer
 				return FAILURE;
 			}
 			Account.Mission m = a.CurrentMission;
+			if( m.FromBranch >= 0 && IntField( form, "is_room" ) == 0 ) {
+				// The step left a branch: a wrong side leads back to the branch (or the floor's start).
+				int key = m.Floor * 1000 + m.FromBranch;
+				if( IntField( form, "select" ) != BranchAnswer( m, key ) ) {
+					int misses;
+					m.Misses.TryGetValue( key, out misses );
+					m.Misses[key] = misses + 1;
+					m.Hex = ( HexEvent( a, m.Floor, m.FromBranch ) == HEX_BRANCH_START ) ? 0 : m.FromBranch;
+				}
+				m.FromBranch = -1;
+			}
 			if( IntField( form, "is_room" ) != 0 ) {
 				object[] room = RoomRow( m.ScenarioId, m.Floor, m.Hex );
 				int key = m.Floor * 1000 + ( ( room != null ) ? Convert.ToInt32( room[2] ) : 0 );
+				if( room != null && Convert.ToInt32( room[7] ) != 0 ) {
+					if( !BattleRoom( a, m, key, Convert.ToInt32( room[7] ), objects ) ) {
+						return FAILURE;
+					}
+					AddMissionPlace( a, objects );
+					objects.Add( PlayerSync( a ) );
+					return SUCCESS;
+				}
 				if( room == null || m.RoomsDone.Contains( key ) ) {
 					return FAILURE;
 				}
@@ -242,6 +265,57 @@ namespace ZALDENEXServer
 			}
 			AddMissionPlace( a, objects );
 			return SUCCESS;
+		}
+
+		/// <summary>
+		/// A battle room not yet won: the arena deck fights the enemy group's cards (Tm_mission_enemy_card) as in the colosseum,
+		/// answered as RocColosseumBattle for the battle scene's replay; a win gives the group's GP and EXP and the room counts
+		/// as won. The first request after a lost battle is the player leaving it: it costs ESCAPE_HP instead.
+		/// </summary>
+		private bool BattleRoom( Account a, Account.Mission m, int key, int enemy, List<object> objects )
+		{
+			if( m.RoomsWon.Contains( key ) ) {
+				return false;
+			}
+			if( m.LostRoom == key ) {
+				m.LostRoom = -1;
+				a.Hp = Math.Max( 0, a.Hp - ESCAPE_HP );
+				return true;
+			}
+			List<Fighter> mine = new List<Fighter>();
+			foreach( int card in a.Decks[1] ) {
+				Account.Card owned = a.Cards.Find( x => x.Index == card );
+				if( owned != null ) {
+					mine.Add( MakeFighter( owned.TemplateId, owned.Level ) );
+				}
+			}
+			List<object[]> rows = new List<object[]>();
+			foreach( object[] r in m_data.Rows( "Tm_mission_enemy_card" ) ) {
+				if( Convert.ToInt32( r[0] ) == enemy ) {
+					rows.Add( r );
+				}
+			}
+			object[] tm = Array.Find( m_data.Rows( "Tm_mission_enemy" ), r => Convert.ToInt32( ( (object[])r )[0] ) == enemy ) as object[];
+			if( mine.Count == 0 || rows.Count == 0 || tm == null ) {
+				return false;
+			}
+			rows.Sort( ( x, y ) => Convert.ToInt32( x[1] ).CompareTo( Convert.ToInt32( y[1] ) ) );
+			List<object> log = new List<object>();
+			bool win = Fight( new List<Fighter>[] { mine, rows.ConvertAll( r => MakeFighter( Convert.ToInt32( r[2] ), Convert.ToInt32( r[4] ) ) ) }, log );
+			if( !m.RoomsDone.Contains( key ) ) {
+				m.RoomsDone.Add( key );
+			}
+			if( win ) {
+				m.RoomsWon.Add( key );
+				a.Gp += Convert.ToInt32( tm[5] );
+				GainExp( a, Convert.ToInt32( tm[3] ) );
+			} else {
+				m.LostRoom = key;
+			}
+			objects.Add( new object[] { ROC_COLOSSEUM_BATTLE, 0, 0, 0, 0, 0, 0, 0, 0UL, win ? 1 : 2,
+				rows.ConvertAll( r => (object)new object[] { ROC_COLOSSEUM_RIVAL_CARD, r[2], r[3], r[4], 0, 0, 0, 0, 0, 0, r[11], r[12], r[13], 0, 0 } ).ToArray(),
+				new object[0], new object[0], a.ColosseumWin, a.ColosseumLose, log.ToArray() } );
+			return true;
 		}
 
 		/// <summary>Uses medicine: each restores its Tm_item value of HP, up to the maximum.</summary>
@@ -293,9 +367,24 @@ namespace ZALDENEXServer
 			if( room != null ) {
 				int index = Convert.ToInt32( room[2] );
 				int count = a.CurrentMission.RoomsDone.Contains( floor * 1000 + index ) ? 1 : 0;
-				rooms = new object[] { new object[] { ROC_MISSION_ROOM, index, count, count, new object[0], new object[0] } };
+				int state = a.CurrentMission.RoomsWon.Contains( floor * 1000 + index ) ? ROOM_WON : count;
+				rooms = new object[] { new object[] { ROC_MISSION_ROOM, index, count, state, new object[0], new object[0] } };
 			}
-			return new object[] { ROC_MISSION_HEX, hex, HexEvent( a, floor, hex ), 0, 0, rooms };
+			int ev = HexEvent( a, floor, hex ), misses = 0, value = 0;
+			if( ev == HEX_BRANCH || ev == HEX_BRANCH_START ) {
+				a.CurrentMission.Misses.TryGetValue( floor * 1000 + hex, out misses );
+				value = BranchAnswer( a.CurrentMission, floor * 1000 + hex );
+			}
+			return new object[] { ROC_MISSION_HEX, hex, ev, misses, value, rooms };
+		}
+
+		/// <summary>The right side of a branch (0 left, 1 right), drawn when the branch is first seen.</summary>
+		private static int BranchAnswer( Account.Mission m, int key )
+		{
+			if( !m.Answers.ContainsKey( key ) ) {
+				m.Answers[key] = s_random.Next( 2 );
+			}
+			return m.Answers[key];
 		}
 
 		private int HexEvent( Account a, int floor, int hex )
@@ -303,6 +392,11 @@ namespace ZALDENEXServer
 			object[] tm = MissionRow( a.CurrentMission.ScenarioId );
 			if( RoomRow( a.CurrentMission.ScenarioId, floor, hex ) != null ) {
 				return HEX_ROOM;
+			}
+			object[] junction = Array.Find( m_data.Rows( "Tm_mission_event_junction" ), r => Convert.ToInt32( ( (object[])r )[0] ) == a.CurrentMission.ScenarioId
+				&& Convert.ToInt32( ( (object[])r )[1] ) == floor && Convert.ToInt32( ( (object[])r )[2] ) == hex ) as object[];
+			if( junction != null ) {
+				return Convert.ToInt32( junction[3] );
 			}
 			return ( hex + 1 == Convert.ToInt32( tm[10] ) && floor + 1 < Convert.ToInt32( tm[9] ) ) ? HEX_STAIRS : HEX_NONE;
 		}

@@ -1,5 +1,6 @@
 // Stand-in for the game's server: the coin shop commands. Coins are credited only for a Google Play receipt the stand-in
-// has not seen (the receipt and its signature must be there); bonus events come from the Tm_bonus_* tables.
+// has not seen (the receipt and its signature must be there); bonus events come from the Tm_bonus_* tables; a deposit
+// product (Tm_coin_deposit) also pays coins once a day for its days.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -12,6 +13,7 @@ namespace ZALDENEXServer
 		private const int ROC_COIN_BONUS_EVENT = 16;
 		private const int ROC_COIN_BONUS_EVENT_COIN = 17;
 		private const int ROC_COIN_BONUS_EVENT_ITEM = 18;
+		private const int ROC_COIN_DEPOSIT = 19;
 		private const int ROC_COIN_DEPOSIT_LIST = 20;
 		private const int ROC_COIN_SHOP = 21;
 		private const int ROC_COIN_SHOP_LIST = 22;
@@ -127,6 +129,10 @@ namespace ZALDENEXServer
 				a.PurchaseMonth = 0;
 			}
 			a.PurchaseMonth += price;
+			object[] deposit = Array.Find( m_data.Rows( "Tm_coin_deposit" ), r => Convert.ToInt32( ( (object[])r )[0] ) == itemId ) as object[];
+			if( deposit != null ) {
+				a.Deposits.Add( new ulong[] { (ulong)itemId, now, now, Convert.ToUInt64( deposit[1] ), 0 } );
+			}
 			a.Coin += coin;
 			a.CoinPurchased += coin;
 			object[] async = PlayerAsync( a, now );
@@ -151,10 +157,27 @@ namespace ZALDENEXServer
 			return SUCCESS;
 		}
 
-		/// <summary>The stand-in sells no deposit (coins paid out over days) products: no deposit is ever held.</summary>
+		/// <summary>
+		/// The deposits: each whole day since the last look pays the row's daily coins until its days run out
+		/// (a deposit is { item, issued, after, days left, days paid }). Answers the player's coins and the deposits.
+		/// </summary>
 		private int CoinGetDepositList( Dictionary<string, string> form, Account a, List<object> objects, ulong now )
 		{
-			objects.Add( new object[] { ROC_COIN_DEPOSIT_LIST, 0, 0, new object[0] } );
+			List<object> list = new List<object>();
+			int left = 0, total = 0;
+			foreach( ulong[] d in a.Deposits ) {
+				ulong days = Math.Min( d[3], ( now - d[2] ) / DAY );
+				object[] row = Array.Find( m_data.Rows( "Tm_coin_deposit" ), r => Convert.ToUInt64( ( (object[])r )[0] ) == d[0] ) as object[];
+				a.Coin += (int)days * Convert.ToInt32( row[2] );
+				d[2] += days * DAY;
+				d[3] -= days;
+				d[4] += days;
+				left += (int)d[3];
+				total += (int)( d[3] + d[4] );
+				list.Add( new object[] { ROC_COIN_DEPOSIT, d[1], d[2], d[3], d[4] } );
+			}
+			objects.Add( PlayerAsync( a, now ) );
+			objects.Add( new object[] { ROC_COIN_DEPOSIT_LIST, left, total, list.ToArray() } );
 			return SUCCESS;
 		}
 

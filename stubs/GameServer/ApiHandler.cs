@@ -106,7 +106,11 @@ namespace ZALDENEXServer
 				return ERR_PLAYER_BADREQUEST;
 			}
 			switch( command ) {
-			case "player_get_sync":		objects.Add( PlayerSync( a ) );			break;
+			case "player_get_sync":
+				// The tutorial's revision comes with the player's data, so a restart resumes at it.
+				objects.Add( PlayerSync( a ) );
+				objects.Add( new object[] { ROC_PLAYER_TUTORIAL, a.TutorialCount, ( a.TutorialCount >= m_data.Settings.GetProperty( "tutorialEnd" ).GetInt32() ) ? 1 : 0 } );
+				break;
 			case "player_get_async":	objects.Add( PlayerAsync( a, now ) );	break;
 			case "player_get_status":
 				Account target = m_state.FindPlayer( IntField( form, "target_player_id" ) );

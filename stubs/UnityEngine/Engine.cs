@@ -521,7 +521,7 @@ namespace UnityEngine
 			return dst;
 		}
 
-		// Points the copied fields at the copies of objects inside the copied hierarchy; arrays and lists get copies of their own.
+		// Points the copied fields at the copies of objects inside the copied hierarchy; arrays and lists (ArrayList too) get copies of their own.
 		static void RemapFields(Component c, Dictionary<Object, Object> map)
 		{
 			for (Type t = c.GetType(); t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
@@ -547,7 +547,7 @@ namespace UnityEngine
 				return n;
 			}
 			Type type = v.GetType();
-			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+			if (v is ArrayList || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
 			{
 				IList l = (IList)Activator.CreateInstance(type);
 				foreach (object e in (IList)v) l.Add(Remap(e, map));

@@ -122,17 +122,17 @@ namespace UnityEngine
 				GameObject node = text == "." ? root : root.transform.FindPath(text.Split('/'), 0, true).gameObject;
 				v = ft == typeof(GameObject) ? (object)node : node.GetComponent(ft);
 			}
-			else if (ft.IsArray && !char.IsDigit(text[0]))
+			else if ((ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>)) && !char.IsDigit(text[0]))
 			{
-				// node paths for an array of references
-				Type et = ft.GetElementType();
+				// node paths for an array (or a List) of references
+				Type et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
 				Array a = Array.CreateInstance(et, n.Length);
 				for (int i = 0; i < n.Length; i++)
 				{
 					GameObject node = root.transform.FindPath(n[i].Split('/'), 0, true).gameObject;
 					a.SetValue(et == typeof(GameObject) ? (object)node : node.GetComponent(et), i);
 				}
-				v = a;
+				v = ft.IsArray ? a : Activator.CreateInstance(ft, a);
 			}
 			else if (ft.IsArray)
 			{

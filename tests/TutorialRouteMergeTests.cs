@@ -1,0 +1,107 @@
+using System;
+using UnityEngine;
+using Xunit;
+using ZALDENEX;
+using ZALDENEXServer;
+
+namespace ZALDENEXTests
+{
+	// The tutorial's merge and boost (drinks) stages: Home's Deadman, the hub's merge button, the merge screen's own tutorial.
+	public class TutorialRouteMergeTests : GameTestBase
+	{
+		const int TWO_STAR = 106;	// the merge screen's tutorial offers its buttons only for a card above one star
+
+		// The stage's start, with what the route has given by then: a two-star card, three spare cards and drinks (item 11).
+		void AtStage( TutorialDefine.ETutorialRivision rev )
+		{
+			Assert.True( AtRevision( rev ) );
+			foreach( int id in new int[] { TWO_STAR, 101, 102, 103 } )
+				Me.Cards.Add( new Account.Card { Index = Me.NextIndex++, TemplateId = id, Personality = 1, Level = 1, LevelMax = 30, Abilities = new int[3] } );
+			Me.Items.Add( new Account.Item { Index = Me.NextIndex++, TemplateId = 11, Count = 3 } );
+			bool done = false;
+			AccessMng.RequestSynchroAfterPresent( ok => done = ok );
+			Assert.True( Until( () => done ) );
+		}
+
+		// From Home through the hub's merge button into the merge screen; its first talk is read and the two-star card focused.
+		MergeCardDeck ToMergeScreen()
+		{
+			Tap( "Button_deadman" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eZombieSelect && GameObject.Find( "Button_Merge" ) != null ) );
+			Tap( "Button_Merge" );
+			Assert.True( Until( () => GameMng.Inst.ThisScene<SceneZombieMergeEmpower>() != null ) );
+			ReadTalk();
+			MergeCardDeck deck = GameMng.Inst.ThisScene<SceneZombieMergeEmpower>().GetMergeCardDeck();
+			for( int i = 0; i < 10 && deck.MergeBase.BaseCardID != TWO_STAR; i++ ) Tap( "Button_Left" );
+			return deck;
+		}
+
+		// Taps the open talk until it closes.
+		static void ReadTalk()
+		{
+			Assert.True( Until( () => EventStage.Inst != null && EventStage.Inst.isOpen && EventStage.Inst.Mes.Length > 0 ) );
+			while( EventStage.Inst.isOpen )
+			{
+				Tap( EventStage.Inst.gameObject.name );
+				Frames( 2 );
+			}
+		}
+
+		static bool Enabled( string name ) { GameObject go = GameObject.Find( name ); return go != null && go.GetComponent<UIButton>().isEnabled; }
+
+		[Fact]
+		public void MergeStageMergesThreeSacrificesAndTakesTheStep()
+		{
+			AtStage( TutorialDefine.ETutorialRivision.eAreanaComplete );
+			MergeCardDeck deck = ToMergeScreen();
+			int baseId = deck.MergeBase.UniqueCardID;
+			Assert.True( Enabled( "Button_Mix" ) );
+			Assert.False( Enabled( "Button_Empower" ) );
+			Tap( "Button_Mix" );
+			ReadTalk();
+			Tap( "MultiSelect/Button" );
+			Frames( 30 );
+			Tap( "Card02" );
+			for( int i = 0; i < 2; i++ ) { Tap( "Button_Right" ); Frames( 30 ); Tap( "Card02" ); }
+			Assert.Equal( 3, deck.GetSelectListLength() );
+			Tap( "Button_SelectOK" );
+			Tap( "Button_SelectOK" );
+			Assert.False( Enabled( "Button_MergeOK" ) );	// until the talk is read
+			ReadTalk();
+			Tap( "Button_MergeOK" );
+			Assert.True( Until( () => Me.TutorialCount == (int)TutorialDefine.ETutorialRivision.eMergeComplete ) );
+			Assert.Equal( 6, Me.Cards.Count );
+			Assert.True( Me.FindCard( baseId ).Level > 1 );
+			Tap( "_ButtonReturn" );
+			Assert.True( AtHome() );
+			Assert.Equal( (int)TutorialDefine.ETutorialEvent.eBeforeCocktail, TutorialMng.Inst.GetDone() );
+			Assert.True( Enabled( "Button_deadman" ) );
+			Assert.False( Enabled( "Button_hunt" ) );
+		}
+
+		[Fact]
+		public void BoostStageGivesADrinkAndTakesTheStep()
+		{
+			AtStage( TutorialDefine.ETutorialRivision.eMergeComplete );
+			MergeCardDeck deck = ToMergeScreen();
+			int baseId = deck.MergeBase.UniqueCardID;
+			Assert.True( Enabled( "Button_Empower" ) );
+			Assert.False( Enabled( "Button_Mix" ) );
+			Tap( "Button_Empower" );
+			ReadTalk();
+			Tap( "11" );
+			Tap( "Button_Add" );
+			Assert.False( Enabled( "Button_Cancel" ) );
+			Tap( "Button_OK" );
+			Assert.True( Until( () => Me.TutorialCount == (int)TutorialDefine.ETutorialRivision.eBoostComplete ) );
+			ReadTalk();
+			Assert.Equal( 2, Me.Items.Find( i => i.TemplateId == 11 ).Count );
+			Assert.True( Me.GrowthOf( baseId ).Ext[0] > 0 );
+			Tap( "_ButtonReturn" );		// the drinks close, then the screen
+			Tap( "_ButtonReturn" );
+			Assert.True( AtHome() );
+			Assert.True( Enabled( "Button_hunt" ) );
+			Assert.False( Enabled( "Button_deadman" ) );
+		}
+	}
+}
