@@ -51,7 +51,7 @@ namespace ZALDENEXHost
 			return 0;
 		}
 
-		// The active objects, indented by depth, with the text of their labels.
+		// The active objects, indented by depth, with the text of their labels; a button that takes no taps says (off).
 		public static string Show()
 		{
 			StringBuilder sb = new StringBuilder();
@@ -70,6 +70,10 @@ namespace ZALDENEXHost
 			foreach( UILabel label in t.GetComponents<UILabel>() )
 			{
 				if( !string.IsNullOrEmpty( label.text ) ) sb.Append( " \"" ).Append( label.text ).Append( '"' );
+			}
+			foreach( UIButton button in t.GetComponents<UIButton>() )
+			{
+				if( !button.isEnabled ) sb.Append( " (off)" );
 			}
 			sb.Append( '\n' );
 			for( int i = 0; i < t.childCount; i++ ) Show( t.GetChild( i ), depth + 1, sb );

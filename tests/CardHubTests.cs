@@ -96,7 +96,7 @@ namespace ZALDENEXTests
 			Assert.Equal( deck.GetTotalLevel(), GameMng.Inst.PlayerInfo.Card.GetCardByID( baseId ).Level );
 			Assert.Equal( gp - deck.GetTotalCost(), GameMng.Inst.PlayerInfo.Value.GP );
 			Assert.Null( GameMng.Inst.PlayerInfo.Card.GetCardByID( mateId ) );
-			Assert.Equal( 4, Account.Cards.Count );
+			Assert.Equal( 8, Account.Cards.Count );
 		}
 
 		[Fact]
@@ -107,7 +107,7 @@ namespace ZALDENEXTests
 			ReqApiCardSell sell = (ReqApiCardSell)NetCommand.REQ_API_CARD_SELL.ToRequest();
 			sell.card_list = new int[] { cards[0].UniqueCardID };
 			Assert.False( Send( sell ) );
-			Assert.Equal( 5, Account.Cards.Count );
+			Assert.Equal( 9, Account.Cards.Count );
 
 			ReqApiDeckUpdate update = (ReqApiDeckUpdate)NetCommand.REQ_API_DECK_UPDATE.ToRequest();
 			update.deck_type = 0;

@@ -74,12 +74,12 @@ namespace ZALDENEXTests
 			Assert.True( Until( () => GameObject.Find( "Ok" ) != null ) );
 			Frames( 30 );
 			Assert.Equal( "4", Label( "Label_Prev_Num" ) );
-			Assert.Equal( "5", Label( "Label_New_Num" ) );
+			Assert.Equal( "9", Label( "Label_New_Num" ) );
 			Tap( "Ok" );
 			Assert.True( Until( () => GameObject.Find( "UIAutoEdit(Clone)" ) == null ) );
 			Tap( "_ButtonReturn" );
 			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eZombieSelect ) );
-			Assert.Equal( 5, System.Array.FindAll( Me.Decks[0], id => id != Account.NO_CARD ).Length );
+			Assert.Equal( 9, System.Array.FindAll( Me.Decks[0], id => id != Account.NO_CARD ).Length );
 		}
 
 		[Fact]

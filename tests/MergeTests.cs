@@ -84,7 +84,7 @@ namespace ZALDENEXTests
 			Assert.False( GameObject.Find( "Button_SellOK" ).GetComponent<UIButton>().isEnabled );
 			for( int i = 0; i < 3; i++ ) Tap( "Button_Right" );
 			Assert.False( GameMng.Inst.PlayerInfo.Deck.IsFindInDeck( AJUICardScroll.SharedInstance.getFocusCard() ) );
-			Assert.Equal( 5, Me.Cards.Count );
+			Assert.Equal( 9, Me.Cards.Count );
 		}
 
 		// Past the tutorial the drinks open from the focused card's Empower button; a drink used raises the card's stat.
@@ -105,6 +105,22 @@ namespace ZALDENEXTests
 			Assert.True( Until( () => Me.Items.Find( i => i.TemplateId == 11 ).Count == 1 ) );
 			Assert.Equal( 20, Me.GrowthOf( uid ).Ext[0] );
 			Assert.Equal( 12, Me.TutorialCount );
+		}
+
+		// The hub's Scrap mode lists the cards like Sell; a picked card is scrapped (CARD_SCRAP) and leaves the player.
+		[Fact]
+		public void ScrappingAPickedCardRemovesIt()
+		{
+			ToMerge( "Button_Scrap" );
+			Frames( 30 );
+			int count = Me.Cards.Count;
+			Tap( "Card02" );
+			int uid = AJUICardScroll.SharedInstance.getFocusUid();
+			Tap( "Button_SellOK" );
+			Tap( "Button_SellYes" );
+			Assert.True( Until( () => GameMng.Inst.PlayerInfo.Card.GetCardByID( uid ) == null ) );
+			Assert.Null( Me.FindCard( uid ) );
+			Assert.Equal( count - 1, Me.Cards.Count );
 		}
 	}
 }

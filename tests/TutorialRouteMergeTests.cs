@@ -11,18 +11,6 @@ namespace ZALDENEXTests
 	{
 		const int TWO_STAR = 106;	// the merge screen's tutorial offers its buttons only for a card above one star
 
-		// The stage's start, with what the route has given by then: a two-star card, three spare cards and drinks (item 11).
-		void AtStage( TutorialDefine.ETutorialRivision rev )
-		{
-			Assert.True( AtRevision( rev ) );
-			foreach( int id in new int[] { TWO_STAR, 101, 102, 103 } )
-				Me.Cards.Add( new Account.Card { Index = Me.NextIndex++, TemplateId = id, Personality = 1, Level = 1, LevelMax = 30, Abilities = new int[3] } );
-			Me.Items.Add( new Account.Item { Index = Me.NextIndex++, TemplateId = 11, Count = 3 } );
-			bool done = false;
-			AccessMng.RequestSynchroAfterPresent( ok => done = ok );
-			Assert.True( Until( () => done ) );
-		}
-
 		// From Home through the hub's merge button into the merge screen; its first talk is read and the two-star card focused.
 		MergeCardDeck ToMergeScreen()
 		{
@@ -52,7 +40,7 @@ namespace ZALDENEXTests
 		[Fact]
 		public void MergeStageMergesThreeSacrificesAndTakesTheStep()
 		{
-			AtStage( TutorialDefine.ETutorialRivision.eAreanaComplete );
+			Assert.True( AtRevision( TutorialDefine.ETutorialRivision.eAreanaComplete ) );
 			MergeCardDeck deck = ToMergeScreen();
 			int baseId = deck.MergeBase.UniqueCardID;
 			Assert.True( Enabled( "Button_Mix" ) );
@@ -82,7 +70,7 @@ namespace ZALDENEXTests
 		[Fact]
 		public void BoostStageGivesADrinkAndTakesTheStep()
 		{
-			AtStage( TutorialDefine.ETutorialRivision.eMergeComplete );
+			Assert.True( AtRevision( TutorialDefine.ETutorialRivision.eMergeComplete ) );
 			MergeCardDeck deck = ToMergeScreen();
 			int baseId = deck.MergeBase.UniqueCardID;
 			Assert.True( Enabled( "Button_Empower" ) );
