@@ -239,6 +239,9 @@ public class EventStage : MonoBehaviour
 		isOpen = false;
 		Name = Mes = m_Label.text = string.Empty;
 		m_FormatArgs = null;
-		if( DidClose != null ) DidClose();
+		// 閉じた通知は開いた分だけ: 呼ぶ前に外す (次のイベントの登録はそのイベントで呼ばれる)
+		Action didClose = DidClose;
+		DidClose = null;
+		if( didClose != null ) didClose();
 	}
 }

@@ -201,15 +201,14 @@ public class ZMEUITutorial : MonoBehaviour
 	}
 
 	/// <summary>
-	/// didEnd runs once, when this event closes (the handler takes itself off the stage's event).
+	/// didEnd is added to the shared event stage's close event, so each call adds another handler
+	/// to that event.
 	/// </summary>
 	private void StartEvent(int eventID, Action didEnd)
 	{
 		if (didEnd != null)
 		{
-			Action once = null;
-			once = delegate { EventStage.Inst.DidClose -= once; didEnd(); };
-			EventStage.Inst.DidClose += once;
+			EventStage.Inst.DidClose += didEnd;
 		}
 		EventStage.Inst.Open(eventID, EventStage.ECloseMode.eAuto, UILabel.Effect.None);
 	}

@@ -64,6 +64,25 @@ namespace ZALDENEXTests
 				&& GameObject.Find( "UI_ShortCutR(Clone)" ) != null );
 		}
 
+		protected static bool Enabled( string name )
+		{
+			GameObject go = GameObject.Find( name );
+			return go != null && go.GetComponent<UIButton>().isEnabled;
+		}
+
+		/// <summary>Taps each line of the open talk until the stage closes; gives its first line (null if none opens).</summary>
+		protected static string ReadEvent()
+		{
+			if( !Until( () => EventStage.Inst != null && EventStage.Inst.isOpen && EventStage.Inst.Mes.Length > 0 ) ) return null;
+			string said = EventStage.Inst.Mes;
+			while( EventStage.Inst != null && EventStage.Inst.isOpen )
+			{
+				Tap( EventStage.Inst.gameObject.name );
+				Frames( 2 );
+			}
+			return said;
+		}
+
 		/// <summary>A new player whose tutorial the server has taken to the revision, back on Home as after a restart.</summary>
 		protected bool AtRevision( TutorialDefine.ETutorialRivision rev )
 		{

@@ -7,25 +7,6 @@ namespace ZALDENEXTests
 	// The tutorial's battles: the field battle against Oliver, then the arena's three scripted battles.
 	public class TutorialRouteBattleTests : GameTestBase
 	{
-		static bool Enabled( string name )
-		{
-			GameObject go = GameObject.Find( name );
-			return go != null && go.GetComponent<UIButton>().isEnabled;
-		}
-
-		// Taps each line of the open talk until the stage closes; gives its first line.
-		static string ReadEvent()
-		{
-			if( !Until( () => EventStage.Inst != null && EventStage.Inst.isOpen && EventStage.Inst.Mes.Length > 0 ) ) return null;
-			string said = EventStage.Inst.Mes;
-			while( EventStage.Inst != null && EventStage.Inst.isOpen )
-			{
-				Tap( EventStage.Inst.gameObject.name );
-				Frames( 2 );
-			}
-			return said;
-		}
-
 		[Fact]
 		public void OliverIsFoughtFromTheHuntButton()
 		{

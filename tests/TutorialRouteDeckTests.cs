@@ -8,21 +8,6 @@ namespace ZALDENEXTests
 	// The tutorial's deck stages: from Home's card button the field deck through the hub, the arena deck through the colosseum's party button; the talk, auto-edit, the deck sent and the step taken.
 	public class TutorialRouteDeckTests : GameTestBase
 	{
-		static bool Enabled( string name ) { return GameObject.Find( name ).GetComponent<UIButton>().isEnabled; }
-
-		// Taps each line of the open talk until the stage closes; gives its first line.
-		static string ReadEvent()
-		{
-			if( !Until( () => EventStage.Inst != null && EventStage.Inst.isOpen && EventStage.Inst.Mes.Length > 0 ) ) return null;
-			string said = EventStage.Inst.Mes;
-			while( EventStage.Inst != null && EventStage.Inst.isOpen )
-			{
-				Tap( EventStage.Inst.gameObject.name );
-				Frames( 2 );
-			}
-			return said;
-		}
-
 		// In the deck edit: the talk, then auto-edit, OK, return (which sends the deck).
 		static void AutoEditAndSave()
 		{

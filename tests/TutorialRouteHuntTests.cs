@@ -7,12 +7,6 @@ namespace ZALDENEXTests
 	// The tutorial's hunts and its prologue, tapped from Home: the fixed hunt (revision 0), the second hunt (1) and the prologue with the avatar select (11).
 	public class TutorialRouteHuntTests : GameTestBase
 	{
-		static bool Enabled( string name )
-		{
-			GameObject go = GameObject.Find( name );
-			return go != null && go.GetComponent<UIButton>().isEnabled;
-		}
-
 		int m_Talks, m_Popups;
 
 		// Reads the talks on screen (one after another) to their end, a tap a line.

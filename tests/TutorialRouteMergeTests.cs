@@ -18,24 +18,11 @@ namespace ZALDENEXTests
 			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eZombieSelect && GameObject.Find( "Button_Merge" ) != null ) );
 			Tap( "Button_Merge" );
 			Assert.True( Until( () => GameMng.Inst.ThisScene<SceneZombieMergeEmpower>() != null ) );
-			ReadTalk();
+			Assert.NotNull( ReadEvent() );
 			MergeCardDeck deck = GameMng.Inst.ThisScene<SceneZombieMergeEmpower>().GetMergeCardDeck();
 			for( int i = 0; i < 10 && deck.MergeBase.BaseCardID != TWO_STAR; i++ ) Tap( "Button_Left" );
 			return deck;
 		}
-
-		// Taps the open talk until it closes.
-		static void ReadTalk()
-		{
-			Assert.True( Until( () => EventStage.Inst != null && EventStage.Inst.isOpen && EventStage.Inst.Mes.Length > 0 ) );
-			while( EventStage.Inst.isOpen )
-			{
-				Tap( EventStage.Inst.gameObject.name );
-				Frames( 2 );
-			}
-		}
-
-		static bool Enabled( string name ) { GameObject go = GameObject.Find( name ); return go != null && go.GetComponent<UIButton>().isEnabled; }
 
 		[Fact]
 		public void MergeStageMergesThreeSacrificesAndTakesTheStep()
@@ -46,7 +33,7 @@ namespace ZALDENEXTests
 			Assert.True( Enabled( "Button_Mix" ) );
 			Assert.False( Enabled( "Button_Empower" ) );
 			Tap( "Button_Mix" );
-			ReadTalk();
+			Assert.NotNull( ReadEvent() );
 			Tap( "MultiSelect/Button" );
 			Frames( 30 );
 			Tap( "Card02" );
@@ -55,7 +42,7 @@ namespace ZALDENEXTests
 			Tap( "Button_SelectOK" );
 			Tap( "Button_SelectOK" );
 			Assert.False( Enabled( "Button_MergeOK" ) );	// until the talk is read
-			ReadTalk();
+			Assert.NotNull( ReadEvent() );
 			Tap( "Button_MergeOK" );
 			Assert.True( Until( () => Me.TutorialCount == (int)TutorialDefine.ETutorialRivision.eMergeComplete ) );
 			Assert.Equal( 6, Me.Cards.Count );
@@ -76,13 +63,13 @@ namespace ZALDENEXTests
 			Assert.True( Enabled( "Button_Empower" ) );
 			Assert.False( Enabled( "Button_Mix" ) );
 			Tap( "Button_Empower" );
-			ReadTalk();
+			Assert.NotNull( ReadEvent() );
 			Tap( "11" );
 			Tap( "Button_Add" );
 			Assert.False( Enabled( "Button_Cancel" ) );
 			Tap( "Button_OK" );
 			Assert.True( Until( () => Me.TutorialCount == (int)TutorialDefine.ETutorialRivision.eBoostComplete ) );
-			ReadTalk();
+			Assert.NotNull( ReadEvent() );
 			Assert.Equal( 2, Me.Items.Find( i => i.TemplateId == 11 ).Count );
 			Assert.True( Me.GrowthOf( baseId ).Ext[0] > 0 );
 			Tap( "_ButtonReturn" );		// the drinks close, then the screen

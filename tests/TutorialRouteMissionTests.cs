@@ -23,12 +23,6 @@ namespace ZALDENEXTests
 			Assert.True( Until( () => m.Floor * 100 + m.Hex != at && GameMng.Inst.MissionInfo.FloorMng.CurrentFloor.HexIndex == m.Hex && GameObject.Find( next ) != null ) );
 		}
 
-		static bool Enabled( string name )
-		{
-			GameObject go = GameObject.Find( name );
-			return go != null && go.GetComponent<UIButton>().isEnabled;
-		}
-
 		[Fact]
 		public void TheTutorialsQuestIsTakenClearedAndRewardedAtTheBar()
 		{
