@@ -151,6 +151,12 @@ public class SceneCardBattle : SceneBase
 			return;
 		}
 		// ミッションの戦闘部屋からならミッションへ戻る
-		AppMng.Inst.SetNextScene( GameMng.Inst.MissionInfo.isBattle ? Define.EScene.eMission : Define.EScene.eColosseum, 0.3f, 0.1f, 0.3f );
+		if( GameMng.Inst.MissionInfo.isBattle || !TutorialMng.Inst.IsEnd )
+		{
+			AppMng.Inst.SetNextScene( GameMng.Inst.MissionInfo.isBattle ? Define.EScene.eMission : Define.EScene.eColosseum, 0.3f, 0.1f, 0.3f );
+			return;
+		}
+		// コロシアム最新情報(開催状態)を取得の上、戻る
+		SceneColosseum.GoToColosseum( () => AppMng.Inst.SetNextScene( Define.EScene.eColosseum, 0.3f, 0.1f, 0.3f ) );
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 using ZALDENEX;
@@ -27,6 +28,59 @@ namespace ZALDENEXTests
 				Frames( 10 );
 			}
 			return Until( () => GameObject.Find( "League0000/Button_Nyujo" ) != null );
+		}
+
+		// Moves the season (the server stand-in's Tm_colosseum row) around now: the first half, half time and second
+		// half begin and end this many days from now.
+		void Season( params int[] days )
+		{
+			object[] row = (object[])Server.Data.Rows( "Tm_colosseum" )[0];
+			for( int i = 0; i < 6; i++ ) row[1 + i] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + days[i] * 86400L;
+		}
+
+		static bool Locked( string league )
+		{
+			return !GameObject.Find( league + "/Button_Nyujo" ).GetComponent<Collider>().enabled
+				&& GameObject.Find( league + "/coliseum_List_Close" ).GetComponent<UISprite>().enabled;
+		}
+
+		[Fact]
+		public void AtHalfTimeTheLeaguesAreLocked()
+		{
+			Assert.True( Veteran() );
+			Season( -3, -1, -1, 1, 1, 3 );
+			Assert.True( ToColosseum() );
+			Assert.Equal( "COLISEUM_EVENT_00", ReadEvent() );
+			Assert.Equal( ColosseumDefine.EState.eHalfTime, GameMng.Inst.ColosseumMng.State );
+			Assert.True( Locked( "League0000" ) && Locked( "League0001" ) );
+		}
+
+		[Fact]
+		public void AfterTheSeasonEndsTheColosseumIsClosed()
+		{
+			Assert.True( Veteran() );
+			Season( -7, -5, -5, -3, -3, -1 );
+			Assert.True( ToColosseum() );
+			Assert.Equal( "COLISEUM_EVENT_01", ReadEvent() );
+			Assert.True( Locked( "League0000" ) );
+		}
+
+		[Fact]
+		public void ABattleAfterTheFirstHalfEndedIsRefusedAndTheLeaguesLock()
+		{
+			Join();
+			Tap( "r_00000/Button_Battle" );
+			Assert.True( Until( () => GameObject.Find( "Button_Next" ) != null ) );
+			Season( -3, -1, -1, 1, 1, 3 );
+			Tap( "Button_Next" );
+			Assert.True( Until( () => GameObject.Find( "r_00000/Tex_Result" ) != null ) );
+			Tap( "r_00001/Button_Battle" );
+			Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)" ) != null ) );
+			Assert.Equal( "SYSTEMPOP_COLISEUM_SYSTEM_01", GameObject.Find( "Dialog_SystemOk(Clone)/Root/scale/Label" ).GetComponent<UILabel>().text );
+			Assert.Equal( 0, Me.FindLeague( 1, 0 ).RivalStates[1] );
+			Tap( "Dialog_SystemOk(Clone)/Root/scale/Button_Ok" );
+			Assert.True( Until( () => GameObject.Find( "_League0000/Button_Nyujo" ) != null ) );
+			Assert.True( Locked( "_League0000" ) );
 		}
 
 		[Fact]
@@ -122,6 +176,23 @@ namespace ZALDENEXTests
 			Assert.Equal( 15, Me.Coin );
 			Assert.Equal( 1, GameMng.Inst.PlayerInfo.Value.ColosseumTicket );
 			Assert.Equal( "9", GameObject.Find( "UIColShop(Clone)/Panel/Label_Limit" ).GetComponent<UILabel>().text );
+		}
+
+		[Fact]
+		public void ShortOfCoinsTheTicketShopOffersThePayScene()
+		{
+			Assert.True( Veteran( 0 ) );
+			Me.Coin = 5;
+			bool done = false;
+			AccessMng.RequestSynchroPlayerData( ok => done = ok );
+			Assert.True( Until( () => done ) && ToColosseum() );
+			Tap( "Button_Ticket" );
+			Tap( "1_ShopItem_2147483647/Button_Buy" );
+			Assert.True( Until( () => GameObject.Find( "Dialog_SystemYesNo(Clone)" ) != null ) );
+			Tap( "Button_Yes" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.ePay ) );
+			Assert.Equal( 0, Me.ColosseumTicket );
+			Assert.Equal( 5, Me.Coin );
 		}
 
 		[Fact]

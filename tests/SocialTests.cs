@@ -174,6 +174,26 @@ namespace ZALDENEXTests
 		}
 
 		[Fact]
+		public void TheLoginPresentsGiveTheirRewardsWhenReceived()
+		{
+			Assert.True( NewPlayer() && AtHome() );
+			bool done = false;
+			TutorialMng.Inst.RequestPlayerIncrementTutorialEx( () => done = true );	// as the first hunt's result does: day 1 of both
+			Assert.True( Until( () => done ) );
+			Me.TutorialCount = 12;
+			AccessMng.RequestSynchroPlayerData( ok => done = !ok );
+			Assert.True( Until( () => !done ) );
+			Frames( 30 );
+			ToAzito();
+			Assert.Equal( "2", Text( "UI/Label_Present" ) );
+			int tickets = Me.NormalTicket, medicine = Me.Items.Find( i => i.TemplateId == 1 ).Count;
+			TapAndWait( "Button_Receive", () => Text( "UI/Label_Present" ) == "0" );
+			Assert.Equal( tickets + 1, Me.NormalTicket );	// the campaign's day 1
+			Assert.Equal( medicine + 1, Me.Items.Find( i => i.TemplateId == 1 ).Count );	// the bonus's day 1
+			Assert.Equal( Me.NormalTicket, GameMng.Inst.PlayerInfo.Value.HuntTicket );
+		}
+
+		[Fact]
 		public void UnreadMailIsReadAndAnswered()
 		{
 			Assert.True( Veteran() );

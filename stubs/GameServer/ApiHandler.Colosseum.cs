@@ -53,13 +53,13 @@ namespace ZALDENEXServer
 			m_jobCommands["medal_consume"] = MedalConsume;
 		}
 
-		/// <summary>The colosseum (Tm_colosseum row) whose season holds now, or null.</summary>
+		/// <summary>The colosseum (Tm_colosseum row) whose season started last (it stays, closed, after its end), or null.</summary>
 		private object[] OpenColosseum( ulong now )
 		{
-			return Array.Find( m_data.Rows( "Tm_colosseum" ), r => Convert.ToUInt64( ( (object[])r )[1] ) <= now && now <= Convert.ToUInt64( ( (object[])r )[6] ) ) as object[];
+			return Array.FindLast( m_data.Rows( "Tm_colosseum" ), r => Convert.ToUInt64( ( (object[])r )[1] ) <= now ) as object[];
 		}
 
-		/// <summary>ColosseumDefine.EState: 1 first half, 2 half time, 3 second half, 0 closed.</summary>
+		/// <summary>ColosseumDefine.EState: 1 first half, 2 half time, 3 second half, 0 closed (between the parts, after the end).</summary>
 		private static int SeasonState( object[] c, ulong now )
 		{
 			for( int s = 0; s < 3; s++ ) {

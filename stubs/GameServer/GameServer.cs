@@ -60,6 +60,9 @@ namespace ZALDENEXServer
 
 		public ServerState State { get; private set; }
 
+		/// <summary>The tables and settings it serves (a test may move a row's dates).</summary>
+		public ServerData Data { get { return m_data; } }
+
 		/// <summary>Closes the server; requests after this fail as on a lost connection.</summary>
 		public void Stop()
 		{
