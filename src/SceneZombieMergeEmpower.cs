@@ -152,6 +152,10 @@ public class SceneZombieMergeEmpower : SceneBase
 		case ZombieMergeDefine.ESubMode.eSelectEmpower:
 			m_UIMng.CocktailList.CreateList( m_Deck.MergeBase.Card, true );
 			break;
+		case ZombieMergeDefine.ESubMode.eAbirityReset:
+			m_UIMng.AbilityReset.SetCard( m_Deck.MergeBase );
+			m_UIMng.AbilityReset.SetData();
+			break;
 		}
 	}
 
@@ -213,6 +217,8 @@ public class SceneZombieMergeEmpower : SceneBase
 		Info.Card = info;
 		m_UIMng.StatusMng.SetDisp_L( true );
 		m_UIMng.Button.SetDispCardBtn( true, info.IsAddReDeathPoint );
+		// ZMEUIMng.Init の素材ボタンの決まり(最大レベルなら素材ボタンなし)を、フォーカスした母カードにも当てる
+		m_UIMng.SacrificeList.SetButton( info.IsEnableRedeath || info.IsLevelMax );
 		if( TutorialMng.Inst.IsEnd )	m_UIMng.Button.SetEnableCardBtn( info );
 		else
 		{
@@ -233,12 +239,24 @@ public class SceneZombieMergeEmpower : SceneBase
 		TutorialTalk( TutorialDefine.ETutorialEvent.eSacrificeSelect );
 	}
 
+	// 襲名: 最大レベルの母カードは素材ボタンが無いので、すぐにカード一覧で素材を選ぶ(選び直しは素材リストから)。
+	// 初めての襲名では説明を出す
 	private void BtnReDeath_OnClick()
 	{
 		Info.Type = ZombieMergeDefine.EType.eReDeath;
 		m_Deck.InitSelectList( false );
 		m_Deck.UpdateSelectList();
-		SetSubMode( ZombieMergeDefine.ESubMode.eSelectReDeath );
+		SetSubMode( ZombieMergeDefine.ESubMode.eSelectSacrificeReDeath_Multi );
+		if( ZALDENEXApp.SharedInstance.LocalData.Tutorial.GetFlag( ZALDENEX.ETutorial.eRedeath ) )
+		{
+			return;
+		}
+		RedeathTutorial tutorial = RedeathTutorial.Open();
+		tutorial.DidEnd = () =>
+		{
+			RedeathTutorial.SaveRedeathTutorialFlag();
+			tutorial.Dispose();
+		};
 	}
 
 	private void BtnEmpower_OnClick()

@@ -11,14 +11,15 @@ namespace ZALDENEXTests
 	public class MergeTests : GameTestBase
 	{
 		// A player past the tutorial, from Home through the footer's Deadman to the hub's mode button.
-		void ToMerge( string mode )
+		void ToMerge( string mode, Action<Account> setUp = null )
 		{
 			Assert.True( NewPlayer() );
 			Assert.True( Until( () => GameMng.Inst.ThisScene<SceneHome>() != null && UIFooter.SharedInstance != null && !UIFooter.TryMoveCheck() ) );
 			Me.TutorialCount = 12;
 			Me.Decks[0][3] = Me.Decks[0][4] = Account.NO_CARD;	// two cards leave the field deck: they can be sacrificed or sold
+			if( setUp != null ) setUp( Me );
 			bool done = false;
-			AccessMng.RequestSynchroPlayerData( ok => done = ok );
+			AccessMng.RequestSynchroAfterPresent( ok => done = ok );	// player, cards and items again
 			Assert.True( Until( () => done ) );
 			done = false;
 			ZALDENEXNetAPI.Send( NetCommand.REQ_API_DECK_GET_LIST.ToRequest(), ok => done = ok );
@@ -121,6 +122,70 @@ namespace ZALDENEXTests
 			Assert.True( Until( () => GameMng.Inst.PlayerInfo.Card.GetCardByID( uid ) == null ) );
 			Assert.Null( Me.FindCard( uid ) );
 			Assert.Equal( count - 1, Me.Cards.Count );
+		}
+
+		// A card at its level cap shows Re-death: two picked sacrifices fill its points (CARD_REINCARNAT_PREPARE), then it is
+		// re-deathed (CARD_REINCARNAT): level 1 again under the rarity's raised cap; the first re-death shows its talk once.
+		[Fact]
+		public void ReDeathOfACardAtItsCapStartsItAgainAtLevelOne()
+		{
+			ToMerge( "Button_Merge", a => { a.Gp = 5000; a.Cards.ForEach( c => c.Level = c.LevelMax ); } );
+			int uid = AJUICardScroll.SharedInstance.getFocusUid();
+			Assert.False( Enabled( "Button_Mix" ) );
+			Tap( "Button_ReDeath" );
+			Assert.NotNull( ReadEvent() );	// the first re-death's talk
+			Frames( 30 );
+			Tap( "Card02" );
+			Tap( "Button_Right" );
+			Frames( 30 );
+			Tap( "Card02" );
+			Assert.Equal( 2, GameMng.Inst.ThisScene<SceneZombieMergeEmpower>().GetSelectCount() );
+			Tap( "Button_SelectOK" );
+			Tap( "Button_SelectOK" );
+			Tap( "Button_MergeOK" );
+			Assert.True( Until( () => GameMng.Inst.PlayerInfo.Card.GetCardByID( uid ).Level == 1 ) );
+			Assert.Equal( 40, Me.FindCard( uid ).LevelMax );
+			Assert.Equal( 1, Me.GrowthOf( uid ).ReincarnateCount );
+			Assert.Equal( 4000, Me.Gp );
+			Assert.Equal( 7, Me.Cards.Count );
+			Assert.True( ZALDENEXApp.SharedInstance.LocalData.Tutorial.GetFlag( ETutorial.eRedeath ) );
+		}
+
+		// A card with abilities to spare (107, level 30: ability_0..3 open); the reset window picks its three; the reset item pays.
+		int AbilityCard( Account a, int coin, bool item )
+		{
+			Account.Card card = new Account.Card { Index = a.NextIndex++, TemplateId = 107, Personality = 1, Level = 30, LevelMax = 30, Abilities = new int[] { 1001, 1002, 1003 } };
+			a.Cards.Insert( 0, card );
+			a.Coin = coin;
+			if( item ) a.Items.Add( new Account.Item { Index = a.NextIndex++, TemplateId = 19, Count = 1 } );
+			return card.Index;
+		}
+
+		[Fact]
+		public void AbilityResetKeepsThePickedAbilitiesForTheItem()
+		{
+			int uid = 0;
+			ToMerge( "Button_Merge", a => uid = AbilityCard( a, 0, true ) );
+			Assert.Equal( uid, AJUICardScroll.SharedInstance.getFocusUid() );
+			Tap( "Button_AbilityReset" );
+			Tap( "Status/Ability3" );
+			Tap( "Status/Ability4" );
+			Tap( "Button_Item" );
+			Tap( "Button_ResetOK" );
+			Assert.True( Until( () => Me.Items.Find( i => i.TemplateId == 19 ) == null ) );
+			Assert.Equal( new int[] { 1001, 1002, 1004 }, Me.FindCard( uid ).Abilities );
+			Assert.True( Until( () => GameMng.Inst.PlayerInfo.Card.GetCardByID( uid ).CardAbility.GetAbilityTempIdAry()[2] == 1004 ) );
+		}
+
+		// With neither the item nor the coins, the reset offers the coin shop.
+		[Fact]
+		public void AbilityResetShortOfCoinsOffersThePayShop()
+		{
+			ToMerge( "Button_Merge", a => AbilityCard( a, 4, false ) );
+			Tap( "Button_AbilityReset" );
+			Tap( "Button_Coin" );
+			Tap( "Button_Yes" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.ePay ) );
 		}
 	}
 }

@@ -358,14 +358,25 @@ namespace ZALDENEXServer
 		}
 
 		/// <summary>
-		/// Each listed slot (-1 none) gets another ability of the card's pool (Tm_card ability_0..4) it does not hold; it costs
-		/// the reset item (use_item_flg 0, item_index) or the coin shop row's coins (use_item_flg 1).
+		/// The card keeps the three abilities listed (-1 its Tm_card ability, 0..4 ability_0..4, each distinct and set, not the set it
+		/// holds); it costs the reset item (use_item_flg 0, item_index) or the coin shop row's coins (use_item_flg 1).
 		/// </summary>
 		private int CardAbilityReset( Dictionary<string, string> form, Account a, List<object> objects, ulong now )
 		{
 			Account.Card card = a.FindCard( IntField( form, "unique_card_id" ) );
 			int[] slots = IntListField( form, "ability_index_list" );
-			if( card == null || slots == null || !Array.Exists( slots, s => s >= 0 ) || Array.Exists( slots, s => s >= card.Abilities.Length ) ) {
+			if( card == null || slots == null || slots.Length != card.Abilities.Length ) {
+				return ERR_PLAYER_BADREQUEST;
+			}
+			object[] tmCard = CardTm( card );
+			int[] kept = new int[slots.Length];
+			for( int i = 0; i < slots.Length; i++ ) {
+				kept[i] = ( slots[i] >= -1 && slots[i] <= 4 ) ? Convert.ToInt32( tmCard[20 + slots[i]] ) : 0;
+				if( kept[i] == 0 || Array.IndexOf( kept, kept[i] ) < i ) {
+					return ERR_PLAYER_BADREQUEST;
+				}
+			}
+			if( Array.TrueForAll( kept, id => Array.IndexOf( card.Abilities, id ) >= 0 ) ) {
 				return ERR_PLAYER_BADREQUEST;
 			}
 			object[] value;
@@ -384,20 +395,7 @@ namespace ZALDENEXServer
 				a.Coin -= Convert.ToInt32( row[4] );
 				value = CardValue( VALUE_COIN, 0, 0, a.Coin, a.Coin + Convert.ToInt32( row[4] ) );
 			}
-			object[] tmCard = CardTm( card );
-			Random random = new Random();
-			foreach( int slot in slots ) {
-				List<int> pool = new List<int>();
-				for( int i = 20; i <= 24; i++ ) {
-					int id = Convert.ToInt32( tmCard[i] );
-					if( id != 0 && Array.IndexOf( card.Abilities, id ) < 0 ) {
-						pool.Add( id );
-					}
-				}
-				if( slot >= 0 && pool.Count > 0 ) {
-					card.Abilities[slot] = pool[random.Next( pool.Count )];
-				}
-			}
+			card.Abilities = kept;
 			objects.Add( new object[] { ROC_CARD_ABILITY_RESET, new object[] { FullCard( a, card ) }, new object[] { value } } );
 			objects.Add( value );
 			return SUCCESS;
