@@ -15,4 +15,13 @@ public class GimmickBase : MonoBehaviour
 	{
 		m_InValid = true;
 	}
+
+	/// <summary>ギミックへのタッチ (UICamera が当たったコライダーに送る): 敵と同じく、そこを狙って撃つ</summary>
+	private void OnPress( bool isDown )
+	{
+		SceneHunt scene = SceneHunt.SharedInstance;
+		if( scene == null || !scene.UIManager.BulletMng.Button.IsShoot ) return;
+		if( isDown ) scene.Target.Aim( GetComponent<Collider>() );
+		scene.SendMessage( isDown ? "BtnShootMouseOver" : "BtnShootMouseOut" );
+	}
 }

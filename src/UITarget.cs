@@ -49,11 +49,12 @@ public class UITarget : MonoBehaviour
 	{
 		HitColi = HuntDefine.EHitColi.eNone;
 		if( Physics.Raycast( ray, out m_HitInfo, RAY_DIST ) && m_HitInfo.collider != null ) {
-			if( m_HitInfo.collider.GetComponent<HEnemyColi>() != null ) {
+			// GetComponents: what the hit object carries (a look-up that never adds one)
+			if( m_HitInfo.collider.GetComponents<HEnemyColi>().Length > 0 ) {
 				HitColi = HuntDefine.EHitColi.eEnemy;
-			} else if( m_HitInfo.collider.GetComponent<GimmickBase>() != null ) {
+			} else if( m_HitInfo.collider.GetComponents<GimmickBase>().Length > 0 ) {
 				HitColi = HuntDefine.EHitColi.eGimmick;
-			} else if( m_HitInfo.collider.GetComponent<ThrowBase>() != null ) {
+			} else if( m_HitInfo.collider.GetComponents<ThrowBase>().Length > 0 ) {
 				HitColi = HuntDefine.EHitColi.eThrow;
 			}
 		}

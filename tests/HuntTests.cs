@@ -88,6 +88,26 @@ namespace ZALDENEXTests
 			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eHome ) );
 		}
 
+		// The stage's barrel (Tm_hunt_gimmick 1: New York, one barrel, blast range 30): a tap shoots it and its blast kills the zombies.
+		[Fact]
+		public void AShotBarrelBlowsUpTheZombiesAround()
+		{
+			Assert.True( Veteran() && TapHunt() );
+			Assert.True( Until( () => SceneHunt.SharedInstance.IsGameStart && GameObject.Find( "PanelTouch" ) != null ) );
+			Frames( 30 );
+			Tap( "PanelTouch" );
+			Assert.True( Until( () => Object.FindObjectsOfType<HEnemyBase>().Length == 3 && GameObject.Find( "Barrel_Coli" ) != null
+				&& SceneHunt.SharedInstance.UIManager.BulletMng.Button.IsShoot ) );
+			Tap( "Barrel_Coli" );
+			Assert.Null( Object.FindObjectOfType<Barrel>() );
+			Assert.True( Until( () => {
+				GameObject card = GameObject.Find( "CardParent" );
+				if( card != null && SceneHunt.SharedInstance.IsCardGet && card.GetComponent<UICardAnim>().IsEnd() ) UICamera.Tap( card );
+				return AppMng.Inst.NowScene == Define.EScene.eHuntResult; } ) );
+			Assert.Equal( 3, Me.LastHunt.GimmickKills );
+			Assert.Equal( 3, Me.LastHunt.Cards.Count );
+		}
+
 		[Fact]
 		public void HuntStartUsesATicketAndDealsTheStagesZombies()
 		{

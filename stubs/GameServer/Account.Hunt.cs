@@ -21,6 +21,7 @@ namespace ZALDENEXServer
 			public int Course;			// the ticket kind used (ServerDefine); 0 the normal ticket
 			public List<HuntCard> Cards = new List<HuntCard>();
 			public HuntCard Charity;	// given when no zombie was caught
+			public int GimmickKills;	// zombies a gimmick killed (HUNT_END gimmick_list)
 		}
 
 		public HuntRun RunningHunt;								// null when no hunt runs

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the hunt commands (HUNT_START, HUNTFEVER_EFFECT, HUNT_END, HUNT_MOVIE_PLAY,
+// Stand-in for the game's server: the hunt commands (HUNT_START, HUNTFEVER_EFFECT, HUNT_END,
 // FRIEND_PRESENT_HUNT) and the hunt list, from the Tm_hunt* tables and the account's hunt state.
 using System;
 using System.Collections.Generic;
@@ -12,7 +12,6 @@ namespace ZALDENEXServer
 		private const int ROC_HUNT_END = 51;
 		private const int ROC_HUNT_START = 57;
 		private const int ROC_HUNTFEVER_EFFECT = 59;
-		private const int ROC_HUNT_MOVIE_PLAY = 89;
 		private const int ROC_HUNT_VALUE_INFO = 124;
 		private const int ERR_HUNT_MEMCACHE = 4;
 		private const int VALUE_HUNT_TICKET = 4;			// GameDefine.EPresent.eHuntTicketN
@@ -27,7 +26,6 @@ namespace ZALDENEXServer
 			m_jobCommands["hunt_start"] = HuntStart;
 			m_jobCommands["huntfever_effect"] = HuntfeverEffect;
 			m_jobCommands["hunt_end"] = HuntEnd;
-			m_jobCommands["hunt_movie_play"] = HuntMoviePlay;
 			m_jobCommands["friend_present_hunt"] = FriendPresentHunt;
 		}
 
@@ -117,8 +115,16 @@ namespace ZALDENEXServer
 			List<object> cards = run.Cards.ConvertAll( c => (object)RocHuntCard( c ) );
 			objects.Add( used );	// the ticket's new count (the client applies top-level values)
 			objects.Add( new object[] { ROC_HUNT_START, a.HuntedCardIds.ToArray(), cardIds.Count, new object[] { used },
-				new object[] { RocHuntCard( run.Charity ) }, cards.ToArray(), 0, 0, 0, 0, new object[0], 0 } );
+				new object[] { RocHuntCard( run.Charity ) }, cards.ToArray(), GimmickCount( row ), 0, 0, 0, new object[0], 0 } );
 			return SUCCESS;
+		}
+
+		/// <summary>The gimmicks a hunt deals: value2 of its Tm_hunt_gimmick row (none without a gimmick).</summary>
+		private int GimmickCount( object[] huntRow )
+		{
+			int gimmickId = Convert.ToInt32( huntRow[8] );
+			object[] gimmick = Array.Find( m_data.Rows( "Tm_hunt_gimmick" ), r => Convert.ToInt32( ( (object[])r )[0] ) == gimmickId ) as object[];
+			return ( gimmickId > 0 && gimmick != null ) ? Convert.ToInt32( gimmick[4] ) : 0;
 		}
 
 		private int CardHp( int templateId )
@@ -184,23 +190,12 @@ namespace ZALDENEXServer
 				objects.Add( RocCampaignQuest( a, campaign, campaignQuest ) );
 			}
 			run.Cards = won;
+			run.GimmickKills = Field( form, "gimmick_list" ).Split( new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries ).Length;
 			a.LastHunt = run;
 			a.RunningHunt = null;
 			a.HuntsEnded++;
 			objects.Add( new object[] { ROC_HUNT_END, cards.ToArray(), new object[0], a.HuntedCardIds.ToArray(), HuntCardIds( run.HuntTemplateId ).Count,
 				( run.Course == COURSE_EVENT_TICKET ) ? 1 : 0, 0, 0, 0, 0, 0, new object[0], new object[0] } );
-			return SUCCESS;
-		}
-
-		/// <summary>The summon movie of a hunt that has one (Tm_hunt_movie_datetime): its address on the file host (media_movie).</summary>
-		private int HuntMoviePlay( Dictionary<string, string> form, Account a, List<object> objects, ulong now )
-		{
-			int id = IntField( form, "hunt_template_id" );
-			if( !Array.Exists( m_data.Rows( "Tm_hunt_movie_datetime" ), r => Convert.ToInt32( ( (object[])r )[0] ) == id ) ) {
-				return ERR_PLAYER_BADREQUEST;
-			}
-			string url = (string)m_data.BootRow()[2] + "asset/media_movie/" + m_data.Version( "media_movie" ) + "/" + id + ".mp4";
-			objects.Add( new object[] { ROC_HUNT_MOVIE_PLAY, url } );
 			return SUCCESS;
 		}
 
