@@ -24,9 +24,10 @@ namespace ZALDENEX.Common
 			Destroy( gameObject );
 		}
 
-		void Update()
+		// NGUI のタップ(ウインドウ全面)で決定
+		void OnClick()
 		{
-			if( AppMng.Inst.InputMng.IsDown() && DidEnter != null )
+			if( DidEnter != null )
 			{
 				DidEnter();
 			}

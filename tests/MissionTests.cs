@@ -265,6 +265,27 @@ namespace ZALDENEXTests
 			Assert.True( Until( () => Me.CurrentMission.Hex == 4 && Client().HexIndex == 4 ) );
 		}
 
+		[Fact]
+		public void CampRoomPastTheBranchRefillsHpAndIsPassed()
+		{
+			EnterBattleMission();
+			Walk( "Button_DoorL" );
+			Walk( "Button_DoorR" );
+			Walk( "Button_JuncL" );
+			Tap( Client().Branch_Correct == MissionFloorArea.EBranchDir.eLeft ? "Button_JuncL" : "Button_JuncR" );
+			Assert.True( Until( () => Client().HexIndex == 4 && GameObject.Find( "Button_DoorR" ) != null ) );
+			Assert.Equal( MissionFloorArea.ERoomType.eCamp, Client().Room_Type );
+			Assert.True( Me.Hp < Me.MaxHp );
+			// The door, the camp's messages, then its window tapped.
+			Tap( "Button_DoorR" );
+			Tap( "MUIWnd" );
+			Assert.True( Until( () => GameObject.Find( "Button_Walk" ) != null ) );
+			Assert.Null( GameObject.Find( "Button_DoorR" ) );
+			Assert.Equal( Me.MaxHp, Me.Hp );
+			Assert.Contains( 3, Me.CurrentMission.RoomsDone );
+			Assert.Equal( Me.MaxHp + "/" + Me.MaxHp, Label( "_LabelHP" ) );
+		}
+
 		// The server refuses the request: its error dialog, then the failure.
 		static void Refused( ReqApiBase req )
 		{

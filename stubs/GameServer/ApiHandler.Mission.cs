@@ -22,7 +22,7 @@ namespace ZALDENEXServer
 		private const int QUEST_TYPE_MISSION = 1;
 		private const int REWARD_ITEM = 2, REWARD_MONEY = 3, REWARD_COIN = 8;
 		private const int HEX_NONE = 0, HEX_ROOM = 1, HEX_BRANCH = 4, HEX_BRANCH_START = 6, HEX_STAIRS = 7;
-		private const int ROOM_EVENT_CLEAR = 1;
+		private const int ROOM_EVENT_CLEAR = 1, ROOM_EVENT_CAMP = 2;
 		private const int ROOM_WON = 2;		// RocMissionRoom.State of a room whose battle was won
 		private const int ESCAPE_HP = 5;	// HP a lost battle costs (MEventDoorBattle's reward on coming back)
 		private const int ITEM_TYPE_MEDICINE = 0;
@@ -220,7 +220,7 @@ namespace ZALDENEXServer
 
 		/// <summary>
 		/// Settles the hex: with is_room the player enters its room (once); a clear room (event type CLEAR whose event is
-		/// one of the mission's clear events) clears the quest. A room with an enemy group is fought for (BattleRoom).
+		/// one of the mission's clear events) clears the quest; a camp (event type CAMP) refills HP to the maximum. A room with an enemy group is fought for (BattleRoom).
 		/// </summary>
 		private int MissionProcess( Dictionary<string, string> form, Account a, List<object> objects, ulong now )
 		{
@@ -254,6 +254,10 @@ namespace ZALDENEXServer
 					return FAILURE;
 				}
 				m.RoomsDone.Add( key );
+				if( Convert.ToInt32( room[5] ) == ROOM_EVENT_CAMP ) {
+					a.Hp = Math.Max( a.Hp, a.MaxHp );
+					objects.Add( PlayerSync( a ) );
+				}
 				object[] tm = MissionRow( m.ScenarioId );
 				for( int col = 11; col <= 25 && Convert.ToInt32( room[5] ) == ROOM_EVENT_CLEAR; col += 2 ) {	// clear_event_id_0..7
 					if( Convert.ToInt32( room[6] ) != 0 && Convert.ToInt32( tm[col] ) == Convert.ToInt32( room[6] ) ) {
