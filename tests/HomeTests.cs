@@ -9,11 +9,6 @@ namespace ZALDENEXTests
 	// The Home hub (footer, shortcuts, ticker) and, on the way there, the login bonus and the login campaign.
 	public class HomeTests : GameTestBase
 	{
-		static bool Enabled( string name )
-		{
-			return GameObject.Find( name ).GetComponent<UIButton>().isEnabled;
-		}
-
 		// The same device starting again; the player is past the tutorial.
 		bool Restart()
 		{
@@ -38,7 +33,7 @@ namespace ZALDENEXTests
 
 		// The reward's talk: a tap on each line until the stage closes; the last line is kept.
 		string m_Said;
-		bool ReadEvent()
+		bool ReadTalk()
 		{
 			if( !Until( () => EventStage.Inst != null && EventStage.Inst.Mes.Length > 0 ) ) return false;
 			while( EventStage.Inst != null && EventStage.Inst.isOpen )
@@ -62,7 +57,7 @@ namespace ZALDENEXTests
 			Assert.True( Restart() );
 			Assert.True( Until( () => Title.Step == SceneTitle.EStep.eLoginBonus && Title.SubStep == 3 ) );
 			Assert.False( Enabled( "Button_Present" ) );
-			Assert.True( ReadEvent() );
+			Assert.True( ReadTalk() );
 			Assert.True( Stamped( "TUILoginBonus/_Calendar", 1 ) );
 			Assert.False( Stamped( "TUILoginBonus/_Calendar", 2 ) );
 			Assert.Equal( "LOGIN_EVENT_02_00", m_Said );	// day 1: an item (the medicine)
@@ -73,7 +68,7 @@ namespace ZALDENEXTests
 			Assert.True( GameObject.Find( "_BonusCard/card" ).GetComponent<UISprite>().enabled );
 			Tap( "Sprite_BG" );
 			Assert.True( Until( () => Title.Step == SceneTitle.EStep.eLoginCampaign && Title.SubStep == 3 ) );
-			Assert.True( ReadEvent() );
+			Assert.True( ReadTalk() );
 			Assert.Equal( "LOGIN_EVENT_100", m_Said );
 			Assert.True( Until( () => Enabled( "Sprite_BG" ) ) );
 			Tap( "Sprite_BG" );
@@ -105,7 +100,7 @@ namespace ZALDENEXTests
 			Me.LastLoginDay = -1;
 			Me.LoginDays = 6;
 			Assert.True( Restart() );
-			Assert.True( ReadEvent() );
+			Assert.True( ReadTalk() );
 			Assert.True( Stamped( "TUILoginBonus/_Calendar", 6 ) );
 			Assert.True( Stamped( "TUILoginBonus/_Calendar", 7 ) );
 			Assert.Equal( "LOGIN_EVENT_01", m_Said );	// a card

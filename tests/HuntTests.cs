@@ -135,22 +135,27 @@ namespace ZALDENEXTests
 		}
 	
 
-		// A HUNT_END the server refused for an app update is kept (HuntControl) and sent again by the next boot.
+		// A HUNT_END the server refuses for an app update is kept (HuntControl), the app reboots, and the next boot sends it again.
 		[Fact]
-		public void AKeptHuntEndIsResentAtTheNextBoot()
+		public void AHuntEndRefusedForAnUpdateIsResentAtTheNextBoot()
 		{
 			Assert.True( Veteran() );
 			Assert.True( TapHunt() );
-			System.Collections.ArrayList won = new System.Collections.ArrayList();
-			won.Add( new HuntCardGetInfo( GameMng.Inst.HuntInfo.GetHuntCardInfo(), HuntDefine.EResType.eNormal, 1 ) );
 			int cards = Me.Cards.Count;
-			HuntControl.Create( true, 1, won, new SendHuntInfo( new System.Collections.Generic.List<int>(), new System.Collections.Generic.List<int>(),
-				new System.Collections.Generic.List<int>(), new System.Collections.Generic.List<int>(), 0, 0 ), new int[0], 30, new int[0] );
-			ZALDENEXApp.SharedInstance.Reboot();
+			object[] boot = Server.Data.BootRow();
+			object version = boot[26];	// Tm_version_list android: the app version the server asks for
+			boot[26] = System.Convert.ToInt32( version ) + 1;
+			ShootAll();
+			Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)" ) != null ) );	// the refusal is told first
+			Frames( 30 );
+			Tap( "Dialog_SystemOk(Clone)/Root/scale/Button_Ok" );
+			Assert.True( Until( () => HuntControl.Inst != null && AppMng.Inst.NowScene != Define.EScene.eHunt ) );
+			Assert.Equal( cards, Me.Cards.Count );
+			boot[26] = version;	// the updated app
 			Assert.True( Boot() );
+			Assert.True( Until( () => HuntControl.Inst == null ) );
 			Assert.Null( Me.RunningHunt );
-			Assert.Equal( cards + 1, Me.Cards.Count );
-			Assert.Null( HuntControl.Inst );
+			Assert.Equal( cards + 3, Me.Cards.Count );
 		}
 	}
 }
