@@ -7,7 +7,7 @@ namespace ZALDENEXHost
 {
 	/// <summary>
 	/// The host example: starts the game server stand-in on loopback, builds the first scene and
-	/// runs frames, reading commands: tap NAME, show, wait N, quit.
+	/// runs frames, reading commands: tap NAME, type NAME TEXT, show, wait N, quit.
 	/// </summary>
 	public static class Program
 	{
@@ -31,6 +31,14 @@ namespace ZALDENEXHost
 					if( go == null || !UICamera.Tap( go ) ) Console.WriteLine( "no tap: " + ( words.Length > 1 ? words[ 1 ] : "" ) );
 					Engine.Step();
 					break;
+				case "type":
+					// type PATH TEXT: the text typed into that input field
+					string[] field = words.Length > 1 ? words[ 1 ].Split( new[] { ' ' }, 2 ) : new string[0];
+					GameObject input = field.Length > 1 ? GameObject.Find( field[ 0 ] ) : null;
+					if( input == null || input.GetComponents<UIInput>().Length == 0 ) Console.WriteLine( "no input: " + ( field.Length > 0 ? field[ 0 ] : "" ) );
+					else input.GetComponent<UIInput>().text = field[ 1 ];
+					Engine.Step();
+					break;
 				case "wait":
 					int n;
 					if( words.Length < 2 || !int.TryParse( words[ 1 ], out n ) ) n = 1;
@@ -43,7 +51,7 @@ namespace ZALDENEXHost
 					server.Stop();
 					return 0;
 				default:
-					Console.WriteLine( "commands: tap NAME, show, wait N, quit" );
+					Console.WriteLine( "commands: tap NAME, type NAME TEXT, show, wait N, quit" );
 					break;
 				}
 			}

@@ -67,6 +67,7 @@ namespace ZALDENEXTests
 			Account other = Server.State.AddAccount( "other" );
 			other.Name = "Taken";
 			Server.State.AddPlayer( other );
+			int players = Server.State.Players.Count;
 
 			Assert.True( Boot() );
 			Tap( "Button_Start" );
@@ -75,13 +76,13 @@ namespace ZALDENEXTests
 			name.text = "";
 			Tap( "Button_OK" );
 			Engine.Step();
-			Assert.Single( Server.State.Players );
+			Assert.Equal( players, Server.State.Players.Count );
 			Assert.NotNull( GameObject.Find( "Button_OK" ) );
 
 			name.text = "Taken";
 			Tap( "Button_OK" );
 			Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)" ) != null ) );
-			Assert.Single( Server.State.Players );
+			Assert.Equal( players, Server.State.Players.Count );
 			Assert.Equal( LoginData.State.New, ZALDENEXApp.SharedInstance.LocalData.Login.NowState );
 		}
 

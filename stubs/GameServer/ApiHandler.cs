@@ -64,6 +64,14 @@ namespace ZALDENEXServer
 			AddCardCommands();
 			AddSocialCommands();
 			AddShopCommands();
+			// The other players there are to find (settings "otherPlayers": name, level).
+			foreach( System.Text.Json.JsonElement other in m_data.Settings.GetProperty( "otherPlayers" ).EnumerateArray() ) {
+				Account o = m_state.AddAccount( "other-" + other[0].GetString() );
+				o.Name = other[0].GetString();
+				o.Level = other[1].GetInt32();
+				o.MaxFriend = m_data.Setting( "newPlayer", "maxFriend" );
+				m_state.AddPlayer( o );
+			}
 		}
 
 		// Each job's commands, in ApiHandler.<Job>.cs.
