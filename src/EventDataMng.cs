@@ -29,10 +29,4 @@ public class EventDataMng
 		Items = items != null ? items : new EventDataMP_list[0];
 		return items != null;
 	}
-
-	/// <summary>行を直接置く(一言だけのイベントなど)</summary>
-	public void SetItems( EventDataMP_list[] items )
-	{
-		Items = items;
-	}
 }

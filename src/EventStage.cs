@@ -25,7 +25,6 @@ public class EventStage : MonoBehaviour
 	private object[] m_FormatArgs;
 	private bool m_isTouchEnable = true;
 	private Timer m_Timer = new Timer( 0.0f );
-	private int[] m_Chara = new int[(int)EventStageDefine.EPos.eMax];
 	private bool m_isTap;
 	[SerializeField] private UILabel m_Label;	// 名前とメッセージ
 
@@ -112,12 +111,6 @@ public class EventStage : MonoBehaviour
 		m_Answer = isYes;
 	}
 
-	/// <summary>指定の位置にいるキャラ(いなければ0)</summary>
-	public int GetChara( EventStageDefine.EPos pos )
-	{
-		return pos < EventStageDefine.EPos.eMax ? m_Chara[(int)pos] : 0;
-	}
-
 	private bool Play( EventStageData data )
 	{
 		if( data == null )
@@ -127,7 +120,6 @@ public class EventStage : MonoBehaviour
 		m_Data = data;
 		m_Index = 0;
 		m_isWait = false;
-		Array.Clear( m_Chara, 0, m_Chara.Length );
 		Name = Mes = DlgMes = string.Empty;
 		isOpen = true;
 		gameObject.SetActive( true );
@@ -156,12 +148,6 @@ public class EventStage : MonoBehaviour
 		EventCmdData cmd = m_Data.Cmds[m_Index];
 		switch( cmd.Cmd )
 		{
-		case EventStageDefine.ECmd.eCharaApp:
-			if( cmd.Pos < EventStageDefine.EPos.eMax ) m_Chara[(int)cmd.Pos] = cmd.Chara;
-			break;
-		case EventStageDefine.ECmd.eCharaDis:
-			if( cmd.Pos < EventStageDefine.EPos.eMax ) m_Chara[(int)cmd.Pos] = 0;
-			break;
 		case EventStageDefine.ECmd.eBGSet:
 			BGType = cmd.BGType;
 			break;

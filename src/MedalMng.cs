@@ -9,7 +9,6 @@ public class MedalMng
 {
 	private RocMedalShop[] m_ShopList = new RocMedalShop[0];
 
-	public RocMedalShop[] ShopList { get { return m_ShopList; } }
 	/// <summary>所持メダル数</summary>
 	public int Medal { get; private set; }
 

@@ -34,6 +34,17 @@ namespace ZALDENEXTests
 		static bool Shown( string name ) { GameObject go = GameObject.Find( name ); return go != null && go.activeInHierarchy; }
 
 		[Fact]
+		public void TheSortButtonTakesTheNextOrderAndTheTwoStarCardGoesLast()
+		{
+			ToMerge( "Button_Merge" );
+			Assert.Equal( "TEX_PARAM_SORT_S_00", GameObject.Find( "m_SortRareLabel" ).GetComponent<UILabel>().text );
+			Tap( "m_SortRareButton" );
+			Assert.Equal( "TEX_PARAM_SORT_S_01", GameObject.Find( "m_SortRareLabel" ).GetComponent<UILabel>().text );	// rarity, lowest first
+			for( int i = 0; i < 10; i++ ) Tap( "Button_Right" );
+			Assert.Equal( 106, AJUICardScroll.SharedInstance.getFocusCard().BaseCard.TemplateID );
+		}
+
+		[Fact]
 		public void MergingTheFocusedCardWithAPickedSacrificeLevelsItUp()
 		{
 			ToMerge( "Button_Merge" );
@@ -175,6 +186,18 @@ namespace ZALDENEXTests
 			Assert.True( Until( () => Me.Items.Find( i => i.TemplateId == 19 ) == null ) );
 			Assert.Equal( new int[] { 1001, 1002, 1004 }, Me.FindCard( uid ).Abilities );
 			Assert.True( Until( () => GameMng.Inst.PlayerInfo.Card.GetCardByID( uid ).CardAbility.GetAbilityTempIdAry()[2] == 1004 ) );
+		}
+
+		[Fact]
+		public void AnAbilityTappedOnTheStatusShowsItsDetailUntilClosed()
+		{
+			ToMerge( "Button_Merge", a => AbilityCard( a, 0, false ) );
+			string name = AJUICardScroll.SharedInstance.getFocusCard().CardAbility.GetAbility( 0 ).Name;
+			Tap( "Ability0" );
+			Assert.True( Until( () => GameObject.Find( "AbilityInfoWnd(Clone)" ) != null ) );
+			Assert.Equal( name, GameObject.Find( "AbilityInfoWnd(Clone)/Label_Name" ).GetComponent<UILabel>().text );
+			Tap( "AbilityInfoWnd(Clone)/Button_Close" );
+			Assert.True( Until( () => GameObject.Find( "AbilityInfoWnd(Clone)" ) == null ) );
 		}
 
 		// With neither the item nor the coins, the reset offers the coin shop.
