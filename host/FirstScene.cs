@@ -20,7 +20,6 @@ namespace ZALDENEXHost
 			Engine.RegisterLevel( "DeckEdit", typeof( SceneDeckEdit ) );
 			Engine.RegisterLevel( "ZombieSelect", typeof( SceneZombieSelect ) );
 			Engine.RegisterLevel( "CharSelect", typeof( CharSelect ) );
-			Engine.RegisterLevel( "Pay", typeof( ScenePay ) );
 			Engine.RegisterLevel( "ZombieMergeEmpower", typeof( SceneZombieMergeEmpower ) );
 			Engine.RegisterLevel( "Zukan", typeof( App.SceneZukan ) );
 			Engine.RegisterLevel( "HuntResult", typeof( SceneHuntResult ) );

@@ -110,6 +110,8 @@ public class LoginControll : MonoBehaviour
 					m_didEnd.Invoke( true );
 				}
 			} else {
+				// The new player is kept in the key chain and the backup record.
+				ZALDENEXApp.SharedInstance.LocalData.SavePlayerData();
 				StartCoroutine( StartConnectGetInfo( () => {	
 					m_didEnd.Invoke( false );	// 情報取得が完了したら登録終了
 				} ) );

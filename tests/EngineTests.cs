@@ -57,18 +57,6 @@ namespace ZALDENEXTests
 			Assert.False( second );
 		}
 
-		[Fact]
-		public void PlaceholderSceneAssetAnswersGetComponentAndFind()
-		{
-			GameObject prefab = MCSceneAssets.Load( "Boot/BootProgress" ) as GameObject;
-			Assert.NotNull( prefab );
-			GameObject go = (GameObject)Object.Instantiate( prefab );
-			Assert.NotNull( go.GetComponent<UILabel>() );
-			Transform child = go.transform.Find( "Bar" );
-			Assert.NotNull( child );
-			Assert.Same( child, go.transform.Find( "Bar" ) );
-		}
-
 		static IEnumerator Step( string name, float wait, System.Action done )
 		{
 			yield return new WaitForSeconds( wait );

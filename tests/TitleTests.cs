@@ -3,6 +3,7 @@ using MeldavelMC.Unity;
 using UnityEngine;
 using Xunit;
 using ZALDENEX;
+using ZALDENEX.Net;
 using ZALDENEXHost;
 using ZALDENEXServer;
 
@@ -27,16 +28,24 @@ namespace ZALDENEXTests
 		[Fact]
 		public void BootDownloadsOnceAndASecondStartUsesTheCaches()
 		{
+			// The chick on the progress bar jumps when tapped, and lands again.
+			Assert.True( Until( () => GameObject.Find( "Tick_Walk_Anime" ) != null ) );
+			Transform chick = GameObject.Find( "Tick_Walk_Anime" ).transform;
+			float y = chick.localPosition.y;
+			Tap( "Tick_Walk_Anime" );
+			Assert.True( Until( () => chick.localPosition.y > y + 39f, 100 ) );
+			Assert.True( Until( () => chick.localPosition.y == y, 100 ) );
+
 			Assert.True( Boot() );
 			int files = CachedFiles();
 			Assert.True( files > 10 );
-			string param = Path.Combine( ClientDefine.ParameterDirectoryPath, "Tm_card.dat" );
-			System.DateTime written = File.GetLastWriteTimeUtc( param );
+			string[] kept = { Path.Combine( ClientDefine.ParameterDirectoryPath, "Tm_card.dat" ), HomeIconFile.LocalFilePath, EffectConfigFile.LocalFilePath };
+			System.DateTime[] written = System.Array.ConvertAll( kept, File.GetLastWriteTimeUtc );
 
 			Restart();
 			Assert.True( Boot() );
 			Assert.Equal( files, CachedFiles() );
-			Assert.Equal( written, File.GetLastWriteTimeUtc( param ) );
+			Assert.Equal( written, System.Array.ConvertAll( kept, File.GetLastWriteTimeUtc ) );
 		}
 
 		[Fact]
@@ -47,6 +56,8 @@ namespace ZALDENEXTests
 			Account account = Server.State.FindAccount( accountId );
 			Assert.Equal( "ゾンビ太郎", account.Name );
 			Assert.Equal( accountId, KeyChainBinding.GetItem( ClientDefine.KeyAccountID ) );
+			Assert.Equal( ( (int)LoginData.State.CreatedPlayer ).ToString(), KeyChainBinding.GetItem( ClientDefine.KeyAccountState ) );
+			Assert.Equal( accountId, ZALDENEXApp.SharedInstance.LocalData.PCRecord.LoadRecord() );
 			Assert.Equal( "ゾンビ太郎", GameMng.Inst.PlayerInfo.Name );
 		}
 
@@ -54,11 +65,19 @@ namespace ZALDENEXTests
 		public void KnownAccountLogsInAndTheFetchChainFillsThePlayer()
 		{
 			Assert.True( NewPlayer( "Known" ) );
+			// The server starts again too, from the state it saved.
+			Server.Stop();
+			GameServer again = GameServer.Start();
+			System.Environment.SetEnvironmentVariable( "ZALDENEX_BOOT_URL", again.Url );
 			Restart();
-			Assert.True( Boot() );
-			Assert.Equal( "Known", GameMng.Inst.PlayerInfo.Name );
-			Assert.True( GameMng.Inst.PlayerInfo.Card.Num > 0 );
-			Assert.Equal( Server.State.FindAccount( ZALDENEXApp.SharedInstance.LocalData.Login.AccountID ).Coin, GameMng.Inst.PlayerInfo.Value.Coin );
+			try
+			{
+				Assert.True( Boot() );
+				Assert.Equal( "Known", GameMng.Inst.PlayerInfo.Name );
+				Assert.True( GameMng.Inst.PlayerInfo.Card.Num > 0 );
+				Assert.Equal( again.State.FindAccount( ZALDENEXApp.SharedInstance.LocalData.Login.AccountID ).Coin, GameMng.Inst.PlayerInfo.Value.Coin );
+			}
+			finally { again.Stop(); }
 		}
 
 		[Fact]
@@ -84,6 +103,26 @@ namespace ZALDENEXTests
 			Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)" ) != null ) );
 			Assert.Equal( players, Server.State.Players.Count );
 			Assert.Equal( LoginData.State.New, ZALDENEXApp.SharedInstance.LocalData.Login.NowState );
+		}
+
+		[Fact]
+		public void AnInviteCodeMustBeAnotherPlayersSearchId()
+		{
+			Account ash = Server.State.FindAccount( "other-Ash" );
+			Assert.True( Boot() );
+			Tap( "Button_Start" );
+			Assert.True( Until( () => GameObject.Find( "Button_OK" ) != null ) );
+			UIInput invite = GameObject.Find( "_InputInvite" ).GetComponent<UIInput>();
+			invite.text = "0";
+			Tap( "Button_OK" );
+			Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)" ) != null ) );
+			Tap( "Button_Ok" );
+			Assert.True( Until( () => GameObject.Find( "Button_OK" ) != null && invite.text == "" ) );
+
+			invite.text = ash.SearchId.ToString();
+			Tap( "Button_OK" );
+			Assert.True( Until( () => Me != null && Me.IsCreated ) );
+			Assert.Equal( ash.PlayerId, Me.InvitedBy );
 		}
 
 		[Fact]

@@ -1,5 +1,6 @@
-// Stand-in for the game's server: one account and its player, kept in memory.
+// Stand-in for the game's server: one account and its player (saved with the server's state).
 using System.Collections.Generic;
+using System.Text.Json.Serialization;
 
 namespace ZALDENEXServer
 {
@@ -54,7 +55,7 @@ namespace ZALDENEXServer
 			}
 		}
 
-		public string AccountId { get; private set; }
+		[JsonInclude] public string AccountId { get; private set; }
 		public string DeviceToken;
 		public int PlayerId;			// 0 until the player is created
 		public ulong SearchId;
@@ -82,12 +83,12 @@ namespace ZALDENEXServer
 		public long LoginCampaignDay = -1;	// unix day of the last login campaign look-up
 		public Dictionary<int, int> CampaignDays = new Dictionary<int, int>();	// login campaign id: days claimed
 		public int NextIndex = 1;		// next card / item / present index
-		public List<Card> Cards { get; private set; }
-		public List<Item> Items { get; private set; }
-		public List<Present> Presents { get; private set; }
-		public int[][] Decks { get; private set; }
+		[JsonInclude] public List<Card> Cards { get; private set; }
+		[JsonInclude] public List<Item> Items { get; private set; }
+		[JsonInclude] public List<Present> Presents { get; private set; }
+		[JsonInclude] public int[][] Decks { get; private set; }
 
-		public bool IsCreated { get { return PlayerId > 0; } }
+		[JsonIgnore] public bool IsCreated { get { return PlayerId > 0; } }
 
 		/// <summary>The card's position in the deck (0 field, 1 colosseum), -1 when it is not in it.</summary>
 		public int DeckPosition( int deck, int index )

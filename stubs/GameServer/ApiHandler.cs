@@ -64,8 +64,11 @@ namespace ZALDENEXServer
 			AddCardCommands();
 			AddSocialCommands();
 			AddShopCommands();
-			// The other players there are to find (settings "otherPlayers": name, level).
+			// The other players there are to find (settings "otherPlayers": name, level), once: a saved state holds them.
 			foreach( System.Text.Json.JsonElement other in m_data.Settings.GetProperty( "otherPlayers" ).EnumerateArray() ) {
+				if( m_state.FindAccount( "other-" + other[0].GetString() ) != null ) {
+					continue;
+				}
 				Account o = m_state.AddAccount( "other-" + other[0].GetString() );
 				o.Name = other[0].GetString();
 				o.Level = other[1].GetInt32();
@@ -91,6 +94,7 @@ namespace ZALDENEXServer
 			lock( m_state ) {
 				Account account = m_state.FindAccount( Field( form, "account_id" ) );
 				int code = Run( command, form, ref account, objects, now );
+				m_state.Save();
 				return new BoxingPacker().Pack( new object[] { code, now, ( account != null ) ? account.PlayerId : 0, objects.ToArray() } );
 			}
 		}
@@ -246,7 +250,6 @@ namespace ZALDENEXServer
 		private void CreatePlayer( Account a, string name, ulong now )
 		{
 			m_state.AddPlayer( a );
-			a.SearchId = 100000000UL + (ulong)a.PlayerId * 7919UL % 900000000UL;	// nine digits, one per player id
 			a.Name = name;
 			a.Icon = m_data.Setting( "newPlayer", "icon" );
 			a.Level = m_data.Setting( "newPlayer", "level" );

@@ -19,6 +19,10 @@ namespace ZALDENEXServer
 		private const string VERSION_LIST = "0_v_v_0.dat";
 		private static readonly string[] LANGUAGE_DIRS = { "00", "01" };	// NCLanguage Japanese, English
 		private const string ANDROID_DIR = "02";
+		// Files the client caches whole beside a type's packs (HomeIconFile, EffectConfigFile); nothing reads their
+		// contents, so they are served empty.
+		private static readonly Dictionary<string, string> CACHED_FILES = new Dictionary<string, string> {
+			{ "eventdata", "home_icon.dat" }, { "abundle_battleeffect", "effect_config.dat" } };
 
 		private ServerData m_data;
 
@@ -45,6 +49,10 @@ namespace ZALDENEXServer
 			if( path[0] != "asset" || path.Length != 4 + folders
 				|| ( folders > 0 && Array.IndexOf( LANGUAGE_DIRS, path[3] ) < 0 ) || ( folders > 1 && path[4] != ANDROID_DIR ) ) {
 				return null;
+			}
+			string cached;
+			if( CACHED_FILES.TryGetValue( type, out cached ) && name == cached ) {
+				return new byte[0];
 			}
 			return ( name == VERSION_LIST ) ? VersionList( type ) : Pack( type, name );
 		}

@@ -42,7 +42,7 @@ namespace ZALDENEXServer
 			server.BaseUrl = host + "/";
 			server.m_data = new ServerData( dataDir, host );
 			server.m_files = new FileHost( server.m_data );
-			server.State = new ServerState();
+			server.State = ServerState.Load( Path.Combine( StateDir(), "state.json" ) );
 			server.m_api = new ApiHandler( server.m_data, server.State );
 			server.m_listener = new HttpListener();
 			server.m_listener.Prefixes.Add( server.BaseUrl );
@@ -50,6 +50,23 @@ namespace ZALDENEXServer
 			server.m_thread = new Thread( server.Run ) { IsBackground = true, Name = "GameServer" };
 			server.m_thread.Start();
 			return server;
+		}
+
+		/// <summary>
+		/// The folder of the state file: the setting ZALDENEX_SERVER_DIR, by default "server" in the client's data folder
+		/// (the setting ZALDENEX_DATA_DIR, by default ~/.zaldenex).
+		/// </summary>
+		private static string StateDir()
+		{
+			string dir = Environment.GetEnvironmentVariable( "ZALDENEX_SERVER_DIR" );
+			if( !string.IsNullOrEmpty( dir ) ) {
+				return dir;
+			}
+			string root = Environment.GetEnvironmentVariable( "ZALDENEX_DATA_DIR" );
+			if( string.IsNullOrEmpty( root ) ) {
+				root = Path.Combine( Environment.GetFolderPath( Environment.SpecialFolder.UserProfile ), ".zaldenex" );
+			}
+			return Path.Combine( root, "server" );
 		}
 
 		/// <summary>The server's address, ending in "/".</summary>

@@ -1,17 +1,53 @@
-// Stand-in for the game's server: its in-memory state, readable by the tests.
+// Stand-in for the game's server: its state, kept in a file so that a later start finds its accounts; readable by the tests.
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 
 namespace ZALDENEXServer
 {
 	/// <summary>
 	/// Every account by account id, and the created players by player id. The server changes it under a lock on this
-	/// object; a test reads it between frames.
+	/// object and saves it after each command; a test reads it between frames.
 	/// </summary>
 	public class ServerState
 	{
+		private static readonly JsonSerializerOptions JSON_OPTIONS = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
+
+		// The state file: every account with all its public fields, and the last player id given.
+		private class Saved
+		{
+			public int LastPlayerId;
+			public List<Account> Accounts;
+		}
+
 		private Dictionary<string, Account> m_accounts = new Dictionary<string, Account>();
 		private Dictionary<int, Account> m_players = new Dictionary<int, Account>();
 		private int m_lastPlayerId = 1000;
+		private string m_path;
+
+		/// <summary>The state saved in the file, or a new one while there is none; Save writes it there.</summary>
+		public static ServerState Load( string path )
+		{
+			ServerState state = new ServerState();
+			state.m_path = path;
+			if( File.Exists( path ) ) {
+				Saved saved = JsonSerializer.Deserialize<Saved>( File.ReadAllText( path ), JSON_OPTIONS );
+				state.m_lastPlayerId = saved.LastPlayerId;
+				foreach( Account account in saved.Accounts ) {
+					state.m_accounts[account.AccountId] = account;
+					if( account.IsCreated ) {
+						state.m_players[account.PlayerId] = account;
+					}
+				}
+			}
+			return state;
+		}
+
+		public void Save()
+		{
+			Directory.CreateDirectory( Path.GetDirectoryName( m_path ) );
+			File.WriteAllText( m_path, JsonSerializer.Serialize( new Saved { LastPlayerId = m_lastPlayerId, Accounts = new List<Account>( m_accounts.Values ) }, JSON_OPTIONS ) );
+		}
 
 		/// <summary>While set, every API command answers ERR_MAINTENANCE.</summary>
 		public bool IsMaintenance { get; set; }
@@ -43,10 +79,11 @@ namespace ZALDENEXServer
 			return account;
 		}
 
-		/// <summary>Gives the account the next player id.</summary>
+		/// <summary>Gives the account the next player id and its own search id.</summary>
 		public void AddPlayer( Account account )
 		{
 			account.PlayerId = ++m_lastPlayerId;
+			account.SearchId = 100000000UL + (ulong)account.PlayerId * 7919UL % 900000000UL;	// nine digits, one per player id
 			m_players[account.PlayerId] = account;
 		}
 	}

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (headless): AndroidJavaObject, a Java object reference with no Android device behind it.
-// Calls that yield a Java object give another such reference; every other call yields its default (null, 0, false).
+// Calls that yield a Java object give another such reference; the device's ANDROID_ID (Settings.Secure.getString) is made
+// once and kept beside the data folders; every other call yields its default (null, 0, false).
 using System;
 
 namespace UnityEngine
@@ -13,7 +14,15 @@ namespace UnityEngine
 		internal static T Answer<T>(string member)
 		{
 			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(member);
+			if (member == "android.provider.Settings$Secure.getString" && typeof(T) == typeof(string)) return (T)(object)AndroidId();
 			return default(T);
+		}
+
+		static string AndroidId()
+		{
+			string path = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.persistentDataPath), "android_id");
+			if (!System.IO.File.Exists(path)) System.IO.File.WriteAllText(path, Guid.NewGuid().ToString("N").Substring(0, 16));
+			return System.IO.File.ReadAllText(path);
 		}
 
 		// With no device the call reaches nothing; it is kept (class, method, arguments), the last ones only.

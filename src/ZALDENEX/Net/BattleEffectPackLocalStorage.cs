@@ -159,6 +159,7 @@ namespace ZALDENEX.Net
                 var isDownloadEnd = false;
                 config.Load(() => { isDownloadEnd = true; });
                 while (!isDownloadEnd) { yield return null; }
+                progressData.AddDownloadEndNum(1);
             }
 
             m_downloadCount = 0;

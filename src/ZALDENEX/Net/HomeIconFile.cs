@@ -26,24 +26,28 @@ namespace ZALDENEX.Net
 		}
 
 		/// <summary>
-		/// Fetches and stores the file in the background. A failed fetch leaves no cache, so the
-		/// next boot tries again; full storage is reported to the app.
+		/// Fetches and stores the file in the background; didEnd is called when the fetch ends, stored
+		/// or not. A failed fetch leaves no cache, so the next boot tries again; full storage is
+		/// reported to the app.
 		/// </summary>
-		public void Load()
+		public void Load( Action didEnd )
 		{
 			VersionManager verMgr = ZALDENEXApp.SharedInstance.VersionManager;
 			string url = verMgr.AddLocalize( verMgr.GetAccessURLBase( VersionType.eventdata, FileType.asset ) ) + FILE_NAME;
 			MCNetManager.SharedInstance.StartConnectGet( NET_TAG, MCDownloadDataType.Begin.GetNetPriority(), url, MCDownloadDataType.Begin.ToString(), ( con ) => {
-				if( con.IsError ) return;
-				try
+				if( !con.IsError )
 				{
-					ZALDENEX.IO.File.WriteAllBytes( LocalFilePath, con.WWW.bytes );
+					try
+					{
+						ZALDENEX.IO.File.WriteAllBytes( LocalFilePath, con.WWW.bytes );
+					}
+					catch( Exception e )
+					{
+						if( e.GetType() == typeof( System.IO.IOException ) ) ZALDENEXApp.SharedInstance.SetError( ZALDENEXApp.ErrorStateType.LackOfLocalStorage );
+						else UnityEngine.Debug.LogWarning( "[HomeIconFile] " + e.Message );
+					}
 				}
-				catch( Exception e )
-				{
-					if( e.GetType() == typeof( System.IO.IOException ) ) ZALDENEXApp.SharedInstance.SetError( ZALDENEXApp.ErrorStateType.LackOfLocalStorage );
-					else UnityEngine.Debug.LogWarning( "[HomeIconFile] " + e.Message );
-				}
+				didEnd();
 			} );
 		}
 	}

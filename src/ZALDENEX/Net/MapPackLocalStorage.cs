@@ -160,7 +160,7 @@ namespace ZALDENEX.Net
 			if( !homeIcon.IsExistCache() )
 			{
 				// ホームアイコンは常に先頭でキャッシュ
-				homeIcon.Load();
+				homeIcon.Load( () => progressData.AddDownloadEndNum( 1 ) );
 			}
 
 			foreach( var v in m_infoList.Items )
