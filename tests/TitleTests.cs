@@ -62,7 +62,7 @@ namespace ZALDENEXTests
 		}
 
 		[Fact]
-		public void EmptyOrTakenNamesAreRefused()
+		public void EmptyTakenOrNgWordNamesAreRefused()
 		{
 			Account other = Server.State.AddAccount( "other" );
 			other.Name = "Taken";
@@ -84,6 +84,16 @@ namespace ZALDENEXTests
 			Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)" ) != null ) );
 			Assert.Equal( players, Server.State.Players.Count );
 			Assert.Equal( LoginData.State.New, ZALDENEXApp.SharedInstance.LocalData.Login.NowState );
+
+			Tap( "Button_Ok" );
+			Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)" ) == null ) );
+			name.text = "TheAdmin";	// holds a word of Tm_ngword_text, in another case
+			Tap( "Button_OK" );
+			Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)" ) != null ) );
+			Assert.Equal( "SYSTEMPOP_TITLE_TEAM_02", GameObject.Find( "Dialog_SystemOk(Clone)/Root/scale/Label" ).GetComponent<UILabel>().text );
+			Tap( "Button_Ok" );
+			Assert.True( Until( () => name.text == "" ) );
+			Assert.Equal( players, Server.State.Players.Count );
 		}
 
 		[Fact]

@@ -217,10 +217,8 @@ namespace ZALDENEXServer
 			if( a == null || a.IsCreated || string.IsNullOrEmpty( name ) || invite == null ) {
 				return ERR_PLAYER_BADREQUEST;
 			}
-			foreach( object[] row in m_data.Rows( "Tm_ngword_text" ) ) {
-				if( name.Contains( (string)row[0] ) ) {
-					return ERR_NGWORD;
-				}
+			if( HasNgWord( name ) ) {
+				return ERR_NGWORD;
 			}
 			foreach( Account player in m_state.Players ) {
 				if( player.Name == name ) {
