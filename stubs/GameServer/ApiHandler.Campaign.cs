@@ -21,7 +21,7 @@ namespace ZALDENEXServer
 
 		partial void AddCampaignCommands()
 		{
-			m_jobCommands["campaign_get"] = ( f, a, o, now ) => CampaignReply( a, o, now, false );
+			m_jobCommands["campaign_get"] = ( f, a, o, now ) => { CampaignTakeIn( a, now ); return CampaignReply( a, o, now, false ); };
 			m_jobCommands["campaign_register"] = CampaignRegister;
 			m_jobCommands["campaign_join"] = CampaignJoin;
 			m_jobCommands["campaign_set_start_read"] = ( f, a, o, now ) => { a.CampaignStartRead = true; return CampaignReply( a, o, now, true ); };
@@ -87,6 +87,38 @@ namespace ZALDENEXServer
 			a.CampaignQuests.Clear();
 			a.CampaignActivities.Clear();
 			return CampaignReply( a, objects, now, true );
+		}
+
+		/// <summary>
+		/// No screen of the client sends REGISTER, JOIN or START_QUEST: past the tutorial, the first ask for the open campaign
+		/// takes the player in, into the team of the stand-in's other players, with the first quest of each type started. The
+		/// other players (settings "otherPlayerCampaign": name, the quest they started, their count so far) take part with the
+		/// first player taken in.
+		/// </summary>
+		private void CampaignTakeIn( Account a, ulong now )
+		{
+			Dictionary<string, string> form = new Dictionary<string, string>();
+			if( a.TutorialCount < m_data.Settings.GetProperty( "tutorialEnd" ).GetInt32() || CampaignRegister( form, a, new List<object>(), now ) != SUCCESS ) {
+				return;
+			}
+			List<System.Text.Json.JsonElement> rows = new List<System.Text.Json.JsonElement>( m_data.Settings.GetProperty( "otherPlayerCampaign" ).EnumerateArray() );
+			List<Account> others = rows.ConvertAll( r => m_state.FindAccount( "other-" + r[0].GetString() ) );
+			Account inTeam = others.Find( o => o.CampaignId == a.CampaignId );
+			form["team_index"] = ( inTeam != null ) ? inTeam.CampaignTeam.ToString() : "0";
+			CampaignJoin( form, a, new List<object>(), now );
+			for( int i = 0; i < others.Count; i++ ) {
+				if( others[i].CampaignId != a.CampaignId ) {
+					CampaignRegister( form, others[i], new List<object>(), now );
+					others[i].CampaignTeam = a.CampaignTeam;
+					CampaignQuestOf( others[i], rows[i][1].GetInt32() ).State = CQ_START;
+					AddCampaignCount( others[i], rows[i][1].GetInt32(), rows[i][2].GetInt32(), now );
+				}
+			}
+			foreach( object[] row in m_data.Rows( "Tm_campaign_quest" ) ) {
+				if( Convert.ToInt32( row[1] ) == a.CampaignId && RunningQuest( a, Convert.ToInt32( row[2] ) ) == null ) {
+					CampaignQuestOf( a, Convert.ToInt32( row[0] ) ).State = CQ_START;
+				}
+			}
 		}
 
 		/// <summary>Joins team team_index (1..CAMPAIGN_TEAMS), or with 0 the team with the fewest members, once.</summary>
@@ -163,7 +195,8 @@ namespace ZALDENEXServer
 			return r.ToArray();
 		}
 
-		/// <summary>Every quest of the campaign; complete once all are cleared.</summary>
+		/// <summary>Every quest of the campaign, a cleared one's rewards handed over first (no client screen sends GAIN_QUEST_REWARD);
+		/// complete once all are cleared.</summary>
 		private int CampaignGetQuestList( Dictionary<string, string> form, Account a, List<object> objects, ulong now )
 		{
 			object[] c = PlayerCampaign( a, now, false );
@@ -174,6 +207,9 @@ namespace ZALDENEXServer
 			bool complete = true;
 			foreach( object[] row in m_data.Rows( "Tm_campaign_quest" ) ) {
 				if( Convert.ToInt32( row[1] ) == a.CampaignId ) {
+					if( CampaignQuestOf( a, Convert.ToInt32( row[0] ) ).State == CQ_CLEAR ) {
+						GainQuestReward( a, Convert.ToInt32( row[0] ), objects, now );
+					}
 					quests.Add( RocCampaignQuest( a, c, Convert.ToInt32( row[0] ) ) );
 					complete &= CampaignQuestOf( a, Convert.ToInt32( row[0] ) ).State >= CQ_CLEAR;
 				}
@@ -328,10 +364,7 @@ namespace ZALDENEXServer
 			return SUCCESS;
 		}
 
-		/// <summary>
-		/// A cleared quest's rewards to the present box: a single campaign's rank A rows, else the rows of the team's rank
-		/// (the number of teams with a higher count for the quest).
-		/// </summary>
+		/// <summary>A cleared quest's rewards (GainQuestReward), asked for by the quest's id.</summary>
 		private int CampaignGainQuestReward( Dictionary<string, string> form, Account a, List<object> objects, ulong now )
 		{
 			object[] c = PlayerCampaign( a, now, true );
@@ -339,6 +372,17 @@ namespace ZALDENEXServer
 			if( c == null || CampaignQuestRow( a.CampaignId, questId ) == null || CampaignQuestOf( a, questId ).State != CQ_CLEAR ) {
 				return FAILURE;
 			}
+			GainQuestReward( a, questId, objects, now );
+			objects.Add( RocCampaignQuest( a, c, questId ) );
+			return SUCCESS;
+		}
+
+		/// <summary>
+		/// A cleared quest's rewards to the present box (one present a row, holding it): a single campaign's rank A rows, else
+		/// the rows of the team's rank (the number of teams with a higher count for the quest); the quest is archived.
+		/// </summary>
+		private void GainQuestReward( Account a, int questId, List<object> objects, ulong now )
+		{
 			int rank = 0;
 			for( int t = 1; t <= CAMPAIGN_TEAMS && a.CampaignTeam != 0; t++ ) {
 				rank += ( QuestSum( TeamOf( a.CampaignId, t ), questId ) > QuestSum( Mates( a ), questId ) ) ? 1 : 0;
@@ -346,12 +390,24 @@ namespace ZALDENEXServer
 			int sendType = ( a.CampaignTeam == 0 ) ? PRESENT_SENDTYPE_CAMPAIGN_QUEST_SINGLE : PRESENT_SENDTYPE_CAMPAIGN_QUEST_TEAM;
 			foreach( object[] r in m_data.Rows( "Tm_campaign_quest_team_reward" ) ) {
 				if( Convert.ToInt32( r[1] ) == questId && Convert.ToInt32( r[2] ) == rank ) {
-					objects.Add( AddPresent( a, sendType, now, Convert.ToInt32( r[3] ), Convert.ToInt32( r[4] ), Convert.ToInt32( r[5] ) ) );
+					objects.Add( AddPresentWith( a, sendType, now, 0, "", new int[] { Convert.ToInt32( r[3] ), Convert.ToInt32( r[4] ), Convert.ToInt32( r[5] ) } ) );
 				}
 			}
 			CampaignQuestOf( a, questId ).State = CQ_ARCHIVE;
-			objects.Add( RocCampaignQuest( a, c, questId ) );
-			return SUCCESS;
+		}
+
+		/// <summary>
+		/// A cleared mission counts its events done (the rooms entered) for the player's started mission quest, which comes
+		/// back with its state (the client sends no CAMPAIGN_MISSION_*); MISSION_PROCESS calls it when the mission clears.
+		/// </summary>
+		public void AddCampaignMission( Account a, int events, List<object> objects, ulong now )
+		{
+			object[] c = PlayerCampaign( a, now, true );
+			object[] row = ( c == null ) ? null : RunningQuest( a, CQ_TYPE_MISSION );
+			if( row != null ) {
+				AddCampaignCount( a, Convert.ToInt32( row[0] ), events, now );
+				objects.Add( RocCampaignQuest( a, c, Convert.ToInt32( row[0] ) ) );
+			}
 		}
 
 		/// <summary>The players' counts for the quest.</summary>

@@ -263,6 +263,7 @@ namespace ZALDENEXServer
 					if( Convert.ToInt32( room[6] ) != 0 && Convert.ToInt32( tm[col] ) == Convert.ToInt32( room[6] ) ) {
 						a.Quests[m.QuestId].State = QUEST_CLEAR;
 						objects.Add( RocQuestListOf( a ) );
+						AddCampaignMission( a, m.RoomsDone.Count, objects, now );
 						break;
 					}
 				}
