@@ -19,6 +19,9 @@ public class SceneCampaign : SceneBase
 
 	void Start()
 	{
+		UIInfobar infobar = UIInfobar.Attach( INFO_BAR, UIBase );
+		infobar.Init( true );
+		infobar.SetBntFunction( gameObject, "BtnReturn" );
 		PlayerCampaignInfo campaign = GameMng.Inst.PlayerInfo.Campaign;
 		ZALDENEXNetManager.SharedInstance.NetAPI.Campaign.RequestCampaignGet( true, ( success ) => {
 			if( !success || !campaign.IsExist || campaign.PlayerState != CampaignDefine.EPlayerState.eStart )
@@ -45,6 +48,12 @@ public class SceneCampaign : SceneBase
 			AppMng.Inst.SetNextScene( Define.EScene.eHome, 0.3f, 0.1f, 0.3f, ( changed ) => { refused = !changed; } );
 			yield return null;
 		}
+	}
+
+	// 戻るでホームへ
+	private void BtnReturn()
+	{
+		StartCoroutine( GoHome() );
 	}
 
 	// 最新クエストのリスト

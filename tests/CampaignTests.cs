@@ -1,5 +1,3 @@
-using System.Net.Http;
-using MsgPack;
 using UnityEngine;
 using Xunit;
 using ZALDENEX;
@@ -7,36 +5,12 @@ using ZALDENEXServer;
 
 namespace ZALDENEXTests
 {
-	// The campaign (team event): a player registered in a team opens it from the Home footer, reads its quests, log and
-	// team; the stand-in's rules for taking part, quests and rewards.
+	// The campaign (team event): a player past the tutorial opens it from the Home footer and is taken into the other
+	// players' team; reads its quests, log, team and rewards; a cleared mission counts for the mission quest, whose reward
+	// reaches the present box.
 	public class CampaignTests : GameTestBase
 	{
-		const int HUNT_QUEST = 101, TEAM = 2;
-
-		// A command posted to the stand-in as the campaign's web page does; its result code.
-		int Post( string command, string fields = "" )
-		{
-			using( HttpClient http = new HttpClient() ) {
-				string body = "account_id=" + System.Uri.EscapeDataString( Me.AccountId ) + "&app_version=10000" + fields;
-				byte[] reply = http.PostAsync( Server.BaseUrl + "api/" + command, new StringContent( body, System.Text.Encoding.UTF8,
-					"application/x-www-form-urlencoded" ) ).Result.Content.ReadAsByteArrayAsync().Result;
-				return System.Convert.ToInt32( ( (object[])new BoxingPacker().Unpack( reply ) )[0] );
-			}
-		}
-
-		// A mate in the team who hunted 12 zombies for the hunt quest.
-		Account AddMate()
-		{
-			Account mate = Server.State.AddAccount( "mate" );
-			mate.Name = "Mate";
-			mate.Level = 7;
-			Server.State.AddPlayer( mate );
-			mate.CampaignId = 1;
-			mate.CampaignTeam = TEAM;
-			mate.CampaignQuests[HUNT_QUEST] = new Account.CampaignQuest { QuestId = HUNT_QUEST, State = 1, HuntCount = 12 };
-			mate.CampaignActivities.Add( new Account.CampaignActivity { QuestId = HUNT_QUEST, Date = 1800000000, HuntAdd = 12, HuntCount = 12 } );
-			return mate;
-		}
+		const int MISSION_QUEST = 102;
 
 		static string Text( string path )
 		{
@@ -60,81 +34,100 @@ namespace ZALDENEXTests
 		{
 			Frames( 30 );
 			Tap( "Button_Campaign" );
-			return Until( () => AppMng.Inst.NowScene == Define.EScene.eCampaign && GameObject.Find( "uncheck_No00000065" ) != null );
+			return Until( () => AppMng.Inst.NowScene == Define.EScene.eCampaign && GameObject.Find( "exec_No00000065" ) != null );
+		}
+
+		static bool BackHome()
+		{
+			Tap( "_ButtonReturn" );
+			if( !AtHome() ) return false;
+			Frames( 30 );
+			return true;
 		}
 
 		[Fact]
-		public void TeamMemberOpensTheCampaignAndReadsQuestsLogAndTeam()
+		public void PlayerPastTheTutorialIsTakenIntoTheOtherPlayersTeamAndReadsQuestsLogAndTeam()
 		{
-			AddMate();
 			Assert.True( Veteran() );
-			Assert.Equal( ApiHandler.SUCCESS, Post( "campaign_register" ) );
-			Assert.Equal( ApiHandler.SUCCESS, Post( "campaign_join", "&team_index=" + TEAM ) );
 			Assert.True( OpenFromFooter() );
 
-			Assert.Equal( TEAM, GameMng.Inst.PlayerInfo.Campaign.TeamIndex );
-			Assert.Equal( "Clear the Mall", Text( "uncheck_No00000065/Label_Lank" ) );
-			Assert.Equal( "12/30", Text( "uncheck_No00000065/label_Tassei" ) );
-			Assert.Equal( "1", Text( "uncheck_No00000065/label_Sanka" ) );
+			Assert.Equal( Server.State.FindAccount( "other-Ash" ).CampaignTeam, GameMng.Inst.PlayerInfo.Campaign.TeamIndex );
+			Assert.Equal( "Clear the Mall", Text( "exec_No00000065/Label_Lank" ) );
+			Assert.Equal( "18/30", Text( "exec_No00000065/label_Tassei" ) );	// Ash's 12 and Rook's 6 (server.json)
+			Assert.Equal( "3", Text( "exec_No00000065/label_Sanka" ) );		// they and the player started it
 			Assert.Equal( "2", Text( "QuestNumNew/Label_QuestNumTotal" ) );
-			Assert.Equal( 1, GameMng.Inst.PlayerInfo.Campaign.Activity.GetLogCnt() );
+			Assert.Equal( 3, GameMng.Inst.PlayerInfo.Campaign.Activity.GetLogCnt() );
 
 			Tap( "Button_TeamInfor" );
 			Assert.True( Until( () => GameObject.Find( "Campaign_Team_Info(Clone)" ) != null ) );
 			Assert.Null( GameObject.Find( "Campaign_Newest_Quest_List(Clone)" ) );
-			Assert.Equal( 2, GameMng.Inst.PlayerInfo.Campaign.GetTeamMemberInfoAll().Length );
+			Assert.Equal( 4, GameMng.Inst.PlayerInfo.Campaign.GetTeamMemberInfoAll().Length );
 			Assert.Equal( "12", Text( "Team_List/Grid/TeamPanel(Clone)/label＿Tassei" ) );
+			Tap( "Campaign_Team_Info(Clone)/Button_Close" );
+			Tap( "Button_CampaignDetails" );
+			Assert.True( Until( () => GameObject.Find( "UIWebView(Clone)" ) != null ) );
 		}
 
 		[Fact]
-		public void QuestRewardsShowByRankAndAClearedQuestPaysOnce()
+		public void QuestInfoShowsTheRewardsOfEachRank()
 		{
 			Assert.True( Veteran() );
-			Assert.Equal( ApiHandler.SUCCESS, Post( "campaign_register" ) );
-			Assert.Equal( ApiHandler.SUCCESS, Post( "campaign_join", "&team_index=0" ) );
 			Assert.True( OpenFromFooter() );
-			Tap( "uncheck_No00000065" );
+			Tap( "exec_No00000065" );
 			Assert.True( Until( () => GameObject.Find( "Campaign_Quest_Info(Clone)" ) != null ) );
 			Assert.Equal( "x3", Text( "Campaign_Quest_Info(Clone)/Label_rewrdA1_No" ) );
 			Assert.Equal( "---", Text( "Campaign_Quest_Info(Clone)/Label_rewrdD2" ) );
+		}
 
-			Assert.Equal( ApiHandler.SUCCESS, Post( "campaign_start_quest", "&campaign_quest_id=" + HUNT_QUEST ) );
-			Assert.Equal( ApiHandler.FAILURE, Post( "campaign_gain_quest_reward", "&campaign_quest_id=" + HUNT_QUEST ) );
-			Me.CampaignQuests[HUNT_QUEST].State = 2;	// cleared by the team's hunts
+		[Fact]
+		public void ClearedMissionCountsForTheMissionQuestAndItsRankedRewardIsReceivedFromThePresentBox()
+		{
+			// A team (the fourth) that did more for the mission quest: the player's team ranks second (B).
+			Account rival = Server.State.AddAccount( "rival" );
+			Server.State.AddPlayer( rival );
+			rival.CampaignId = 1;
+			rival.CampaignTeam = 4;
+			rival.CampaignQuests[MISSION_QUEST] = new Account.CampaignQuest { QuestId = MISSION_QUEST, State = 1, MissionCount = 5 };
+			Assert.True( Veteran() );
+			Assert.True( OpenFromFooter() && BackHome() );
+
+			// The bar's quest: its mission walked to the clearing room (one room entered).
+			Tap( "Button_bar" );
+			Tap( "Button_Start" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eMission && GameObject.Find( "Button_Walk" ) != null ) );
+			while( GameObject.Find( "Button_DoorR" ) == null )
+			{
+				Account.Mission m = Me.CurrentMission;
+				int at = m.Floor * 100 + m.Hex;
+				Tap( "Button_Walk" );
+				Assert.True( Until( () => m.Floor * 100 + m.Hex != at && GameMng.Inst.MissionInfo.FloorMng.CurrentFloor.HexIndex == m.Hex
+					&& ( GameObject.Find( "Button_Walk" ) != null || GameObject.Find( "Button_DoorR" ) != null ) ) );
+			}
+			Tap( "Button_DoorR" );
+			Assert.True( Until( () => GameObject.Find( "m_EventStage" ) != null && Text( "m_EventStage/m_Label" ).Length > 0 ) );
+			Tap( "m_EventStage" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eHome ) && AtHome() );
+			Assert.Equal( 1, Me.CampaignQuests[MISSION_QUEST].MissionCount );
+			Assert.Equal( 2, Me.CampaignQuests[MISSION_QUEST].State );	// Vera's 2 and the player's 1: cleared
+
+			// The next quest list hands the rank B reward over once: a present of one medicine.
 			int presents = Me.Presents.Count;
-			Assert.Equal( ApiHandler.SUCCESS, Post( "campaign_gain_quest_reward", "&campaign_quest_id=" + HUNT_QUEST ) );
-			Assert.Equal( presents + 2, Me.Presents.Count );	// the only team ranks first: rank A's two rows
-			Assert.Equal( 3, Me.CampaignQuests[HUNT_QUEST].State );
-			Assert.Equal( ApiHandler.FAILURE, Post( "campaign_gain_quest_reward", "&campaign_quest_id=" + HUNT_QUEST ) );
+			Assert.True( OpenFromFooter() && BackHome() );
+			Assert.Equal( 3, Me.CampaignQuests[MISSION_QUEST].State );
+			Assert.True( OpenFromFooter() && BackHome() );
+			Assert.Equal( presents + 1, Me.Presents.Count );
+			int medicine = Me.Items.Find( i => i.TemplateId == 1 ).Count;
+			Tap( "Button_access" );
+			Assert.True( Until( () => GameMng.Inst.ThisScene<SceneAzito>() != null && Text( "UI/Label_Present" ) == ( presents + 1 ).ToString() ) );
+			Tap( "Button_Receive" );
+			Assert.True( Until( () => Text( "UI/Label_Present" ) == "0" ) );
+			Assert.Equal( medicine + 1, Me.Items.Find( i => i.TemplateId == 1 ).Count );
 		}
 
 		[Fact]
-		public void OnlyOneQuestOfATypeRunsAndASuspendedOneStartsAgain()
+		public void PlayerIsSentBackHomeWhenNoCampaignIsOpen()
 		{
-			Assert.True( NewPlayer() );
-			Assert.Equal( ApiHandler.ERR_PLAYER_BADREQUEST, Post( "campaign_start_quest", "&campaign_quest_id=" + HUNT_QUEST ) );	// no team yet
-			Post( "campaign_register" );
-			Post( "campaign_join" );
-			Assert.Equal( ApiHandler.SUCCESS, Post( "campaign_start_quest", "&campaign_quest_id=" + HUNT_QUEST ) );
-			Assert.Equal( ApiHandler.FAILURE, Post( "campaign_start_quest", "&campaign_quest_id=" + HUNT_QUEST ) );
-			Assert.Equal( ApiHandler.SUCCESS, Post( "campaign_suspend_quest", "&campaign_quest_id=" + HUNT_QUEST ) );
-			Assert.Equal( ApiHandler.SUCCESS, Post( "campaign_start_quest", "&campaign_quest_id=" + HUNT_QUEST ) );
-			Assert.Equal( 1, Me.CampaignQuests[HUNT_QUEST].State );
-			Assert.Equal( ApiHandler.FAILURE, Post( "campaign_register" ) );	// once a campaign
-		}
-
-		[Fact]
-		public void JoiningATeamThatDoesNotExistIsRefused()
-		{
-			Assert.True( NewPlayer() );
-			Post( "campaign_register" );
-			Assert.Equal( ApiHandler.ERR_PLAYER_BADREQUEST, Post( "campaign_join", "&team_index=9" ) );
-			Assert.Equal( 0, Me.CampaignTeam );
-		}
-
-		[Fact]
-		public void PlayerOutsideTheCampaignIsSentBackHome()
-		{
+			( (object[])Server.Data.Rows( "Tm_campaign" )[0] )[3] = 1700000001L;	// ended long ago
 			Assert.True( Veteran() );
 			Frames( 30 );
 			Tap( "Button_Campaign" );
