@@ -49,6 +49,7 @@ namespace ZALDENEXTests
 		public void PlayerPastTheTutorialIsTakenIntoTheOtherPlayersTeamAndReadsQuestsLogAndTeam()
 		{
 			Assert.True( Veteran() );
+			Assert.Equal( 0, Me.CampaignId );	// the login's ask, in the tutorial, took no part
 			Assert.True( OpenFromFooter() );
 
 			Assert.Equal( Server.State.FindAccount( "other-Ash" ).CampaignTeam, GameMng.Inst.PlayerInfo.Campaign.TeamIndex );

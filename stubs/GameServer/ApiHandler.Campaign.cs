@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the campaign (team event). The open campaign is the Tm_campaign row whose period holds
 // now (open until its end, then a day of counting and a week of results); its quests are its Tm_campaign_quest rows. A
-// player registers, joins one of the teams, starts quests, and the team's counts clear them; the team log lists the counts.
+// player registers, joins one of the teams, starts quests (the first ask past the tutorial does all three), and the team's
+// counts clear them; the team log lists the counts.
 using System;
 using System.Collections.Generic;
 
