@@ -21,6 +21,7 @@ public class SceneCardBattle : SceneBase
 
 	private BattleDeckInfo[] m_Decks;
 	private List<IBattleLogInfo> m_Events = new List<IBattleLogInfo>();
+	private List<object[]> m_Rows = new List<object[]>();	// 各イベントのログ行
 	private bool m_IsSkip = false;
 
 	/// <summary>再生するイベント(ログの順)</summary>
@@ -46,6 +47,7 @@ public class SceneCardBattle : SceneBase
 			object[] row = (object[])rows[i];
 			BattleLogData data = ToLogData( row );
 			m_Events.Insert( 0, ToEvent( (EBattleEvent)Convert.ToInt32( row[0] ), data, next ) );
+			m_Rows.Insert( 0, row );
 			next = data;
 		}
 		m_ButtonNext.SetActive( false );
@@ -83,7 +85,8 @@ public class SceneCardBattle : SceneBase
 		return rows.ToArray();
 	}
 
-	/// <summary>Row: [event, player, card index, ability template id, status index, attack count]</summary>
+	/// <summary>Row: [event, player, card index, ability template id, status index, attack count, value, HP] (the server's
+	/// rows add the damage or HP healed and the HP left of the card it fell on)</summary>
 	private BattleLogData ToLogData( object[] row )
 	{
 		EBattlePlayer player = (EBattlePlayer)Convert.ToInt32( row[1] );
@@ -108,9 +111,9 @@ public class SceneCardBattle : SceneBase
 
 	IEnumerator Replay()
 	{
-		foreach( IBattleLogInfo info in m_Events )
+		for( int i = 0; i < m_Events.Count; ++i )
 		{
-			Show( info );
+			Show( m_Events[i], m_Rows[i] );
 			if( !m_IsSkip )
 			{
 				yield return new WaitForSeconds( EVENT_WAIT );
@@ -120,8 +123,8 @@ public class SceneCardBattle : SceneBase
 		m_ButtonNext.SetActive( true );
 	}
 
-	/// <summary>場のカード名とイベントの表示</summary>
-	private void Show( IBattleLogInfo info )
+	/// <summary>場のカード名とイベントの表示: 結果、アビリティ名とバフ、攻撃回数、ダメージ(回復量)と残りHP</summary>
+	private void Show( IBattleLogInfo info, object[] row )
 	{
 		BattleLogInfoEntree entree = info as BattleLogInfoEntree;
 		if( entree != null )
@@ -131,7 +134,30 @@ public class SceneCardBattle : SceneBase
 			string name = LocalizeName.CardName( card.TemplateID );
 			label.text = ( ( name.Length > 0 ) ? name : card.TemplateID.ToString() ) + " Lv" + card.Level;
 		}
-		m_LabelEvent.text = Localization.Localize( "CARDBATTLE_EVENT_" + info.BattleEvent.ToString().Substring( 1 ).ToUpper() ) + " " + info.GetBattleEventResult().ToString();
+		string text = Localization.Localize( "CARDBATTLE_EVENT_" + info.BattleEvent.ToString().Substring( 1 ).ToUpper() ) + " " + info.GetBattleEventResult().ToString();
+		BattleLogInfoAbility ability = info as BattleLogInfoAbility;
+		BattleLogInfoRepeat repeat = info as BattleLogInfoRepeat;
+		AbilityInfo abilityInfo = ( Convert.ToInt32( row[3] ) != 0 ) ? new AbilityInfo( Convert.ToInt32( row[3] ) ) : null;
+		if( abilityInfo != null )
+		{
+			text += " " + ( ( abilityInfo.Name.Length > 0 ) ? abilityInfo.Name : abilityInfo.TemplateID.ToString() );
+		}
+		if( ability != null && ability.IsBuf() )
+		{
+			foreach( EBattleEnhanceTextId buf in ability.GetBufText() )
+			{
+				text += ( buf != EBattleEnhanceTextId.eNone ) ? " " + buf.ToString().Substring( 1 ) : string.Empty;
+			}
+		}
+		if( repeat != null )
+		{
+			text += " x" + repeat.AttackCount;
+		}
+		if( row.Length > 7 && !( info is BattleLogInfoEnd ) )
+		{
+			text += " " + row[6] + " HP " + row[7];
+		}
+		m_LabelEvent.text = text;
 	}
 
 	/// <summary>スキップボタン</summary>

@@ -198,15 +198,14 @@ namespace ZALDENEXTests
 		[Fact]
 		public void TheRankingListsTheLeaguesPlayers()
 		{
-			Account other = Server.State.AddAccount( "rival" );
-			other.Name = "Ace";
-			Server.State.AddPlayer( other );
-			other.Leagues[1000] = new Account.League { Point = 50 };
+			// The stand-in's other players hold league 0 entries (settings otherPlayerLeagues): Rook 40, Ash 20, Vera 5 points.
 			Join();
 			Tap( "Button_Ranking" );
-			Assert.True( Until( () => GameObject.Find( "UIColRankingWnd(Clone)/Grid/row_001" ) != null ) );
-			Assert.Equal( "Ace", GameObject.Find( "UIColRankingWnd(Clone)/Grid/row_000/Label_Name" ).GetComponent<UILabel>().text );
-			Assert.Equal( Me.Name, GameObject.Find( "UIColRankingWnd(Clone)/Grid/row_001/Label_Name" ).GetComponent<UILabel>().text );
+			Assert.True( Until( () => GameObject.Find( "UIColRankingWnd(Clone)/Grid/row_003" ) != null ) );
+			string[] names = { "Rook", "Ash", "Vera", Me.Name };
+			for( int i = 0; i < names.Length; i++ ) {
+				Assert.Equal( names[i], GameObject.Find( "UIColRankingWnd(Clone)/Grid/row_00" + i + "/Label_Name" ).GetComponent<UILabel>().text );
+			}
 		}
 
 		[Fact]

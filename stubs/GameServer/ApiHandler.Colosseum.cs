@@ -32,14 +32,37 @@ namespace ZALDENEXServer
 		// Battle log events (BattleDefine.EBattleEvent) and the turn limit of a battle.
 		private const int EVENT_CARD_IN = 0;
 		private const int EVENT_ATTACK = 1;
+		private const int EVENT_ABILITY = 2;
+		private const int EVENT_POISON = 3;
+		private const int EVENT_REPEAT = 4;
 		private const int EVENT_END = 5;
 		private const int TURN_MAX = 200;
 		private const int CARD_LEVEL_MAX = 30;
+		// A card's stats (CocktailDefine.EStatus - 1, as Account.CardGrowth.Ext).
+		private const int STAT_HP = 0, STAT_MP = 1, STAT_ATK = 2, STAT_DEF = 3, STAT_SPD = 4, STAT_INT = 5;
+		// Tm_ability columns: buf_atk..buf_int (Tm_ability_list), then the stand-in's own: the MP an ability costs and its power.
+		private const int ABILITY_BUF = 6, ABILITY_MP = 10, ABILITY_POWER = 11;
+		// Ability types (Tm_ability type, as the client's BattleLogInfoAbility reads it) by what they do besides changing
+		// stats by their buf_*: hurt (power % of INT), heal (power % of INT), drain (hurt and heal the user as much), poison
+		// (power % of INT at each of the poisoned card's turns), strike power times. Type 33 (SpecifyStatus) changes only its
+		// first buf_* set, named by the status index of the row after it.
+		private static readonly int[] ABILITY_DAMAGE = { 4, 5, 6, 10, 16, 17, 22, 25, 28, 32, 34 };
+		private static readonly int[] ABILITY_HEAL = { 7, 31, 37 };
+		private static readonly int[] ABILITY_DRAIN = { 8, 9 };
+		private static readonly int[] ABILITY_REPEAT = { 24, 38, 39 };
+		private const int ABILITY_POISON = 30, ABILITY_SPECIFY_STATUS = 33;
+		// The types whose ability falls on the card itself (the others on the rival's card).
+		private static readonly int[] ABILITY_ON_SELF = { 0, 3, 7, 27, 31, 33, 37 };
 
-		/// <summary>A card in battle: its stats at its level (Tm_card min..max over levels 1..30).</summary>
+		/// <summary>
+		/// A card in battle: its stats at its level (Tm_card min..max over levels 1..30; hp, mp, atk, def, spd, int), the HP
+		/// and MP left, the Tm_ability rows of its abilities, and the poison on it.
+		/// </summary>
 		private class Fighter
 		{
-			public int TemplateId, Level, Hp, Atk, Def, Spd;
+			public int TemplateId, Level, Hp, Mp, Poison, PoisonAbility, NextAbility;
+			public int[] Stat = new int[6];
+			public List<object[]> Abilities = new List<object[]>();
 		}
 
 		partial void AddColosseumCommands()
@@ -51,6 +74,15 @@ namespace ZALDENEXServer
 			m_jobCommands["coin_consume"] = CoinConsume;
 			m_jobCommands["medal_get_medal_shop_list"] = MedalGetMedalShopList;
 			m_jobCommands["medal_consume"] = MedalConsume;
+		}
+
+		/// <summary>The other players' league entries (settings "otherPlayerLeagues": name, colosseum, league, points, wins, losses).</summary>
+		private void AddOtherPlayerLeagues()
+		{
+			foreach( System.Text.Json.JsonElement entry in m_data.Settings.GetProperty( "otherPlayerLeagues" ).EnumerateArray() ) {
+				Account o = m_state.FindAccount( "other-" + entry[0].GetString() );
+				o.Leagues[entry[1].GetInt32() * 1000L + entry[2].GetInt32()] = new Account.League { Point = entry[3].GetInt32(), Win = entry[4].GetInt32(), Lose = entry[5].GetInt32() };
+			}
 		}
 
 		/// <summary>The colosseum (Tm_colosseum row) whose season started last (it stays, closed, after its end), or null.</summary>
@@ -121,7 +153,7 @@ namespace ZALDENEXServer
 				object[] name = TableRows( "Tm_colosseum_rival_text", colosseum, league ).Find( t => Convert.ToInt32( t[2] ) == index );
 				int attack = 0, cards = 0;
 				foreach( Fighter f in RivalDeck( colosseum, league, index ) ) {
-					attack += f.Atk;
+					attack += f.Stat[STAT_ATK];
 					cards++;
 				}
 				rivals.Add( new object[] { ROC_COLOSSEUM_RIVAL, index, index, ( name != null ) ? name[3] : "", "", r[3], 0, index + 1,
@@ -187,7 +219,7 @@ namespace ZALDENEXServer
 			foreach( int card in a.Decks[1] ) {
 				Account.Card owned = a.Cards.Find( x => x.Index == card );
 				if( owned != null ) {
-					mine.Add( MakeFighter( owned.TemplateId, owned.Level ) );
+					mine.Add( OwnFighter( a, owned ) );
 				}
 			}
 			if( ( state != 1 && state != 3 ) || Convert.ToInt32( c[0] ) != id || a.JoinedColosseum != id || a.JoinedLeague != index
@@ -227,47 +259,150 @@ namespace ZALDENEXServer
 		{
 			List<object[]> rows = TableRows( "Tm_colosseum_rival_card", colosseum, league ).FindAll( r => Convert.ToInt32( r[2] ) == rival );
 			rows.Sort( ( x, y ) => Convert.ToInt32( x[3] ).CompareTo( Convert.ToInt32( y[3] ) ) );
-			return rows.ConvertAll( r => MakeFighter( Convert.ToInt32( r[4] ), Convert.ToInt32( r[6] ) ) );
+			return rows.ConvertAll( r => MakeFighter( Convert.ToInt32( r[4] ), Convert.ToInt32( r[6] ),
+				new int[] { Convert.ToInt32( r[7] ), Convert.ToInt32( r[8] ), Convert.ToInt32( r[9] ) } ) );
 		}
 
-		private Fighter MakeFighter( int templateId, int level )
+		/// <summary>A card at its level with its abilities (by default its Tm_card ability_0..2).</summary>
+		private Fighter MakeFighter( int templateId, int level, int[] abilities = null )
 		{
 			object[] tm = Array.Find( m_data.Rows( "Tm_card" ), r => Convert.ToInt32( ( (object[])r )[0] ) == templateId ) as object[];
 			Func<int, int> stat = col => ( tm == null ) ? 1 : Convert.ToInt32( tm[col] ) + ( Convert.ToInt32( tm[col + 1] ) - Convert.ToInt32( tm[col] ) ) * ( level - 1 ) / ( CARD_LEVEL_MAX - 1 );
-			return new Fighter { TemplateId = templateId, Level = level, Hp = stat( 7 ), Atk = stat( 11 ), Def = stat( 13 ), Spd = stat( 15 ) };
+			Fighter f = new Fighter { TemplateId = templateId, Level = level };
+			for( int i = 0; i < f.Stat.Length; i++ ) {
+				f.Stat[i] = stat( 7 + i * 2 );
+			}
+			foreach( int id in abilities ?? ( ( tm == null ) ? new int[0] : new int[] { Convert.ToInt32( tm[20] ), Convert.ToInt32( tm[21] ), Convert.ToInt32( tm[22] ) } ) ) {
+				object[] ability = CardRow( "Tm_ability", id );
+				if( ability != null ) {
+					f.Abilities.Add( ability );
+				}
+			}
+			f.Hp = f.Stat[STAT_HP];
+			f.Mp = f.Stat[STAT_MP];
+			return f;
 		}
 
 		/// <summary>
-		/// Each side's first card enters; each turn the faster card (the player's on a tie) strikes first, each for
-		/// attack less half the defence (at least 1). A fallen card is followed by the next. The side with cards left
-		/// wins; at the turn limit, the side with more hit points left (the rival on a tie). Log rows: [event, side,
-		/// card index, ability template id, status index, attack count].
+		/// One of the player's cards: its abilities, its drinks and its worn gear (each Tm_equip effect, Tm_equip_effect, raises
+		/// the stat of its type, CocktailDefine.EStatus, by effect_0_init + effect_0_diff per gear level above 1).
+		/// </summary>
+		private Fighter OwnFighter( Account a, Account.Card card )
+		{
+			Fighter f = MakeFighter( card.TemplateId, card.Level, card.Abilities );
+			Account.CardGrowth g;
+			if( a.Growth.TryGetValue( card.Index, out g ) ) {
+				Account.Equip gear = a.Equips.Find( e => e.Index == g.Equip );
+				object[] tm = ( gear != null ) ? CardRow( "Tm_equip", gear.TemplateId ) : null;
+				for( int i = 0; i < f.Stat.Length; i++ ) {
+					f.Stat[i] += g.Ext[i];
+					for( int col = 3; tm != null && col <= 8; col++ ) {
+						object[] effect = CardRow( "Tm_equip_effect", Convert.ToInt32( tm[col] ) );
+						if( effect != null && Convert.ToInt32( effect[2] ) == i + 1 ) {
+							f.Stat[i] += Convert.ToInt32( effect[4] ) + Convert.ToInt32( effect[5] ) * ( gear.Level - 1 );
+						}
+					}
+				}
+			}
+			f.Hp = f.Stat[STAT_HP];
+			f.Mp = f.Stat[STAT_MP];
+			return f;
+		}
+
+		/// <summary>
+		/// Each side's first card enters; each turn the faster card (the player's on a tie) acts first. A fallen card is
+		/// followed by the next. The side with cards left wins; at the turn limit, the side with more hit points left (the
+		/// rival on a tie). Log rows: [event, side, card index, ability template id, status index, attack count, value (the
+		/// damage or the HP healed), the HP left of the card it fell on].
 		/// </summary>
 		private static bool Fight( List<Fighter>[] sides, List<object> log )
 		{
 			int[] at = new int[2];
-			log.Add( new object[] { EVENT_CARD_IN, 0, 0, 0, -1, 0 } );
-			log.Add( new object[] { EVENT_CARD_IN, 1, 0, 0, -1, 0 } );
+			log.Add( new object[] { EVENT_CARD_IN, 0, 0, 0, -1, 0, 0, sides[0][0].Hp } );
+			log.Add( new object[] { EVENT_CARD_IN, 1, 0, 0, -1, 0, 0, sides[1][0].Hp } );
 			for( int turn = 0; turn < TURN_MAX && at[0] < sides[0].Count && at[1] < sides[1].Count; turn++ ) {
-				int first = ( sides[1][at[1]].Spd > sides[0][at[0]].Spd ) ? 1 : 0;
-				for( int k = 0; k < 2; k++ ) {
-					int side = ( k == 0 ) ? first : 1 - first, other = 1 - side;
-					if( at[side] >= sides[side].Count || at[other] >= sides[other].Count ) {
-						break;
-					}
-					Fighter att = sides[side][at[side]], def = sides[other][at[other]];
-					log.Add( new object[] { EVENT_ATTACK, side, at[side], 0, -1, 1 } );
-					def.Hp -= Math.Max( 1, att.Atk - def.Def / 2 );
-					if( def.Hp <= 0 && ++at[other] < sides[other].Count ) {
-						log.Add( new object[] { EVENT_CARD_IN, other, at[other], 0, -1, 0 } );
-					}
+				int first = ( sides[1][at[1]].Stat[STAT_SPD] > sides[0][at[0]].Stat[STAT_SPD] ) ? 1 : 0;
+				for( int k = 0; k < 2 && at[0] < sides[0].Count && at[1] < sides[1].Count; k++ ) {
+					Act( sides, at, ( k == 0 ) ? first : 1 - first, log );
 				}
 			}
-			log.Add( new object[] { EVENT_END, 0, 0, 0, -1, 0 } );
+			log.Add( new object[] { EVENT_END, 0, 0, 0, -1, 0, 0, 0 } );
 			if( at[0] < sides[0].Count && at[1] < sides[1].Count ) {
 				return HpLeft( sides[0], at[0] ) > HpLeft( sides[1], at[1] );
 			}
 			return at[0] < sides[0].Count;
+		}
+
+		/// <summary>
+		/// A card's turn: a poisoned card first loses its poison's HP; then it uses its next ability (in slot order) that
+		/// it has the MP for, and strikes for attack less half the defence (at least 1), a repeat ability's power times.
+		/// </summary>
+		private static void Act( List<Fighter>[] sides, int[] at, int side, List<object> log )
+		{
+			int other = 1 - side;
+			Fighter me = sides[side][at[side]], foe = sides[other][at[other]];
+			if( me.Poison > 0 ) {
+				me.Hp -= me.Poison;
+				log.Add( new object[] { EVENT_POISON, side, at[side], me.PoisonAbility, -1, 0, me.Poison, Math.Max( 0, me.Hp ) } );
+				if( Fallen( sides, at, side, log ) ) {
+					return;
+				}
+			}
+			object[] ability = null;
+			for( int i = 0; i < me.Abilities.Count && ability == null; i++ ) {
+				ability = me.Abilities[( me.NextAbility + i ) % me.Abilities.Count];
+				if( Convert.ToInt32( ability[ABILITY_MP] ) > me.Mp ) {
+					ability = null;
+				} else {
+					me.NextAbility = ( me.NextAbility + i + 1 ) % me.Abilities.Count;
+				}
+			}
+			int id = 0, status = -1, hits = 1;
+			if( ability != null ) {
+				int type = Convert.ToInt32( ability[1] ), power = Convert.ToInt32( ability[ABILITY_POWER] ), magic = Math.Max( 1, me.Stat[STAT_INT] * power / 100 ), value = 0;
+				Fighter target = ( Array.IndexOf( ABILITY_ON_SELF, type ) >= 0 ) ? me : foe;
+				id = Convert.ToInt32( ability[0] );
+				me.Mp -= Convert.ToInt32( ability[ABILITY_MP] );
+				for( int s = 0; s < 4; s++ ) {
+					int buf = Convert.ToInt32( ability[ABILITY_BUF + s] );
+					if( buf != 0 && ( type != ABILITY_SPECIFY_STATUS || status < 0 ) ) {
+						target.Stat[STAT_ATK + s] = Math.Max( 0, target.Stat[STAT_ATK + s] + buf );
+						status = ( type == ABILITY_SPECIFY_STATUS ) ? s : -1;
+					}
+				}
+				if( Array.IndexOf( ABILITY_DAMAGE, type ) >= 0 || Array.IndexOf( ABILITY_DRAIN, type ) >= 0 ) {
+					target.Hp -= value = magic;
+					me.Hp = ( Array.IndexOf( ABILITY_DRAIN, type ) >= 0 ) ? Math.Min( me.Stat[STAT_HP], me.Hp + magic ) : me.Hp;
+				} else if( Array.IndexOf( ABILITY_HEAL, type ) >= 0 ) {
+					value = Math.Min( magic, target.Stat[STAT_HP] - target.Hp );
+					target.Hp += value;
+				} else if( type == ABILITY_POISON ) {
+					value = target.Poison = magic;
+					target.PoisonAbility = id;
+				} else if( Array.IndexOf( ABILITY_REPEAT, type ) >= 0 ) {
+					hits = Math.Max( 1, power );
+				}
+				log.Add( new object[] { EVENT_ABILITY, side, at[side], id, -1, 0, value, Math.Max( 0, target.Hp ) } );
+				if( Fallen( sides, at, other, log ) ) {
+					return;
+				}
+			}
+			int damage = Math.Max( 1, me.Stat[STAT_ATK] - foe.Stat[STAT_DEF] / 2 ) * hits;
+			foe.Hp -= damage;
+			log.Add( new object[] { ( hits > 1 ) ? EVENT_REPEAT : EVENT_ATTACK, side, at[side], ( hits > 1 ) ? id : 0, status, hits, damage, Math.Max( 0, foe.Hp ) } );
+			Fallen( sides, at, other, log );
+		}
+
+		/// <summary>When the side's card has no HP left the next one enters (true: it fell).</summary>
+		private static bool Fallen( List<Fighter>[] sides, int[] at, int side, List<object> log )
+		{
+			if( sides[side][at[side]].Hp > 0 ) {
+				return false;
+			}
+			if( ++at[side] < sides[side].Count ) {
+				log.Add( new object[] { EVENT_CARD_IN, side, at[side], 0, -1, 0, 0, sides[side][at[side]].Hp } );
+			}
+			return true;
 		}
 
 		private static int HpLeft( List<Fighter> side, int from )

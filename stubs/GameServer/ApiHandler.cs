@@ -72,6 +72,7 @@ namespace ZALDENEXServer
 				o.MaxFriend = m_data.Setting( "newPlayer", "maxFriend" );
 				m_state.AddPlayer( o );
 			}
+			AddOtherPlayerLeagues();
 		}
 
 		// Each job's commands, in ApiHandler.<Job>.cs.
