@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using BattleDefine;
 using UnityEngine;
 using Xunit;
 using ZALDENEX;
@@ -93,9 +96,19 @@ namespace ZALDENEXTests
 			Tap( "Button_Yes" );
 			Assert.True( Until( () => GameObject.Find( "r_00000/Button_Battle" ) != null ) );
 			Assert.Equal( 4, Me.ColosseumTicket );
+			// The first card learns War Cry (ATK and DEF up) and Fireball (its INT, 20 at level 1, in damage); the rival's card
+			// has Venom Bite and Double Slash.
+			Me.FindCard( Me.Decks[1][0] ).Abilities = new int[] { 1003, 1001, 0 };
 			Tap( "r_00000/Button_Battle" );
 			Assert.True( Until( () => GameObject.Find( "Button_Next" ) != null ) );
 			Assert.Equal( "CARDBATTLE_RESULT_WIN", GameObject.Find( "Label_Result" ).GetComponent<UILabel>().text );
+			List<IBattleLogInfo> events = GameMng.Inst.ThisScene<SceneCardBattle>().Events;
+			BattleLogInfoAbility cry = (BattleLogInfoAbility)events.Find( e => e is BattleLogInfoAbility && ( (BattleLogInfoAbility)e ).AbilityID == 1003 );
+			Assert.Equal( new EBattleEnhanceTextId[] { EBattleEnhanceTextId.eATK, EBattleEnhanceTextId.eDEF }, cry.GetBufText() );
+			object[] fire = Array.Find( GameMng.Inst.ColosseumMng.BattleLog, r => Convert.ToInt32( ( (object[])r )[3] ) == 1001 ) as object[];
+			Assert.Equal( new object[] { 2, 0, 0, 1001, -1, 0, 20 }, fire.Take( 7 ).Select( v => (object)Convert.ToInt32( v ) ).ToArray() );
+			Assert.Contains( events, e => e is BattleLogInfoPoison && ( (BattleLogInfoPoison)e ).PlayerIdx == EBattlePlayer.ePlayer1 );
+			Assert.Contains( events, e => e is BattleLogInfoRepeat && ( (BattleLogInfoRepeat)e ).AttackCount == 2 );
 			Assert.True( GameMng.Inst.CurrentCardBattleWin );
 			Assert.Equal( 10, Me.FindLeague( 1, 0 ).Point );
 			Assert.Equal( 1, Me.Medal );
@@ -122,6 +135,8 @@ namespace ZALDENEXTests
 			Tap( "r_00001/Button_Battle" );
 			Assert.True( Until( () => GameObject.Find( "Button_Next" ) != null ) );
 			Assert.Equal( "CARDBATTLE_RESULT_LOSE", GameObject.Find( "Label_Result" ).GetComponent<UILabel>().text );
+			// Swift Step raises only SPD: the row after it names that status.
+			Assert.Contains( GameMng.Inst.ThisScene<SceneCardBattle>().Events, e => e is BattleLogInfoAbility && ( (BattleLogInfoAbility)e ).GetBufText()[0] == EBattleEnhanceTextId.eSPD );
 			Assert.False( GameMng.Inst.CurrentCardBattleWin );
 			Account.League league = Me.FindLeague( 1, 0 );
 			Assert.Equal( 1, league.Lose );

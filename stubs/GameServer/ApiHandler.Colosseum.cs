@@ -372,7 +372,9 @@ namespace ZALDENEXServer
 				}
 				if( Array.IndexOf( ABILITY_DAMAGE, type ) >= 0 || Array.IndexOf( ABILITY_DRAIN, type ) >= 0 ) {
 					target.Hp -= value = magic;
-					me.Hp = ( Array.IndexOf( ABILITY_DRAIN, type ) >= 0 ) ? Math.Min( me.Stat[STAT_HP], me.Hp + magic ) : me.Hp;
+					if( Array.IndexOf( ABILITY_DRAIN, type ) >= 0 ) {
+						me.Hp = Math.Min( me.Stat[STAT_HP], me.Hp + magic );
+					}
 				} else if( Array.IndexOf( ABILITY_HEAL, type ) >= 0 ) {
 					value = Math.Min( magic, target.Stat[STAT_HP] - target.Hp );
 					target.Hp += value;
