@@ -318,8 +318,9 @@ namespace ZALDENEXServer
 		private static bool Fight( List<Fighter>[] sides, List<object> log )
 		{
 			int[] at = new int[2];
-			log.Add( new object[] { EVENT_CARD_IN, 0, 0, 0, -1, 0, 0, sides[0][0].Hp } );
-			log.Add( new object[] { EVENT_CARD_IN, 1, 0, 0, -1, 0, 0, sides[1][0].Hp } );
+			for( int side = 0; side < 2; side++ ) {
+				log.Add( new object[] { EVENT_CARD_IN, side, 0, 0, -1, 0, 0, ( sides[side].Count > 0 ) ? sides[side][0].Hp : 0 } );
+			}
 			for( int turn = 0; turn < TURN_MAX && at[0] < sides[0].Count && at[1] < sides[1].Count; turn++ ) {
 				int first = ( sides[1][at[1]].Stat[STAT_SPD] > sides[0][at[0]].Stat[STAT_SPD] ) ? 1 : 0;
 				for( int k = 0; k < 2 && at[0] < sides[0].Count && at[1] < sides[1].Count; k++ ) {
