@@ -577,6 +577,8 @@ public class FriendMng
 	//--------------------------------------------------------------------------
 	public void RequestFriendSearch( string name, Action<bool> didLoad )
 	{
+		// A search that finds nobody leaves no detail from the previous one.
+		GameMng.Inst.OtherPlayerMng.Clear();
 		ZALDENEXNetManager.SharedInstance.NetAPI.Friend.RequestFriendSearch( name, didLoad );
 	}
 

@@ -15,10 +15,17 @@ public class OtherPlayerMng
 
 	public void UpdateFrom( RocOtherPlayer roc )
 	{
+		Clear();
+		DetailInfo = new OtherPlayerInfo( roc );
+	}
+
+	/// <summary>詳細表示をやめる(新しい検索の前)</summary>
+	public void Clear()
+	{
 		if( DetailInfo != null )
 		{
 			DetailInfo.Dispose();
 		}
-		DetailInfo = new OtherPlayerInfo( roc );
+		DetailInfo = null;
 	}
 }

@@ -38,6 +38,9 @@ public class PresentInfo
 	/// <summary>詳細を受け取ったか</summary>
 	public bool isChecked { get; private set; }
 
+	/// <summary>中身(詳細を受け取るまでは null)</summary>
+	public RocPresentEntry[] EntryList { get { return m_EntryList; } }
+
 	/// <summary>中身が1つも無いか</summary>
 	public bool isInfoEmpty { get { return m_EntryList == null || m_EntryList.Length == 0; } }
 

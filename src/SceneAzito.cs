@@ -1,9 +1,11 @@
 using System;
 using UnityEngine;
+using ZALDENEX.Net;
 
 /// <summary>
 /// アジト(フッターのアクセス): フレンド・申請・メール・プレゼントボックスを取り直して並べる。
-/// 申請の承認/拒否、応援、応援ポイントのガチャ、名前検索と申請、メールの既読と返信、プレゼントの一括受け取り。
+/// 申請の承認/拒否と取り下げ、フレンドの解除、応援、応援ポイントのガチャ、名前検索と申請、メールの既読と返信・削除・宛先検索と新規、
+/// プレゼントの一括受け取り・1件を開いて受け取り、フレンドへカードを贈る。
 /// 戻るでホームへ。
 /// </summary>
 public class SceneAzito : SceneBase
@@ -16,6 +18,15 @@ public class SceneAzito : SceneBase
 	[SerializeField] private UILabel	m_FoundLabel;		// 検索で見つかった相手
 	[SerializeField] private UIInput	m_SearchInput;		// 検索する名前
 	[SerializeField] private UIInput	m_MessageInput;		// 申請・メールの文
+	[SerializeField] private UILabel	m_AppliedLabel;		// 申請中の相手の名前
+	[SerializeField] private UILabel	m_PresentListLabel;	// プレゼントの一覧(番号:種別)
+	[SerializeField] private UILabel	m_PresentInfoLabel;	// 開いたプレゼントの中身
+	[SerializeField] private UILabel	m_MailFoundLabel;	// 新しいメールの宛先検索で見つかった相手
+	[SerializeField] private UILabel	m_MailSentLabel;	// 今日送ったメールの数
+	[SerializeField] private UILabel	m_MailListLabel;	// メールの一覧(相手:件名)
+	[SerializeField] private AJUIAttachmentList	m_AttachList;	// 贈る物の一覧
+
+	private PresentInfo m_Opened;	// 開いたプレゼント
 
 	private bool m_isConnect;	// 通信中はボタンを受け付けない
 
@@ -56,6 +67,15 @@ public class SceneAzito : SceneBase
 		m_PointLabel.text = GameMng.Inst.PlayerInfo.FriendCheerPoint.ToString();
 		OtherPlayerInfo found = GameMng.Inst.OtherPlayerMng.DetailInfo;
 		m_FoundLabel.text = ( found != null ) ? found.PlayerName : string.Empty;
+		m_AppliedLabel.text = string.Join( ",", Array.ConvertAll( GameMng.Inst.FriendMng.GetFriendAppliedList(), f => f.PlayerName ) );
+		m_PresentListLabel.text = string.Join( "\n", Array.ConvertAll( GameMng.Inst.PlayerInfo.Present.GetPresentList(), p => p.index + ":" + p.Type ) );
+		RocPresentEntry[] entries = ( m_Opened != null && GameMng.Inst.PlayerInfo.Present.GetPresentInfoByIdx( m_Opened.index ) != null ) ? m_Opened.EntryList : null;
+		m_PresentInfoLabel.text = ( entries == null ) ? string.Empty : string.Join( "\n", Array.ConvertAll( entries,
+			e => PresentName.GetName( e.Type, e.TemplateId ) + " " + PresentName.GetQuantity( e.Type, e.Value, e.TemplateId ) ) );
+		m_MailFoundLabel.text = string.Join( ",", Array.ConvertAll( MailFound(), p => ZALDENEXNetAPI.UTF8Base64ToString( p.Name ) ) );
+		m_MailListLabel.text = string.Join( "\n", Array.ConvertAll( GameMng.Inst.MessageMng.MessageList, m => m.PlayerName + ":" + m.Subject ) );
+		m_MailSentLabel.text = GameMng.Inst.MessageMng.SendNum.ToString();
+		m_AttachList.Init( GameMng.Inst.TradeMng.SendAttachmentMng.GetInfoArray(), true, false, AJUIAttachmentList.EDelList.ePresent );
 	}
 
 	private FriendInfo FirstRequest()
@@ -74,6 +94,20 @@ public class SceneAzito : SceneBase
 	{
 		FriendInfo info = FirstRequest();
 		if( info != null ) Connect( done => GameMng.Inst.FriendMng.RequestResendFriendRequest( info, false, done ) );
+	}
+
+	// 最初のフレンドを解除する
+	private void BtnRemove()
+	{
+		FriendInfo[] list = GameMng.Inst.FriendMng.GetFriendList();
+		if( list.Length > 0 ) Connect( done => GameMng.Inst.FriendMng.RequestRemoveFriend( list[0], done ) );
+	}
+
+	// 最初の申請中の相手への申請を取り下げる
+	private void BtnWithdraw()
+	{
+		FriendInfo[] list = GameMng.Inst.FriendMng.GetFriendAppliedList();
+		if( list.Length > 0 ) Connect( done => GameMng.Inst.FriendMng.RequestRemoveFriendApplied( list[0], done ) );
 	}
 
 	// まだ今日応援していないフレンドを一人応援する
@@ -110,6 +144,71 @@ public class SceneAzito : SceneBase
 		Connect( done => GameMng.Inst.MessageMng.RequestSetReadMessage( mail, ( bool read ) => {
 			if( !read ) { done( false ); return; }
 			GameMng.Inst.MessageMng.RequestSendMessage( mail, mail.Subject, text, done );
+		} ) );
+	}
+
+	// 最初のメールを消す
+	private void BtnMailDelete()
+	{
+		MessageInfo[] mails = GameMng.Inst.MessageMng.MessageList;
+		if( mails.Length > 0 ) Connect( done => GameMng.Inst.MessageMng.RequestRemoveMessage( mails[0], done ) );
+	}
+
+	// 新しいメールの宛先を名前で探す
+	private void BtnMailSearch()
+	{
+		string name = m_SearchInput.text.Trim();
+		if( name.Length > 0 ) Connect( done => GameMng.Inst.MessageMng.RequestPlayerSearch( name, done ) );
+	}
+
+	private RocPlayerSearch[] MailFound()
+	{
+		RocPlayerSearchList found = ZALDENEXNetManager.SharedInstance.NetCaches[ServerClassCode.RocPlayerSearchList] as RocPlayerSearchList;
+		return ( found != null && found.PlayerList != null ) ? found.PlayerList : new RocPlayerSearch[0];
+	}
+
+	// 宛先検索で見つかったフレンドに新しいメールを送る(件名は本文のまま)
+	private void BtnMailNew()
+	{
+		MessageInfo to = Array.Find( GameMng.Inst.FriendMng.GetMessageInfoList(), m => Array.Exists( MailFound(), p => p.PlayerId == m.PlayerId ) );
+		string text = m_MessageInput.text.Trim();
+		if( to != null && text.Length > 0 ) Connect( done => GameMng.Inst.MessageMng.RequestSendMessage( to, text, text, done ) );
+	}
+
+	// 最初のプレゼントを開いて中身を見る
+	private void BtnOpen()
+	{
+		PresentInfo[] list = GameMng.Inst.PlayerInfo.Present.GetPresentList();
+		if( m_isConnect || list.Length == 0 ) return;
+		m_Opened = list[0];
+		Connect( done => GameMng.Inst.PlayerInfo.Present.RequestGetPresentInfo( m_Opened, done ) );
+	}
+
+	// 開いたプレゼントだけを受け取る
+	private void BtnGet()
+	{
+		PresentInfo info = m_Opened;
+		if( info != null && GameMng.Inst.PlayerInfo.Present.GetPresentInfoByIdx( info.index ) != null ) Connect( done => GameMng.Inst.PlayerInfo.Present.RequestRecievePresent( info, done ) );
+	}
+
+	// 贈るカードを選ぶ(選んだカードは贈る物の一覧に並ぶ)
+	private void BtnPresentCard()
+	{
+		if( m_isConnect ) return;
+		AJUICardSelect select = AJUICardSelect.Open( AJUICardSelect.EOpenTarget.ePresent );
+		select.DidEnter += () => { select.Dispose(); Disp(); };
+		select.DidEmpty = select.Dispose;
+	}
+
+	// 贈る物を最初のフレンドへ、申請・メールの文を添えて贈る
+	private void BtnPresentSend()
+	{
+		PresentInfo[] to = GameMng.Inst.FriendMng.GetPresentInfoList();
+		AttachmentMng attach = GameMng.Inst.TradeMng.SendAttachmentMng;
+		if( to.Length == 0 || attach.GetInfoArray().Length == 0 ) return;
+		Connect( done => GameMng.Inst.PlayerInfo.Present.RequesetSendPresent( to[0].PlayerId, m_MessageInput.text, new AttachmentEncoder( attach.GetInfoArray() ), ( bool success ) => {
+			if( success ) Array.ForEach( attach.GetInfoArray(), attach.RemoveInfo );
+			done( success );
 		} ) );
 	}
 

@@ -238,6 +238,7 @@ namespace ZALDENEXServer
 			}
 			CreatePlayer( a, name, now );
 			a.InvitedBy = ( inviter != null ) ? inviter.PlayerId : 0;
+			OtherPlayersGreet( a, now );
 			objects.Add( RocLogin( a, now ) );
 			return SUCCESS;
 		}
