@@ -24,6 +24,7 @@ public class SceneAzito : SceneBase
 	[SerializeField] private UILabel	m_MailFoundLabel;	// 新しいメールの宛先検索で見つかった相手
 	[SerializeField] private UILabel	m_MailSentLabel;	// 今日送ったメールの数
 	[SerializeField] private UILabel	m_MailListLabel;	// メールの一覧(相手:件名)
+	[SerializeField] private UILabel	m_MyIdLabel;		// 自分の検索ID(招待コード)
 	[SerializeField] private AJUIAttachmentList	m_AttachList;	// 贈る物の一覧
 
 	private PresentInfo m_Opened;	// 開いたプレゼント
@@ -75,6 +76,7 @@ public class SceneAzito : SceneBase
 		m_MailFoundLabel.text = string.Join( ",", Array.ConvertAll( MailFound(), p => ZALDENEXNetAPI.UTF8Base64ToString( p.Name ) ) );
 		m_MailListLabel.text = string.Join( "\n", Array.ConvertAll( GameMng.Inst.MessageMng.MessageList, m => m.PlayerName + ":" + m.Subject ) );
 		m_MailSentLabel.text = GameMng.Inst.MessageMng.SendNum.ToString();
+		m_MyIdLabel.text = RocPlayerSync.PlayerIDToSearchID( GameMng.Inst.PlayerInfo.PlayerID ).ToString();
 		m_AttachList.Init( GameMng.Inst.TradeMng.SendAttachmentMng.GetInfoArray(), true, false, AJUIAttachmentList.EDelList.ePresent );
 	}
 

@@ -3,7 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// ハントの結果画面 (eHuntResult)。ハントが HuntInfo に預けた獲得カード (取れなかった時はおまけカード 1 枚) の
-/// 枚数・新種の数・カード名を出し、OK でホームへ戻る。
+/// 枚数・新種の数・カード名を出し、OK でホームへ戻る。シェアで獲得カードの1枚目をフレンドにも分ける。
 /// </summary>
 public class SceneHuntResult : SceneBase
 {
@@ -11,7 +11,10 @@ public class SceneHuntResult : SceneBase
 	[SerializeField] private UILabel	m_NewNum = null;		// 新しく図鑑に載った数
 	[SerializeField] private UILabel	m_CardNames = null;		// 獲得カード名 (1行1枚)
 	[SerializeField] private GameObject	m_BtnOk = null;
+	[SerializeField] private GameObject	m_BtnShare = null;
+	[SerializeField] private UILabel	m_ShareName = null;		// 分けたフレンドの名前
 	private bool		m_isOk;		// OK は一度だけ
+	private bool		m_isShare;	// シェアも一度だけ
 
 	void Start()
 	{
@@ -25,7 +28,24 @@ public class SceneHuntResult : SceneBase
 		m_NewNum.text = GameMng.Inst.HuntInfo.NewCardNum.ToString();
 		m_CardNames.text = names.TrimEnd( '\n' );
 		UtilBtn.AttachBtnMes( m_BtnOk, gameObject, "OnOk" );
+		UtilBtn.AttachBtnMes( m_BtnShare, gameObject, "OnShare" );
 		AppMng.Inst.ManualFadeInAndLoadingS();
+	}
+
+	// 獲得カードの1枚目を最初のフレンドに分ける
+	private void OnShare()
+	{
+		ArrayList list = GameMng.Inst.HuntInfo.GetGainHuntCardInfoList();
+		if( m_isOk || m_isShare || list == null || list.Count == 0 ) return;
+		m_isShare = true;
+		int index = ( (HuntCardGetInfo)list[0] ).HuntCardInfo.Index;
+		GameMng.Inst.FriendMng.RequestAllFriendList( ( bool load ) => {
+			FriendInfo[] friends = GameMng.Inst.FriendMng.GetFriendList();
+			if( friends.Length == 0 ) return;
+			GameMng.Inst.FriendMng.RequestFriendPresentHunt( friends[0].PlayerId, GameMng.Inst.HuntInfo.StartHuntTempleteID, index, ( bool success ) => {
+				if( success ) m_ShareName.text = friends[0].PlayerName;
+			} );
+		} );
 	}
 
 	private void OnOk()

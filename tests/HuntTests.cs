@@ -55,7 +55,13 @@ namespace ZALDENEXTests
 			Assert.Equal( cards + 3, Me.Cards.Count );
 			Assert.True( Until( () => GameObject.Find( "Label_CardNum" ) != null ) );
 			Assert.Equal( "3", GameObject.Find( "Label_CardNum" ).GetComponent<UILabel>().text );
+			Account ash = Server.State.Players.Find( p => p.Name == "Ash" );	// a friend: the share gives it the first card won
+			Me.Friends[ash.PlayerId] = new Account.Friend { State = 3 };
+			ash.Friends[Me.PlayerId] = new Account.Friend { State = 3 };
 			Frames( 60 );
+			Tap( "Button_Share" );
+			Assert.True( Until( () => GameObject.Find( "Label_ShareName" ).GetComponent<UILabel>().text == "Ash" ) );
+			Assert.Equal( 21, ash.Presents[ash.Presents.Count - 1].Type );
 			Tap( "Button_OK" );
 			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eHome && GameObject.Find( "Button_hunt" ) != null ) );
 			Assert.Equal( (int)TutorialDefine.ETutorialRivision.eEndTutorial, Me.TutorialCount );

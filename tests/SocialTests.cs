@@ -15,14 +15,13 @@ namespace ZALDENEXTests
 
 		static bool Settled() { return Until( () => GameMng.Inst.Scene != null && !MCUIManager.SharedInstance.LockInput ); }
 
-		Account Other( string name )
+		// One of the stand-in's other players (server.json otherPlayers).
+		Account Named( string name ) { return Server.State.Players.Find( p => p.Name == name ); }
+
+		void Befriend( Account other )
 		{
-			Account o = Server.State.AddAccount( "other-" + name );
-			o.Name = name;
-			o.Level = 1;
-			o.MaxFriend = 20;
-			Server.State.AddPlayer( o );
-			return o;
+			Me.Friends[other.PlayerId] = new Account.Friend { State = 3 };
+			other.Friends[Me.PlayerId] = new Account.Friend { State = 3 };
 		}
 
 		bool Veteran()
@@ -112,42 +111,61 @@ namespace ZALDENEXTests
 			Assert.Equal( 0, Me.Icon );
 		}
 
+		static void Type( string input, string text ) { GameObject.Find( input ).GetComponent<UIInput>().text = text; }
+
+		// Ash's request to a new player (server.json otherPlayerSocial) is accepted, the new friend cheered, then removed.
 		[Fact]
 		public void AccessShowsARequestToAcceptThenCheersTheNewFriend()
 		{
 			Assert.True( Veteran() );
-			Account rival = Other( "Rival" );
-			ulong now = (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-			rival.Friends[Me.PlayerId] = new Account.Friend { State = 1, RegisterDate = now };
-			Me.Friends[rival.PlayerId] = new Account.Friend { State = 2, IsNew = true, RegisterDate = now };
+			Account ash = Named( "Ash" );
 			ToAzito();
-			Assert.Equal( "Rival", Text( "UI/Label_Request" ) );
+			Assert.Equal( "Ash", Text( "UI/Label_Request" ) );
 			Assert.Equal( "", Text( "UI/Label_Friend" ) );
+			Assert.Equal( Me.SearchId.ToString(), Text( "UI/Label_MyId" ) );
 
-			TapAndWait( "Button_Accept", () => Text( "UI/Label_Friend" ) == "Rival" );
+			TapAndWait( "Button_Accept", () => Text( "UI/Label_Friend" ) == "Ash" );
 			Assert.Equal( "", Text( "UI/Label_Request" ) );
-			Assert.Equal( 3, rival.FriendOf( Me.PlayerId ).State );
+			Assert.Equal( 3, ash.FriendOf( Me.PlayerId ).State );
 
 			TapAndWait( "Button_Cheer", () => Text( "UI/Label_Point" ) == "1" );
-			Assert.Equal( 1, rival.CheerPoint );
+			Assert.Equal( 1, ash.CheerPoint );
 			Tap( "Button_Cheer" );	// once a day a friend: nothing left to cheer
 			Frames( 30 );
 			Assert.Equal( 1, Me.CheerPoint );
+
+			TapAndWait( "Button_Remove", () => Text( "UI/Label_Friend" ) == "" );
+			Assert.Null( ash.FriendOf( Me.PlayerId ) );
 		}
 
+		// A request to Rook waits and is withdrawn; a search that finds nobody clears the last one; Vera accepts at once.
 		[Fact]
 		public void SearchAPlayerByNameAndSendARequestWithAMessage()
 		{
 			Assert.True( Veteran() );
-			Account zed = Other( "Zed" );
+			Account rook = Named( "Rook" );
 			ToAzito();
-			GameObject.Find( "UI/Input_Search" ).GetComponent<UIInput>().text = "Ze";
-			TapAndWait( "Button_Search", () => Text( "UI/Label_Found" ) == "Zed" );
-			GameObject.Find( "UI/Input_Message" ).GetComponent<UIInput>().text = "よろしく";
-			TapAndWait( "Button_Apply", () => zed.FriendOf( Me.PlayerId ) != null );
-			Assert.Equal( 2, zed.FriendOf( Me.PlayerId ).State );
-			Assert.Equal( "よろしく", System.Text.Encoding.UTF8.GetString( Convert.FromBase64String( zed.FriendOf( Me.PlayerId ).Message ) ) );
-			Assert.Equal( 1, Me.FriendOf( zed.PlayerId ).State );
+			Type( "UI/Input_Search", "Roo" );
+			TapAndWait( "Button_Search", () => Text( "UI/Label_Found" ) == "Rook" );
+			Type( "UI/Input_Message", "よろしく" );
+			TapAndWait( "Button_Apply", () => Text( "UI/Label_Applied" ) == "Rook" );
+			Assert.Equal( 2, rook.FriendOf( Me.PlayerId ).State );
+			Assert.Equal( "よろしく", System.Text.Encoding.UTF8.GetString( Convert.FromBase64String( rook.FriendOf( Me.PlayerId ).Message ) ) );
+			Assert.Equal( 1, Me.FriendOf( rook.PlayerId ).State );
+
+			Type( "UI/Input_Search", "Zzz" );
+			TapAndWait( "Button_Search", () => Text( "UI/Label_Found" ) == "" );
+			Tap( "Button_Apply" );	// nobody found: nothing sent
+			Frames( 30 );
+			Assert.Equal( 2, Me.Friends.Count );	// Ash's request and Rook
+
+			TapAndWait( "Button_Withdraw", () => Text( "UI/Label_Applied" ) == "" );
+			Assert.Null( rook.FriendOf( Me.PlayerId ) );
+
+			Type( "UI/Input_Search", "Vera" );
+			TapAndWait( "Button_Search", () => Text( "UI/Label_Found" ) == "Vera" );
+			TapAndWait( "Button_Apply", () => Text( "UI/Label_Friend" ) == "Vera" );
+			Assert.Equal( 3, Named( "Vera" ).FriendOf( Me.PlayerId ).State );
 		}
 
 		[Fact]
@@ -187,38 +205,52 @@ namespace ZALDENEXTests
 			ToAzito();
 			Assert.Equal( "2", Text( "UI/Label_Present" ) );
 			int tickets = Me.NormalTicket, medicine = Me.Items.Find( i => i.TemplateId == 1 ).Count;
+			TapAndWait( "Button_Open", () => Text( "UI/Label_PresentInfo" ).Length > 0 );	// the newest: the bonus's day 1, alone
+			TapAndWait( "Button_Get", () => Text( "UI/Label_Present" ) == "1" );
+			Assert.Equal( "", Text( "UI/Label_PresentInfo" ) );
+			Assert.Equal( medicine + 1, Me.Items.Find( i => i.TemplateId == 1 ).Count );
+			Assert.Equal( tickets, Me.NormalTicket );
 			TapAndWait( "Button_Receive", () => Text( "UI/Label_Present" ) == "0" );
 			Assert.Equal( tickets + 1, Me.NormalTicket );	// the campaign's day 1
-			Assert.Equal( medicine + 1, Me.Items.Find( i => i.TemplateId == 1 ).Count );	// the bonus's day 1
+			Assert.Equal( medicine + 1, Me.Items.Find( i => i.TemplateId == 1 ).Count );
 			Assert.Equal( Me.NormalTicket, GameMng.Inst.PlayerInfo.Value.HuntTicket );
 		}
 
+		// Rook's welcome mail (server.json otherPlayerSocial) is read, answered and deleted; a new mail goes to a friend found by name.
 		[Fact]
 		public void UnreadMailIsReadAndAnswered()
 		{
 			Assert.True( Veteran() );
-			Account rival = Other( "Rival" );
-			Me.Mails.Add( new Account.Mail { PlayerId = rival.PlayerId, RegisterDate = (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
-				Title = Convert.ToBase64String( System.Text.Encoding.UTF8.GetBytes( "Hi" ) ), Text = Convert.ToBase64String( System.Text.Encoding.UTF8.GetBytes( "Trade?" ) ) } );
+			Account rook = Named( "Rook" ), ash = Named( "Ash" );
 			ToAzito();
 			Assert.Equal( "1", Text( "UI/Label_Mail" ) );
+			Assert.Equal( "Rook:Welcome", Text( "UI/Label_MailList" ) );
 			TapAndWait( "Button_Reply", () => !MCUIManager.SharedInstance.LockInput );	// no text: nothing sent
-			Assert.Empty( rival.Mails );
-			GameObject.Find( "UI/Input_Message" ).GetComponent<UIInput>().text = "Sure";
+			Assert.Empty( rook.Mails );
+			Type( "UI/Input_Message", "Sure" );
 			TapAndWait( "Button_Reply", () => Text( "UI/Label_Mail" ) == "0" );
 			Assert.False( Me.Mails[0].IsNew );
-			Assert.Single( rival.Mails );
-			Assert.Equal( Me.PlayerId, rival.Mails[0].PlayerId );
-			Assert.Equal( Me.Mails[0].Title, rival.Mails[0].Title );
+			Assert.Single( rook.Mails );
+			Assert.Equal( Me.PlayerId, rook.Mails[0].PlayerId );
+			Assert.Equal( Me.Mails[0].Title, rook.Mails[0].Title );
+			TapAndWait( "Button_MailDelete", () => Text( "UI/Label_MailList" ) == "" );
+			Assert.Empty( Me.Mails );
+
+			Type( "UI/Input_Search", "Ash" );
+			TapAndWait( "Button_MailSearch", () => Text( "UI/Label_MailFound" ) == "Ash" );
+			TapAndWait( "Button_MailNew", () => !MCUIManager.SharedInstance.LockInput );	// not a friend yet: nothing sent
+			Assert.Empty( ash.Mails );
+			TapAndWait( "Button_Accept", () => Text( "UI/Label_Friend" ) == "Ash" );
+			TapAndWait( "Button_MailNew", () => Text( "UI/Label_MailSent" ) == "2" );
+			Assert.Equal( "Sure", System.Text.Encoding.UTF8.GetString( Convert.FromBase64String( ash.Mails[0].Text ) ) );
 		}
 
 		[Fact]
 		public void PresentToAFriendTakesOnlyFreeTradableCards()
 		{
 			Assert.True( NewPlayer() );
-			Account rival = Other( "Rival" );
-			Me.Friends[rival.PlayerId] = new Account.Friend { State = 3 };
-			rival.Friends[Me.PlayerId] = new Account.Friend { State = 3 };
+			Account rival = Named( "Vera" );
+			Befriend( rival );
 			Account.Card inDeck = Me.Cards.Find( c => Me.DeckPosition( 0, c.Index ) >= 0 );
 			Me.Cards.Add( new Account.Card { Index = Me.NextIndex++, TemplateId = 203, Level = 1, LevelMax = 30, Abilities = new int[3] } );	// disable_trade
 			Me.Cards.Add( new Account.Card { Index = Me.NextIndex++, TemplateId = 201, Level = 1, LevelMax = 30, Abilities = new int[3] } );
@@ -233,6 +265,28 @@ namespace ZALDENEXTests
 			Assert.Null( Me.Cards.Find( c => c.Index == free ) );
 			Assert.Null( GameMng.Inst.PlayerInfo.Card.GetCardByID( free ) );
 			Assert.Equal( 201, rival.PresentExtras[rival.Presents[0].Index].Entries[0][1] );
+		}
+
+		// The card select (ePresent) puts the picked card into the attachments; Send gives them to the first friend with the message.
+		[Fact]
+		public void ACardPickedInTheCardSelectIsSentAsAPresent()
+		{
+			Assert.True( Veteran() );
+			Account vera = Named( "Vera" );
+			Befriend( vera );
+			ToAzito();
+			Tap( "Button_PresentCard" );
+			DismissError();	// the guide
+			Assert.True( Until( () => GameObject.Find( "UICardSelect(Clone)/Card02" ) != null ) );
+			Frames( 30 );
+			int picked = Me.Cards.Count;
+			TapAndWait( "UICardSelect(Clone)/Card02", () => GameObject.Find( "SendAttachment(Clone)" ) != null );
+			Assert.Null( GameObject.Find( "UICardSelect(Clone)" ) );
+			Type( "UI/Input_Message", "gift" );
+			TapAndWait( "Button_PresentSend", () => vera.Presents.Count == 1 );
+			Assert.True( Until( () => GameObject.Find( "SendAttachment(Clone)" ) == null ) );
+			Assert.Equal( picked - 1, Me.Cards.Count );
+			Assert.Empty( GameMng.Inst.TradeMng.SendAttachmentMng.GetInfoArray() );
 		}
 
 		bool Send( Account to, int cardIndex )

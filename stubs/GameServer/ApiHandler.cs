@@ -247,7 +247,7 @@ namespace ZALDENEXServer
 		private void CreatePlayer( Account a, string name, ulong now )
 		{
 			m_state.AddPlayer( a );
-			a.SearchId = 100000000UL + (ulong)a.PlayerId * 7919UL % 900000000UL;	// nine digits, one per player id
+			a.SearchId = ZALDENEX.Net.RocPlayerSync.PlayerIDToSearchID( a.PlayerId );	// the id the client shows (the invite code)
 			a.Name = name;
 			a.Icon = m_data.Setting( "newPlayer", "icon" );
 			a.Level = m_data.Setting( "newPlayer", "level" );
