@@ -83,7 +83,7 @@ namespace ZALDENEXServer
 		public void AddPlayer( Account account )
 		{
 			account.PlayerId = ++m_lastPlayerId;
-			account.SearchId = 100000000UL + (ulong)account.PlayerId * 7919UL % 900000000UL;	// nine digits, one per player id
+			account.SearchId = ZALDENEX.Net.RocPlayerSync.PlayerIDToSearchID( account.PlayerId );	// the id the client shows (the invite code)
 			m_players[account.PlayerId] = account;
 		}
 	}
