@@ -18,6 +18,20 @@ public class CardInfo
 	}
 
 	/// <summary>
+	/// 持ち主のいないレベル1のカード(交換で出す・求める1枚)。uniqueId はその一覧の中の番号。
+	/// </summary>
+	public static CardInfo CreateCard( int templateId, int uniqueId )
+	{
+		CardInfo info = new CardInfo();
+		info.BaseCard = BaseCardData.GetBaseCard( templateId );
+		info.UniqueCardID = uniqueId;
+		info.Level = 1;
+		info.CardAbility = new CardAbilityInfo();
+		info.EquippedIndex = -1;
+		return info;
+	}
+
+	/// <summary>
 	/// レベルと性格だけを変えたときのカードを作る(元のカードは変えない)。
 	/// </summary>
 	public static CardInfo Simulate( CardInfo card, int level, int personality )

@@ -1,9 +1,11 @@
 using System;
 using UnityEngine;
+using ZALDENEX.Net;
 
 /// <summary>
 /// アジト(フッターのアクセス): フレンド・申請・メール・プレゼントボックスを取り直して並べる。
 /// 申請の承認/拒否、応援、応援ポイントのガチャ、名前検索と申請、メールの既読と返信、プレゼントの一括受け取り。
+/// トレード: 相手の検索、出すカード(カード選択)と求めるカード(テンプレートID)、申請・再申請・取り消し、届いた交換の受諾/拒否、終了。
 /// 戻るでホームへ。
 /// </summary>
 public class SceneAzito : SceneBase
@@ -16,8 +18,15 @@ public class SceneAzito : SceneBase
 	[SerializeField] private UILabel	m_FoundLabel;		// 検索で見つかった相手
 	[SerializeField] private UIInput	m_SearchInput;		// 検索する名前
 	[SerializeField] private UIInput	m_MessageInput;		// 申請・メールの文
+	[SerializeField] private GameObject	m_TradeRoot;		// トレードの表示(トレードボタンで開く)
+	[SerializeField] private UILabel	m_TradeLabel;		// 交換の一覧: 相手:状態(* は未読)
+	[SerializeField] private UILabel	m_TradeInfoLabel;	// 選んだ(組み立て中の)交換の中身
+	[SerializeField] private UIInput	m_TradeAskInput;	// 求めるカードのテンプレートID
+	[SerializeField] private AJUIAttachmentList	m_SendList;		// 出す物(届いた交換では相手が出す物)
+	[SerializeField] private AJUIAttachmentList	m_RequestList;	// 求める物(届いた交換では相手が求める物)
 
 	private bool m_isConnect;	// 通信中はボタンを受け付けない
+	private int m_TradeIdx = -1;	// 一覧で選んでいる交換
 
 	void Start()
 	{
@@ -41,10 +50,11 @@ public class SceneAzito : SceneBase
 		GameMng.Inst.FriendMng.RequestAllFriendList( ( bool friend ) =>
 		GameMng.Inst.FriendMng.UpdateRequestList( ( bool request ) =>
 		GameMng.Inst.MessageMng.RequestMessageList( ( bool mail ) =>
-		GameMng.Inst.PlayerInfo.Present.RequestGetListAll( ( bool present ) => {
+		GameMng.Inst.PlayerInfo.Present.RequestGetListAll( ( bool present ) =>
+		GameMng.Inst.TradeMng.RequestTradeList( ( bool trade ) => {
 			Disp();
 			m_isConnect = false;
-		} ) ) ) );
+		} ) ) ) ) );
 	}
 
 	private void Disp()
@@ -56,7 +66,92 @@ public class SceneAzito : SceneBase
 		m_PointLabel.text = GameMng.Inst.PlayerInfo.FriendCheerPoint.ToString();
 		OtherPlayerInfo found = GameMng.Inst.OtherPlayerMng.DetailInfo;
 		m_FoundLabel.text = ( found != null ) ? found.PlayerName : string.Empty;
+		m_TradeLabel.text = string.Join( ",", Array.ConvertAll( GameMng.Inst.TradeMng.TradeList, t => ZALDENEXNetAPI.UTF8Base64ToString( t.TargetPlayerName ) + ":" + t.State + ( t.IsNew != 0 ? "*" : "" ) ) );
+		if( m_TradeRoot.activeSelf ) DispTrade();
 	}
+
+	private static string Templates( AttachmentMng list )
+	{
+		return string.Join( ",", Array.ConvertAll( list.GetInfoArray(), a => a.TemplateId.ToString() ) );
+	}
+
+	// 交換の中身: 自分が出す/求める物、相手が出す/求める物。届いた交換なら一覧には相手の物を出す
+	private void DispTrade()
+	{
+		TradeMng.TradeData info = GameMng.Inst.TradeMng.TradeInfo;
+		m_TradeInfoLabel.text = "send " + Templates( info.SendList ) + " ask " + Templates( info.RequstList )
+			+ " / other send " + Templates( info.OtherSendList ) + " ask " + Templates( info.OtherRequestList );
+		bool other = info.OtherSendList.GetInfoArray().Length > 0;
+		m_SendList.Init( ( other ? info.OtherSendList : info.SendList ).GetInfoArray(), !other, false, other ? AJUIAttachmentList.EDelList.eOtherSend : AJUIAttachmentList.EDelList.eMySend );
+		m_RequestList.Init( ( other ? info.OtherRequestList : info.RequstList ).GetInfoArray(), !other, false, other ? AJUIAttachmentList.EDelList.eOtherRequest : AJUIAttachmentList.EDelList.eMyRequest );
+	}
+
+	private void BtnTrade()
+	{
+		m_TradeRoot.SetActive( true );
+		Disp();
+	}
+
+	// 一覧の次の交換を読む(新しければ既読にする)
+	private void BtnTradeNext()
+	{
+		RocTrade[] list = GameMng.Inst.TradeMng.TradeList;
+		if( list.Length == 0 ) return;
+		m_TradeIdx = ( m_TradeIdx + 1 ) % list.Length;
+		Connect( done => GameMng.Inst.TradeMng.RequestTradeInfo( list[m_TradeIdx], done ) );
+	}
+
+	// 名前で相手を探し、新しい交換を組み立て始める
+	private void BtnTradeSearch()
+	{
+		string name = m_SearchInput.text.Trim();
+		GameMng.Inst.TradeMng.NewTrade();
+		if( name.Length > 0 ) Connect( done => GameMng.Inst.TradeMng.RequestSearch( name, done ) );
+	}
+
+	// 出すカードを選ぶ
+	private void BtnTradeCard()
+	{
+		if( m_isConnect ) return;
+		AJUICardSelect select = AJUICardSelect.Open( AJUICardSelect.EOpenTarget.eTrade );
+		select.DidEnter += () => { select.Dispose(); DispTrade(); };
+		select.DidEmpty = select.Dispose;
+	}
+
+	// 求めるカード(交換できるカードのテンプレートID)を加える
+	private void BtnTradeAsk()
+	{
+		int id;
+		AttachmentMng request = GameMng.Inst.TradeMng.TradeInfo.RequstList;
+		if( !int.TryParse( m_TradeAskInput.text.Trim(), out id ) || !Array.Exists( ZALDENEXApp.SharedInstance.ParamManager.GetTmCardTradeList(), t => t.card_template_id == id ) ) return;
+		request.AddInfo( new AttachmentInfo( CardInfo.CreateCard( id, request.GetInfoArray().Length ) ) );
+		DispTrade();
+	}
+
+	private void BtnTradeSend()
+	{
+		OtherPlayerInfo found = GameMng.Inst.OtherPlayerMng.DetailInfo;
+		if( found != null ) Connect( done => GameMng.Inst.TradeMng.RequestSend( found.PlayerId, false, done ) );
+	}
+
+	private void BtnTradeResend()
+	{
+		Connect( done => GameMng.Inst.TradeMng.RequestSend( GameMng.Inst.TradeMng.TargetPlayerId, true, done ) );
+	}
+
+	// 届いた交換を受ける: 相手の希望ごとに自分のカードを選んでから
+	private void BtnTradeGain()
+	{
+		AttachmentInfo[] request = GameMng.Inst.TradeMng.TradeInfo.OtherRequestList.GetInfoArray();
+		if( m_isConnect ) return;
+		if( request.Length == 0 ) { Connect( GameMng.Inst.TradeMng.RequestGain ); return; }
+		AJUICardSelect select = AJUICardSelect.OpenSendSelect( request );
+		select.DidEnter += () => { select.Dispose(); Connect( GameMng.Inst.TradeMng.RequestGain ); };
+	}
+
+	private void BtnTradeRefuse()	{ Connect( GameMng.Inst.TradeMng.RequestRefuse ); }
+	private void BtnTradeCancel()	{ Connect( GameMng.Inst.TradeMng.RequestCancel ); }
+	private void BtnTradeEnd()		{ Connect( GameMng.Inst.TradeMng.RequestEnd ); }
 
 	private FriendInfo FirstRequest()
 	{

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using ZALDENEX.Net;
 
@@ -26,6 +27,10 @@ public class TradeMng
 	}
 
 	public TradeData TradeInfo { get; private set; }
+	/// <summary>TradeInfo の相手(GET_INFO で読んだ交換の相手。0 は組み立て中の新しい交換)</summary>
+	public int TargetPlayerId { get; private set; }
+	/// <summary>一覧(GET_LIST)の交換。自分が出したものと届いたもの</summary>
+	public RocTrade[] TradeList { get { return m_TradeList.ToArray(); } }
 	public AttachmentMng SendAttachmentMng { get; private set; }
 
 	/// <summary>進行中の交換の数(届いた依頼と返事の合計、サーバーの値)</summary>
@@ -57,6 +62,84 @@ public class TradeMng
 	{
 		TradeListTotal = rocPlayerAsync.TradeRequestCount + rocPlayerAsync.TradeAnswerCount;
 	}
+
+	/// <summary>読んだ交換の4つの一覧を TradeInfo にする(カードはその一覧の中の番号を固有IDにする)</summary>
+	public void UpdateFrom( RocTradeInfo rocTradeInfo )
+	{
+		TradeInfo = new TradeData();
+		AddEntries( TradeInfo.SendList, rocTradeInfo.PlayerSendList );
+		AddEntries( TradeInfo.RequstList, rocTradeInfo.PlayerRequestList );
+		AddEntries( TradeInfo.OtherSendList, rocTradeInfo.TargetPlayerSendList );
+		AddEntries( TradeInfo.OtherRequestList, rocTradeInfo.TargetPlayerRequestList );
+	}
+
+	private static void AddEntries( AttachmentMng list, RocTradeEntry[] entries )
+	{
+		foreach( RocTradeEntry entry in entries )
+		{
+			list.AddInfo( new AttachmentInfo( CardInfo.CreateCard( entry.TemplateId, entry.EntryIndex ) ) );
+		}
+	}
+
+	/// <summary>交換の結果(読んだ交換は終わる): 手放したカードを所持から消し、届いたプレゼントを受け取り箱に入れる</summary>
+	public void UpdateFrom( RocTradeResult rocTradeResult )
+	{
+		NewTrade();
+		foreach( RocValueInfo dispose in rocTradeResult.DisposeList )
+		{
+			GameMng.Inst.PlayerInfo.UpdateFrom( dispose );
+		}
+		foreach( RocPresentInfo present in rocTradeResult.PresentList )
+		{
+			GameMng.Inst.PlayerInfo.Present.UpdateFrom( false, present );
+		}
+	}
+
+	private static ZALDENEXNetAPITrade NetAPI { get { return ZALDENEXNetManager.SharedInstance.NetAPI.Trade; } }
+
+	public void RequestTradeList( Action<bool> didEnd )
+	{
+		NetAPI.RequestTradeGetList( 0, (int)LevelDefine.TRADE_ENTRY_MAX * 2, didEnd );
+	}
+
+	/// <summary>その交換を TradeInfo に読み、新しければ既読にする</summary>
+	public void RequestTradeInfo( RocTrade trade, Action<bool> didEnd )
+	{
+		TargetPlayerId = trade.TargetPlayerId;
+		NetAPI.RequestTradeGetInfo( trade.TargetPlayerId, ( bool success ) => {
+			if( success && trade.IsNew != 0 ) NetAPI.RequestTradeSetRead( trade.TargetPlayerId, didEnd );
+			else didEnd( success );
+		} );
+	}
+
+	/// <summary>新しい交換を組み立て直す(相手は検索で見つけた相手)</summary>
+	public void NewTrade()
+	{
+		TradeInfo = new TradeData();
+		TargetPlayerId = 0;
+	}
+
+	/// <summary>TradeInfo の出すカードと求めるカードで申請する。再申請は読んだ自分の交換を置き換える</summary>
+	public void RequestSend( int playerId, bool resend, Action<bool> didEnd )
+	{
+		List<int> request = new List<int>();
+		foreach( AttachmentInfo info in TradeInfo.RequstList.GetInfoArray() )
+		{
+			request.Add( info.TemplateId );
+		}
+		NetAPI.RequestTradeSend( resend, playerId, new AttachmentEncoder( TradeInfo.SendList.GetInfoArray() ).CardList, request.ToArray(), didEnd );
+	}
+
+	/// <summary>届いた交換を受ける。相手の希望(OtherRequestList)には選んだ自分のカードが入っている</summary>
+	public void RequestGain( Action<bool> didEnd )
+	{
+		NetAPI.RequestTradeGain( TargetPlayerId, new AttachmentEncoder( TradeInfo.OtherRequestList.GetInfoArray() ).CardList, didEnd );
+	}
+
+	public void RequestRefuse( Action<bool> didEnd )	{ NetAPI.RequestTradeRefuse( TargetPlayerId, didEnd ); }
+	public void RequestCancel( Action<bool> didEnd )	{ NetAPI.RequestTradeCancel( TargetPlayerId, didEnd ); }
+	public void RequestEnd( Action<bool> didEnd )		{ NetAPI.RequestTradeEnd( TargetPlayerId, didEnd ); }
+	public void RequestSearch( string name, Action<bool> didEnd )	{ NetAPI.RequestTradeSearch( name, didEnd ); }
 
 	public void UpdateFrom( RocTradeList rocTradeList )
 	{

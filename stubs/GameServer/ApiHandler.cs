@@ -72,6 +72,7 @@ namespace ZALDENEXServer
 				o.MaxFriend = m_data.Setting( "newPlayer", "maxFriend" );
 				m_state.AddPlayer( o );
 			}
+			AddTradeCommands();
 		}
 
 		// Each job's commands, in ApiHandler.<Job>.cs.
@@ -83,6 +84,7 @@ namespace ZALDENEXServer
 		partial void AddCardCommands();
 		partial void AddSocialCommands();
 		partial void AddShopCommands();
+		partial void AddTradeCommands();
 
 		public byte[] Handle( string command, Dictionary<string, string> form )
 		{
@@ -237,6 +239,7 @@ namespace ZALDENEXServer
 				}
 			}
 			CreatePlayer( a, name, now );
+			OfferTrades( a, now );
 			a.InvitedBy = ( inviter != null ) ? inviter.PlayerId : 0;
 			objects.Add( RocLogin( a, now ) );
 			return SUCCESS;
@@ -352,7 +355,7 @@ namespace ZALDENEXServer
 
 		private object[] PlayerAsync( Account a, ulong now )
 		{
-			return new object[] { ROC_PLAYER_ASYNC, a.PlayerId, 0, 0, a.Presents.Count, 0, 0, 0, a.PurchaseMonth, 0, 0, 0, 0, 0, 0,
+			return new object[] { ROC_PLAYER_ASYNC, a.PlayerId, 0, 0, a.Presents.Count, 0, 0, 0, a.PurchaseMonth, 0, 0, TradeCount( a, now, 0 ), TradeCount( a, now, 1 ), TradeCount( a, now, 2 ), 0,
 				( OpenLoginBonus( a, now ) != null ) ? 1 : 0, 0, 0UL, 0, 0, 0, new object[0], a.ColosseumTicketPurchase, a.Coin, a.Coin, 0 };
 		}
 

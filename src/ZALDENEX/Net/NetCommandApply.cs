@@ -86,7 +86,12 @@ namespace ZALDENEX.Net
 				break;
 			case ServerClassCode.RocMessageResult:		GameMng.Inst.MessageMng.UpdateFrom( (RocMessageResult)obj );	break;
 			case ServerClassCode.RocMessageSendResult:	GameMng.Inst.MessageMng.UpdateFrom( (RocMessageSendResult)obj );	break;
-			case ServerClassCode.RocTradeList:			GameMng.Inst.TradeMng.UpdateFrom( (RocTradeList)obj );		break;
+			case ServerClassCode.RocTradeList:
+				GameMng.Inst.TradeMng.UpdateFrom( (RocTradeList)obj );
+				player.UpdateFrom( (RocTradeList)obj );
+				break;
+			case ServerClassCode.RocTradeInfo:			GameMng.Inst.TradeMng.UpdateFrom( (RocTradeInfo)obj );		break;
+			case ServerClassCode.RocTradeResult:		GameMng.Inst.TradeMng.UpdateFrom( (RocTradeResult)obj );	break;
 			case ServerClassCode.RocOtherPlayer:		GameMng.Inst.OtherPlayerMng.UpdateFrom( (RocOtherPlayer)obj );	break;
 			// hunt, quests, colosseum, campaign
 			case ServerClassCode.RocHuntList:			GameMng.Inst.HuntInfo.UpdateFrom( (RocHuntList)obj );	break;

@@ -27,6 +27,7 @@ public class ZALDENEXNetAPI
 		Campaign = new ZALDENEXNetAPICampaign();
 		Icon = new ZALDENEXNetAPIIcon();
 		Collection = new ZALDENEXNetAPICollection();
+		Trade = new ZALDENEXNetAPITrade();
 	}
 
 	public ZALDENEXNetAPILogin Login { get; private set; }
@@ -43,6 +44,7 @@ public class ZALDENEXNetAPI
 	public ZALDENEXNetAPICampaign Campaign { get; private set; }
 	public ZALDENEXNetAPIIcon Icon { get; private set; }
 	public ZALDENEXNetAPICollection Collection { get; private set; }
+	public ZALDENEXNetAPITrade Trade { get; private set; }
 
 	/// <summary>
 	/// The next request of this command is not counted as a running connection (it neither holds
