@@ -18,7 +18,7 @@ public class CardInfo
 	}
 
 	/// <summary>
-	/// 持ち主のいないレベル1のカード(交換で出す・求める1枚)。uniqueId はその一覧の中の番号。
+	/// 持ち主のいないレベル1のカード(交換で出す・求める1枚)。uniqueId は所持カードと重ならない負の番号。
 	/// </summary>
 	public static CardInfo CreateCard( int templateId, int uniqueId )
 	{

@@ -124,7 +124,7 @@ public class SceneAzito : SceneBase
 		int id;
 		AttachmentMng request = GameMng.Inst.TradeMng.TradeInfo.RequstList;
 		if( !int.TryParse( m_TradeAskInput.text.Trim(), out id ) || !Array.Exists( ZALDENEXApp.SharedInstance.ParamManager.GetTmCardTradeList(), t => t.card_template_id == id ) ) return;
-		request.AddInfo( new AttachmentInfo( CardInfo.CreateCard( id, request.GetInfoArray().Length ) ) );
+		request.AddInfo( new AttachmentInfo( CardInfo.CreateCard( id, -1 - request.GetInfoArray().Length ) ) );
 		DispTrade();
 	}
 

@@ -63,7 +63,7 @@ public class TradeMng
 		TradeListTotal = rocPlayerAsync.TradeRequestCount + rocPlayerAsync.TradeAnswerCount;
 	}
 
-	/// <summary>読んだ交換の4つの一覧を TradeInfo にする(カードはその一覧の中の番号を固有IDにする)</summary>
+	/// <summary>読んだ交換の4つの一覧を TradeInfo にする(所持カードではないので固有IDは負の番号)</summary>
 	public void UpdateFrom( RocTradeInfo rocTradeInfo )
 	{
 		TradeInfo = new TradeData();
@@ -77,7 +77,7 @@ public class TradeMng
 	{
 		foreach( RocTradeEntry entry in entries )
 		{
-			list.AddInfo( new AttachmentInfo( CardInfo.CreateCard( entry.TemplateId, entry.EntryIndex ) ) );
+			list.AddInfo( new AttachmentInfo( CardInfo.CreateCard( entry.TemplateId, -1 - entry.EntryIndex ) ) );
 		}
 	}
 
@@ -119,15 +119,20 @@ public class TradeMng
 		TargetPlayerId = 0;
 	}
 
-	/// <summary>TradeInfo の出すカードと求めるカードで申請する。再申請は読んだ自分の交換を置き換える</summary>
+	/// <summary>
+	/// TradeInfo の出すカード(加えた所持カード)と求めるカードで申請する。再申請は読んだ自分の交換をもう一度送り、
+	/// 所持カードを加えていればそれが出す物になる
+	/// </summary>
 	public void RequestSend( int playerId, bool resend, Action<bool> didEnd )
 	{
+		List<int> cards = new List<int>( new AttachmentEncoder( TradeInfo.SendList.GetInfoArray() ).CardList );
+		cards.RemoveAll( id => id < 0 );
 		List<int> request = new List<int>();
 		foreach( AttachmentInfo info in TradeInfo.RequstList.GetInfoArray() )
 		{
 			request.Add( info.TemplateId );
 		}
-		NetAPI.RequestTradeSend( resend, playerId, new AttachmentEncoder( TradeInfo.SendList.GetInfoArray() ).CardList, request.ToArray(), didEnd );
+		NetAPI.RequestTradeSend( resend, playerId, cards.ToArray(), request.ToArray(), didEnd );
 	}
 
 	/// <summary>届いた交換を受ける。相手の希望(OtherRequestList)には選んだ自分のカードが入っている</summary>
