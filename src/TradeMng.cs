@@ -81,10 +81,10 @@ public class TradeMng
 		}
 	}
 
-	/// <summary>交換の結果(読んだ交換は終わる): 手放したカードを所持から消し、届いたプレゼントを受け取り箱に入れる</summary>
+	/// <summary>交換の結果: その相手の交換を選び、手放したカードを所持から消し、届いたプレゼントを受け取り箱に入れる</summary>
 	public void UpdateFrom( RocTradeResult rocTradeResult )
 	{
-		NewTrade();
+		TargetPlayerId = rocTradeResult.TargetPlayerId;
 		foreach( RocValueInfo dispose in rocTradeResult.DisposeList )
 		{
 			GameMng.Inst.PlayerInfo.UpdateFrom( dispose );
@@ -120,13 +120,13 @@ public class TradeMng
 	}
 
 	/// <summary>
-	/// TradeInfo の出すカード(加えた所持カード)と求めるカードで申請する。再申請は読んだ自分の交換をもう一度送り、
-	/// 所持カードを加えていればそれが出す物になる
+	/// TradeInfo の出すカード(まだ持っているもの)と求めるカードで申請する。再申請は選んだ自分の交換をもう一度送り、
+	/// 持っているカードを加えていればそれが出す物になる
 	/// </summary>
 	public void RequestSend( int playerId, bool resend, Action<bool> didEnd )
 	{
 		List<int> cards = new List<int>( new AttachmentEncoder( TradeInfo.SendList.GetInfoArray() ).CardList );
-		cards.RemoveAll( id => id < 0 );
+		cards.RemoveAll( id => GameMng.Inst.PlayerInfo.Card.GetCardByID( id ) == null );
 		List<int> request = new List<int>();
 		foreach( AttachmentInfo info in TradeInfo.RequstList.GetInfoArray() )
 		{

@@ -67,6 +67,87 @@ namespace ZALDENEXTests
 			Tap( "Dialog_SystemOk(Clone)/Root/scale/Button_Ok" );
 		}
 
+		Account Named( string name ) { return Server.State.Players.Find( p => p.Name == name ); }
+
+		// The card picker (trade or request-fill mode): its guide closed, the focused card picked.
+		static void PickCard()
+		{
+			Tap( "Dialog_SystemOk(Clone)/Root/scale/Button_Ok" );
+			Frames( 30 );
+			Tap( "UICardSelect(Clone)/Card02" );
+		}
+
+		[Fact]
+		public void AnOfferIsReadThenAcceptedWithTheAskedCardAndTheCardsArriveAsPresents()
+		{
+			Assert.True( Veteran() );
+			Account ash = Named( "Ash" ), vera = Named( "Vera" );
+			Me.Cards.Add( new Account.Card { Index = Me.NextIndex++, TemplateId = 204, Level = 1, LevelMax = 30, Abilities = new int[3] } );
+			bool synced = false;
+			AccessMng.RequestSynchroAfterPresent( s => synced = s );
+			Assert.True( Until( () => synced ) );
+			ToAzito();
+			TapAndWait( "Button_Trade", () => Text( "UI/Trade/Label_Trade" ) == "Ash:7*,Vera:7*" );
+			TapAndWait( "Button_TradeNext", () => Text( "UI/Trade/Label_Trade" ) == "Ash:7,Vera:7*" );
+			Assert.Equal( "send  ask  / other send 107 ask 204", Text( "UI/Trade/Label_TradeInfo" ) );
+			Assert.Equal( 1, GameObject.Find( "UI/Trade/List_Send/Panel/Grid" ).transform.childCount );
+
+			Tap( "Button_TradeGain" );
+			PickCard();
+			Assert.True( Until( () => Text( "UI/Trade/Label_Trade" ) == "Vera:7*" ) );
+			Assert.Equal( 2, ash.TradeWith( Me.PlayerId ).State );
+			Assert.Null( Me.Cards.Find( c => c.TemplateId == 204 ) );
+			Assert.Equal( 107, Me.PresentExtras[Me.Presents[Me.Presents.Count - 1].Index].Entries[0][1] );
+			Assert.Equal( 204, ash.PresentExtras[ash.Presents[0].Index].Entries[0][1] );
+
+			TapAndWait( "Button_TradeNext", () => Text( "UI/Trade/Label_Trade" ) == "Vera:7" );
+			TapAndWait( "Button_TradeRefuse", () => Text( "UI/Trade/Label_Trade" ) == "" );
+			Assert.Equal( 3, vera.TradeWith( Me.PlayerId ).State );
+		}
+
+		[Fact]
+		public void ASentTradeIsResentCancelledThenAnsweredFromTheOtherPlayersDataAndEnded()
+		{
+			Assert.True( Veteran() );
+			Account zed = Other( "Zed" ), rook = Named( "Rook" );
+			ToAzito();
+			Tap( "Button_Trade" );
+			GameObject.Find( "UI/Input_Search" ).GetComponent<UIInput>().text = "Zed";
+			TapAndWait( "Button_TradeSearch", () => Text( "UI/Label_Found" ) == "Zed" );
+			Tap( "Button_TradeCard" );
+			PickCard();	// the two-star card, first by rarity
+			Assert.True( Until( () => Text( "UI/Trade/Label_TradeInfo" ) == "send 106 ask  / other send  ask " ) );
+			GameObject.Find( "UI/Trade/Input_TradeAsk" ).GetComponent<UIInput>().text = "203";	// disable_trade: not asked
+			Tap( "Button_TradeAsk" );
+			GameObject.Find( "UI/Trade/Input_TradeAsk" ).GetComponent<UIInput>().text = "105";
+			TapAndWait( "Button_TradeAsk", () => Text( "UI/Trade/Label_TradeInfo" ) == "send 106 ask 105 / other send  ask " );
+			TapAndWait( "Button_TradeSend", () => Text( "UI/Trade/Label_Trade" ) == "Ash:7*,Vera:7*,Zed:1" );
+			Assert.Equal( 7, zed.TradeWith( Me.PlayerId ).State );
+			Assert.Null( Me.Cards.Find( c => c.TemplateId == 106 ) );
+			Assert.DoesNotContain( GameMng.Inst.PlayerInfo.Card.GetCardAry(), c => c.BaseCard.TemplateID == 106 );
+
+			zed.TradeWith( Me.PlayerId ).IsNew = false;
+			int presents = Me.Presents.Count;
+			TapAndWait( "Button_TradeResend", () => zed.TradeWith( Me.PlayerId ).IsNew );	// the same cards again
+			Assert.Equal( presents, Me.Presents.Count );
+			TapAndWait( "Button_TradeCancel", () => Text( "UI/Trade/Label_Trade" ) == "Ash:7*,Vera:7*" );
+			Assert.Null( zed.TradeWith( Me.PlayerId ) );
+			Assert.Equal( 14, Me.Presents[presents].Type );
+			TapAndWait( "Button_Receive", () => Me.Cards.Exists( c => c.TemplateId == 106 ) );
+
+			GameObject.Find( "UI/Input_Search" ).GetComponent<UIInput>().text = "Rook";
+			TapAndWait( "Button_TradeSearch", () => Text( "UI/Label_Found" ) == "Rook" );
+			Tap( "Button_TradeCard" );
+			PickCard();
+			GameObject.Find( "UI/Trade/Input_TradeAsk" ).GetComponent<UIInput>().text = "204";
+			TapAndWait( "Button_TradeAsk", () => Text( "UI/Trade/Label_TradeInfo" ) == "send 106 ask 204 / other send  ask " );
+			TapAndWait( "Button_TradeSend", () => Text( "UI/Trade/Label_Trade" ) == "Ash:7*,Vera:7*,Rook:2*" );	// Rook wants 106
+			Assert.Empty( rook.Cards );
+			Assert.Equal( 106, rook.PresentExtras[rook.Presents[0].Index].Entries[0][1] );
+			Assert.Equal( 204, Me.PresentExtras[Me.Presents[Me.Presents.Count - 1].Index].Entries[0][1] );
+			TapAndWait( "Button_TradeEnd", () => Text( "UI/Trade/Label_Trade" ) == "Ash:7*,Vera:7*" );
+		}
+
 		[Fact]
 		public void PickedAvatarBecomesTheIconAndBackReturnsToTheColosseum()
 		{
