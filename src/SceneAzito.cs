@@ -142,8 +142,8 @@ public class SceneAzito : SceneBase
 	// 届いた交換を受ける: 相手の希望ごとに自分のカードを選んでから
 	private void BtnTradeGain()
 	{
-		AttachmentInfo[] request = GameMng.Inst.TradeMng.TradeInfo.OtherRequestList.GetInfoArray();
 		if( m_isConnect ) return;
+		AttachmentInfo[] request = GameMng.Inst.TradeMng.TradeInfo.OtherRequestList.GetInfoArray();
 		if( request.Length == 0 ) { Connect( GameMng.Inst.TradeMng.RequestGain ); return; }
 		AJUICardSelect select = AJUICardSelect.OpenSendSelect( request );
 		select.DidEnter += () => { select.Dispose(); Connect( GameMng.Inst.TradeMng.RequestGain ); };

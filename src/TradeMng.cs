@@ -27,7 +27,7 @@ public class TradeMng
 	}
 
 	public TradeData TradeInfo { get; private set; }
-	/// <summary>TradeInfo の相手(GET_INFO で読んだ交換の相手。0 は組み立て中の新しい交換)</summary>
+	/// <summary>選んだ交換の相手(GET_INFO で読んだ交換か、結果が返った交換。0 は組み立て中の新しい交換)</summary>
 	public int TargetPlayerId { get; private set; }
 	/// <summary>一覧(GET_LIST)の交換。自分が出したものと届いたもの</summary>
 	public RocTrade[] TradeList { get { return m_TradeList.ToArray(); } }
