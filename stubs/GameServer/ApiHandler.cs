@@ -76,6 +76,7 @@ namespace ZALDENEXServer
 				m_state.AddPlayer( o );
 			}
 			AddOtherPlayerLeagues();
+			AddTradeCommands();
 		}
 
 		// Each job's commands, in ApiHandler.<Job>.cs.
@@ -87,6 +88,7 @@ namespace ZALDENEXServer
 		partial void AddCardCommands();
 		partial void AddSocialCommands();
 		partial void AddShopCommands();
+		partial void AddTradeCommands();
 
 		public byte[] Handle( string command, Dictionary<string, string> form )
 		{
@@ -240,6 +242,7 @@ namespace ZALDENEXServer
 				}
 			}
 			CreatePlayer( a, name, now );
+			OfferTrades( a, now );
 			a.InvitedBy = ( inviter != null ) ? inviter.PlayerId : 0;
 			OtherPlayersGreet( a, now );
 			objects.Add( RocLogin( a, now ) );
@@ -355,7 +358,7 @@ namespace ZALDENEXServer
 
 		private object[] PlayerAsync( Account a, ulong now )
 		{
-			return new object[] { ROC_PLAYER_ASYNC, a.PlayerId, 0, 0, a.Presents.Count, 0, 0, 0, a.PurchaseMonth, 0, 0, 0, 0, 0, 0,
+			return new object[] { ROC_PLAYER_ASYNC, a.PlayerId, 0, 0, a.Presents.Count, 0, 0, 0, a.PurchaseMonth, 0, 0, TradeCount( a, now, 0 ), TradeCount( a, now, 1 ), TradeCount( a, now, 2 ), 0,
 				( OpenLoginBonus( a, now ) != null ) ? 1 : 0, 0, 0UL, 0, 0, 0, new object[0], a.ColosseumTicketPurchase, a.Coin, a.Coin, 0 };
 		}
 
