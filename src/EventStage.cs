@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// イベントステージ(会話演出)。イベントのコマンドを順に流す: キャラの入退場、背景、効果、メッセージ(タップで送る)、
-/// 待ち、確認(はい/いいえでタスクへ飛ぶ)、終了。
+/// 待ち、確認(はい/いいえでタスクへ飛ぶ)、終了。メッセージは会話ウインドウ(EventStageMsgWnd)に設定の速さで流れる:
+/// 流れている間のタップで全文を出し、出し終わった後のタップで次へ進む。
 /// </summary>
 public class EventStage : MonoBehaviour
 {
@@ -26,7 +27,7 @@ public class EventStage : MonoBehaviour
 	private bool m_isTouchEnable = true;
 	private Timer m_Timer = new Timer( 0.0f );
 	private bool m_isTap;
-	[SerializeField] private UILabel m_Label;	// 名前とメッセージ
+	private EventStageMsgWnd m_MsgWnd;	// 名前とメッセージのウインドウ
 
 	public bool isOpen { get; private set; }
 	public ECloseMode CloseMode { get; private set; }
@@ -58,6 +59,10 @@ public class EventStage : MonoBehaviour
 	void Awake()
 	{
 		Inst = this;
+		GameObject wnd = Instantiate( MCSceneAssets.Load( "Common/EventStageMsgWnd" ) ) as GameObject;
+		ParentChild.MakeParentChild( gameObject, wnd );
+		m_MsgWnd = wnd.GetComponent<EventStageMsgWnd>();
+		m_MsgWnd.Init();
 	}
 
 	void OnDestroy()
@@ -121,6 +126,7 @@ public class EventStage : MonoBehaviour
 		m_Index = 0;
 		m_isWait = false;
 		Name = Mes = DlgMes = string.Empty;
+		m_MsgWnd.SetFontEffect( Outline );
 		isOpen = true;
 		gameObject.SetActive( true );
 		return true;
@@ -155,19 +161,23 @@ public class EventStage : MonoBehaviour
 			Effect = cmd.Effect;
 			break;
 		case EventStageDefine.ECmd.eMesWndDis:
-			Name = Mes = m_Label.text = string.Empty;
+			Name = Mes = string.Empty;
+			m_MsgWnd.Invalid();
 			break;
 		case EventStageDefine.ECmd.eMes:
 			if( !m_isWait )
 			{
 				Name = cmd.Name;
 				Mes = m_FormatArgs != null ? Localization.Localize( cmd.Mes, m_FormatArgs ) : Localization.Localize( cmd.Mes );
-				m_Label.text = string.IsNullOrEmpty( Name ) ? Mes : Name + ": " + Mes;
+				m_MsgWnd.SetWindowMode( cmd.WndDisp, cmd.WndType );
+				m_MsgWnd.Set( Name, Mes );
 				m_Timer.Set( MES_AUTO_TIME );
 				m_isWait = true;
 				return false;
 			}
-			if( !( m_isTouchEnable ? tap : m_Timer.Update() ) ) return false;
+			// タッチ: 流れている間のタップは全文を出す。タッチなし: 出し終わってから MES_AUTO_TIME で次へ
+			if( m_isTouchEnable && tap && !m_MsgWnd.isComp ) m_MsgWnd.DispAllText();
+			if( !m_MsgWnd.isComp || !( m_isTouchEnable ? tap : m_Timer.Update() ) ) return false;
 			break;
 		case EventStageDefine.ECmd.eWait:
 		case EventStageDefine.ECmd.eAction:
@@ -190,6 +200,9 @@ public class EventStage : MonoBehaviour
 				DlgMes = Localization.Localize( cmd.DlgMes );
 				m_Answer = null;
 				m_isWait = true;
+				Dialog_SystemYesNo dialog = Dialog_SystemYesNo.Open( DlgMes, false );
+				dialog.DidYes += () => { dialog.Dispose(); Answer( true ); };
+				dialog.DidNo += () => { dialog.Dispose(); Answer( false ); };
 			}
 			if( m_Answer == null ) return false;
 			DlgMes = string.Empty;
@@ -223,7 +236,8 @@ public class EventStage : MonoBehaviour
 	private void Close()
 	{
 		isOpen = false;
-		Name = Mes = m_Label.text = string.Empty;
+		Name = Mes = string.Empty;
+		m_MsgWnd.Invalid();
 		m_FormatArgs = null;
 		// 閉じた通知は開いた分だけ: 呼ぶ前に外す (次のイベントの登録はそのイベントで呼ばれる)
 		Action didClose = DidClose;

@@ -76,8 +76,9 @@ namespace ZALDENEXTests
 			// Floor 0: a talk room on the left, then the stairs down.
 			Walk( "Button_DoorL" );
 			Tap( "Button_DoorL" );
-			Assert.True( Until( () => Label( "m_Label" ) == "Doc: The stairs lead down." ) );
+			Assert.True( Until( () => Label( "Text_Words" ) == "The stairs lead down." ) );
 			Tap( "m_EventStage" );
+			Tap( "Button_No" );	// its question: no ends the talk
 			Assert.True( Until( () => GameObject.Find( "Button_DoorL" ) == null && GameObject.Find( "Button_Walk" ) != null ) );
 			Assert.Single( me.CurrentMission.RoomsDone );
 			Walk( "Button_Walk" );
@@ -87,7 +88,7 @@ namespace ZALDENEXTests
 			Walk( "Button_DoorR" );
 			Assert.Null( GameObject.Find( "Button_Walk" ) );
 			Tap( "Button_DoorR" );
-			Assert.True( Until( () => Label( "m_Label" ) == "Doc: You found them. Well done." ) );
+			Assert.True( Until( () => Label( "Text_Words" ) == "You found them. Well done." ) );
 			Tap( "m_EventStage" );
 			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eHome ) );
 			Assert.Equal( 4, me.Quests[1].State );	// cleared
@@ -113,12 +114,23 @@ namespace ZALDENEXTests
 			// Event 9001 came with the event pack at boot.
 			Walk( "Button_DoorL" );
 			Tap( "Button_DoorL" );
-			Assert.True( Until( () => Label( "m_Label" ) == "Doc: The stairs lead down." ) );
+			// The talk types out: a tap shows all of it, the next goes on to the question; yes goes on with the talk.
+			Assert.True( Until( () => !string.IsNullOrEmpty( Label( "Text_Words" ) ) ) );
+			Assert.NotEqual( "The stairs lead down.", Label( "Text_Words" ) );
+			Assert.Equal( "[FF8080]Doc", Label( "Text_name" ) );
+			Tap( "m_EventStage" );
+			Assert.Equal( "The stairs lead down.", Label( "Text_Words" ) );
 			Frames( 200 );
 			Assert.Null( GameObject.Find( "Button_Walk" ) );
 			Tap( "m_EventStage" );
+			Assert.True( Until( () => GameObject.Find( "Button_Yes" ) != null ) );
+			Assert.Equal( "Look around before going on?", Label( "Root/scale/Label" ) );
+			Assert.Null( GameObject.Find( "Button_Walk" ) );
+			Tap( "Button_Yes" );
+			Assert.True( Until( () => Label( "Text_Words" ) == "Nothing here but dust." ) );
+			Tap( "m_EventStage" );
 			Assert.True( Until( () => GameObject.Find( "Button_Walk" ) != null ) );
-			Assert.Equal( "", Label( "m_Label" ) );
+			Assert.Null( GameObject.Find( "Text_Words" ) );
 		}
 
 		[Fact]

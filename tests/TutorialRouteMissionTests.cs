@@ -41,7 +41,7 @@ namespace ZALDENEXTests
 			Walk( "Button_Walk" );
 			Walk( "Button_DoorR" );
 			Tap( "Button_DoorR" );
-			Assert.True( Until( () => Label( "m_Label" ) == "Doc: You found them. Well done." ) );
+			Assert.True( Until( () => Label( "Text_Words" ) == "You found them. Well done." ) );
 			Tap( "m_EventStage" );
 			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eHome ) && AtHome() );
 			Assert.Equal( (int)TutorialDefine.ETutorialRivision.eDungeonClear, Me.TutorialCount );
