@@ -755,6 +755,15 @@ public class SceneHunt : SceneBase
         var effect    = HuntFeverEffect.Open( this.m_UiCamera );
         effect.setDidEnd( ()=>
         {
+            // フィーバー演出を見せた: サーバーが演出を求めていたら済みを伝えてから始める
+            HuntStageInfo info = GameMng.Inst.HuntInfo.StartHuntInfo;
+            if( info != null && info.Fever != null ) {
+                info.Fever.DidEffect();
+                if( info.Fever.IsEffectComplete() ) {
+                    ZALDENEXNetManager.SharedInstance.NetAPI.Hunt.RequestHuntfeverEffect( info.HuntID, ok => m_HuntFeverEffectEnd = true );
+                    return;
+                }
+            }
             m_HuntFeverEffectEnd = true;
         });
 	}

@@ -108,6 +108,28 @@ namespace ZALDENEXTests
 			Assert.Equal( 3, Me.LastHunt.Cards.Count );
 		}
 
+		// The fever gauge (Tm_huntfever_gauge, full at 100) fills at HUNT_END; full, a fever starts: the next hunt deals a
+		// top-rarity card among the first three, shows the fever effect and tells the server it was shown (HUNTFEVER_EFFECT).
+		[Fact]
+		public void AFullFeverGaugeStartsAFeverWhoseEffectIsShownOnce()
+		{
+			Assert.True( Veteran() );
+			Me.NormalTicket = 2;
+			Me.FeverGauge[1] = 40;
+			Assert.True( TapHunt() && ShootAll() );
+			Assert.Equal( 100, Me.FeverGauge[1] );	// 40 + 50 a hunt + 10 a card
+			HuntStageInfo stage = GameMng.Inst.HuntInfo.FindHuntStageInfo( 1 );
+			Assert.True( stage.Fever.isFill && stage.Fever.isEffect );
+			Frames( 60 );
+			Tap( "Button_OK" );
+			Assert.True( TapHunt() );
+			Assert.True( GameMng.Inst.HuntInfo.IsURinFirstThree );
+			Assert.True( Until( () => Object.FindObjectOfType<HuntFeverEffect>() != null ) );
+			Assert.True( Until( () => Me.FeverEffectShown.Contains( 1 ) && !GameMng.Inst.HuntInfo.FindHuntStageInfo( 1 ).Fever.isEffect ) );
+			Assert.True( ShootAll() );
+			Assert.Equal( 100, Me.FeverGauge[1] );	// no points while the fever runs
+		}
+
 		[Fact]
 		public void HuntStartUsesATicketAndDealsTheStagesZombies()
 		{

@@ -9,11 +9,13 @@ namespace ZALDENEXTests
 	{
 		int m_Talks, m_Popups;
 
-		// Reads the talks on screen (one after another) to their end, a tap a line.
+		// Reads the talks on screen (one after another) to their end: a line types out, a tap shows it all, the next goes on.
 		void ReadTalk()
 		{
+			string line = null;
 			while( EventStage.Inst != null && EventStage.Inst.isOpen ) {
-				m_Talks++;	// a line a talk
+				if( EventStage.Inst.Mes != line ) m_Talks++;	// a line a talk
+				line = EventStage.Inst.Mes;
 				Tap( EventStage.Inst.gameObject.name );
 				Frames( 2 );
 			}

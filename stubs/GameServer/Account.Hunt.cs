@@ -28,6 +28,8 @@ namespace ZALDENEXServer
 		public HuntRun LastHunt;								// the hunt that ended last, with the cards won
 		public List<int> HuntedCardIds = new List<int>();		// card templates ever hunted (the completion list)
 		public List<int> FeverEffectShown = new List<int>();	// hunts whose fever effect was shown (HUNTFEVER_EFFECT)
+		public Dictionary<int, int> FeverGauge = new Dictionary<int, int>();		// hunt template id: its fever gauge
+		public Dictionary<int, ulong> FeverEnd = new Dictionary<int, ulong>();	// hunt template id: the end of its running fever
 		public int HuntsEnded;
 	}
 }

@@ -1,5 +1,7 @@
 // Stand-in for the game's server: the hunt commands (HUNT_START, HUNTFEVER_EFFECT, HUNT_END,
-// FRIEND_PRESENT_HUNT) and the hunt list, from the Tm_hunt* tables and the account's hunt state.
+// FRIEND_PRESENT_HUNT) and the hunt list, from the Tm_hunt* tables and the account's hunt state. A hunt's fever gauge
+// (Tm_huntfever_gauge) fills at each HUNT_END (settings huntFever: pointBase a hunt, pointCard a card won); full, a
+// fever runs for huntFever minutes, in which HUNT_START deals a card of the hunt's top rarity among the first three.
 using System;
 using System.Collections.Generic;
 
@@ -12,6 +14,7 @@ namespace ZALDENEXServer
 		private const int ROC_HUNT_END = 51;
 		private const int ROC_HUNT_START = 57;
 		private const int ROC_HUNTFEVER_EFFECT = 59;
+		private const int ROC_HUNTFEVER_START = 60;
 		private const int ROC_HUNT_VALUE_INFO = 124;
 		private const int ERR_HUNT_MEMCACHE = 4;
 		private const int VALUE_HUNT_TICKET = 4;			// GameDefine.EPresent.eHuntTicketN
@@ -35,7 +38,7 @@ namespace ZALDENEXServer
 			List<object> hunts = new List<object>();
 			foreach( object[] row in m_data.Rows( "Tm_hunt" ) ) {
 				if( IsHuntOpen( a, row, now ) ) {
-					hunts.Add( RocHunt( a, row ) );
+					hunts.Add( RocHunt( a, row, now ) );
 				}
 			}
 			return new object[] { ROC_HUNT_LIST, hunts.ToArray(), 0, 0, new object[0], new object[0] };
@@ -52,12 +55,58 @@ namespace ZALDENEXServer
 			return Array.Find( m_data.Rows( "Tm_hunt" ), r => Convert.ToInt32( ( (object[])r )[0] ) == huntTemplateId ) as object[];
 		}
 
-		private object[] RocHunt( Account a, object[] row )
+		private object[] RocHunt( Account a, object[] row, ulong now )
 		{
 			int id = Convert.ToInt32( row[0] );
 			bool movie = Array.Exists( m_data.Rows( "Tm_hunt_movie_datetime" ), r => Convert.ToInt32( ( (object[])r )[0] ) == id );
+			int gauge = FeverGauge( a, id, now );
+			ulong end = a.FeverEnd.ContainsKey( id ) ? a.FeverEnd[id] : 0;
+			ulong start = ( end > 0 ) ? end - (ulong)m_data.Setting( "huntFever", "minutes" ) * 60 : 0;
 			return new object[] { ROC_HUNT, id, a.HuntedCardIds.ToArray(), HuntCardIds( id ).Count, new object[0], new object[0],
-				row[6], row[7], new object[0], movie ? 1 : 0, 0, 0, 0, 0, 0, 0, 0, 0, a.FeverEffectShown.Contains( id ) ? 1 : 0, 0, new object[0] };
+				row[6], row[7], new object[0], movie ? 1 : 0, 0, 0, 0, 0, 0, 0, start, end, a.FeverEffectShown.Contains( id ) ? 1 : 0, gauge, new object[0] };
+		}
+
+		/// <summary>A hunt's fever gauge: back to 0 once its fever has ended.</summary>
+		private int FeverGauge( Account a, int id, ulong now )
+		{
+			if( a.FeverEnd.ContainsKey( id ) && a.FeverEnd[id] < now ) {
+				a.FeverEnd.Remove( id );
+				a.FeverGauge.Remove( id );
+			}
+			return a.FeverGauge.ContainsKey( id ) ? a.FeverGauge[id] : 0;
+		}
+
+		/// <summary>
+		/// Fills the gauge of the hunt that ended (none while its fever runs): pointBase and pointCard for each card won, up to
+		/// the full gauge (the top level's row), where a fever starts. RocHuntEnd's fever slots: status (1 filled, 2 a fever
+		/// started), the gauge before and after, the points, and the fever started.
+		/// </summary>
+		private object[] FillFeverGauge( Account a, int id, int cardsWon, ulong now )
+		{
+			int before = FeverGauge( a, id, now );
+			if( a.FeverEnd.ContainsKey( id ) ) {
+				return new object[] { 0, before, before, 0, new object[0], new object[0] };
+			}
+			int full = 0, level = -1;
+			foreach( object[] row in m_data.Rows( "Tm_huntfever_gauge" ) ) {
+				if( Convert.ToInt32( row[1] ) > level ) {
+					level = Convert.ToInt32( row[1] );
+					full = Convert.ToInt32( row[0] );
+				}
+			}
+			object[] cardPoints = new object[cardsWon];
+			for( int i = 0; i < cardsWon; i++ ) {
+				cardPoints[i] = m_data.Setting( "huntFever", "pointCard" );
+			}
+			int after = Math.Min( before + m_data.Setting( "huntFever", "pointBase" ) + cardsWon * m_data.Setting( "huntFever", "pointCard" ), full );
+			a.FeverGauge[id] = after;
+			if( after < full ) {
+				return new object[] { 1, before, after, m_data.Setting( "huntFever", "pointBase" ), cardPoints, new object[0] };
+			}
+			a.FeverEnd[id] = now + (ulong)m_data.Setting( "huntFever", "minutes" ) * 60;
+			a.FeverEffectShown.Remove( id );
+			return new object[] { 2, before, after, m_data.Setting( "huntFever", "pointBase" ), cardPoints,
+				new object[] { new object[] { ROC_HUNTFEVER_START, id, now, a.FeverEnd[id] } } };
 		}
 
 		/// <summary>The cards a hunt's zombies carry (Tm_hunt_card).</summary>
@@ -112,10 +161,23 @@ namespace ZALDENEXServer
 				}
 			}
 			a.RunningHunt = run;
+			// In a fever a card of the hunt's top rarity comes among the first three: HuntfeverTargetCardCount is its place.
+			int target = 0;
+			FeverGauge( a, id, now );
+			if( a.FeverEnd.ContainsKey( id ) && run.Cards.Count > 0 ) {
+				int top = 0;
+				foreach( int c in cardIds ) {
+					top = Math.Max( top, CardRarity( c ) );
+				}
+				List<int> rares = cardIds.FindAll( c => CardRarity( c ) == top );
+				target = m_huntRandom.Next( Math.Min( 3, run.Cards.Count ) ) + 1;
+				run.Cards[target - 1].TemplateId = rares[m_huntRandom.Next( rares.Count )];
+				run.Cards[target - 1].Hp = CardHp( run.Cards[target - 1].TemplateId );
+			}
 			List<object> cards = run.Cards.ConvertAll( c => (object)RocHuntCard( c ) );
 			objects.Add( used );	// the ticket's new count (the client applies top-level values)
 			objects.Add( new object[] { ROC_HUNT_START, a.HuntedCardIds.ToArray(), cardIds.Count, new object[] { used },
-				new object[] { RocHuntCard( run.Charity ) }, cards.ToArray(), GimmickCount( row ), 0, 0, 0, new object[0], 0 } );
+				new object[] { RocHuntCard( run.Charity ) }, cards.ToArray(), GimmickCount( row ), 0, 0, 0, new object[0], target } );
 			return SUCCESS;
 		}
 
@@ -133,6 +195,12 @@ namespace ZALDENEXServer
 			return ( tm != null ) ? Convert.ToInt32( tm[TM_CARD_HP_MIN] ) : 1;
 		}
 
+		private int CardRarity( int templateId )
+		{
+			object[] tm = Array.Find( m_data.Rows( "Tm_card" ), r => Convert.ToInt32( ( (object[])r )[0] ) == templateId ) as object[];
+			return ( tm != null ) ? Convert.ToInt32( tm[1] ) : 0;
+		}
+
 		private static object[] RocHuntCard( Account.HuntCard c )
 		{
 			return new object[] { ROC_HUNT_CARD, c.TemplateId, c.Index, c.Personality, c.Hp, 0, 0, 0, 0, 0, 0, 0, 0, 0 };
@@ -142,13 +210,15 @@ namespace ZALDENEXServer
 		private int HuntfeverEffect( Dictionary<string, string> form, Account a, List<object> objects, ulong now )
 		{
 			int id = IntField( form, "hunt_template_id" );
-			if( HuntRow( id ) == null ) {
+			object[] row = HuntRow( id );
+			if( row == null ) {
 				return ERR_PLAYER_BADREQUEST;
 			}
 			if( !a.FeverEffectShown.Contains( id ) ) {
 				a.FeverEffectShown.Add( id );
 			}
 			objects.Add( new object[] { ROC_HUNTFEVER_EFFECT, 0 } );
+			objects.Add( RocHunt( a, row, now ) );	// the stage's fever, now shown
 			return SUCCESS;
 		}
 
@@ -194,8 +264,10 @@ namespace ZALDENEXServer
 			a.LastHunt = run;
 			a.RunningHunt = null;
 			a.HuntsEnded++;
+			object[] fever = FillFeverGauge( a, run.HuntTemplateId, won.Count, now );
 			objects.Add( new object[] { ROC_HUNT_END, cards.ToArray(), new object[0], a.HuntedCardIds.ToArray(), HuntCardIds( run.HuntTemplateId ).Count,
-				( run.Course == COURSE_EVENT_TICKET ) ? 1 : 0, 0, 0, 0, 0, 0, new object[0], new object[0] } );
+				( run.Course == COURSE_EVENT_TICKET ) ? 1 : 0, 0, fever[0], fever[1], fever[2], fever[3], fever[4], fever[5] } );
+			objects.Add( RocHunt( a, HuntRow( run.HuntTemplateId ), now ) );	// the stage's new gauge and fever
 			return SUCCESS;
 		}
 

@@ -25,6 +25,14 @@ public class ZALDENEXNetAPIHunt
 		} );
 	}
 
+	/// <summary>The fever effect of the hunt has been shown (the hunt's RocHunt comes back with it shown).</summary>
+	public void RequestHuntfeverEffect( int huntTemplateId, Action<bool> didEnd )
+	{
+		ReqApiHuntfeverEffect req = (ReqApiHuntfeverEffect)NetCommand.REQ_API_HUNTFEVER_EFFECT.ToRequest();
+		req.hunt_template_id = huntTemplateId;
+		req.ConnectToServer( res => didEnd( !res.IsError ) );
+	}
+
 	/// <summary>
 	/// Ends the running hunt; the quest being checked (HRQuestCheck), if any, is reported with it.
 	/// </summary>
