@@ -73,7 +73,7 @@ public class SceneHome : SceneBase
 		m_isConnect = false;
 	}
 
-	// ハント: 開いているフィールドの先頭でハントを始めてハント画面へ
+	// ハント: 開いているフィールドが複数あれば選ばせ、そのコース(通常とチケットのコース)が複数あれば選ばせてハント画面へ
 	private void OnHunt()
 	{
 		// チュートリアル: フィールドでオリバーと対決
@@ -88,10 +88,96 @@ public class SceneHome : SceneBase
 			if( Lock() ) StartCoroutine( Prologue() );
 			return;
 		}
-		List<HuntStageInfo> fields = GameMng.Inst.HuntInfo.GetValidFieldInfo();
+		List<HuntStageInfo> fields = GameMng.Inst.HuntInfo.GetValidFieldInfo().FindAll( f => f.IsUnlock() );
 		if( fields.Count == 0 || !Lock() ) return;
-		int huntId = fields[0].HuntID;
+		// チュートリアル中は先頭のフィールドの通常コース
+		if( fields.Count == 1 || !TutorialMng.Inst.IsEnd )
+		{
+			OnField( fields[0] );
+			return;
+		}
+		m_HuntFields = fields;
+		string[] labels = new string[fields.Count];
+		for( int i = 0; i < fields.Count; i++ )
+		{
+			labels[i] = Localization.Localize( "HUNT_STAGE_" + HuntStageInfo.HuntTemplateId2Stage( fields[i].HuntID ) ) + " " + fields[i].GetAppearCards().Count;
+		}
+		OpenHuntSelect( "Button_Field", labels, "OnTapField" );
+	}
+
+	private List<HuntStageInfo> m_HuntFields;	// 選んでいるフィールド
+	private ServerDefine[] m_HuntCourses;		// 選んでいるコース
+	private GameObject m_HuntSelect;			// 選択肢のボタン(Button_<名前><番号>)とやめるボタン
+
+	// 選択肢のボタンを並べる (押すと function に押したボタンが渡る)
+	private void OpenHuntSelect( string name, string[] labels, string function )
+	{
+		m_HuntSelect = new GameObject( "HuntSelect" );
+		ParentChild.MakeParentChild( UIBase, m_HuntSelect );
+		for( int i = 0; i <= labels.Length; i++ )
+		{
+			GameObject button = new GameObject( i < labels.Length ? name + i : "Button_Cancel" );
+			ParentChild.MakeParentChild( m_HuntSelect, button );
+			UIButtonMessage msg = button.AddComponent<UIButtonMessage>();
+			msg.target = gameObject;
+			msg.functionName = i < labels.Length ? function : "OnTapCancel";
+			GameObject label = new GameObject( "Label" );
+			ParentChild.MakeParentChild( button, label );
+			label.AddComponent<UILabel>().text = i < labels.Length ? labels[i] : Localization.Localize( "COMMON_CANCEL" );
+		}
+	}
+
+	private int CloseHuntSelect( GameObject button )
+	{
+		Destroy( m_HuntSelect );
+		return int.Parse( button.name.Substring( button.name.Length - 1 ) );
+	}
+
+	void OnTapCancel( GameObject button )
+	{
+		CloseHuntSelect( button );
+		Unlock();
+	}
+
+	void OnTapField( GameObject button )
+	{
+		OnField( m_HuntFields[CloseHuntSelect( button )] );
+	}
+
+	void OnTapCourse( GameObject button )
+	{
+		OnCourse( m_HuntFields[0], m_HuntCourses[CloseHuntSelect( button )] );
+	}
+
+	// フィールドが決まった: チケットのコースがあれば通常と選ばせる (値段はコースの入場の値段)
+	private void OnField( HuntStageInfo field )
+	{
+		ServerDefine special = field.GetSpecialCourseTypeInEvent( GameMng.Inst.PlayerInfo.Value.Coin );
+		if( !TutorialMng.Inst.IsEnd || special == ServerDefine.PLAYER_INVALID_ID || !field.IsValidCourseType( special ) )
+		{
+			OnCourse( field, (ServerDefine)0 );
+			return;
+		}
+		m_HuntFields = new List<HuntStageInfo> { field };
+		m_HuntCourses = new ServerDefine[] { (ServerDefine)0, special };
+		OpenHuntSelect( "Button_Course", new string[] { Localization.Localize( "HUNT_COURSE_NORMAL" ),
+			Localization.Localize( "HUNT_COURSE_" + (int)special ) + " " + field.GetPrice( special ) }, "OnTapCourse" );
+	}
+
+	// コースが決まった: 入場チケットが足りない・回数を超えたコースは HUNT_START を送らずに断る (値段を見せる)
+	private void OnCourse( HuntStageInfo field, ServerDefine course )
+	{
+		ItemInfo ticket = field.AdmissionItem;
+		if( course != (ServerDefine)0 && ( !field.IsPlayCountOK( course )
+			|| ( field.isAdmission && GameMng.Inst.PlayerInfo.Value.Item.GetCnt( ticket.TemplateID ) < ticket.Item_Count ) ) )
+		{
+			Dialog_SystemOk.Open( Localization.Localize( "HUNT_COURSE_NO_TICKET" ) + " " + field.GetPrice( course ), false );
+			Unlock();
+			return;
+		}
+		int huntId = field.HuntID;
 		GameMng.Inst.HuntInfo.Init();
+		GameMng.Inst.HuntInfo.SetCourse( course );
 		// 最初のハントはチュートリアルの固定ハント: HUNT_START を送らず自分のカードで遊ぶ (段階は結果画面で進める)
 		if( TutorialMng.Inst.IsRevision( TutorialDefine.ETutorialRivision.eOpening ) )
 		{
@@ -99,7 +185,7 @@ public class SceneHome : SceneBase
 			AppMng.Inst.SetNextScene( Define.EScene.eHunt );
 			return;
 		}
-		GameMng.Inst.HuntInfo.RequestHuntStart( huntId, (ServerDefine)0, 0, ( success, code ) => {
+		GameMng.Inst.HuntInfo.RequestHuntStart( huntId, course, field.GetAddmissionItemIndex( course ), ( success, code ) => {
 			if( !success )
 			{
 				Unlock();

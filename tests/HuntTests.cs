@@ -143,6 +143,41 @@ namespace ZALDENEXTests
 			Assert.Equal( 1, GameMng.Inst.HuntInfo.Stage );
 		}
 
+		// Stage 2 opens at level 2 with a ticket course (Tm_hunt_ticket: one ticket item 18, price the coin shop's row 1): the
+		// player picks the field, then the course; without the ticket the client refuses it with its price, with one HUNT_START uses it.
+		[Fact]
+		public void AFieldAndACourseArePickedAndACourseWithoutItsTicketIsRefused()
+		{
+			Assert.True( Veteran() );
+			Me.Level = 2;
+			bool listed = false;
+			AccessMng.RequestSynchroPlayerData( ok => ZALDENEXNetAPI.Send( NetCommand.REQ_API_HUNT_GET_LIST.ToRequest(), done => listed = done ) );
+			Assert.True( Until( () => listed ) );
+			for( int ticket = 0; ticket < 2; ticket++ ) {
+				Frames( 60 );
+				Tap( "Button_hunt" );
+				Tap( "Button_Field1" );
+				Assert.Equal( "HUNT_COURSE_7 5", GameObject.Find( "Button_Course1/Label" ).GetComponent<UILabel>().text );
+				Tap( "Button_Course1" );
+				if( ticket == 0 ) {
+					Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)" ) != null ) );
+					Assert.Equal( "HUNT_COURSE_NO_TICKET 5", GameObject.Find( "Dialog_SystemOk(Clone)/Root/scale/Label" ).GetComponent<UILabel>().text );
+					Assert.Null( Me.RunningHunt );
+					Frames( 30 );
+					Tap( "Dialog_SystemOk(Clone)/Root/scale/Button_Ok" );
+					Me.Items.Add( new Account.Item { Index = 90, TemplateId = 18, Count = 1 } );
+					bool synced = false;
+					AccessMng.RequestSynchroAfterPresent( ok => synced = ok );	// the items too
+					Assert.True( Until( () => synced ) );
+				}
+			}
+			Assert.True( Until( () => SceneHunt.SharedInstance != null ) );
+			Assert.Equal( 2, Me.RunningHunt.HuntTemplateId );
+			Assert.Equal( 7, Me.RunningHunt.Course );
+			Assert.Equal( 0, Me.Items.Find( i => i.Index == 90 ).Count );
+			Assert.False( GameMng.Inst.HuntInfo.IsNormalHunt );
+		}
+
 		[Fact]
 		public void WithoutATicketTheHuntDoesNotStart()
 		{

@@ -30,6 +30,7 @@ namespace ZALDENEXServer
 		public List<int> FeverEffectShown = new List<int>();	// hunts whose fever effect was shown (HUNTFEVER_EFFECT)
 		public Dictionary<int, int> FeverGauge = new Dictionary<int, int>();		// hunt template id: its fever gauge
 		public Dictionary<int, ulong> FeverEnd = new Dictionary<int, ulong>();	// hunt template id: the end of its running fever
+		public Dictionary<int, int> CoursePlays = new Dictionary<int, int>();	// hunt template id * 100 + course index: hunts played
 		public int HuntsEnded;
 	}
 }

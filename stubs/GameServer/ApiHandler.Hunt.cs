@@ -18,7 +18,8 @@ namespace ZALDENEXServer
 		private const int ROC_HUNT_VALUE_INFO = 124;
 		private const int ERR_HUNT_MEMCACHE = 4;
 		private const int VALUE_HUNT_TICKET = 4;			// GameDefine.EPresent.eHuntTicketN
-		private const int COURSE_EVENT_TICKET = 8;			// ServerDefine.ITEM_TYPE_EVENTHUNT_TICKET: an item ticket
+		private const int COURSE_EVENT_TICKET = 8;			// ServerDefine.ITEM_TYPE_EVENTHUNT_TICKET
+		private const int ROC_HUNT_PLAY_LIMIT = 55;
 		private const int PRESENT_SENDTYPE_FRIEND_HUNT = 21;	// ServerDefine
 		private const int TM_CARD_HP_MIN = 7;					// Tm_card hp_min
 
@@ -63,7 +64,29 @@ namespace ZALDENEXServer
 			ulong end = a.FeverEnd.ContainsKey( id ) ? a.FeverEnd[id] : 0;
 			ulong start = ( end > 0 ) ? end - (ulong)m_data.Setting( "huntFever", "minutes" ) * 60 : 0;
 			return new object[] { ROC_HUNT, id, a.HuntedCardIds.ToArray(), HuntCardIds( id ).Count, new object[0], new object[0],
-				row[6], row[7], new object[0], movie ? 1 : 0, 0, 0, 0, 0, 0, 0, start, end, a.FeverEffectShown.Contains( id ) ? 1 : 0, gauge, new object[0] };
+				row[6], row[7], new object[0], movie ? 1 : 0, 0, 0, 0, 0, 0, 0, start, end, a.FeverEffectShown.Contains( id ) ? 1 : 0, gauge, PlayLimits( a, id ) };
+		}
+
+		/// <summary>RocHuntPlayLimit of each course index of the hunt (0 normal, then its Tm_hunt_ticket courses): the plays, no maximum.</summary>
+		private object[] PlayLimits( Account a, int id )
+		{
+			int courses = 1;
+			foreach( object[] t in m_data.Rows( "Tm_hunt_ticket" ) ) {
+				if( Convert.ToInt32( t[0] ) == id ) {
+					courses = Math.Max( courses, Convert.ToInt32( t[1] ) + 1 );
+				}
+			}
+			object[] limits = new object[courses];
+			for( int i = 0; i < courses; i++ ) {
+				limits[i] = new object[] { ROC_HUNT_PLAY_LIMIT, a.CoursePlays.ContainsKey( id * 100 + i ) ? a.CoursePlays[id * 100 + i] : 0, 0 };
+			}
+			return limits;
+		}
+
+		/// <summary>The hunt's Tm_hunt_ticket row of a course (its use_type), null if the hunt has no such course.</summary>
+		private object[] HuntTicket( int id, int course )
+		{
+			return Array.Find( m_data.Rows( "Tm_hunt_ticket" ), r => Convert.ToInt32( ( (object[])r )[0] ) == id && Convert.ToInt32( ( (object[])r )[3] ) == course ) as object[];
 		}
 
 		/// <summary>A hunt's fever gauge: back to 0 once its fever has ended.</summary>
@@ -122,7 +145,7 @@ namespace ZALDENEXServer
 		}
 
 		/// <summary>
-		/// Uses a ticket (the normal ticket, or the ticket item at item_index for the event course) and draws the hunt's
+		/// Uses a ticket (the normal ticket, or for a course of Tm_hunt_ticket its count of the ticket item at item_index) and draws the hunt's
 		/// zombies: zombie_count cards of Tm_hunt_card, and a charity card for a hunt that catches none.
 		/// </summary>
 		private int HuntStart( Dictionary<string, string> form, Account a, List<object> objects, ulong now )
@@ -135,13 +158,14 @@ namespace ZALDENEXServer
 				return ERR_PLAYER_BADREQUEST;
 			}
 			object[] used;
-			if( course == COURSE_EVENT_TICKET ) {
+			object[] ticket = HuntTicket( id, course );
+			if( course != 0 ) {
 				Account.Item item = a.Items.Find( i => i.Index == IntField( form, "item_index" ) );
-				if( item == null || item.Count <= 0 ) {
+				if( ticket == null || item == null || item.TemplateId != Convert.ToInt32( ticket[4] ) || item.Count < Convert.ToInt32( ticket[5] ) ) {
 					return ERR_PLAYER_BADREQUEST;
 				}
-				item.Count--;
-				used = new object[] { ROC_HUNT_VALUE_INFO, 2, item.TemplateId, item.Index, item.Count, item.Count + 1 };	// EPresent.eItem
+				item.Count -= Convert.ToInt32( ticket[5] );
+				used = new object[] { ROC_HUNT_VALUE_INFO, 2, item.TemplateId, item.Index, item.Count, item.Count + Convert.ToInt32( ticket[5] ) };	// EPresent.eItem
 			} else {
 				if( a.NormalTicket <= 0 ) {
 					return ERR_PLAYER_BADREQUEST;
@@ -150,6 +174,8 @@ namespace ZALDENEXServer
 				used = new object[] { ROC_HUNT_VALUE_INFO, VALUE_HUNT_TICKET, 0, 0, a.NormalTicket, a.NormalTicket + 1 };
 			}
 			Account.HuntRun run = new Account.HuntRun { HuntTemplateId = id, Course = course };
+			int played = id * 100 + ( ( ticket != null ) ? Convert.ToInt32( ticket[1] ) : 0 );
+			a.CoursePlays[played] = ( a.CoursePlays.ContainsKey( played ) ? a.CoursePlays[played] : 0 ) + 1;
 			int count = Convert.ToInt32( row[4] );
 			for( int i = 0; i <= count; i++ ) {
 				int templateId = cardIds[m_huntRandom.Next( cardIds.Count )];
