@@ -164,12 +164,14 @@ public class SceneHome : SceneBase
 			Localization.Localize( "HUNT_COURSE_" + (int)special ) + " " + field.GetPrice( special ) }, "OnTapCourse" );
 	}
 
-	// コースが決まった: 入場チケットが足りない・回数を超えたコースは HUNT_START を送らずに断る (値段を見せる)
+	// コースが決まった: チケット(通常はハントチケット、コースは入場アイテム)が足りない・回数を超えたコースは
+	// HUNT_START を送らずに断る (値段を見せる)
 	private void OnCourse( HuntStageInfo field, ServerDefine course )
 	{
 		ItemInfo ticket = field.AdmissionItem;
-		if( course != (ServerDefine)0 && ( !field.IsPlayCountOK( course )
-			|| ( field.isAdmission && GameMng.Inst.PlayerInfo.Value.Item.GetCnt( ticket.TemplateID ) < ticket.Item_Count ) ) )
+		bool lack = ( course == (ServerDefine)0 ) ? GameMng.Inst.PlayerInfo.Value.HuntTicket <= 0 : ( !field.IsPlayCountOK( course )
+			|| ( field.isAdmission && GameMng.Inst.PlayerInfo.Value.Item.GetCnt( ticket.TemplateID ) < ticket.Item_Count ) );
+		if( lack )
 		{
 			Dialog_SystemOk.Open( Localization.Localize( "HUNT_COURSE_NO_TICKET" ) + " " + field.GetPrice( course ), false );
 			Unlock();

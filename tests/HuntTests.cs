@@ -134,7 +134,7 @@ namespace ZALDENEXTests
 		public void HuntStartUsesATicketAndDealsTheStagesZombies()
 		{
 			Assert.True( Veteran() );
-			Assert.Single( GameMng.Inst.HuntInfo.GetValidFieldInfo() );
+			Assert.Single( GameMng.Inst.HuntInfo.GetValidFieldInfo().FindAll( f => f.IsUnlock() ) );	// stage 2 opens at level 2
 			int tickets = Me.NormalTicket;
 			Assert.True( TapHunt() );
 			Assert.Equal( tickets - 1, Me.NormalTicket );
@@ -143,7 +143,7 @@ namespace ZALDENEXTests
 			Assert.Equal( 1, GameMng.Inst.HuntInfo.Stage );
 		}
 
-		// Stage 2 opens at level 2 with a ticket course (Tm_hunt_ticket: one ticket item 18, price the coin shop's row 1): the
+		// Stage 2 (listed at login) opens at level 2 with a ticket course (Tm_hunt_ticket: one ticket item 18, price the coin shop's row 1): the
 		// player picks the field, then the course; without the ticket the client refuses it with its price, with one HUNT_START uses it.
 		[Fact]
 		public void AFieldAndACourseArePickedAndACourseWithoutItsTicketIsRefused()
@@ -151,7 +151,7 @@ namespace ZALDENEXTests
 			Assert.True( Veteran() );
 			Me.Level = 2;
 			bool listed = false;
-			AccessMng.RequestSynchroPlayerData( ok => ZALDENEXNetAPI.Send( NetCommand.REQ_API_HUNT_GET_LIST.ToRequest(), done => listed = done ) );
+			AccessMng.RequestSynchroPlayerData( ok => listed = ok );
 			Assert.True( Until( () => listed ) );
 			for( int ticket = 0; ticket < 2; ticket++ ) {
 				Frames( 60 );
@@ -183,7 +183,11 @@ namespace ZALDENEXTests
 		{
 			Assert.True( Veteran() );
 			Me.NormalTicket = 0;
+			bool synced = false;
+			AccessMng.RequestSynchroPlayerData( ok => synced = ok );
+			Assert.True( Until( () => synced ) );
 			Assert.False( TapHunt() );
+			Assert.Equal( "HUNT_COURSE_NO_TICKET 5", GameObject.Find( "Dialog_SystemOk(Clone)/Root/scale/Label" ).GetComponent<UILabel>().text );	// refused by the client
 			Tap( "Button_Ok" );
 			Frames( 30 );
 			Assert.Null( Me.RunningHunt );

@@ -33,22 +33,23 @@ namespace ZALDENEXServer
 			m_jobCommands["friend_present_hunt"] = FriendPresentHunt;
 		}
 
-		/// <summary>RocHuntList: every Tm_hunt row open now (a start/end date of 0 is no limit) that the player's level reaches.</summary>
+		/// <summary>RocHuntList: every Tm_hunt row open now (a start/end date of 0 is no limit); the client checks its unlock level
+		/// (HuntStageInfo.IsUnlock), HUNT_START refuses it below that level.</summary>
 		private object[] HuntList( Account a, ulong now )
 		{
 			List<object> hunts = new List<object>();
 			foreach( object[] row in m_data.Rows( "Tm_hunt" ) ) {
-				if( IsHuntOpen( a, row, now ) ) {
+				if( IsHuntOpen( row, now ) ) {
 					hunts.Add( RocHunt( a, row, now ) );
 				}
 			}
 			return new object[] { ROC_HUNT_LIST, hunts.ToArray(), 0, 0, new object[0], new object[0] };
 		}
 
-		private bool IsHuntOpen( Account a, object[] row, ulong now )
+		private bool IsHuntOpen( object[] row, ulong now )
 		{
 			ulong start = Convert.ToUInt64( row[6] ), end = Convert.ToUInt64( row[7] );
-			return a.Level >= Convert.ToInt32( row[5] ) && start <= now && ( end == 0 || now <= end );
+			return start <= now && ( end == 0 || now <= end );
 		}
 
 		private object[] HuntRow( int huntTemplateId )
@@ -154,7 +155,7 @@ namespace ZALDENEXServer
 			int course = IntField( form, "hunt_type" );
 			object[] row = HuntRow( id );
 			List<int> cardIds = HuntCardIds( id );
-			if( row == null || !IsHuntOpen( a, row, now ) || cardIds.Count == 0 ) {
+			if( row == null || !IsHuntOpen( row, now ) || a.Level < Convert.ToInt32( row[5] ) || cardIds.Count == 0 ) {
 				return ERR_PLAYER_BADREQUEST;
 			}
 			object[] used;
