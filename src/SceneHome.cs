@@ -100,7 +100,7 @@ public class SceneHome : SceneBase
 		string[] labels = new string[fields.Count];
 		for( int i = 0; i < fields.Count; i++ )
 		{
-			labels[i] = Localization.Localize( "HUNT_STAGE_" + HuntStageInfo.HuntTemplateId2Stage( fields[i].HuntID ) ) + " " + fields[i].GetAppearCards().Count;
+			labels[i] = Localization.Localize( "HUNT_STAGE_" + HuntStageInfo.HuntTemplateId2Stage( fields[i].HuntID ) ) + " " + fields[i].GetMaxEnemyCount( i );
 		}
 		OpenHuntSelect( "Button_Field", labels, "OnTapField" );
 	}
@@ -173,8 +173,11 @@ public class SceneHome : SceneBase
 			|| ( field.isAdmission && GameMng.Inst.PlayerInfo.Value.Item.GetCnt( ticket.TemplateID ) < ticket.Item_Count ) );
 		if( lack )
 		{
-			Dialog_SystemOk.Open( Localization.Localize( "HUNT_COURSE_NO_TICKET" ) + " " + field.GetPrice( course ), false );
-			Unlock();
+			Dialog_SystemOk dialog = Dialog_SystemOk.Open( Localization.Localize( "HUNT_COURSE_NO_TICKET" ) + " " + field.GetPrice( course ), false );
+			dialog.DidOk += () => {
+				dialog.Dispose();
+				Unlock();
+			};
 			return;
 		}
 		int huntId = field.HuntID;

@@ -115,9 +115,9 @@ namespace ZALDENEXTests
 		{
 			Assert.True( Veteran() );
 			Me.NormalTicket = 2;
-			Me.FeverGauge[1] = 40;
+			Me.FeverGauge[1] = 20;
 			Assert.True( TapHunt() && ShootAll() );
-			Assert.Equal( 100, Me.FeverGauge[1] );	// 40 + 50 a hunt + 10 a card
+			Assert.Equal( 100, Me.FeverGauge[1] );	// 20 + 40 a hunt + 20 a card, at most the full 100
 			HuntStageInfo stage = GameMng.Inst.HuntInfo.FindHuntStageInfo( 1 );
 			Assert.True( stage.Fever.isFill && stage.Fever.isEffect );
 			Frames( 60 );
