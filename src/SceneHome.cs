@@ -11,6 +11,9 @@ public class SceneHome : SceneBase
 	[SerializeField] private UIInfobarScroll m_Ticker;	// お知らせと近況
 	private UIFooter	m_Footer;
 	private bool		m_isConnect;	// 通信中・画面移動中はボタンを受け付けない
+	private List<HuntStageInfo>	m_HuntFields;	// ハント選択で選んでいるフィールド
+	private ServerDefine[]		m_HuntCourses;	// ハント選択で選んでいるコース
+	private GameObject			m_HuntSelect;	// 選択肢のボタン(Button_<名前><番号>)とやめるボタン
 
 	void Start()
 	{
@@ -104,10 +107,6 @@ public class SceneHome : SceneBase
 		}
 		OpenHuntSelect( "Button_Field", labels, "OnTapField" );
 	}
-
-	private List<HuntStageInfo> m_HuntFields;	// 選んでいるフィールド
-	private ServerDefine[] m_HuntCourses;		// 選んでいるコース
-	private GameObject m_HuntSelect;			// 選択肢のボタン(Button_<名前><番号>)とやめるボタン
 
 	// 選択肢のボタンを並べる (押すと function に押したボタンが渡る)
 	private void OpenHuntSelect( string name, string[] labels, string function )
