@@ -114,11 +114,33 @@ namespace ZALDENEXTests
 			Assert.Equal( 3, Me.LastHunt.Cards.Count );
 		}
 
+		// The fever gauge (Tm_huntfever_gauge, full at 100) fills at HUNT_END; full, a fever starts: the next hunt deals a
+		// top-rarity card among the first three, shows the fever effect and tells the server it was shown (HUNTFEVER_EFFECT).
+		[Fact]
+		public void AFullFeverGaugeStartsAFeverWhoseEffectIsShownOnce()
+		{
+			Assert.True( Veteran() );
+			Me.NormalTicket = 2;
+			Me.FeverGauge[1] = 20;
+			Assert.True( TapHunt() && ShootAll() );
+			Assert.Equal( 100, Me.FeverGauge[1] );	// 20 + 40 a hunt + 20 a card, at most the full 100
+			HuntStageInfo stage = GameMng.Inst.HuntInfo.FindHuntStageInfo( 1 );
+			Assert.True( stage.Fever.isFill && stage.Fever.isEffect );
+			Frames( 60 );
+			Tap( "Button_OK" );
+			Assert.True( TapHunt() );
+			Assert.True( GameMng.Inst.HuntInfo.IsURinFirstThree );
+			Assert.True( Until( () => Object.FindObjectOfType<HuntFeverEffect>() != null ) );
+			Assert.True( Until( () => Me.FeverEffectShown.Contains( 1 ) && !GameMng.Inst.HuntInfo.FindHuntStageInfo( 1 ).Fever.isEffect ) );
+			Assert.True( ShootAll() );
+			Assert.Equal( 100, Me.FeverGauge[1] );	// no points while the fever runs
+		}
+
 		[Fact]
 		public void HuntStartUsesATicketAndDealsTheStagesZombies()
 		{
 			Assert.True( Veteran() );
-			Assert.Single( GameMng.Inst.HuntInfo.GetValidFieldInfo() );
+			Assert.Single( GameMng.Inst.HuntInfo.GetValidFieldInfo().FindAll( f => f.IsUnlock() ) );	// stage 2 opens at level 2
 			int tickets = Me.NormalTicket;
 			Assert.True( TapHunt() );
 			Assert.Equal( tickets - 1, Me.NormalTicket );
@@ -127,12 +149,51 @@ namespace ZALDENEXTests
 			Assert.Equal( 1, GameMng.Inst.HuntInfo.Stage );
 		}
 
+		// Stage 2 (listed at login) opens at level 2 with a ticket course (Tm_hunt_ticket: one ticket item 18, price the coin shop's row 1): the
+		// player picks the field, then the course; without the ticket the client refuses it with its price, with one HUNT_START uses it.
+		[Fact]
+		public void AFieldAndACourseArePickedAndACourseWithoutItsTicketIsRefused()
+		{
+			Assert.True( Veteran() );
+			Me.Level = 2;
+			bool listed = false;
+			AccessMng.RequestSynchroPlayerData( ok => listed = ok );
+			Assert.True( Until( () => listed ) );
+			for( int ticket = 0; ticket < 2; ticket++ ) {
+				Frames( 60 );
+				Tap( "Button_hunt" );
+				Tap( "Button_Field1" );
+				Assert.Equal( "HUNT_COURSE_7 5", GameObject.Find( "Button_Course1/Label" ).GetComponent<UILabel>().text );
+				Tap( "Button_Course1" );
+				if( ticket == 0 ) {
+					Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)" ) != null ) );
+					Assert.Equal( "HUNT_COURSE_NO_TICKET 5", GameObject.Find( "Dialog_SystemOk(Clone)/Root/scale/Label" ).GetComponent<UILabel>().text );
+					Assert.Null( Me.RunningHunt );
+					Frames( 30 );
+					Tap( "Dialog_SystemOk(Clone)/Root/scale/Button_Ok" );
+					Me.Items.Add( new Account.Item { Index = 90, TemplateId = 18, Count = 1 } );
+					bool synced = false;
+					AccessMng.RequestSynchroAfterPresent( ok => synced = ok );	// the items too
+					Assert.True( Until( () => synced ) );
+				}
+			}
+			Assert.True( Until( () => SceneHunt.SharedInstance != null ) );
+			Assert.Equal( 2, Me.RunningHunt.HuntTemplateId );
+			Assert.Equal( 7, Me.RunningHunt.Course );
+			Assert.Equal( 0, Me.Items.Find( i => i.Index == 90 ).Count );
+			Assert.False( GameMng.Inst.HuntInfo.IsNormalHunt );
+		}
+
 		[Fact]
 		public void WithoutATicketTheHuntDoesNotStart()
 		{
 			Assert.True( Veteran() );
 			Me.NormalTicket = 0;
+			bool synced = false;
+			AccessMng.RequestSynchroPlayerData( ok => synced = ok );
+			Assert.True( Until( () => synced ) );
 			Assert.False( TapHunt() );
+			Assert.Equal( "HUNT_COURSE_NO_TICKET 5", GameObject.Find( "Dialog_SystemOk(Clone)/Root/scale/Label" ).GetComponent<UILabel>().text );	// refused by the client
 			Tap( "Button_Ok" );
 			Frames( 30 );
 			Assert.Null( Me.RunningHunt );
