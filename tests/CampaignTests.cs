@@ -105,8 +105,7 @@ namespace ZALDENEXTests
 					&& ( GameObject.Find( "Button_Walk" ) != null || GameObject.Find( "Button_DoorR" ) != null ) ) );
 			}
 			Tap( "Button_DoorR" );
-			Assert.True( Until( () => GameObject.Find( "m_EventStage" ) != null && Text( "m_EventStage/m_Label" ).Length > 0 ) );
-			Tap( "m_EventStage" );
+			Assert.NotNull( ReadEvent() );
 			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eHome ) && AtHome() );
 			Assert.Equal( 1, Me.CampaignQuests[MISSION_QUEST].MissionCount );
 			Assert.Equal( 2, Me.CampaignQuests[MISSION_QUEST].State );	// Vera's 2 and the player's 1: cleared
