@@ -42,6 +42,11 @@ public class SceneMission : SceneBase
 		m_EffectMng.Init();
 		m_DirMng.Init( m_UIMng );
 		m_EventMng = new MEventMng( this, m_UIMng );
+		// フッター: 酒場のクエストボードからあきらめられる(歩くボタン待ちの間だけ押せる)
+		UIFooter footer = UIFooter.Open();
+		footer.DidBar = () => UIQuestBoard.Open();
+		footer.Disp();
+		footer.SetEnableCtrl( false );
 
 		MissionInfo info = GameMng.Inst.MissionInfo;
 		if( info.isBattle )

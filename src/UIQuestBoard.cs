@@ -8,6 +8,7 @@ using ZALDENEX.Net;
 /// </summary>
 public class UIQuestBoard : MCView
 {
+	[SerializeField] private MUIDirectionLvup m_Lvup;	// レベルアップ演出
 	private QuestInfo m_Quest;
 	private bool m_isConnect;
 
@@ -91,15 +92,41 @@ public class UIQuestBoard : MCView
 		Send( NetCommand.REQ_API_QUEST_START, m_Quest.ID, enter );
 	}
 
+	/// <summary>あきらめる(ミッションの中からならホームへ戻る)</summary>
 	void OnGiveUp()
 	{
-		if( m_Quest != null ) Send( NetCommand.REQ_API_QUEST_GIVEUP, m_Quest.ID, null );
+		if( m_Quest != null ) Send( NetCommand.REQ_API_QUEST_GIVEUP, m_Quest.ID, () => {
+			Disp();
+			if( AppMng.Inst.NowScene == Define.EScene.eMission ) AppMng.Inst.SetNextScene( Define.EScene.eHome );
+		} );
 	}
 
 	void OnBonus()
 	{
+		if( m_Quest == null ) return;
+		GameMng.Inst.PlayerInfo.HoldOldLevel();
 		// チュートリアルでは報酬の受け取りでクエスト完了の段階へ
-		if( m_Quest != null ) Send( NetCommand.REQ_API_QUEST_GAIN_BONUS, m_Quest.ID, () => TutorialMng.Inst.RequestPlayerIncrementTutorial( TutorialDefine.ETutorialRivision.eQuestComplete, Disp ) );
+		Send( NetCommand.REQ_API_QUEST_GAIN_BONUS, m_Quest.ID, () => TutorialMng.Inst.RequestPlayerIncrementTutorial( TutorialDefine.ETutorialRivision.eQuestComplete, DispBonus ) );
+	}
+
+	/// <summary>受け取った報酬を出し、閉じたらレベルが上がっていればレベルアップ演出</summary>
+	private void DispBonus()
+	{
+		Disp();
+		string text = "";
+		foreach( RocPresentInfo bonus in ( (RocQuestGainBonus)ZALDENEXNetManager.SharedInstance.NetCaches[ServerClassCode.RocQuestGainBonus] ).BonusList )
+		{
+			text += PresentName.GetName( bonus.Value0, bonus.Value1 ) + " x" + bonus.Value2 + "\n";
+		}
+		Dialog_SystemOk dialog = Dialog_SystemOk.Open( text, false );
+		dialog.DidOk += () => {
+			dialog.Dispose();
+			PlayerInfo player = GameMng.Inst.PlayerInfo;
+			if( !player.DoesLevelUp() ) return;
+			m_Lvup.Set( player.GetOldLvState(), player.GetPlayerLvState(), player.GetNeedExpForNextLevel() );
+			m_Lvup.StartAnim();
+			player.ClearOldLevel();
+		};
 	}
 
 	void OnClose()

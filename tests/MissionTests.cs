@@ -104,6 +104,14 @@ namespace ZALDENEXTests
 			Assert.Equal( 5, me.Items[0].Count );
 			Assert.Equal( 2, me.Level );
 			Assert.Equal( me.Gp, GameMng.Inst.PlayerInfo.Value.GP );
+			Assert.Equal( 5, GameMng.Inst.PlayerInfo.Value.Item.Medicine.Item_Count );
+			// The reward is shown, then the level-up (the friend and card limits of level 2).
+			Assert.StartsWith( "ITEM_NAME_GEM x500", Label( "Root/scale/Label" ) );
+			Tap( "Button_Ok" );
+			Assert.True( Until( () => Label( "level/number_after" ) == "002" ) );
+			Assert.Equal( "105", Label( "guardian_limit/number_after" ) );
+			Tap( "MUIDirectionLvup/Button" );
+			Assert.True( Until( () => GameObject.Find( "MUIDirectionLvup" ) == null ) );
 		}
 
 		[Fact]
@@ -177,29 +185,49 @@ namespace ZALDENEXTests
 		}
 
 		[Fact]
-		public void GivingUpEndsTheMissionAndTheQuestCanBeTakenAgain()
+		public void GivingUpFromTheMissionsFooterEndsItAndTheQuestCanBeTakenAgain()
 		{
-			NewVeteran();
+			EnterMission();
 			Account me = Player( Server );
-			me.Quests[1] = new Account.Quest { TemplateId = 1, State = 3 };
-			me.CurrentMission = new Account.Mission { QuestId = 1, ScenarioId = 1, Floor = 1 };
-			OpenBar();
-			Assert.Equal( "QUEST_STATE_EXEC", Label( "Label_State" ) );
+			Walk( "Button_DoorL" );
+			// The mission's footer opens the bar's board; giving up leads home.
+			Assert.True( Until( () => !UIFooter.TryMoveCheck() ) );
+			Tap( "Button_bar" );
+			Assert.True( Until( () => Label( "Label_State" ) == "QUEST_STATE_EXEC" ) );
 			Tap( "Button_GiveUp" );
-			Assert.True( Until( () => Label( "Label_State" ) == "QUEST_STATE_CHECK" ) );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eHome ) && AtHome() );
 			Assert.Null( me.CurrentMission );
+			Frames( 30 );
+			OpenBar();
+			Assert.Equal( "QUEST_STATE_CHECK", Label( "Label_State" ) );
 			Assert.Null( GameObject.Find( "Button_Bonus" ) );
 			Tap( "Button_Start" );
 			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eMission && GameObject.Find( "Button_Walk" ) != null ) );
-			Assert.Equal( 0, me.CurrentMission.Floor );
+			Assert.Equal( 0, me.CurrentMission.Hex );
 		}
 
-		// Quest 2 (battle rooms) taken at the bar by a player past the tutorial; waits in the mission's first hex.
+		[Fact]
+		public void HpComesBackOverTimeAsTheClientCountsIt()
+		{
+			EnterMission();
+			Account me = Player( Server );
+			me.Hp = 0;
+			me.HpDate -= 2 * 180 + 60;	// two points and a part of the third
+			bool done = false;
+			AccessMng.RequestSynchroPlayerData( ok => done = ok );
+			Assert.True( Until( () => done ) );
+			Assert.Equal( 2, me.Hp );
+			Assert.Equal( 2, GameMng.Inst.PlayerInfo.HP );
+			Walk( "Button_DoorL" );
+			Assert.Equal( 1, me.Hp );
+		}
+
+		// Quest 2 (battle rooms) taken at the bar by a player past the tutorial at its level; waits in the mission's first hex.
 		void EnterBattleMission()
 		{
 			Assert.True( AtRevision( TutorialDefine.ETutorialRivision.eEndTutorial ) );
 			Me.Quests[1] = new Account.Quest { TemplateId = 1, State = 5, ClearCount = 1 };	// the first quest done
-			Me.Quests[2] = new Account.Quest { TemplateId = 2, State = 2 };
+			Me.Level = 3;	// quest 2 occurs
 			OpenBar();
 			Assert.Equal( "Cellar Raid", Label( "Label_Title" ) );
 			Tap( "Button_Start" );

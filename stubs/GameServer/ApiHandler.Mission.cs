@@ -26,6 +26,7 @@ namespace ZALDENEXServer
 		private const int ROOM_WON = 2;		// RocMissionRoom.State of a room whose battle was won
 		private const int ESCAPE_HP = 5;	// HP a lost battle costs (MEventDoorBattle's reward on coming back)
 		private const int ITEM_TYPE_MEDICINE = 0;
+		private const ulong HEALING_TIME_HP = 180;	// LevelDefine.HEALING_TIME_HP: seconds a point of HP takes to come back
 
 		partial void AddMissionCommands()
 		{
@@ -135,7 +136,7 @@ namespace ZALDENEXServer
 
 		/// <summary>
 		/// The reward of a cleared quest (the first clear's reward_0_*, a later clear's reward_1_*, and the matching EXP):
-		/// GP, coins or items straight to the player; the quest is complete.
+		/// GP, coins or items straight to the player, answered with the items held; the quest is complete.
 		/// </summary>
 		private int QuestGainBonus( Dictionary<string, string> form, Account a, List<object> objects, ulong now )
 		{
@@ -158,7 +159,7 @@ namespace ZALDENEXServer
 				} else {
 					continue;
 				}
-				bonus.Add( new object[] { ROC_PRESENT_INFO, 0, now, now, 1, type, id, "", "", "", value, 0, 0, 0, new object[0], 0 } );
+				bonus.Add( new object[] { ROC_PRESENT_INFO, 0, now, now, 1, 0, 0, "", "", "", type, id, value, 0, new object[0], 0 } );	// Value0..2: type, template, value
 			}
 			int oldExp = a.Exp, oldLevel = a.Level;
 			GainExp( a, Convert.ToInt32( row[33 + set] ) );
@@ -167,6 +168,7 @@ namespace ZALDENEXServer
 			objects.Add( new object[] { ROC_QUEST_GAIN_BONUS, bonus.ToArray(), new object[0], -1, new object[] { RocQuest( a, q ) },
 				oldExp, a.Exp, oldLevel, a.Level, new object[0] } );
 			objects.Add( RocQuestListOf( a ) );
+			objects.Add( RocItemListOf( a ) );
 			objects.Add( PlayerSync( a ) );
 			return SUCCESS;
 		}
@@ -333,13 +335,18 @@ namespace ZALDENEXServer
 			}
 			item.Count -= count;
 			a.Hp = Math.Min( a.MaxHp, a.Hp + Convert.ToInt32( tm[2] ) * count );
+			objects.Add( RocItemListOf( a ) );
+			objects.Add( PlayerSync( a ) );
+			return SUCCESS;
+		}
+
+		private object[] RocItemListOf( Account a )
+		{
 			List<object> items = new List<object>();
 			foreach( Account.Item i in a.Items ) {
 				items.Add( new object[] { ROC_ITEM, i.TemplateId, i.Index, i.Count, 0 } );
 			}
-			objects.Add( new object[] { ROC_ITEM_LIST, items.ToArray() } );
-			objects.Add( PlayerSync( a ) );
-			return SUCCESS;
+			return new object[] { ROC_ITEM_LIST, items.ToArray() };
 		}
 
 		private bool InMission( Account a, Dictionary<string, string> form )
@@ -417,15 +424,35 @@ namespace ZALDENEXServer
 				&& Convert.ToInt32( ( (object[])r )[1] ) == floor && Convert.ToInt32( ( (object[])r )[3] ) == hex ) as object[];
 		}
 
-		/// <summary>EXP raises the level while Tm_player_levelup's total EXP (column 2) of the next level is reached.</summary>
+		/// <summary>
+		/// EXP raises the level while Tm_player_levelup's total EXP (column 2) of the next level is reached; each level adds its
+		/// friend and card limits (columns 3, 4).
+		/// </summary>
 		private void GainExp( Account a, int exp )
 		{
 			a.Exp += exp;
 			foreach( object[] row in m_data.Rows( "Tm_player_levelup" ) ) {
 				if( Convert.ToInt32( row[0] ) == a.Level + 1 && a.Exp >= Convert.ToInt32( row[2] ) ) {
 					a.Level++;
+					a.MaxFriend += Convert.ToInt32( row[3] );
+					a.MaxCard += Convert.ToInt32( row[4] );
 				}
 			}
+		}
+
+		/// <summary>
+		/// HP over time as the client counts it (RocPlayerSync.ActionPointWithRecovery): 1 each HEALING_TIME_HP since HpDate, up
+		/// to the maximum; HpDate moves on by the whole steps counted, and stays at the present while HP is full.
+		/// </summary>
+		private static void HealHp( Account a, ulong now )
+		{
+			if( a.Hp >= a.MaxHp || now < a.HpDate ) {
+				a.HpDate = now;
+				return;
+			}
+			ulong steps = ( now - a.HpDate ) / HEALING_TIME_HP;
+			a.Hp = (int)Math.Min( a.MaxHp, a.Hp + (long)steps );
+			a.HpDate += steps * HEALING_TIME_HP;
 		}
 
 		private void AddItem( Account a, int templateId, int count )

@@ -113,6 +113,7 @@ namespace ZALDENEXServer
 			if( a == null || !a.IsCreated ) {
 				return ERR_PLAYER_BADREQUEST;
 			}
+			HealHp( a, now );
 			switch( command ) {
 			case "player_get_sync":
 				// The tutorial's revision comes with the player's data, so a restart resumes at it.

@@ -95,6 +95,7 @@ namespace ZALDENEX.Net
 			case ServerClassCode.RocHuntEnd:			GameMng.Inst.HuntInfo.UpdateFrom( (RocHuntEnd)obj );	break;
 			case ServerClassCode.RocMoviePlay:			GameMng.Inst.HuntInfo.UpdateFrom( (RocMoviePlay)obj );	break;
 			case ServerClassCode.RocQuestList:			GameMng.Inst.QuestMng.QuestInfoMng.UpdateFrom( (RocQuestList)obj );	break;
+			case ServerClassCode.RocQuestGainBonus:		player.Card.UpdateFrom( (RocQuestGainBonus)obj ); player.Deck.UpdateFrom( (RocQuestGainBonus)obj );	break;
 			case ServerClassCode.RocColosseum:			GameMng.Inst.ColosseumMng.UpdateFrom( (RocColosseum)obj );			break;
 			case ServerClassCode.RocColosseumBattle:	GameMng.Inst.ColosseumMng.UpdateFrom( (RocColosseumBattle)obj );	break;
 			case ServerClassCode.RocCampaign:			player.Campaign.UpdateFrom( (RocCampaign)obj );				break;
