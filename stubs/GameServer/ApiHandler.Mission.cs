@@ -293,7 +293,7 @@ namespace ZALDENEXServer
 			foreach( int card in a.Decks[1] ) {
 				Account.Card owned = a.Cards.Find( x => x.Index == card );
 				if( owned != null ) {
-					mine.Add( MakeFighter( owned.TemplateId, owned.Level ) );
+					mine.Add( OwnFighter( a, owned ) );
 				}
 			}
 			List<object[]> rows = new List<object[]>();
