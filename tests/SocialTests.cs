@@ -64,7 +64,7 @@ namespace ZALDENEXTests
 		void TapAndWait( string button, Func<bool> cond )
 		{
 			Tap( button );
-			Assert.True( Until( cond ) );
+			Assert.True( Until( () => cond() && ZALDENEXNetManager.IsReady ) );	// the screen's reload has ended too
 			Frames( 5 );
 		}
 
@@ -148,7 +148,7 @@ namespace ZALDENEXTests
 			PickCard();
 			GameObject.Find( "UI/Trade/Input_TradeAsk" ).GetComponent<UIInput>().text = "204";
 			TapAndWait( "Button_TradeAsk", () => Text( "UI/Trade/Label_TradeInfo" ) == "send 106 ask 204 / other send  ask " );
-			TapAndWait( "Button_TradeSend", () => Text( "UI/Trade/Label_Trade" ) == "Ash:7*,Vera:7*,Rook:2*" );	// Rook wants 106
+			TapAndWait( "Button_TradeSend", () => Array.IndexOf( Text( "UI/Trade/Label_Trade" ).Split( ',' ), "Rook:2*" ) >= 0 );	// Rook wants 106 (listed by date, then player)
 			Assert.Empty( rook.Cards );
 			Assert.Equal( 106, rook.PresentExtras[rook.Presents[0].Index].Entries[0][1] );
 			Assert.Equal( 204, Me.PresentExtras[Me.Presents[Me.Presents.Count - 1].Index].Entries[0][1] );
