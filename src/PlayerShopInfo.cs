@@ -36,4 +36,11 @@ public class PlayerShopInfo
 			m_List.Add( new ShopInfo( shop ) );
 		}
 	}
+
+	// 購入の返信: その商品の購入数を差し替える
+	public void UpdateFrom( RocCoinShop roc )
+	{
+		m_List.RemoveAll( i => i.ItemTemplateId == roc.ItemTemplateId );
+		m_List.Add( new ShopInfo( roc ) );
+	}
 }

@@ -39,10 +39,12 @@ namespace ZALDENEXTests
 
 		static string Label( string name ) { return GameObject.Find( name ).GetComponent<UILabel>().text; }
 
+		// The last of the 4 purchases: the purchase reply's count (RocCoinShop) stops a 5th on the client.
 		[Fact]
 		public void BuyingCardSlotsRaisesTheCapAndSpendsCoins()
 		{
 			ToHub();
+			Account.CoinShop[SLOTS] = 3;
 			Assert.Equal( "/100", Label( "Label_numMax" ) );
 			Tap( "Button_Extension" );
 			Assert.True( Until( () => GameObject.Find( "Button_Yes" ) != null ) );
@@ -54,7 +56,11 @@ namespace ZALDENEXTests
 			Assert.True( Until( () => Label( "Label_numMax" ) == "/105" ) );
 			Assert.Equal( "40", Label( "Label_numCoin" ) );
 			Assert.Equal( 105, Account.MaxCard );
-			Assert.Equal( 1, Account.CoinShop[SLOTS] );
+			Assert.Equal( 4, Account.CoinShop[SLOTS] );
+			Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)" ) == null ) );
+			Tap( "Button_Extension" );
+			Assert.True( Until( () => GameObject.Find( "Dialog_SystemOk(Clone)" ) != null ) );
+			Assert.Equal( "UI_CARDBINDER_BUY_03", GameObject.Find( "Dialog_SystemOk(Clone)/Root/scale/Label" ).GetComponent<UILabel>().text );
 		}
 
 		[Fact]

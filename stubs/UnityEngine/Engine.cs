@@ -510,6 +510,7 @@ namespace UnityEngine
 			{
 				if (c is Transform || c.m_destroyed) continue;
 				Component n = (Component)c.ShallowCopy();
+				ResetUnserialized(n);
 				n.m_gameObject = dst;
 				Behaviour b = n as Behaviour;
 				if ((object)b != null) { b.m_awoken = false; b.m_onEnabled = false; b.m_started = false; }
@@ -519,6 +520,25 @@ namespace UnityEngine
 			}
 			foreach (Transform ch in st.m_children) CloneTree(ch.gameObject, dt, map, made);
 			return dst;
+		}
+
+		// Unity copies only what it serializes: a script's other fields start as a new instance of the script has them.
+		static void ResetUnserialized(Component n)
+		{
+			Type type = n.GetType();
+			if (type.Assembly == typeof(Object).Assembly) return;
+			object fresh = null;
+			for (Type t = type; t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					Type ft = f.FieldType;
+					bool serialized = !f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), true))
+						&& !typeof(Delegate).IsAssignableFrom(ft) && (!ft.IsGenericType || ft.GetGenericTypeDefinition() == typeof(List<>))
+						&& (ft.IsValueType || ft.IsArray || ft.IsGenericType || ft == typeof(string) || typeof(Object).IsAssignableFrom(ft) || ft.IsSerializable);
+					if (serialized) continue;
+					if (fresh == null) fresh = Activator.CreateInstance(type, true);
+					f.SetValue(n, f.GetValue(fresh));
+				}
 		}
 
 		// Points the copied fields at the copies of objects inside the copied hierarchy; arrays and lists (ArrayList too) get copies of their own.
@@ -532,6 +552,8 @@ namespace UnityEngine
 					if (n != v) f.SetValue(c, n);
 				}
 		}
+
+		static readonly MethodInfo s_memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
 		static object Remap(object v, Dictionary<Object, Object> map)
 		{
@@ -547,6 +569,15 @@ namespace UnityEngine
 				return n;
 			}
 			Type type = v.GetType();
+			if (!type.IsValueType && !type.IsArray && !type.IsGenericType && !(v is string) && !(v is Delegate) && type.IsSerializable)
+			{
+				// a serialized plain class is copied with the component, as Unity deserializes it anew
+				object n = s_memberwiseClone.Invoke(v, null);
+				for (Type t = type; t != typeof(object); t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						f.SetValue(n, Remap(f.GetValue(v), map));
+				return n;
+			}
 			if (v is ArrayList || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
 			{
 				IList l = (IList)Activator.CreateInstance(type);

@@ -42,6 +42,7 @@ namespace ZALDENEX.Net
 			case ServerClassCode.RocFriendInfoList:
 				( (RocPlayerAsync)caches[ServerClassCode.RocPlayerAsync] ).UpdateFrom( (RocFriendInfoList)obj );
 				break;
+			case ServerClassCode.RocCoinShop:			player.Shop.UpdateFrom( (RocCoinShop)obj );			break;
 			case ServerClassCode.RocCoinBonusEvent:		player.CoinBonusEvent.UpdateFrom( (RocCoinBonusEvent)obj );	break;
 			case ServerClassCode.RocItemList:			player.Value.Item.UpdateFrom( (RocItemList)obj );	break;
 			case ServerClassCode.RocIconList:			player.Icon.UpdateFrom( (RocIconList)obj );			break;
