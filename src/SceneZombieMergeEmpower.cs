@@ -194,6 +194,12 @@ public class SceneZombieMergeEmpower : SceneBase
 			scroll.DidUpdate = OnFocusBase;
 			scroll.DispUpdate( true );
 		}
+		else if( IsSellMode )
+		{
+			// 売却・吸収: ステータス窓はフォーカスのカード
+			scroll.DidUpdate = ( CardInfo card ) => { if( card != null ) m_UIMng.StatusMng.SetDisp_s( true, true ).SetDataS( new MergeCardInfo( card ) ); };
+			scroll.DispUpdate( true );
+		}
 		m_Scroll.In();
 	}
 

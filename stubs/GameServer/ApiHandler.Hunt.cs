@@ -174,9 +174,8 @@ namespace ZALDENEXServer
 			}
 			List<object> cards = new List<object>();
 			foreach( Account.HuntCard hunted in won ) {
-				Account.Card card = new Account.Card { Index = a.NextIndex++, TemplateId = hunted.TemplateId, Personality = hunted.Personality,
-					Level = 1, LevelMax = m_data.Setting( "newPlayer", "cardLevelMax" ), Abilities = new int[3], IsNew = true, RegisterDate = now };
-				a.Cards.Add( card );
+				Account.Card card = NewCard( a, hunted.TemplateId, now );	// with the master's abilities, as a present's card
+				card.Personality = hunted.Personality;
 				cards.Add( RocCard( a, card ) );
 				if( !a.HuntedCardIds.Contains( hunted.TemplateId ) ) {
 					a.HuntedCardIds.Add( hunted.TemplateId );

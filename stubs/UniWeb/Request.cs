@@ -16,6 +16,7 @@ namespace UniWeb.HTTP
 		private Dictionary<string, string> m_Headers = new Dictionary<string, string>();
 		private CancellationTokenSource m_Cancel = new CancellationTokenSource();
 		private volatile bool m_IsDone;
+		private int m_SendFrame;
 
 		public byte[] bytes;
 
@@ -25,8 +26,9 @@ namespace UniWeb.HTTP
 			m_Url = url;
 		}
 
-		/// <summary>True once a response arrived or the send failed (see exception).</summary>
-		public bool isDone { get { return m_IsDone; } }
+		/// <summary>True once a response arrived or the send failed (see exception).
+		/// As the plug-in's transfer thread, never already done in the frame that sent it.</summary>
+		public bool isDone { get { return m_IsDone && UnityEngine.Time.frameCount > m_SendFrame; } }
 
 		public Exception exception { get; private set; }
 
@@ -49,6 +51,7 @@ namespace UniWeb.HTTP
 					msg.Content.Headers.TryAddWithoutValidation( h.Key, h.Value );
 				}
 			}
+			m_SendFrame = UnityEngine.Time.frameCount;
 			UnityEngine.Engine.RequestStarted();
 			Task.Run( async () => {
 				try {

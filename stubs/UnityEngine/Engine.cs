@@ -534,7 +534,7 @@ namespace UnityEngine
 					Type ft = f.FieldType;
 					bool serialized = !f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), true))
 						&& !typeof(Delegate).IsAssignableFrom(ft) && (!ft.IsGenericType || ft.GetGenericTypeDefinition() == typeof(List<>))
-						&& (ft.IsValueType || ft.IsArray || ft.IsGenericType || ft == typeof(string) || typeof(Object).IsAssignableFrom(ft) || ft.IsSerializable);
+						&& (ft.IsValueType || ft.IsArray || ft.IsGenericType || ft == typeof(string) || typeof(Object).IsAssignableFrom(ft) || ft.Assembly == typeof(Object).Assembly || ft.IsSerializable);
 					if (serialized) continue;
 					if (fresh == null) fresh = Activator.CreateInstance(type, true);
 					f.SetValue(n, f.GetValue(fresh));
