@@ -34,8 +34,13 @@ public class EditExecEdit : IEditExecute
             return EExecResult.eRetEmpty;
         }
 
-        // 取得した情報を付け替える.
-        lDeck.SetCard( (int)eventer.DeckIdx, lBaseIndex );
+        // 枠に入っているカードをもう一度選んだら枠から外す、それ以外は付け替える.
+        CardInfo lCard = GameMng.Inst.PlayerInfo.Card.GetCardByIdx( lBaseIndex );
+        if( lCard != null && lDeck.SeekCard( lCard ) == (int)eventer.DeckIdx ) {
+            lDeck.RemoveCardByIndex( (int)eventer.DeckIdx );
+        } else {
+            lDeck.SetCard( (int)eventer.DeckIdx, lBaseIndex );
+        }
         lDeck.UpdateDeck();
 
         GameMng.Inst.PlayerInfo.Deck.SetDeckByType( ExecContext.DeckType , lDeck );

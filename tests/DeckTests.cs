@@ -66,6 +66,22 @@ namespace ZALDENEXTests
 			Assert.Equal( picked, Me.Decks[0][0] );
 		}
 
+		// Picking the slot's own card again takes it out of the deck; the cards after it move up.
+		[Fact]
+		public void PickingTheSlotsOwnCardEmptiesTheSlot()
+		{
+			ToDeckEdit();
+			int second = Me.Decks[0][1];
+			Tap( "Slot01" );
+			Assert.True( Until( () => GameObject.Find( "Card02" ) != null ) );
+			Frames( 60 );
+			Tap( "Card02" );
+			Frames( 60 );
+			Tap( "_ButtonReturn" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eZombieSelect ) );
+			Assert.Equal( second, Me.Decks[0][0] );
+		}
+
 		[Fact]
 		public void AutoEditShowsTheTotalsBeforeAndAfterAndKeepsTheNewDeck()
 		{
