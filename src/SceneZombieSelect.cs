@@ -69,7 +69,32 @@ public class SceneZombieSelect : SceneBase
 		GameObject go = Object.Instantiate( MCSceneAssets.Load( "Equip/UIEquipList" ) ) as GameObject;
 		m_GearList = go.GetComponentInChildren<UIEquipListController>();
 		m_GearList.Init();
+		// 合成・破棄のボタンはこの画面が受ける
+		go.transform.Find( "Button_LevelUp" ).GetComponent<UIButtonMessage>().target = gameObject;
+		go.transform.Find( "Button_Dispose" ).GetComponent<UIButtonMessage>().target = gameObject;
 		UIInfobar.SharedInstance.SetInformation( "RECENT_FIX_MESSAGE_042", true );
+	}
+
+	// 合成: 最初に選んだ装備に、残りの選んだ装備を素材として合わせる
+	private void GearLevelUp()
+	{
+		EquipInfo[] selects = m_GearList.GetSelectedEquips();
+		if( selects.Length < 2 )
+		{
+			return;
+		}
+		int[] materials = new int[selects.Length - 1];
+		for( int i = 1; i < selects.Length; ++i )
+		{
+			materials[i - 1] = selects[i].EquipIndex;
+		}
+		GameMng.Inst.PlayerInfo.Equip.ReqEquipLevelUp( new EquipInfo.MixingReqInfo( selects[0].EquipIndex, materials ), ( bool success ) => m_GearList.UpdateEquipInfo() );
+	}
+
+	// 破棄: 選んだ装備を捨てる
+	private void GearDispose()
+	{
+		GameMng.Inst.PlayerInfo.Equip.RequestRemove( m_GearList.GetSelectedEquips(), ( bool success ) => m_GearList.UpdateEquipInfo() );
 	}
 
 	// 戻る(インフォバー): 装備一覧を閉じる、またはホームへ
@@ -77,10 +102,14 @@ public class SceneZombieSelect : SceneBase
 	{
 		if( m_GearList != null )
 		{
-			Object.Destroy( m_GearList.transform.root.gameObject );
-			m_GearList = null;
-			m_UIMng.EnableBtn();
-			UIInfobar.SharedInstance.SetInformation( "RECENT_FIX_MESSAGE_005", true );
+			// お気に入りの切り替えをサーバーへ送ってから閉じる
+			GameMng.Inst.PlayerInfo.Equip.ReqFavorite( ( bool success ) =>
+			{
+				Object.Destroy( m_GearList.transform.root.gameObject );
+				m_GearList = null;
+				m_UIMng.EnableBtn();
+				UIInfobar.SharedInstance.SetInformation( "RECENT_FIX_MESSAGE_005", true );
+			} );
 			return;
 		}
 		AppMng.Inst.SetNextScene( Define.EScene.eHome );

@@ -125,6 +125,31 @@ namespace ZALDENEXTests
 			Assert.Equal( Define.EScene.eZombieSelect, AppMng.Inst.NowScene );
 		}
 
+		// The hub's gear list: the first pick is levelled up with the second, a third is disposed, the last tapped is marked.
+		[Fact]
+		public void PickedGearLevelsUpIsDisposedOrMarkedAsAFavourite()
+		{
+			ToHub();
+			for( int i = 0; i < 3; i++ ) Me.Equips.Add( new Account.Equip { Index = Me.NextIndex++, TemplateId = 1, LevelMax = 10 } );
+			Tap( "Button_Gear" );
+			Assert.True( Until( () => GameObject.Find( "EquipPanel001/Icon03" ) != null ) );
+			Frames( 30 );
+			Tap( "EquipPanel001/Icon01" );
+			Tap( "EquipPanel001/Icon02" );
+			Tap( "Button_LevelUp" );
+			Assert.True( Until( () => Me.Equips.Count == 2 ) );
+			Assert.Equal( 2, Me.Equips[0].Level );
+			Frames( 30 );
+			Tap( "EquipPanel001/Icon02" );
+			Tap( "Button_Dispose" );
+			Assert.True( Until( () => Me.Equips.Count == 1 ) );
+			Frames( 30 );
+			Tap( "EquipPanel001/Icon01" );
+			Tap( "Button_MarkFavorite" );
+			Tap( "_ButtonReturn" );
+			Assert.True( Until( () => Me.Equips[0].Favorite ) );
+		}
+
 		[Fact]
 		public void TheGearListSortsByLevelAndFiltersToTheFavourites()
 		{
