@@ -90,10 +90,10 @@ public class SceneDeckEdit : SceneBase
 		StartExec( IEditExecute.EExecType.eTypeEdit );
 	}
 
-	// 枠の長押し: その枠のカードの詳細
-	private void OnSlotDetail( GameObject slot )
+	// 枠の詳細ボタン: その枠のカードの詳細
+	private void OnSlotDetail( GameObject button )
 	{
-		int idx = m_DeckEditMenu.GetSlotIndex( slot );
+		int idx = m_DeckEditMenu.GetSlotIndex( button.transform.parent.gameObject );
 		CardInfo card = idx < 0 ? null : Decks.GetDeckByType( IEditExecute.ExecContext.DeckType ).GetCardByIdx( idx );
 		if( m_Current != null || card == null )
 		{

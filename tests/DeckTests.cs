@@ -82,6 +82,18 @@ namespace ZALDENEXTests
 			Assert.Equal( second, Me.Decks[0][0] );
 		}
 
+		// A slot's detail button shows its card until the return closes the detail.
+		[Fact]
+		public void TheSlotsDetailButtonShowsItsCard()
+		{
+			ToDeckEdit();
+			Tap( "Slot02/Button_Detail" );
+			Assert.Equal( Me.FindCard( Me.Decks[0][1] ).Level + "/30", Label( "UI/Detail/Label_Level" ) );
+			Tap( "_ButtonReturn" );
+			Assert.True( Until( () => GameObject.Find( "UI/Detail" ) == null ) );
+			Assert.Equal( Define.EScene.eDeckEdit, AppMng.Inst.NowScene );
+		}
+
 		[Fact]
 		public void AutoEditShowsTheTotalsBeforeAndAfterAndKeepsTheNewDeck()
 		{
