@@ -66,6 +66,34 @@ namespace ZALDENEXTests
 			Assert.Equal( picked, Me.Decks[0][0] );
 		}
 
+		// Picking the slot's own card again takes it out of the deck; the cards after it move up.
+		[Fact]
+		public void PickingTheSlotsOwnCardEmptiesTheSlot()
+		{
+			ToDeckEdit();
+			int second = Me.Decks[0][1];
+			Tap( "Slot01" );
+			Assert.True( Until( () => GameObject.Find( "Card02" ) != null ) );
+			Frames( 60 );
+			Tap( "Card02" );
+			Frames( 60 );
+			Tap( "_ButtonReturn" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eZombieSelect ) );
+			Assert.Equal( second, Me.Decks[0][0] );
+		}
+
+		// A slot's detail button shows its card until the return closes the detail.
+		[Fact]
+		public void TheSlotsDetailButtonShowsItsCard()
+		{
+			ToDeckEdit();
+			Tap( "Slot02/Button_Detail" );
+			Assert.Equal( Me.FindCard( Me.Decks[0][1] ).Level + "/30", Label( "UI/Detail/Label_Level" ) );
+			Tap( "_ButtonReturn" );
+			Assert.True( Until( () => GameObject.Find( "UI/Detail" ) == null ) );
+			Assert.Equal( Define.EScene.eDeckEdit, AppMng.Inst.NowScene );
+		}
+
 		[Fact]
 		public void AutoEditShowsTheTotalsBeforeAndAfterAndKeepsTheNewDeck()
 		{
@@ -107,6 +135,31 @@ namespace ZALDENEXTests
 			Tap( "_ButtonReturn" );
 			Assert.True( Until( () => GameObject.Find( "UIEquipList(Clone)" ) == null ) );
 			Assert.Equal( Define.EScene.eZombieSelect, AppMng.Inst.NowScene );
+		}
+
+		// The hub's gear list: the first pick is levelled up with the second, a third is disposed, the last tapped is marked.
+		[Fact]
+		public void PickedGearLevelsUpIsDisposedOrMarkedAsAFavourite()
+		{
+			ToHub();
+			for( int i = 0; i < 3; i++ ) Me.Equips.Add( new Account.Equip { Index = Me.NextIndex++, TemplateId = 1, LevelMax = 10 } );
+			Tap( "Button_Gear" );
+			Assert.True( Until( () => GameObject.Find( "EquipPanel001/Icon03" ) != null ) );
+			Frames( 30 );
+			Tap( "EquipPanel001/Icon01" );
+			Tap( "EquipPanel001/Icon02" );
+			Tap( "Button_LevelUp" );
+			Assert.True( Until( () => Me.Equips.Count == 2 ) );
+			Assert.Equal( 2, Me.Equips[0].Level );
+			Frames( 30 );
+			Tap( "EquipPanel001/Icon02" );
+			Tap( "Button_Dispose" );
+			Assert.True( Until( () => Me.Equips.Count == 1 ) );
+			Frames( 30 );
+			Tap( "EquipPanel001/Icon01" );
+			Tap( "Button_MarkFavorite" );
+			Tap( "_ButtonReturn" );
+			Assert.True( Until( () => Me.Equips[0].Favorite ) );
 		}
 
 		[Fact]
