@@ -93,7 +93,7 @@ public class SceneAzito : SceneBase
 
 	private static string Templates( AttachmentMng list )
 	{
-		return string.Join( ",", Array.ConvertAll( list.GetInfoArray(), a => a.TemplateId.ToString() ) );
+		return string.Join( ",", Array.ConvertAll( list.GetInfoArray(), a => a.TemplateId + ( a.isCocktail ? "x" + a.Num : "" ) ) );
 	}
 
 	// 交換の中身: 自分が出す/求める物、相手が出す/求める物。届いた交換なら一覧には相手の物を出す
@@ -139,6 +139,20 @@ public class SceneAzito : SceneBase
 		select.DidEmpty = select.Dispose;
 	}
 
+	// 出すカクテル・求めるカクテルを選ぶ(交換の出す物・求める物を入れる先にしてから)
+	private void BtnTradeItem()		{ OpenCocktailList( AJUICocktailList.EMode.eSend, GameMng.Inst.TradeMng.TradeInfo.SendList ); }
+	private void BtnTradeAskItem()	{ OpenCocktailList( AJUICocktailList.EMode.eRequest, GameMng.Inst.TradeMng.TradeInfo.RequstList ); }
+
+	// カクテルの一覧: 選んで個数を決めると一覧を閉じて表示し直す
+	private void OpenCocktailList( AJUICocktailList.EMode mode, AttachmentMng active )
+	{
+		if( m_isConnect ) return;
+		GameMng.Inst.TradeMng.SetActiveAttachment( active );
+		AJUICocktailList list = AJUICocktailList.Open( mode );
+		list.DidEnter += () => { list.Dispose(); Disp(); };
+		list.DidEmpty = list.Dispose;
+	}
+
 	// 求めるカード(交換できるカードのテンプレートID)を加える
 	private void BtnTradeAsk()
 	{
@@ -164,7 +178,7 @@ public class SceneAzito : SceneBase
 	private void BtnTradeGain()
 	{
 		if( m_isConnect ) return;
-		AttachmentInfo[] request = GameMng.Inst.TradeMng.TradeInfo.OtherRequestList.GetInfoArray();
+		AttachmentInfo[] request = Array.FindAll( GameMng.Inst.TradeMng.TradeInfo.OtherRequestList.GetInfoArray(), a => a.isCard );
 		if( request.Length == 0 ) { Connect( GameMng.Inst.TradeMng.RequestGain ); return; }
 		AJUICardSelect select = AJUICardSelect.OpenSendSelect( request );
 		select.DidEnter += () => { select.Dispose(); Connect( GameMng.Inst.TradeMng.RequestGain ); };
@@ -295,6 +309,9 @@ public class SceneAzito : SceneBase
 		select.DidEnter += () => { select.Dispose(); Disp(); };
 		select.DidEmpty = select.Dispose;
 	}
+
+	// 贈るカクテルを選ぶ
+	private void BtnPresentItem()	{ OpenCocktailList( AJUICocktailList.EMode.ePresent, null ); }
 
 	// 贈る物を最初のフレンドへ、申請・メールの文を添えて贈る
 	private void BtnPresentSend()

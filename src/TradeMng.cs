@@ -63,7 +63,7 @@ public class TradeMng
 		TradeListTotal = rocPlayerAsync.TradeRequestCount + rocPlayerAsync.TradeAnswerCount;
 	}
 
-	/// <summary>読んだ交換の4つの一覧を TradeInfo にする(所持カードではないので固有IDは負の番号)</summary>
+	/// <summary>読んだ交換の4つの一覧を TradeInfo にする(カードは所持カードではないので固有IDは負の番号、アイテムはカクテルと個数)</summary>
 	public void UpdateFrom( RocTradeInfo rocTradeInfo )
 	{
 		TradeInfo = new TradeData();
@@ -77,7 +77,8 @@ public class TradeMng
 	{
 		foreach( RocTradeEntry entry in entries )
 		{
-			list.AddInfo( new AttachmentInfo( CardInfo.CreateCard( entry.TemplateId, -1 - entry.EntryIndex ) ) );
+			list.AddInfo( ( entry.Type == (int)GameDefine.EPresent.eItem ) ? new AttachmentInfo( CocktailInfo.CreateCocktail( entry.TemplateId ), entry.Value )
+				: new AttachmentInfo( CardInfo.CreateCard( entry.TemplateId, -1 - entry.EntryIndex ) ) );
 		}
 	}
 
@@ -120,19 +121,20 @@ public class TradeMng
 	}
 
 	/// <summary>
-	/// TradeInfo の出すカード(まだ持っているもの)と求めるカードで申請する。再申請は選んだ自分の交換をもう一度送り、
-	/// 持っているカードを加えていればそれが出す物になる
+	/// TradeInfo の出すカード(まだ持っているもの)・カクテルと求めるカード・カクテルで申請する。再申請は選んだ自分の交換をもう一度送り、
+	/// 持っているカードかカクテルを加えていればそれが出す物になる
 	/// </summary>
 	public void RequestSend( int playerId, bool resend, Action<bool> didEnd )
 	{
-		List<int> cards = new List<int>( new AttachmentEncoder( TradeInfo.SendList.GetInfoArray() ).CardList );
+		AttachmentEncoder send = new AttachmentEncoder( TradeInfo.SendList.GetInfoArray() );
+		List<int> cards = new List<int>( send.CardList );
 		cards.RemoveAll( id => GameMng.Inst.PlayerInfo.Card.GetCardByID( id ) == null );
 		List<int> request = new List<int>();
 		foreach( AttachmentInfo info in TradeInfo.RequstList.GetInfoArray() )
 		{
-			request.Add( info.TemplateId );
+			if( info.isCard ) request.Add( info.TemplateId );
 		}
-		NetAPI.RequestTradeSend( resend, playerId, cards.ToArray(), request.ToArray(), didEnd );
+		NetAPI.RequestTradeSend( resend, playerId, cards.ToArray(), request.ToArray(), send, new AttachmentEncoder( TradeInfo.RequstList.GetInfoArray() ), didEnd );
 	}
 
 	/// <summary>届いた交換を受ける。相手の希望(OtherRequestList)には選んだ自分のカードが入っている</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: a player's trades (card exchanges), kept in memory.
+// Stand-in for the game's server: a player's trades (card and item exchanges), kept in memory.
 using System.Collections.Generic;
 
 namespace ZALDENEXServer
@@ -6,8 +6,8 @@ namespace ZALDENEXServer
 	public partial class Account
 	{
 		/// <summary>
-		/// A trade with another player, kept by both: the offerer's cards (out of its cards until the trade ends) for the card
-		/// templates it asks for.
+		/// A trade with another player, kept by both: the offerer's cards and items (out of its own until the trade ends) for the
+		/// card templates and items it asks for.
 		/// </summary>
 		public class Trade
 		{
@@ -17,6 +17,8 @@ namespace ZALDENEXServer
 			public ulong RegisterDate;
 			public List<int> Send = new List<int>();		// the card template ids offered
 			public List<int> Request = new List<int>();		// the card template ids asked for
+			public List<int[]> SendItems = new List<int[]>();		// the items offered: [item template id, count]
+			public List<int[]> RequestItems = new List<int[]>();	// the items asked for: [item template id, count]
 		}
 
 		public Dictionary<int, Trade> Trades = new Dictionary<int, Trade>();	// other player id: the trade with it

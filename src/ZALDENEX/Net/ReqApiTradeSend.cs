@@ -6,5 +6,9 @@ namespace ZALDENEX.Net
 		public int target_player_id;
 		public int[] card_list;
 		public int[] request_card_list;
+		public int[] item_list;
+		public int[] item_num_list;
+		public int[] request_item_list;
+		public int[] request_item_num_list;
 	}
 }

@@ -61,13 +61,17 @@ public class ZALDENEXNetAPITrade
 		ZALDENEXNetAPI.Send( req, didEnd );
 	}
 
-	/// <summary>Offers the cards (unique ids) for the requested cards (template ids); resend replaces one's own trade.</summary>
-	public void RequestTradeSend( bool resend, int playerId, int[] cardList, int[] requestCardList, Action<bool> didEnd )
+	/// <summary>Offers the cards (unique ids) and the items of send for the requested cards (template ids) and the items of request; resend replaces one's own trade.</summary>
+	public void RequestTradeSend( bool resend, int playerId, int[] cardList, int[] requestCardList, AttachmentEncoder send, AttachmentEncoder request, Action<bool> didEnd )
 	{
 		ReqApiTradeSend req = (ReqApiTradeSend)( resend ? NetCommand.REQ_API_TRADE_RESEND : NetCommand.REQ_API_TRADE_SEND ).ToRequest();
 		req.target_player_id = playerId;
 		req.card_list = cardList;
 		req.request_card_list = requestCardList;
+		req.item_list = send.ItemList;
+		req.item_num_list = send.ItemNumList;
+		req.request_item_list = request.ItemList;
+		req.request_item_num_list = request.ItemNumList;
 		ZALDENEXNetAPI.Send( req, didEnd );
 	}
 
