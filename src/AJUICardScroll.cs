@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// 横に流れるカード一覧。中央のセルがフォーカス中のカードで、左右のボタン(またはセルのタップ)で
-/// フォーカスを動かし、中央セルのタップで決定する。並び順・属性の絞り込みボタンを持つ。
+/// フォーカスを動かし、中央セルのタップで決定する。並び順・属性の絞り込みボタンはその窓(ZMEUISortWnd)を開く。
 /// </summary>
 public class AJUICardScroll : MonoBehaviour, IDisposable
 {
@@ -28,6 +28,8 @@ public class AJUICardScroll : MonoBehaviour, IDisposable
 	public bool isAllDeck		{ get; set; }	// 全デッキの編成マークを出す
 	public bool NoDispGear		{ get; set; }
 	public bool TradeMode		{ get; set; }
+	// 並びの状態(合成画面は ZMEUIMng.SortList を渡し、開き直しても残す)
+	public ZMEUISortList SortList	{ get; set; }
 
 	public int UniqueCardId	{ get; private set; }
 	public PSP2CursorBase CursorCard			{ get { return m_CursorCard; } }
@@ -41,8 +43,6 @@ public class AJUICardScroll : MonoBehaviour, IDisposable
 	private CardInfo[]			m_Source = new CardInfo[0];
 	private List<CardInfo>		m_Cards = new List<CardInfo>();
 	private PlayerDeckInfo.EDeckType m_DeckType;
-	private CardSort.ESortOrder	m_Order = CardSort.ESortOrder.eRare_Hi;
-	private CardSort.ESortAttr	m_Attr = CardSort.ESortAttr.eAll;
 	private int		m_Focus;
 	private float	m_Pos;
 
@@ -53,6 +53,11 @@ public class AJUICardScroll : MonoBehaviour, IDisposable
 		m_DeckType = type;
 		NoDispGear = noDispGear;
 		UniqueCardId = -1;
+		if( SortList == null )
+		{
+			SortList = new ZMEUISortList();
+			SortList.Init();
+		}
 		for( int i = 0; i < m_Cells.Length; ++i )
 		{
 			m_Cells[i].Init( i );
@@ -99,8 +104,8 @@ public class AJUICardScroll : MonoBehaviour, IDisposable
 				m_Cells[i].SetCardMarkers( m_DeckType, card, NoDispGear );
 			}
 		}
-		if( m_SortRareLabel != null )		m_SortRareLabel.text = ZombieMergeDefine.SortParamName( m_Order );
-		if( m_SortAttributeLabel != null )	m_SortAttributeLabel.text = ZombieMergeDefine.SortAttrName( m_Attr );
+		if( m_SortRareLabel != null )		m_SortRareLabel.text = ZombieMergeDefine.SortParamName( SortList.SortOrder );
+		if( m_SortAttributeLabel != null )	m_SortAttributeLabel.text = ZombieMergeDefine.SortAttrName( SortList.SortAttribute );
 		if( forceDispDetail && DidUpdate != null )
 		{
 			DidUpdate( getFocusCard() );
@@ -139,7 +144,7 @@ public class AJUICardScroll : MonoBehaviour, IDisposable
 
 	private void Rebuild( int uniqueId )
 	{
-		m_Cards = CardSort.Sort( m_Source, m_Order, m_Attr );
+		m_Cards = CardSort.Sort( m_Source, SortList.SortOrder, SortList.SortAttribute );
 		m_Focus = Mathf.Max( 0, m_Cards.FindIndex( c => c.UniqueCardID == uniqueId ) );
 		m_Pos = m_Focus;
 		DispUpdate( true );
@@ -180,15 +185,16 @@ public class AJUICardScroll : MonoBehaviour, IDisposable
 	private void BtnLeft()	{ MoveFocus( -1 ); }
 	private void BtnRight()	{ MoveFocus( 1 ); }
 
-	private void BtnSortRare()
-	{
-		m_Order = (CardSort.ESortOrder)( ( (int)m_Order + 1 ) % ( (int)CardSort.ESortOrder.eDef_Low + 1 ) );
-		Rebuild( getFocusUid() );
-	}
+	private void BtnSortRare()		{ OpenSort( ZMEUISortWnd.OpenParamator(), ZMEUISortList.ESortType.eStatus ); }
+	private void BtnSortAttribute()	{ OpenSort( ZMEUISortWnd.OpenType(), ZMEUISortList.ESortType.eAttribute ); }
 
-	private void BtnSortAttribute()
+	// 窓で選んだ並び順・属性で並べ直す
+	private void OpenSort( ZMEUISortWnd wnd, ZMEUISortList.ESortType type )
 	{
-		m_Attr = (CardSort.ESortAttr)( ( (int)m_Attr + 1 ) % ( (int)CardSort.ESortAttr.eNaught + 1 ) );
-		Rebuild( getFocusUid() );
+		wnd.DidSelect = ( ZMESendSortMessage sort ) =>
+		{
+			SortList.SetSortListIdx( type, sort );
+			Rebuild( getFocusUid() );
+		};
 	}
 }

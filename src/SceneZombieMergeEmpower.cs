@@ -186,6 +186,7 @@ public class SceneZombieMergeEmpower : SceneBase
 		m_Scroll = UICardScroll.Open( focusUid, PlayerDeckInfo.EDeckType.eField, 20, false );
 		AJUICardScroll scroll = m_Scroll.getAJUICardScroll();
 		scroll.isAllDeck = true;
+		scroll.SortList = m_UIMng.SortList;
 		scroll.Init( cards, focusUid, PlayerDeckInfo.EDeckType.eField, 20, false );
 		scroll.AJUICardScrollDidSelect = () => { if( didSelect != null ) didSelect( scroll.UniqueCardId ); };
 		if( didSelect == null )

@@ -34,11 +34,15 @@ namespace ZALDENEXTests
 		static bool Shown( string name ) { GameObject go = GameObject.Find( name ); return go != null && go.activeInHierarchy; }
 
 		[Fact]
-		public void TheSortButtonTakesTheNextOrderAndTheTwoStarCardGoesLast()
+		public void TheSortWindowsOrderPickAndTheTwoStarCardGoesLast()
 		{
 			ToMerge( "Button_Merge" );
 			Assert.Equal( "TEX_PARAM_SORT_S_00", GameObject.Find( "m_SortRareLabel" ).GetComponent<UILabel>().text );
 			Tap( "m_SortRareButton" );
+			Assert.True( Until( () => GameObject.Find( "UISortParamator(Clone)" ) != null ) );
+			Frames( 30 );
+			Tap( "1_RareLow" );
+			Assert.True( Until( () => GameObject.Find( "UISortParamator(Clone)" ) == null ) );
 			Assert.Equal( "TEX_PARAM_SORT_S_01", GameObject.Find( "m_SortRareLabel" ).GetComponent<UILabel>().text );	// rarity, lowest first
 			for( int i = 0; i < 10; i++ ) Tap( "Button_Right" );
 			Assert.Equal( 106, AJUICardScroll.SharedInstance.getFocusCard().BaseCard.TemplateID );
