@@ -84,6 +84,18 @@ namespace ZALDENEXTests
 			Tap( "UICardSelect(Clone)/Card02" );
 		}
 
+		// The drink list (present, trade send or trade request): its guide closed, the drink picked, one of it entered.
+		static void PickDrink( string button, string templateId )
+		{
+			Tap( button );
+			DismissError();
+			Frames( 30 );
+			Tap( templateId );
+			Assert.True( Until( () => GameObject.Find( "UIItemNum(Clone)/Button_Enter" ) != null ) );
+			Tap( "UIItemNum(Clone)/Button_Enter" );
+			Assert.True( Until( () => GameObject.Find( "UICocktailList(Clone)" ) == null ) );
+		}
+
 		[Fact]
 		public void AnOfferIsReadThenAcceptedWithTheAskedCardAndTheCardsArriveAsPresents()
 		{
@@ -146,12 +158,17 @@ namespace ZALDENEXTests
 			TapAndWait( "Button_TradeSearch", () => Text( "UI/Label_Found" ) == "Rook" );
 			Tap( "Button_TradeCard" );
 			PickCard();
+			PickDrink( "Button_TradeItem", "11" );
 			GameObject.Find( "UI/Trade/Input_TradeAsk" ).GetComponent<UIInput>().text = "204";
-			TapAndWait( "Button_TradeAsk", () => Text( "UI/Trade/Label_TradeInfo" ) == "send 106 ask 204 / other send  ask " );
+			Tap( "Button_TradeAsk" );
+			PickDrink( "Button_TradeAskItem", "12" );
+			Assert.True( Until( () => Text( "UI/Trade/Label_TradeInfo" ) == "send 106,11x1 ask 204,12x1 / other send  ask " ) );
 			TapAndWait( "Button_TradeSend", () => Array.IndexOf( Text( "UI/Trade/Label_Trade" ).Split( ',' ), "Rook:2*" ) >= 0 );	// Rook wants 106 (listed by date, then player)
 			Assert.Empty( rook.Cards );
-			Assert.Equal( 106, rook.PresentExtras[rook.Presents[0].Index].Entries[0][1] );
-			Assert.Equal( 204, Me.PresentExtras[Me.Presents[Me.Presents.Count - 1].Index].Entries[0][1] );
+			Assert.Equal( 1, rook.Items.Find( i => i.TemplateId == 12 ).Count );	// of its two
+			Assert.Equal( new[] { 2, 11, 1 }, rook.PresentExtras[rook.Presents[0].Index].Entries[1] );
+			Assert.Equal( new[] { 2, 12, 1 }, Me.PresentExtras[Me.Presents[Me.Presents.Count - 1].Index].Entries[1] );
+			Assert.Equal( 2, Me.Items.Find( i => i.TemplateId == 11 ).Count );
 			TapAndWait( "Button_TradeEnd", () => Text( "UI/Trade/Label_Trade" ) == "Ash:7*,Vera:7*" );
 		}
 
@@ -371,10 +388,13 @@ namespace ZALDENEXTests
 			int picked = Me.Cards.Count;
 			TapAndWait( "UICardSelect(Clone)/Card02", () => GameObject.Find( "SendAttachment(Clone)" ) != null );
 			Assert.Null( GameObject.Find( "UICardSelect(Clone)" ) );
+			PickDrink( "Button_PresentItem", "11" );
 			Type( "UI/Input_Message", "gift" );
 			TapAndWait( "Button_PresentSend", () => vera.Presents.Count == 1 );
 			Assert.True( Until( () => GameObject.Find( "SendAttachment(Clone)" ) == null ) );
 			Assert.Equal( picked - 1, Me.Cards.Count );
+			Assert.Equal( new[] { 2, 11, 1 }, vera.PresentExtras[vera.Presents[0].Index].Entries[1] );
+			Assert.Equal( 2, Me.Items.Find( i => i.TemplateId == 11 ).Count );
 			Assert.Empty( GameMng.Inst.TradeMng.SendAttachmentMng.GetInfoArray() );
 		}
 
