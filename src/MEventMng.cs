@@ -41,7 +41,7 @@ public class MEventMng
 		return true;
 	}
 
-	/// <summary>今のマスのイベントを作って始める(扉・分岐の無いマスは false)</summary>
+	/// <summary>今のマスのイベントを作って始める(扉・分岐・通路のイベントの無いマスは false)</summary>
 	public bool StartEvent()
 	{
 		m_Event = CreateEvent( Floor );
@@ -140,6 +140,10 @@ public class MEventMng
 				return new MEventDoorEventBattle( floor, m_Scene.EffectMng, m_Scene );
 			}
 			return new MEventDoorBattle( floor, m_Scene.EffectMng, m_Scene );
+		case MissionFloorArea.EType.eEnemy:
+		case MissionFloorArea.EType.eTreasure:
+		case MissionFloorArea.EType.eNormalEvent:
+			return new MEventNormal( floor, m_Scene );
 		default:
 			return null;
 		}

@@ -15,6 +15,7 @@ namespace ZALDENEX.Common
 		{
 			MUIWnd wnd = new GameObject( "MUIWnd" ).AddComponent<MUIWnd>();
 			wnd.Text = text;
+			wnd.gameObject.AddComponent<UILabel>().text = text;
 			return wnd;
 		}
 

@@ -30,6 +30,7 @@ namespace ZALDENEXServer
 			public Dictionary<int, int> Answers = new Dictionary<int, int>();	// a branch's right side (floor * 1000 + hex)
 			public Dictionary<int, int> Misses = new Dictionary<int, int>();	// wrong choices made at a branch
 			public int FromBranch = -1;		// the branch hex of the last step, until its choice is settled
+			public List<int> SquaresDone = new List<int>();	// the squares settled (floor * 1000 + hex)
 		}
 
 		public Dictionary<int, Quest> Quests = new Dictionary<int, Quest>();

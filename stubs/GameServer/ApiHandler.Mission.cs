@@ -14,6 +14,7 @@ namespace ZALDENEXServer
 		private const int ROC_MISSION_LIST = 85;
 		private const int ROC_MISSION_ROOM = 86;
 		private const int ROC_MISSION_STEP = 87;
+		private const int ROC_MISSION_VALUE = 88;
 		private const int ROC_QUEST = 113;
 		private const int ROC_QUEST_GAIN_BONUS = 114;
 
@@ -26,6 +27,9 @@ namespace ZALDENEXServer
 		private const int ROOM_WON = 2;		// RocMissionRoom.State of a room whose battle was won
 		private const int ESCAPE_HP = 5;	// HP a lost battle costs (MEventDoorBattle's reward on coming back)
 		private const int ITEM_TYPE_MEDICINE = 0;
+		private const int HEX_BATTLE = 2, HEX_TREASURE = 3, HEX_RUBBLE = 8, HEX_BOMB = 9, HEX_HOLE = 10, HEX_SHORTCUT = 12, HEX_FOOD = 13;
+		private const int RUBBLE_COLOSSEUM = 5, RUBBLE_ITEM = 4, RUBBLE_HUNT = 7, RUBBLE_GP = 9, RUBBLE_COIN = 10;	// MissionDefine.ERubbleReward
+		private const int BOMB_GP = 10;		// MEventDefine.REWARD_BOMB_GOLD
 		private const ulong HEALING_TIME_HP = 180;	// LevelDefine.HEALING_TIME_HP: seconds a point of HP takes to come back
 
 		partial void AddMissionCommands()
@@ -241,6 +245,14 @@ namespace ZALDENEXServer
 				}
 				m.FromBranch = -1;
 			}
+			if( IntField( form, "is_room" ) != 0 && Square( m, m.Floor, m.Hex ) != null ) {
+				if( !SquareEvent( a, m, objects ) ) {
+					return FAILURE;
+				}
+				AddMissionPlace( a, objects );
+				objects.Add( PlayerSync( a ) );
+				return SUCCESS;
+			}
 			if( IntField( form, "is_room" ) != 0 ) {
 				object[] room = RoomRow( m.ScenarioId, m.Floor, m.Hex );
 				int key = m.Floor * 1000 + ( ( room != null ) ? Convert.ToInt32( room[2] ) : 0 );
@@ -325,6 +337,90 @@ namespace ZALDENEXServer
 			return true;
 		}
 
+		/// <summary>The Tm_mission_event_junction row of a square (an event on the path: neither room, branch nor stairs) the player stands on, else null.</summary>
+		private object[] Square( Account.Mission m, int floor, int hex )
+		{
+			object[] row = Array.Find( m_data.Rows( "Tm_mission_event_junction" ), r => Convert.ToInt32( ( (object[])r )[0] ) == m.ScenarioId
+				&& Convert.ToInt32( ( (object[])r )[1] ) == floor && Convert.ToInt32( ( (object[])r )[2] ) == hex ) as object[];
+			int ev = ( row != null && RoomRow( m.ScenarioId, floor, hex ) == null ) ? Convert.ToInt32( row[3] ) : HEX_NONE;
+			return ( ev == HEX_BATTLE || ev == HEX_TREASURE || ev >= HEX_RUBBLE ) ? row : null;
+		}
+
+		/// <summary>
+		/// Settles the square once: an enemy (the floor's Tm_mission_event_battle row) is fought as a battle room; a chest gives
+		/// its Tm_mission_event_treasure rewards and EXP; rubble its reward (MEventDefine.ENormalRubbleReward by index); a bomb
+		/// REWARD_BOMB_GOLD; a hole the item of its value; food its value of HP; a shortcut leads to the hex of its value. What
+		/// changed is answered as RocMissionValue (type as MissionDefine.ERubbleReward, 0 for HP or the hex, new, old).
+		/// </summary>
+		private bool SquareEvent( Account a, Account.Mission m, List<object> objects )
+		{
+			int key = m.Floor * 1000 + m.Hex;
+			if( m.SquaresDone.Contains( key ) ) {
+				return false;
+			}
+			object[] row = Square( m, m.Floor, m.Hex );
+			int ev = Convert.ToInt32( row[3] ), value = Convert.ToInt32( row[4] );
+			object[] floor = Array.Find( m_data.Rows( "Tm_mission_floor" ), r => Convert.ToInt32( ( (object[])r )[0] ) == m.ScenarioId
+				&& Convert.ToInt32( ( (object[])r )[1] ) <= m.Floor && m.Floor <= Convert.ToInt32( ( (object[])r )[2] ) ) as object[];
+			if( ev == HEX_BATTLE ) {
+				object[] battle = Array.Find( m_data.Rows( "Tm_mission_event_battle" ), r => Convert.ToInt32( ( (object[])r )[0] ) == Convert.ToInt32( floor[3] )
+					&& Convert.ToInt32( ( (object[])r )[1] ) == value ) as object[];
+				if( battle == null || !BattleRoom( a, m, 100000 + key, Convert.ToInt32( battle[2] ), objects ) ) {
+					return false;
+				}
+			} else if( ev == HEX_TREASURE ) {
+				object[] chest = Array.Find( m_data.Rows( "Tm_mission_event_treasure" ), r => Convert.ToInt32( ( (object[])r )[0] ) == Convert.ToInt32( floor[4] )
+					&& Convert.ToInt32( ( (object[])r )[1] ) == value ) as object[];
+				if( chest == null ) {
+					return false;
+				}
+				for( int col = 3; col < 15; col += 3 ) {
+					int type = Convert.ToInt32( chest[col] ), count = Convert.ToInt32( chest[col + 2] );
+					Gain( a, type == REWARD_MONEY ? RUBBLE_GP : type == REWARD_COIN ? RUBBLE_COIN : type == REWARD_ITEM ? RUBBLE_ITEM : 0, Convert.ToInt32( chest[col + 1] ), count, objects );
+				}
+				GainExp( a, Convert.ToInt32( chest[2] ) );
+			} else if( ev == HEX_RUBBLE ) {
+				int[][] rewards = { new[] { RUBBLE_COLOSSEUM, 1 }, new[] { RUBBLE_HUNT, 1 }, new[] { RUBBLE_GP, 5 }, new[] { RUBBLE_GP, 50 }, new[] { RUBBLE_GP, 100 } };
+				int[] reward = rewards[Math.Min( value >> 8, rewards.Length - 1 )];
+				Gain( a, reward[0], 0, reward[1], objects );
+			} else if( ev == HEX_BOMB ) {
+				Gain( a, RUBBLE_GP, 0, BOMB_GP, objects );
+			} else if( ev == HEX_HOLE ) {
+				Gain( a, RUBBLE_ITEM, value, 1, objects );
+			} else if( ev == HEX_FOOD ) {
+				int old = a.Hp;
+				a.Hp = Math.Min( a.MaxHp, a.Hp + value );
+				objects.Add( new object[] { ROC_MISSION_VALUE, 0, a.Hp, old } );
+			} else if( ev == HEX_SHORTCUT && value > m.Hex ) {
+				objects.Add( new object[] { ROC_MISSION_VALUE, 0, value, m.Hex } );
+				m.Hex = value;
+			}
+			m.SquaresDone.Add( key );
+			return true;
+		}
+
+		/// <summary>Gives a reward of a MissionDefine.ERubbleReward type (an item of the template), answered as RocMissionValue.</summary>
+		private void Gain( Account a, int type, int templateId, int count, List<object> objects )
+		{
+			Account.Item item = a.Items.Find( i => i.TemplateId == templateId );
+			int old = ( type == RUBBLE_GP ) ? a.Gp : ( type == RUBBLE_COIN ) ? a.Coin : ( type == RUBBLE_COLOSSEUM ) ? a.ColosseumTicket : ( type == RUBBLE_HUNT ) ? a.NormalTicket
+				: ( type == RUBBLE_ITEM && item != null ) ? item.Count : 0;
+			if( type == RUBBLE_GP ) {
+				a.Gp += count;
+			} else if( type == RUBBLE_COIN ) {
+				a.Coin += count;
+			} else if( type == RUBBLE_COLOSSEUM ) {
+				a.ColosseumTicket += count;
+			} else if( type == RUBBLE_HUNT ) {
+				a.NormalTicket += count;
+			} else if( type == RUBBLE_ITEM ) {
+				AddItem( a, templateId, count );
+			} else {
+				return;
+			}
+			objects.Add( new object[] { ROC_MISSION_VALUE, type, old + count, old } );
+		}
+
 		/// <summary>Uses medicine: each restores its Tm_item value of HP, up to the maximum.</summary>
 		private int ItemUse( Dictionary<string, string> form, Account a, List<object> objects, ulong now )
 		{
@@ -386,6 +482,10 @@ namespace ZALDENEXServer
 			if( ev == HEX_BRANCH || ev == HEX_BRANCH_START ) {
 				a.CurrentMission.Misses.TryGetValue( floor * 1000 + hex, out misses );
 				value = BranchAnswer( a.CurrentMission, floor * 1000 + hex );
+			} else if( Square( a.CurrentMission, floor, hex ) != null ) {
+				// a square: its value, and the count 1 once it is settled
+				misses = a.CurrentMission.SquaresDone.Contains( floor * 1000 + hex ) ? 1 : 0;
+				value = Convert.ToInt32( Square( a.CurrentMission, floor, hex )[4] );
 			}
 			return new object[] { ROC_MISSION_HEX, hex, ev, misses, value, rooms };
 		}
