@@ -59,7 +59,9 @@ public class MEventNormal : MEventBase
 			}
 			break;
 		case EStep.eWait:
-			if( m_Wnd == null && ( Floor.NormalEvent_Type != MissionFloorArea.ENormalEventType.eChara || UIMng.EventStage.IsClose() ) )
+			// 敵は出現し終わるかタップで戦闘へ
+			if( m_isBattle ? ( Scene.EffectMng.Dir3DMng.EnmAnimMng.isSceneJump || AppMng.Inst.InputMng.IsDown() )
+				: ( m_Wnd == null && ( Floor.NormalEvent_Type != MissionFloorArea.ENormalEventType.eChara || UIMng.EventStage.IsClose() ) ) )
 			{
 				m_Step = EStep.eEnd;
 			}
@@ -96,8 +98,11 @@ public class MEventNormal : MEventBase
 		switch( Floor.Type )
 		{
 		case MissionFloorArea.EType.eEnemy:
+			// 部屋の戦闘と同じく遭遇を見せてから戦闘へ
 			m_isBattle = true;
-			m_Step = EStep.eEnd;
+			Scene.EffectMng.Dir3DMng.EnmAnimMng.PlayDoorEncount( (M3DEnemyDefine.EEnemyType)Floor.Enemy_EnemySilhouette );
+			Scene.EffectMng.Dir3DMng.EnmAnimMng.SetEnablePlay();
+			PlayEnemySe( (M3DEnemyDefine.EEnemyType)Floor.Enemy_EnemySilhouette );
 			return;
 		case MissionFloorArea.EType.eTreasure:
 			m_Treasure = MUITextTreasure.Open();

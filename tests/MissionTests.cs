@@ -326,6 +326,62 @@ namespace ZALDENEXTests
 			Assert.Equal( Me.MaxHp + "/" + Me.MaxHp, Label( "_LabelHP" ) );
 		}
 
+		[Fact]
+		public void SquaresOnThePathAreSettledOnceFromTheirData()
+		{
+			Assert.True( AtRevision( TutorialDefine.ETutorialRivision.eEndTutorial ) );
+			Me.Quests[1] = new Account.Quest { TemplateId = 1, State = 5, ClearCount = 1 };
+			Me.Quests[2] = new Account.Quest { TemplateId = 2, State = 5, ClearCount = 1 };
+			Me.Level = 3;	// quest 3 occurs
+			OpenBar();
+			Assert.Equal( "Sewer Path", Label( "Label_Title" ) );
+			Tap( "Button_Start" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eMission && GameObject.Find( "Button_Walk" ) != null ) );
+			int gp = Me.Gp, medicine = Me.Items.Find( i => i.TemplateId == 1 ).Count;
+			// Hex 1: the enemy of battle list 1 (group 1, 50 GP) is fought on stepping onto it, then walked past.
+			Fight( "Button_Walk", "CARDBATTLE_RESULT_WIN" );
+			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eMission && GameObject.Find( "Button_Walk" ) != null ) );
+			Assert.Equal( gp + 50, Me.Gp );
+			// The chest: its rewards (100 GP, a medicine) shown in its banner and the window; settled, it is not settled again.
+			Walk( "MUIWnd" );
+			Assert.NotNull( GameObject.Find( "UITreasureItemGet(Clone)" ) );
+			Assert.Equal( "MISSION_EVENTTYPE_TREASURE\nMISSION_EVENTTYPE_DEBRIS_MESSAGE_09S x100\nMISSION_EVENTTYPE_DEBRIS_MESSAGE_04 x1", Label( "MUIWnd" ) );
+			Assert.Equal( gp + 150, Me.Gp );
+			Tap( "MUIWnd" );
+			Assert.True( Until( () => Client().IsEventDone && GameObject.Find( "Button_Walk" ) != null ) );
+			ReqApiMissionProcess again = (ReqApiMissionProcess)NetCommand.REQ_API_MISSION_PROCESS.ToRequest();
+			again.quest_template_id = 3;
+			again.is_room = 1;
+			Refused( again );
+			// Rubble: reward index 3 (50 GP); the bomb burns and gives its 10 GP; the hole its medicine; the sensor the floor's enemy.
+			Walk( "MUIWnd" );
+			Assert.EndsWith( ( gp + 150 ) + " > " + ( gp + 200 ), Label( "MUIWnd" ) );
+			Tap( "MUIWnd" );
+			Walk( "MUIWnd" );
+			Assert.NotNull( GameObject.Find( "MUI_EffBurn(Clone)" ) );
+			Assert.Equal( gp + 210, Me.Gp );
+			Tap( "MUIWnd" );
+			Walk( "MUIWnd" );
+			Assert.Equal( medicine + 2, Me.Items.Find( i => i.TemplateId == 1 ).Count );
+			Tap( "MUIWnd" );
+			Walk( "MUIWnd" );
+			Assert.Equal( "MISSION_EVENTTYPE_SENSOR\n2", Label( "MUIWnd" ) );
+			Tap( "MUIWnd" );
+			Walk( "Button_DoorL" );
+			// Food gives its 5 HP; the event character talks; the shortcut leads on to the clearing room.
+			int hp = Me.Hp;
+			Walk( "MUIWnd" );
+			Assert.Equal( hp + 4, Me.Hp );
+			Tap( "MUIWnd" );
+			Tap( "Button_Walk" );
+			Assert.NotNull( ReadEvent() );
+			Tap( "Button_Walk" );
+			Assert.True( Until( () => Label( "MUIWnd" ) == "MISSION_EVENTTYPE_SHORTCUT\n 10 > 12" ) );
+			Tap( "MUIWnd" );
+			Assert.True( Until( () => Client().HexIndex == 12 && GameObject.Find( "Button_DoorR" ) != null ) );
+			Assert.Equal( 12, Me.CurrentMission.Hex );
+		}
+
 		// The server refuses the request: its error dialog, then the failure.
 		static void Refused( ReqApiBase req )
 		{

@@ -1,6 +1,7 @@
 // Stand-in for the game's server: quests (the bar), missions (dungeon floors) and the medicine. Quests come from Tm_quest;
 // a mission's floors from Tm_mission (floor count, steps a floor) and its rooms from Tm_mission_event_room (a room sits
-// on the hex of its position; the last hex of every floor but the last holds the stairs).
+// on the hex of its position; the last hex of every floor but the last holds the stairs) and its branches and squares from
+// Tm_mission_event_junction.
 using System;
 using System.Collections.Generic;
 
@@ -227,6 +228,7 @@ namespace ZALDENEXServer
 		/// <summary>
 		/// Settles the hex: with is_room the player enters its room (once); a clear room (event type CLEAR whose event is
 		/// one of the mission's clear events) clears the quest; a camp (event type CAMP) refills HP to the maximum. A room with an enemy group is fought for (BattleRoom).
+		/// With is_room on a square, the square is settled (SquareEvent).
 		/// </summary>
 		private int MissionProcess( Dictionary<string, string> form, Account a, List<object> objects, ulong now )
 		{
