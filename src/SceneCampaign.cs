@@ -109,7 +109,8 @@ public class SceneCampaign : SceneBase
 			{
 				return;
 			}
-			Dialog_SystemOk.Open( member.PlayerName + "\n" + Localization.Localize( "CAMPAIGN_QUEST_INFO_10" ) + " " + status.Level, false );
+			Dialog_SystemOk dialog = Dialog_SystemOk.Open( member.PlayerName + "\n" + Localization.Localize( "CAMPAIGN_QUEST_INFO_10" ) + " " + status.Level, false );
+			dialog.DidOk += () => { dialog.Dispose(); };
 		} );
 	}
 }
