@@ -59,7 +59,7 @@ namespace ZALDENEXHost
 			return 0;
 		}
 
-		// The active objects, indented by depth, with the text of their labels; a button that takes no taps says (off).
+		// The active objects, indented by depth, with the text of their labels; a widget not drawn says (hidden), a button that takes no taps (off).
 		public static string Show()
 		{
 			StringBuilder sb = new StringBuilder();
@@ -78,6 +78,10 @@ namespace ZALDENEXHost
 			foreach( UILabel label in t.GetComponents<UILabel>() )
 			{
 				if( !string.IsNullOrEmpty( label.text ) ) sb.Append( " \"" ).Append( label.text ).Append( '"' );
+			}
+			foreach( UIWidget widget in t.GetComponents<UIWidget>() )
+			{
+				if( !widget.enabled ) sb.Append( " (hidden)" );
 			}
 			foreach( UIButton button in t.GetComponents<UIButton>() )
 			{

@@ -27,6 +27,9 @@ public class CUIQuestList : CUIBase
 	private UILabel m_LavelQuestNumNewNow;
 	private UILabel m_LavelQuestNumNewTotal;
 
+	private CUIQuestListComplete	m_Complete;							// コンプリート表示
+	private CUICongratulations		m_Congratulations;					// コンプリート演出
+
 	private static readonly Vector4 CLIPPING_AREA_NEW = new Vector4(  0f,  49.6f,  830f, 212f);
 	private static readonly Vector4 CLIPPING_AREA_FINISH = new Vector4(  0f,  -56f,  790f, 424f);
 
@@ -89,6 +92,22 @@ public class CUIQuestList : CUIBase
 		gameObject.AddComponent<ListPanelClearner>();
 
 		InitQuestNum();
+
+		InitComplete();
+	}
+
+	// 全クエスト達成ならコンプリート表示. 初めて見た時は演出を出して既読を送る
+	private void InitComplete()
+	{
+		PlayerCampaignInfo campaign = GameMng.Inst.PlayerInfo.Campaign;
+		m_Complete = transform.FindChild( "Complete" ).GetComponent<CUIQuestListComplete>();
+		m_Complete.Init( campaign.IsComplete && campaign.IsCompleteRead );
+		m_Congratulations = transform.FindChild( "Congratulations" ).GetComponent<CUICongratulations>();
+		m_Congratulations.Init();
+		if( !campaign.IsComplete || campaign.IsCompleteRead )
+			return;
+		m_Congratulations.Play( () => m_Complete.Play() );
+		ZALDENEXNetManager.SharedInstance.NetAPI.Campaign.RequestCampaignSetCompleteRead( null );
 	}
 	
 	private void InitBtn()

@@ -707,6 +707,8 @@ public class PlayerCampaignInfo
 	//-------------------------------------
 	public bool IsStartRead		{ get { return m_RocCampaign.IsStartRead > 0; } }	// 開始アイコンの既読フラグ
 	public bool IsCloseRead		{ get { return m_RocCampaign.IsCloseRead > 0; } }	// 終了アイコンの既読フラグ
+	public bool IsComplete		{ get { return m_RocCampaignQuestList != null && m_RocCampaignQuestList.IsComplete > 0; } }		// クエストを全て達成した
+	public bool IsCompleteRead	{ get { return m_RocCampaignQuestList != null && m_RocCampaignQuestList.IsCompleteRead > 0; } }	// 達成を既に見た
 	
 	//-------------------------------------
 	// 日時

@@ -7,10 +7,10 @@ namespace ZALDENEXTests
 {
 	// The campaign (team event): a player past the tutorial opens it from the Home footer and is taken into the other
 	// players' team; reads its quests, log, team and rewards; a cleared mission counts for the mission quest, whose reward
-	// reaches the present box.
+	// reaches the present box; the campaign's completion is shown once with its congratulations.
 	public class CampaignTests : GameTestBase
 	{
-		const int MISSION_QUEST = 102;
+		const int HUNT_QUEST = 101, MISSION_QUEST = 102;
 
 		static string Text( string path )
 		{
@@ -91,6 +91,7 @@ namespace ZALDENEXTests
 			rival.CampaignQuests[MISSION_QUEST] = new Account.CampaignQuest { QuestId = MISSION_QUEST, State = 1, MissionCount = 5 };
 			Assert.True( Veteran() );
 			Assert.True( OpenFromFooter() && BackHome() );
+			Me.CampaignQuests[HUNT_QUEST].State = 3;	// the hunt quest done before: the mission's clear completes the campaign
 
 			// The bar's quest: its mission walked to the clearing room (one room entered).
 			Tap( "Button_bar" );
@@ -110,11 +111,20 @@ namespace ZALDENEXTests
 			Assert.Equal( 1, Me.CampaignQuests[MISSION_QUEST].MissionCount );
 			Assert.Equal( 2, Me.CampaignQuests[MISSION_QUEST].State );	// Vera's 2 and the player's 1: cleared
 
-			// The next quest list hands the rank B reward over once: a present of one medicine.
+			// The next quest list hands the rank B reward over once: a present of one medicine. The completed list plays the
+			// congratulations the first time only (then marks it read), and shows the complete mark.
 			int presents = Me.Presents.Count;
-			Assert.True( OpenFromFooter() && BackHome() );
+			Frames( 30 );
+			Tap( "Button_Campaign" );
+			Assert.True( Until( () => Me.CampaignCompleteRead ) );
+			Assert.NotNull( GameObject.Find( "Campaign_Newest_Quest_List(Clone)/Congratulations" ) );
+			Assert.True( BackHome() );
 			Assert.Equal( 3, Me.CampaignQuests[MISSION_QUEST].State );
-			Assert.True( OpenFromFooter() && BackHome() );
+			Frames( 30 );
+			Tap( "Button_Campaign" );
+			Assert.True( Until( () => GameObject.Find( "Complete/Comprate" ) != null ) );
+			Assert.Null( GameObject.Find( "Campaign_Newest_Quest_List(Clone)/Congratulations" ) );
+			Assert.True( GameObject.Find( "Complete/Comprate" ).GetComponent<UISprite>().enabled && BackHome() );
 			Assert.Equal( presents + 1, Me.Presents.Count );
 			int medicine = Me.Items.Find( i => i.TemplateId == 1 ).Count;
 			Tap( "Button_access" );

@@ -17,6 +17,12 @@ public class ZALDENEXNetAPICampaign
 		ZALDENEXNetAPI.Send( NetCommand.REQ_API_CAMPAIGN_GET_QUEST_LIST.ToRequest(), didEnd );
 	}
 
+	/// <summary>The completion of the campaign's quests has been seen.</summary>
+	public void RequestCampaignSetCompleteRead( Action<bool> didEnd )
+	{
+		ZALDENEXNetAPI.Send( NetCommand.REQ_API_CAMPAIGN_SET_COMPLETE_READ.ToRequest(), didEnd );
+	}
+
 	/// <summary>Asks for no entries (count 0), only the log's total count.</summary>
 	public void RequestCampaignGetActivityLogFirst( Action<bool> didEnd )
 	{
