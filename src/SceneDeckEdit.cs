@@ -103,17 +103,31 @@ public class SceneDeckEdit : SceneBase
 		StartExec( IEditExecute.EExecType.eTypeDetail );
 	}
 
-	// おまかせ編成: 前後のステータスを見せて、OK なら入れ替える
+	// おまかせ編成: アリーナのデッキはリーグを選ばせ、そのリーグのデッキを組む
 	private void OnAutoEdit()
 	{
 		if( m_Current != null )
 		{
 			return;
 		}
+		DeckAutoEditor editor = new DeckAutoEditor( GameMng.Inst.PlayerInfo.Card.GetCardAry() );
+		DeckAutoEditor.EDeckType deckType = TutorialMng.Inst.IsEnd ? DeckAutoEditor.EDeckType.eField : DeckAutoEditor.EDeckType.eTutorial;
+		if( IEditExecute.ExecContext.DeckType != PlayerDeckInfo.EDeckType.eArena )
+		{
+			AutoEdit( editor.GetDeck( deckType ) );
+			return;
+		}
+		UIColosseumTypeWnd wnd = UIColosseumTypeWnd.Open();
+		wnd.DidBeginner += () => AutoEdit( editor.GetDeck( deckType ) );
+		wnd.DidTap = ( league ) => AutoEdit( editor.GetDeck( league ) );
+		wnd.SingleLeagueSettings();
+	}
+
+	// 前後のステータスを見せて、OK なら入れ替える
+	private void AutoEdit( DeckInfo next )
+	{
 		PlayerDeckInfo.EDeckType type = IEditExecute.ExecContext.DeckType;
 		DeckInfo prev = Decks.GetDeckByType( type );
-		DeckAutoEditor editor = new DeckAutoEditor( GameMng.Inst.PlayerInfo.Card.GetCardAry() );
-		DeckInfo next = editor.GetDeck( TutorialMng.Inst.IsEnd ? DeckAutoEditor.EDeckType.eField : DeckAutoEditor.EDeckType.eTutorial );
 		UIAutoEdit popup = UIAutoEdit.Open( new ParamSub( prev ), new ParamSub( next ) );
 		popup.DidOk += () =>
 		{

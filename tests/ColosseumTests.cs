@@ -149,6 +149,21 @@ namespace ZALDENEXTests
 		}
 
 		[Fact]
+		public void TheArenaDecksAutoEditAsksTheLeagueAndBuildsThatLeaguesDeck()
+		{
+			Assert.True( Veteran() && ToColosseum() );
+			Frames( 30 );
+			Tap( "Button_Party" );
+			Assert.True( Until( () => GameMng.Inst.ThisScene<SceneDeckEdit>() != null ) );
+			Frames( 30 );
+			Tap( "Button_AutoEdit" );
+			Assert.True( Until( () => Enabled( "league_display2" ) ) );	// a button a league, in their sort order
+			Tap( "league_display2" );
+			Assert.True( Until( () => GameObject.Find( "Label_New_Num" ) != null ) );
+			Assert.Equal( "5", GameObject.Find( "Label_New_Num" ).GetComponent<UILabel>().text );	// league 2 takes 5 cards at most
+		}
+
+		[Fact]
 		public void ADeckTooSmallForTheLeagueIsTurnedAwayWithoutTakingATicket()
 		{
 			Assert.True( Veteran() );

@@ -8,12 +8,18 @@ namespace ZALDENEXTests
 	// The tutorial's deck stages: from Home's card button the field deck through the hub, the arena deck through the colosseum's party button; the talk, auto-edit, the deck sent and the step taken.
 	public class TutorialRouteDeckTests : GameTestBase
 	{
-		// In the deck edit: the talk, then auto-edit, OK, return (which sends the deck).
-		static void AutoEditAndSave()
+		// In the deck edit: the talk, then auto-edit (the arena deck's asks the colosseum type: in the tutorial only the
+		// beginners' takes taps), OK, return (which sends the deck).
+		static void AutoEditAndSave( bool arena = false )
 		{
 			Assert.True( Until( () => GameMng.Inst.ThisScene<SceneDeckEdit>() != null ) );
 			Assert.NotNull( ReadEvent() );
 			Tap( "Button_AutoEdit" );
+			if( arena )
+			{
+				Assert.True( Until( () => Enabled( "Btn_Beginner" ) ) && !Enabled( "Btn_Advanced" ) );
+				Tap( "Btn_Beginner" );
+			}
 			Assert.True( Until( () => GameObject.Find( "Ok" ) != null ) );
 			Frames( 30 );
 			Tap( "Ok" );
@@ -60,7 +66,7 @@ namespace ZALDENEXTests
 			Assert.False( Enabled( "Button_Rule" ) );
 			Assert.False( Enabled( "League0000/Button_Nyujo" ) );
 			Tap( "Button_Party" );
-			AutoEditAndSave();
+			AutoEditAndSave( true );
 			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eColosseum && Me.TutorialCount == (int)TutorialDefine.ETutorialRivision.eDeckAreanaComplete ) );
 			Assert.NotEmpty( Cards( Me.Decks[1] ) );
 			Assert.NotEqual( arena, Me.Decks[1] );
