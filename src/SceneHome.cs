@@ -103,9 +103,19 @@ public class SceneHome : SceneBase
 		string[] labels = new string[fields.Count];
 		for( int i = 0; i < fields.Count; i++ )
 		{
-			labels[i] = Localization.Localize( "HUNT_STAGE_" + HuntStageInfo.HuntTemplateId2Stage( fields[i].HuntID ) ) + " " + fields[i].GetMaxEnemyCount( i );
+			labels[i] = Localization.Localize( "HUNT_STAGE_" + HuntStageInfo.HuntTemplateId2Stage( fields[i].HuntID ) ) + " " + fields[i].GetMaxEnemyCount( i ) + FeverText( fields[i].Fever );
 		}
 		OpenHuntSelect( "Button_Field", labels, "OnTapField" );
+	}
+
+	// フィールドのフィーバーゲージ: レベルと進み具合、満タン(フィーバー中)なら残り時間
+	private static string FeverText( HuntStageInfo.FeverInfo fever )
+	{
+		if( fever == null || !fever.isValid ) return string.Empty;
+		string text = " " + Localization.Localize( "HUNT_FEVER" ) + " Lv" + fever.Level + " " + (int)( fever.GetProgress() * 100f ) + "%";
+		if( fever.isFill )
+			text += " " + Localization.Localize( "HUNT_FEVER_FULL" ) + string.Format( " {0}:{1:00}:{2:00}", fever.TimeLimit.RestHour, fever.TimeLimit.RestMin, fever.TimeLimit.RestSec );
+		return text;
 	}
 
 	// 選択肢のボタンを並べる (押すと function に押したボタンが渡る)

@@ -13,6 +13,7 @@ public class SceneHuntResult : SceneBase
 	[SerializeField] private GameObject	m_BtnOk = null;
 	[SerializeField] private GameObject	m_BtnShare = null;
 	[SerializeField] private UILabel	m_ShareName = null;		// 分けたフレンドの名前
+	[SerializeField] private UILabel	m_Fever = null;			// フィーバーゲージ (ハント前→後、満タンでフィーバー開始)
 	private bool		m_isOk;		// OK は一度だけ
 	private bool		m_isShare;	// シェアも一度だけ
 
@@ -27,9 +28,23 @@ public class SceneHuntResult : SceneBase
 		m_CardNum.text = ( list != null ) ? list.Count.ToString() : "0";
 		m_NewNum.text = GameMng.Inst.HuntInfo.NewCardNum.ToString();
 		m_CardNames.text = names.TrimEnd( '\n' );
+		m_Fever.text = FeverText( GameMng.Inst.HuntInfo );
 		UtilBtn.AttachBtnMes( m_BtnOk, gameObject, "OnOk" );
 		UtilBtn.AttachBtnMes( m_BtnShare, gameObject, "OnShare" );
 		AppMng.Inst.ManualFadeInAndLoadingS();
+	}
+
+	// フィーバーゲージのハント前と後 (レベルと進み具合)。満タンになってフィーバーが始まった(状態 2)ならその旨
+	private static string FeverText( HuntInfo hunt )
+	{
+		HuntStageInfo stage = hunt.StartHuntInfo;
+		if( stage == null || stage.Fever == null || hunt.HuntEndHuntfeverGaugeBefore < 0 || !stage.Fever.isValid ) return string.Empty;
+		int levelBefore = 0, levelAfter = 0;
+		bool fillBefore = false, fillAfter = false;
+		float before = stage.Fever.GetProgressDirectlyWithLevel( hunt.HuntEndHuntfeverGaugeBefore, ref levelBefore, ref fillBefore );
+		float after = stage.Fever.GetProgressDirectlyWithLevel( hunt.HuntEndHuntfeverGaugeAfter, ref levelAfter, ref fillAfter );
+		return Localization.Localize( "HUNT_FEVER" ) + " Lv" + levelBefore + " " + (int)( before * 100f ) + "% -> Lv" + levelAfter + " " + (int)( after * 100f ) + "%"
+			+ ( hunt.HuntEndHuntfeverStatus == 2 ? " " + Localization.Localize( "HUNT_FEVER_START" ) : string.Empty );
 	}
 
 	// 獲得カードの1枚目を最初のフレンドに分ける

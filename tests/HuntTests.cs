@@ -116,6 +116,7 @@ namespace ZALDENEXTests
 
 		// The fever gauge (Tm_huntfever_gauge, full at 100) fills at HUNT_END; full, a fever starts: the next hunt deals a
 		// top-rarity card among the first three, shows the fever effect and tells the server it was shown (HUNTFEVER_EFFECT).
+		// The result shows the gauge going from before to after and the fever starting.
 		[Fact]
 		public void AFullFeverGaugeStartsAFeverWhoseEffectIsShownOnce()
 		{
@@ -126,6 +127,8 @@ namespace ZALDENEXTests
 			Assert.Equal( 100, Me.FeverGauge[1] );	// 20 + 40 a hunt + 20 a card, at most the full 100
 			HuntStageInfo stage = GameMng.Inst.HuntInfo.FindHuntStageInfo( 1 );
 			Assert.True( stage.Fever.isFill && stage.Fever.isEffect );
+			Assert.True( Until( () => GameObject.Find( "Label_Fever" ) != null ) );	// the result: the gauge before and after
+			Assert.Equal( "HUNT_FEVER Lv1 20% -> Lv5 100% HUNT_FEVER_START", GameObject.Find( "Label_Fever" ).GetComponent<UILabel>().text );
 			Frames( 60 );
 			Tap( "Button_OK" );
 			Assert.True( TapHunt() );
@@ -150,18 +153,25 @@ namespace ZALDENEXTests
 		}
 
 		// Stage 2 (listed at login) opens at level 2 with a ticket course (Tm_hunt_ticket: one ticket item 18, price the coin shop's row 1): the
-		// player picks the field, then the course; without the ticket the client refuses it with its price, with one HUNT_START uses it.
+		// player picks the field (its fever gauge shown), then the course; without the ticket the client refuses it with its price, with one HUNT_START uses it.
 		[Fact]
 		public void AFieldAndACourseArePickedAndACourseWithoutItsTicketIsRefused()
 		{
 			Assert.True( Veteran() );
 			Me.Level = 2;
+			Me.FeverGauge[1] = 100;	// in a fever for half an hour
+			Me.FeverEnd[1] = (ulong)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 1800;
+			Me.FeverGauge[2] = 60;
 			bool listed = false;
-			AccessMng.RequestSynchroPlayerData( ok => listed = ok );
+			AccessMng.RequestSynchroPlayerData( ok => ZALDENEXNetAPI.Send( NetCommand.REQ_API_HUNT_GET_LIST.ToRequest(), done => listed = done ) );
 			Assert.True( Until( () => listed ) );
 			for( int ticket = 0; ticket < 2; ticket++ ) {
 				Frames( 60 );
 				Tap( "Button_hunt" );
+				if( ticket == 0 ) {	// each field shows its fever gauge: level, progress, and when full the fever's time left
+					Assert.StartsWith( "HUNT_STAGE_1 3 HUNT_FEVER Lv5 100% HUNT_FEVER_FULL 0:", GameObject.Find( "Button_Field0/Label" ).GetComponent<UILabel>().text );
+					Assert.Equal( "HUNT_STAGE_2 3 HUNT_FEVER Lv3 60%", GameObject.Find( "Button_Field1/Label" ).GetComponent<UILabel>().text );
+				}
 				Tap( "Button_Field1" );
 				Assert.Equal( "HUNT_COURSE_7 5", GameObject.Find( "Button_Course1/Label" ).GetComponent<UILabel>().text );
 				Tap( "Button_Course1" );

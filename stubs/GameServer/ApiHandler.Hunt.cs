@@ -1,6 +1,6 @@
 // Stand-in for the game's server: the hunt commands (HUNT_START, HUNTFEVER_EFFECT, HUNT_END,
 // FRIEND_PRESENT_HUNT) and the hunt list, from the Tm_hunt* tables and the account's hunt state. A hunt's fever gauge
-// (Tm_huntfever_gauge) fills at each HUNT_END (settings huntFever: pointBase a hunt, pointCard a card won); full, a
+// (Tm_huntfever_gauge) fills at each HUNT_END in the period huntFever start-end (settings huntFever: pointBase a hunt, pointCard a card won); full, a
 // fever runs for huntFever minutes, in which HUNT_START deals a card of the hunt's top rarity among the first three.
 using System;
 using System.Collections.Generic;
@@ -62,8 +62,9 @@ namespace ZALDENEXServer
 			int id = Convert.ToInt32( row[0] );
 			bool movie = Array.Exists( m_data.Rows( "Tm_hunt_movie_datetime" ), r => Convert.ToInt32( ( (object[])r )[0] ) == id );
 			int gauge = FeverGauge( a, id, now );
-			ulong end = a.FeverEnd.ContainsKey( id ) ? a.FeverEnd[id] : 0;
-			ulong start = ( end > 0 ) ? end - (ulong)m_data.Setting( "huntFever", "minutes" ) * 60 : 0;
+			// The fever's period while one runs, else the gauge's (settings huntFever start, end).
+			ulong end = a.FeverEnd.ContainsKey( id ) ? a.FeverEnd[id] : (ulong)m_data.Setting( "huntFever", "end" );
+			ulong start = a.FeverEnd.ContainsKey( id ) ? end - (ulong)m_data.Setting( "huntFever", "minutes" ) * 60 : (ulong)m_data.Setting( "huntFever", "start" );
 			return new object[] { ROC_HUNT, id, a.HuntedCardIds.ToArray(), HuntCardIds( id ).Count, new object[0], new object[0],
 				row[6], row[7], new object[0], movie ? 1 : 0, 0, 0, 0, 0, 0, 0, start, end, a.FeverEffectShown.Contains( id ) ? 1 : 0, gauge, PlayLimits( a, id ) };
 		}
