@@ -3,7 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// ハントの結果画面 (eHuntResult)。ハントが HuntInfo に預けた獲得カード (取れなかった時はおまけカード 1 枚) の
-/// 枚数・新種の数・カード名を出し、OK でホームへ戻る。シェアで獲得カードの1枚目をフレンドにも分ける。
+/// 枚数・新種の数・カード名とフィーバーゲージ(ハント前→後)を出し、OK でホームへ戻る。シェアで獲得カードの1枚目をフレンドにも分ける。
 /// </summary>
 public class SceneHuntResult : SceneBase
 {
