@@ -96,8 +96,8 @@ namespace ZALDENEXTests
 			Tap( "Button_Yes" );
 			Assert.True( Until( () => GameObject.Find( "r_00000/Button_Battle" ) != null ) );
 			Assert.Equal( 4, Me.ColosseumTicket );
-			// The first card learns War Cry (ATK and DEF up) and Fireball (its INT, 20 at level 1, in damage); the rival's card
-			// has Venom Bite and Double Slash.
+			// The first card learns War Cry (ATK and DEF up) and Fireball (its INT in damage, as the card list shows it, with its
+			// personality's ratio: 18 at level 1); the rival's card has Venom Bite and Double Slash.
 			Me.FindCard( Me.Decks[1][0] ).Abilities = new int[] { 1003, 1001, 0 };
 			Tap( "r_00000/Button_Battle" );
 			Assert.True( Until( () => GameObject.Find( "Button_Next" ) != null ) );
@@ -106,7 +106,8 @@ namespace ZALDENEXTests
 			BattleLogInfoAbility cry = (BattleLogInfoAbility)events.Find( e => e is BattleLogInfoAbility && ( (BattleLogInfoAbility)e ).AbilityID == 1003 );
 			Assert.Equal( new EBattleEnhanceTextId[] { EBattleEnhanceTextId.eATK, EBattleEnhanceTextId.eDEF }, cry.GetBufText() );
 			object[] fire = Array.Find( GameMng.Inst.ColosseumMng.BattleLog, r => Convert.ToInt32( ( (object[])r )[3] ) == 1001 ) as object[];
-			Assert.Equal( new object[] { 2, 0, 0, 1001, -1, 0, 20 }, fire.Take( 7 ).Select( v => (object)Convert.ToInt32( v ) ).ToArray() );
+			Assert.Equal( 18, GameMng.Inst.PlayerInfo.Card.GetCardByID( Me.Decks[1][0] ).Int );
+			Assert.Equal( new object[] { 2, 0, 0, 1001, -1, 0, 18 }, fire.Take( 7 ).Select( v => (object)Convert.ToInt32( v ) ).ToArray() );
 			Assert.Contains( events, e => e is BattleLogInfoPoison && ( (BattleLogInfoPoison)e ).PlayerIdx == EBattlePlayer.ePlayer1 );
 			Assert.Contains( events, e => e is BattleLogInfoRepeat && ( (BattleLogInfoRepeat)e ).AttackCount == 2 );
 			Assert.True( GameMng.Inst.CurrentCardBattleWin );
@@ -183,6 +184,7 @@ namespace ZALDENEXTests
 			// A ticket row has no item slots, so it sorts as invalid (view priority int.MaxValue) and is named after that.
 			Assert.True( Until( () => GameObject.Find( "UIColShop(Clone)/Panel/List/1_ShopItem_2147483647/Button_Buy" ) != null ) );
 			Assert.Equal( "25", GameObject.Find( "UIColShop(Clone)/Panel/Label_Coin" ).GetComponent<UILabel>().text );
+			Assert.Null( GameObject.Find( "UIColShop(Clone)/Panel/Have" ) );	// the medicine counter is out of sight
 			Tap( "1_ShopItem_2147483647/Button_Buy" );
 			Tap( "Button_Yes" );
 			Tap( "Button_Ok" );

@@ -37,7 +37,6 @@ namespace ZALDENEXServer
 		private const int EVENT_REPEAT = 4;
 		private const int EVENT_END = 5;
 		private const int TURN_MAX = 200;
-		private const int CARD_LEVEL_MAX = 30;
 		// A card's stats (CocktailDefine.EStatus - 1, as Account.CardGrowth.Ext).
 		private const int STAT_HP = 0, STAT_MP = 1, STAT_ATK = 2, STAT_DEF = 3, STAT_SPD = 4, STAT_INT = 5;
 		// Tm_ability columns: buf_atk..buf_int (Tm_ability_list), then the stand-in's own: the MP an ability costs and its power.
@@ -263,11 +262,14 @@ namespace ZALDENEXServer
 				new int[] { Convert.ToInt32( r[7] ), Convert.ToInt32( r[8] ), Convert.ToInt32( r[9] ) } ) );
 		}
 
-		/// <summary>A card at its level with its abilities (by default its Tm_card ability_0..2).</summary>
+		/// <summary>A card at its level (its stats from min to max over its rarity's level_max_before, as CardInfo) with its abilities (by default its Tm_card ability_0..2).</summary>
 		private Fighter MakeFighter( int templateId, int level, int[] abilities = null )
 		{
 			object[] tm = Array.Find( m_data.Rows( "Tm_card" ), r => Convert.ToInt32( ( (object[])r )[0] ) == templateId ) as object[];
-			Func<int, int> stat = col => ( tm == null ) ? 1 : Convert.ToInt32( tm[col] ) + ( Convert.ToInt32( tm[col + 1] ) - Convert.ToInt32( tm[col] ) ) * ( level - 1 ) / ( CARD_LEVEL_MAX - 1 );
+			object[] rarity = ( tm == null ) ? null : CardRow( "Tm_card_rarity", Convert.ToInt32( tm[1] ) );
+			int levelMax = ( rarity == null ) ? 1 : Convert.ToInt32( rarity[1] );
+			Func<int, int> stat = col => ( tm == null ) ? 1 : ( levelMax <= 1 ) ? Convert.ToInt32( tm[col + 1] )
+				: Convert.ToInt32( tm[col] ) + ( Convert.ToInt32( tm[col + 1] ) - Convert.ToInt32( tm[col] ) ) * ( level - 1 ) / ( levelMax - 1 );
 			Fighter f = new Fighter { TemplateId = templateId, Level = level };
 			for( int i = 0; i < f.Stat.Length; i++ ) {
 				f.Stat[i] = stat( 7 + i * 2 );
@@ -284,12 +286,16 @@ namespace ZALDENEXServer
 		}
 
 		/// <summary>
-		/// One of the player's cards: its abilities, its drinks and its worn gear (each Tm_equip effect, Tm_equip_effect, raises
+		/// One of the player's cards: its personality's stat ratios (Tm_card_personality), its abilities, its drinks and its worn gear (each Tm_equip effect, Tm_equip_effect, raises
 		/// the stat of its type, CocktailDefine.EStatus, by effect_0_init + effect_0_diff per gear level above 1).
 		/// </summary>
 		private Fighter OwnFighter( Account a, Account.Card card )
 		{
 			Fighter f = MakeFighter( card.TemplateId, card.Level, card.Abilities );
+			object[] ratio = CardRow( "Tm_card_personality", card.Personality );
+			for( int i = 0; ratio != null && i < f.Stat.Length; i++ ) {
+				f.Stat[i] = (int)( f.Stat[i] * Convert.ToInt32( ratio[1 + i] ) * 0.01 );
+			}
 			Account.CardGrowth g;
 			if( a.Growth.TryGetValue( card.Index, out g ) ) {
 				Account.Equip gear = a.Equips.Find( e => e.Index == g.Equip );
