@@ -96,7 +96,7 @@ public class UIColTicketShop : MonoBehaviour
             Dialog_SystemYesNo dialog = Dialog_SystemYesNo.Open( "SYSTEMPOP_UI_RECOVER_BUY_02", true, true, false);
             dialog.DidYes += () =>
             {
-                AppMng.Inst.SetNextScene(Define.EScene.ePay, 0.3f, 0.1f, 0.3f);
+                ScenePay.GoToScenePay(null);
                 dialog.Dispose();
             };
             dialog.DidNo += () =>

@@ -150,7 +150,7 @@ public class UIRecoverShop : MonoBehaviour
 			Dialog_SystemYesNo dialog = Dialog_SystemYesNo.Open("SYSTEMPOP_UI_RECOVER_BUY_02", true, true, false);
 			dialog.DidYes += delegate()
 			{
-				AppMng.Inst.SetNextScene(Define.EScene.ePay, 0.3f, 0.1f, 0.3f, null, false);
+				ScenePay.GoToScenePay(null);
 				dialog.Dispose();
 			};
 			dialog.DidNo += delegate()

@@ -411,7 +411,7 @@ public class ZMEUIAbilityReset : MCView, IDisposable
             Dialog_SystemYesNo dialogYN = Dialog_SystemYesNo.Open(text,true,true);
             dialogYN.DidYes += () =>{
                 
-                AppMng.Inst.SetNextScene(Define.EScene.ePay, 0.3f, 0.1f, 0.3f);
+                ScenePay.GoToScenePay(null);
 
                 GameMng.Inst.ZombieMergeInfo.Mode = ZombieMergeDefine.EMode.eMerge;
 				GameMng.Inst.ZombieMergeInfo.SubMode = ZombieMergeDefine.ESubMode.eReturn;

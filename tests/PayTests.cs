@@ -113,6 +113,7 @@ namespace ZALDENEXTests
 			Assert.True( Until( () => GameObject.Find( "Button_20More" ) != null ) );
 			Tap( "Button_20More" );
 			Assert.True( Until( () => GameObject.Find( "Grid/003" ) != null ) );
+			Assert.NotNull( GameObject.Find( "CoinBonus/Label_Bonus" ) );	// the way in asked for the open coin bonus event
 
 			IABPlugin.TestSetNextPurchasePaid( true );
 			Tap( "Grid/003" );	// the deposit product: 10 coins now, 2 a day for 30 days

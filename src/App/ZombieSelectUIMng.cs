@@ -219,7 +219,7 @@ namespace App
 					strMessage = string.Format (Localization.instance.Get ("UI_CARDBINDER_BUY_01"));
 					var dialogDataExt = Dialog_SystemYesNo.Open (strMessage, true, true, false);
 					dialogDataExt.DidYes += () => {
-						AppMng.Inst.SetNextScene (Define.EScene.ePay);
+						ScenePay.GoToScenePay (null);
 						dialogDataExt.Dispose ();
 						dialog.Dispose ();
 					};
