@@ -4,7 +4,7 @@ using ZALDENEX.Net;
 
 /// <summary>
 /// ホーム。フッター(ハント・コロシアム・酒場・デッドマン・キャンペーン・アクセス)、右下のショートカット
-/// (メール・プレゼント)、天気と時計、お知らせと近況の流れる情報バーを出し、フッターのボタンでそれぞれの画面へ移る。
+/// (メール・プレゼント)、天気と時計、お知らせと近況の流れる情報バー、看板を出し、フッターのボタンでそれぞれの画面へ移る。
 /// </summary>
 public class SceneHome : SceneBase
 {
@@ -14,6 +14,7 @@ public class SceneHome : SceneBase
 	private List<HuntStageInfo>	m_HuntFields;	// ハント選択で選んでいるフィールド
 	private ServerDefine[]		m_HuntCourses;	// ハント選択で選んでいるコース
 	private GameObject			m_HuntSelect;	// 選択肢のボタン(Button_<名前><番号>)とやめるボタン
+	private List<LoadEventBillbord.Loader>	m_SignBoardLoaders = new List<LoadEventBillbord.Loader>();	// 取りにゆく前の看板
 
 	void Start()
 	{
@@ -36,6 +37,7 @@ public class SceneHome : SceneBase
 			shortCut.DidPresent	= OnAccess;
 			shortCut.Disp();
 			m_Footer.UpdateTicket();
+			LoadSignBoards();
 		} );
 		GameMng.Inst.RecentMng.RequestNewsAndRecent( ( success ) => {
 			if( this != null ) SetTicker();
@@ -45,6 +47,8 @@ public class SceneHome : SceneBase
 	void Update()
 	{
 		m_Ticker.UpdateScroll();
+		// 看板は通信が空いてから1枚ずつ取りにゆく
+		m_SignBoardLoaders.RemoveAll( loader => loader.load() );
 	}
 
 	// お知らせのタイトルと近況(誰が何をしたか)を並べて流す
@@ -61,6 +65,24 @@ public class SceneHome : SceneBase
 		}
 		m_Ticker.isDisp = true;
 		m_Ticker.ResetTextPos( 0.0f );
+	}
+
+	// 看板: プレイヤー情報(非同期)の看板をサーバーから取り、番号順に横に並べる (1枚目が左端)
+	private void LoadSignBoards()
+	{
+		GameObject parent = new GameObject( "SignBoard" );
+		ParentChild.MakeParentChild( UIBase, parent );
+		string[] list = GameMng.Inst.PlayerInfo.SignBoardList;
+		for( int i = 0; i < list.Length; i++ )
+		{
+			LoadEventBillbord.Loader loader = LoadEventBillbord.Loader.Create( list[i], i );
+			loader.setDelegate( ( success ) => {
+				if( this == null ) return;
+				LoadEventBillbord board = LoadEventBillbord.Create( parent, list[loader.Index] );
+				board.transform.localPosition += new Vector3( (float)( loader.Index * HomeUISignBoard.BANNER_SIZE_X ), 0f, 0f );
+			} );
+			m_SignBoardLoaders.Add( loader );
+		}
 	}
 
 	// 画面移動. 一度決まったら他のボタンは効かない

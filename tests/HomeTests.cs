@@ -124,6 +124,9 @@ namespace ZALDENEXTests
 			Assert.True( Until( () => GameObject.Find( "m_Ticker/_RootObj/Label_1" ) != null ) );
 			Assert.Equal( "LoginBonus", GameObject.Find( "m_Ticker/_RootObj/Label_0" ).GetComponent<UILabel>().text );
 			Assert.StartsWith( "Neighbour ", GameObject.Find( "m_Ticker/_RootObj/Label_1" ).GetComponent<UILabel>().text );
+			// The server's sign board is fetched and shows its banner.
+			Assert.True( Until( () => GameObject.Find( "SignBoard/SignBoard(Clone)" ) != null
+				&& GameObject.Find( "SignBoard/SignBoard(Clone)" ).GetComponent<LoadEventBillbord>().isTextureSetted ) );
 		}
 
 		[Fact]

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Text.Json;
 using MsgPack;
 
 namespace ZALDENEXServer
@@ -33,6 +34,7 @@ namespace ZALDENEXServer
 		private const int ROC_ITEM_LIST = 65;
 		private const int ROC_LOGIN = 66;
 		private const int ROC_PLAYER_ASYNC = 94;
+		private const int ROC_SIGNBOARD_IMAGE = 118;
 		private const int ROC_PLAYER_STATUS = 100;
 		private const int ROC_PLAYER_SYNC = 101;
 		private const int ROC_PLAYER_TUTORIAL = 103;
@@ -357,10 +359,37 @@ namespace ZALDENEXServer
 				a.NormalTicket, a.SpecialTicket, a.ColosseumTicket, 0, a.Coin, a.Medal, a.Coin, 0 };
 		}
 
+		/// <summary>
+		/// RocPlayerAsync: unread mails, friend requests, today's cheers and mails sent, whether the player takes part in the
+		/// open campaign, the colosseum held (until its season's end), the open campaign, the colosseum joined last, and
+		/// Home's sign boards (SignboardUrls).
+		/// </summary>
 		private object[] PlayerAsync( Account a, ulong now )
 		{
-			return new object[] { ROC_PLAYER_ASYNC, a.PlayerId, 0, 0, a.Presents.Count, 0, 0, 0, a.PurchaseMonth, 0, 0, TradeCount( a, now, 0 ), TradeCount( a, now, 1 ), TradeCount( a, now, 2 ), 0,
-				( OpenLoginBonus( a, now ) != null ) ? 1 : 0, 0, 0UL, 0, 0, 0, new object[0], a.ColosseumTicketPurchase, a.Coin, a.Coin, 0 };
+			long today = (long)( now / DAY );
+			object[] colosseum = OpenColosseum( now );
+			object[] campaign = OpenCampaign( now );
+			int requests = 0;
+			foreach( Account.Friend f in a.Friends.Values ) {
+				requests += ( f.State == FRIEND_REQUEST ) ? 1 : 0;
+			}
+			return new object[] { ROC_PLAYER_ASYNC, a.PlayerId, 0, a.Mails.FindAll( m => m.IsNew ).Count, a.Presents.Count, requests, a.CheerPoint,
+				( a.CheerCountDay == today ) ? a.CheerCount : 0, a.PurchaseMonth, ( a.MailSentDay == today ) ? a.MailSentCount : 0, 0,
+				TradeCount( a, now, 0 ), TradeCount( a, now, 1 ), TradeCount( a, now, 2 ), 0, ( OpenLoginBonus( a, now ) != null ) ? 1 : 0,
+				( campaign != null && a.CampaignId == Convert.ToInt32( campaign[0] ) ) ? 1 : 0, 0UL,
+				( colosseum != null && now <= Convert.ToUInt64( colosseum[6] ) ) ? colosseum[0] : 0, ( campaign != null ) ? campaign[0] : 0,
+				( a.JoinedLeague >= 0 ) ? a.JoinedColosseum : 0, SignboardUrls().ConvertAll( url => (object)new object[] { ROC_SIGNBOARD_IMAGE,
+				Encoding.UTF8.GetBytes( url ) } ).ToArray(), a.ColosseumTicketPurchase, a.Coin, a.Coin, 0 };
+		}
+
+		/// <summary>The sign boards of server.json "signboards": banner files (abundle_banner) of the file host.</summary>
+		private List<string> SignboardUrls()
+		{
+			List<string> urls = new List<string>();
+			foreach( JsonElement name in m_data.Settings.GetProperty( "signboards" ).EnumerateArray() ) {
+				urls.Add( m_data.BootRow()[2] + "asset/abundle_banner/" + m_data.Version( "abundle_banner" ) + "/" + name.GetString() );
+			}
+			return urls;
 		}
 
 		private object[] PlayerStatus( Account a )

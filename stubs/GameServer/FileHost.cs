@@ -1,4 +1,4 @@
-// Stand-in for the game's server: its file host (host_cdn). Master tables, the language file, pack version lists and packs,
+// Stand-in for the game's server: its file host (host_cdn). Master tables, the language file, pack version lists, packs and sign boards,
 // written in the layouts the client's readers take (ParamFile, Localization, *PackInfoList, *PackData).
 using System;
 using System.Collections.Generic;
@@ -53,6 +53,13 @@ namespace ZALDENEXServer
 			string cached;
 			if( CACHED_FILES.TryGetValue( type, out cached ) && name == cached ) {
 				return new byte[0];
+			}
+			if( type == "abundle_banner" ) {
+				foreach( JsonElement signboard in m_data.Settings.GetProperty( "signboards" ).EnumerateArray() ) {
+					if( name == signboard.GetString() ) {
+						return File.ReadAllBytes( Path.Combine( m_data.Dir, name ) );
+					}
+				}
 			}
 			return ( name == VERSION_LIST ) ? VersionList( type ) : Pack( type, name );
 		}

@@ -24,6 +24,7 @@ namespace ZALDENEXServer
 
 		public ServerData( string dir, string host )
 		{
+			Dir = dir;
 			using( JsonDocument doc = JsonDocument.Parse( File.ReadAllText( Path.Combine( dir, "server.json" ) ), JSON_OPTIONS ) ) {
 				Settings = doc.RootElement.Clone();
 			}
@@ -44,6 +45,7 @@ namespace ZALDENEXServer
 		}
 
 		public JsonElement Settings { get; private set; }
+		public string Dir { get; private set; }
 
 		/// <summary>The rows of a table; a table without a data file has none.</summary>
 		public object[] Rows( string name )
