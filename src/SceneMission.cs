@@ -54,7 +54,6 @@ public class SceneMission : SceneBase
 			// 戦闘から戻ってきた
 			info.isBattle = false;
 			info.FloorMng.SetBattleEnd( GameMng.Inst.CurrentCardBattleWin );
-			m_EventMng.SetReturnedBattle();
 		}
 		m_Step = EStep.eEnter;
 		info.FloorMng.RequestEnter( success => {

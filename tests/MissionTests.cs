@@ -283,6 +283,8 @@ namespace ZALDENEXTests
 			Assert.Empty( Me.CurrentMission.RoomsWon );
 			Assert.Equal( 2, Me.CurrentMission.Hex );
 			Assert.True( Until( () => GameMng.Inst.PlayerInfo.HP == hp - 5 ) );
+			// The door offered again leads to the battle again.
+			Fight( "Button_DoorR", "CARDBATTLE_RESULT_LOSE" );
 		}
 
 		[Fact]
