@@ -27,6 +27,7 @@ public class SceneMission : SceneBase
 	[SerializeField] private MUIEffectMng		m_EffectMng;
 	[SerializeField] private MUIDirectionMng	m_DirMng;
 	[SerializeField] private UIHeader			m_Header;	// HP と回復ボタン
+	[SerializeField] private MUIDirectionLvup	m_Lvup;		// レベルアップ演出
 
 	private MEventMng m_EventMng;
 	private EStep m_Step;
@@ -54,6 +55,10 @@ public class SceneMission : SceneBase
 			// 戦闘から戻ってきた
 			info.isBattle = false;
 			info.FloorMng.SetBattleEnd( GameMng.Inst.CurrentCardBattleWin );
+		}
+		else
+		{
+			GameMng.Inst.PlayerInfo.HoldOldLevel();
 		}
 		m_Step = EStep.eEnter;
 		info.FloorMng.RequestEnter( success => {
@@ -112,6 +117,14 @@ public class SceneMission : SceneBase
 
 	private void WaitWalk()
 	{
+		// 歩いた・戦闘に勝ってレベルが上がっていればレベルアップ演出(酒場の報酬と同じ)
+		PlayerInfo player = GameMng.Inst.PlayerInfo;
+		if( player.DoesLevelUp() )
+		{
+			m_Lvup.Set( player.GetOldLvState(), player.GetPlayerLvState(), player.GetNeedExpForNextLevel() );
+			m_Lvup.StartAnim();
+		}
+		player.HoldOldLevel();
 		m_UIMng.Btn3DMng.SetBtnMode( MissionDefine.EMissionEvent.eNone, MUI3DBtnMng.EDir.eNone );
 		m_UIMng.SetEnableFooter( true );
 		m_Step = EStep.eWalk;

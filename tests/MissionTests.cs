@@ -252,6 +252,7 @@ namespace ZALDENEXTests
 			Tap( door );
 			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eCardBattle && GameObject.Find( "Button_Next" ) != null ) );
 			Assert.Equal( result, Label( "Label_Result" ) );
+			Assert.False( char.IsDigit( Label( "Label_Player2" )[0] ) );	// the enemy card has its data: its name, not its id
 			Assert.True( GameMng.Inst.MissionInfo.isBattle );
 			Tap( "Button_Next" );
 		}
@@ -262,12 +263,18 @@ namespace ZALDENEXTests
 			EnterBattleMission();
 			int gp = Me.Gp;
 			Walk( "Button_DoorL" );
+			Me.Exp = 290;	// the battle's 10 EXP reach level 4
 			Fight( "Button_DoorL", "CARDBATTLE_RESULT_WIN" );
 			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eMission && GameObject.Find( "Button_Walk" ) != null ) );
 			Assert.Null( GameObject.Find( "Button_DoorL" ) );
 			Assert.Single( Me.CurrentMission.RoomsWon );
 			Assert.Equal( gp + 50, Me.Gp );
 			Assert.Equal( Me.Gp, GameMng.Inst.PlayerInfo.Value.GP );
+			// The mission shows the level-up, as the board does.
+			Assert.Equal( "004", Label( "level/number_after" ) );
+			Assert.Equal( "003", Label( "level/number_before" ) );
+			Tap( "MUIDirectionLvup/Button" );
+			Assert.True( Until( () => GameObject.Find( "MUIDirectionLvup" ) == null ) );
 			Walk( "Button_DoorR" );
 		}
 
