@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// イベントステージ(会話演出)。イベントのコマンドを順に流す: キャラの入退場、背景、効果、メッセージ(タップで送る)、
-/// 待ち、確認(はい/いいえでタスクへ飛ぶ)、終了。メッセージは会話ウインドウ(EventStageMsgWnd)に設定の速さで流れる:
+/// 待ち、アクション(UIEventAction_00)、確認(はい/いいえでタスクへ飛ぶ)、終了。メッセージは会話ウインドウ(EventStageMsgWnd)に設定の速さで流れる:
 /// 流れている間のタップで全文を出し、出し終わった後のタップで次へ進む。
 /// </summary>
 public class EventStage : MonoBehaviour
@@ -23,6 +23,7 @@ public class EventStage : MonoBehaviour
 	private int m_Index;
 	private bool m_isWait;
 	private bool? m_Answer;
+	private bool m_isActEnd;	// アクション演出が終わった
 	private object[] m_FormatArgs;
 	private bool m_isTouchEnable = true;
 	private Timer m_Timer = new Timer( 0.0f );
@@ -180,19 +181,22 @@ public class EventStage : MonoBehaviour
 			if( !m_MsgWnd.isComp || !( m_isTouchEnable ? tap : m_Timer.Update() ) ) return false;
 			break;
 		case EventStageDefine.ECmd.eWait:
-		case EventStageDefine.ECmd.eAction:
-			// アクション0は強制ストップ(タップ待ち)、それ以外は ActTime ミリ秒待つ
-			if( cmd.Cmd == EventStageDefine.ECmd.eAction && cmd.ActType == 0 )
-			{
-				if( !tap ) return false;
-				break;
-			}
 			if( !m_isWait )
 			{
-				m_Timer.Set( cmd.Cmd == EventStageDefine.ECmd.eWait ? cmd.WaitTime : cmd.ActTime / 1000.0f );
+				m_Timer.Set( cmd.WaitTime );
 				m_isWait = true;
 			}
 			if( !m_Timer.Update() ) return false;
+			break;
+		case EventStageDefine.ECmd.eAction:
+			// アクション演出(ActType のボタン、押すと ActTime ミリ秒のゲージ)が終わったら次へ
+			if( !m_isWait )
+			{
+				m_isActEnd = false;
+				m_isWait = true;
+				UIEventAction_00.Open( cmd.ActType, cmd.ActTime ).DidEnd += () => m_isActEnd = true;
+			}
+			if( !m_isActEnd ) return false;
 			break;
 		case EventStageDefine.ECmd.eDialog:
 			if( !m_isWait )

@@ -135,7 +135,13 @@ namespace ZALDENEXTests
 			Assert.Equal( "Look around before going on?", Label( "Root/scale/Label" ) );
 			Assert.Null( GameObject.Find( "Button_Walk" ) );
 			Tap( "Button_Yes" );
+			// Its action task: the talk waits for the action button, then for the gauge.
+			Assert.True( Until( () => GameObject.Find( "Button_Action" ) != null ) );
+			Frames( 60 );
+			Assert.NotEqual( "Nothing here but dust.", Label( "Text_Words" ) );
+			Tap( "Button_Action" );
 			Assert.True( Until( () => Label( "Text_Words" ) == "Nothing here but dust." ) );
+			Assert.Null( GameObject.Find( "UIEventAction00(Clone)" ) );
 			Tap( "m_EventStage" );
 			Assert.True( Until( () => GameObject.Find( "Button_Walk" ) != null ) );
 			Assert.Null( GameObject.Find( "Text_Words" ) );
