@@ -105,6 +105,14 @@ public class SceneMission : SceneBase
 	/// <summary>今のマスを置き、イベントがあれば始める。無ければ歩くボタンを出す。</summary>
 	private void StartFloor()
 	{
+		// 歩いて・戦闘に勝ってレベルが上がっていればレベルアップ演出(酒場の報酬と同じ)
+		PlayerInfo player = GameMng.Inst.PlayerInfo;
+		if( player.DoesLevelUp() )
+		{
+			m_Lvup.Set( player.GetOldLvState(), player.GetPlayerLvState(), player.GetNeedExpForNextLevel() );
+			m_Lvup.StartAnim();
+		}
+		player.HoldOldLevel();
 		m_EventMng.UpdateFloor();
 		m_FieldMng.SetStartBlock( MissionFieldDefine.EFieldType.ePassage, m_EventMng.Floor );
 		if( m_EventMng.StartEvent() )
@@ -117,14 +125,6 @@ public class SceneMission : SceneBase
 
 	private void WaitWalk()
 	{
-		// 歩いた・戦闘に勝ってレベルが上がっていればレベルアップ演出(酒場の報酬と同じ)
-		PlayerInfo player = GameMng.Inst.PlayerInfo;
-		if( player.DoesLevelUp() )
-		{
-			m_Lvup.Set( player.GetOldLvState(), player.GetPlayerLvState(), player.GetNeedExpForNextLevel() );
-			m_Lvup.StartAnim();
-		}
-		player.HoldOldLevel();
 		m_UIMng.Btn3DMng.SetBtnMode( MissionDefine.EMissionEvent.eNone, MUI3DBtnMng.EDir.eNone );
 		m_UIMng.SetEnableFooter( true );
 		m_Step = EStep.eWalk;
