@@ -27,6 +27,7 @@ public class SceneMission : SceneBase
 	[SerializeField] private MUIEffectMng		m_EffectMng;
 	[SerializeField] private MUIDirectionMng	m_DirMng;
 	[SerializeField] private UIHeader			m_Header;	// HP と回復ボタン
+	[SerializeField] private MUIDirectionLvup	m_Lvup;		// レベルアップ演出
 
 	private MEventMng m_EventMng;
 	private EStep m_Step;
@@ -54,7 +55,10 @@ public class SceneMission : SceneBase
 			// 戦闘から戻ってきた
 			info.isBattle = false;
 			info.FloorMng.SetBattleEnd( GameMng.Inst.CurrentCardBattleWin );
-			m_EventMng.SetReturnedBattle();
+		}
+		else
+		{
+			GameMng.Inst.PlayerInfo.HoldOldLevel();
 		}
 		m_Step = EStep.eEnter;
 		info.FloorMng.RequestEnter( success => {
@@ -101,6 +105,14 @@ public class SceneMission : SceneBase
 	/// <summary>今のマスを置き、イベントがあれば始める。無ければ歩くボタンを出す。</summary>
 	private void StartFloor()
 	{
+		// 歩いて・戦闘に勝ってレベルが上がっていればレベルアップ演出(酒場の報酬と同じ)
+		PlayerInfo player = GameMng.Inst.PlayerInfo;
+		if( player.DoesLevelUp() )
+		{
+			m_Lvup.Set( player.GetOldLvState(), player.GetPlayerLvState(), player.GetNeedExpForNextLevel() );
+			m_Lvup.StartAnim();
+		}
+		player.HoldOldLevel();
 		m_EventMng.UpdateFloor();
 		m_FieldMng.SetStartBlock( MissionFieldDefine.EFieldType.ePassage, m_EventMng.Floor );
 		if( m_EventMng.StartEvent() )
