@@ -71,14 +71,14 @@ namespace ZALDENEXTests
 		}
 
 		/// <summary>Taps each line of the open talk (a line types out: a tap shows it all, the next goes on; a question is answered
-		/// yes) until the stage closes; gives its first line (null if none opens).</summary>
+		/// yes, an action task acted) until the stage closes; gives its first line (null if none opens).</summary>
 		protected static string ReadEvent()
 		{
 			if( !Until( () => EventStage.Inst != null && EventStage.Inst.isOpen && EventStage.Inst.Mes.Length > 0 ) ) return null;
 			string said = EventStage.Inst.Mes;
 			while( EventStage.Inst != null && EventStage.Inst.isOpen )
 			{
-				Tap( EventStage.Inst.DlgMes.Length > 0 ? "Button_Yes" : EventStage.Inst.gameObject.name );
+				Tap( EventStage.Inst.DlgMes.Length > 0 ? "Button_Yes" : GameObject.Find( "Button_Action" ) != null ? "Button_Action" : EventStage.Inst.gameObject.name );
 				Frames( 2 );
 			}
 			return said;
