@@ -47,7 +47,7 @@ public class SceneHome : SceneBase
 	void Update()
 	{
 		m_Ticker.UpdateScroll();
-		// 看板は通信が空いてから1枚ずつ取りにゆく
+		// 看板はアプリの準備ができてから取りにゆく (できるまで毎フレーム試す)
 		m_SignBoardLoaders.RemoveAll( loader => loader.load() );
 	}
 
@@ -133,7 +133,7 @@ public class SceneHome : SceneBase
 	// フィールドのフィーバーゲージ: レベルと進み具合、満タン(フィーバー中)なら残り時間
 	private static string FeverText( HuntStageInfo.FeverInfo fever )
 	{
-		if( fever == null || !fever.isValid ) return string.Empty;
+		if( !fever.isValid ) return string.Empty;
 		string text = " " + Localization.Localize( "HUNT_FEVER" ) + " Lv" + fever.Level + " " + (int)( fever.GetProgress() * 100f ) + "%";
 		if( fever.isFill )
 			text += " " + Localization.Localize( "HUNT_FEVER_FULL" ) + string.Format( " {0}:{1:00}:{2:00}", fever.TimeLimit.RestHour, fever.TimeLimit.RestMin, fever.TimeLimit.RestSec );
@@ -166,7 +166,7 @@ public class SceneHome : SceneBase
 
 	void OnTapCancel( GameObject button )
 	{
-		CloseHuntSelect( button );
+		Destroy( m_HuntSelect );
 		Unlock();
 	}
 

@@ -38,7 +38,7 @@ public class SceneHuntResult : SceneBase
 	private static string FeverText( HuntInfo hunt )
 	{
 		HuntStageInfo stage = hunt.StartHuntInfo;
-		if( stage == null || stage.Fever == null || hunt.HuntEndHuntfeverGaugeBefore < 0 || !stage.Fever.isValid ) return string.Empty;
+		if( stage == null || hunt.HuntEndHuntfeverGaugeBefore < 0 || !stage.Fever.isValid ) return string.Empty;
 		int levelBefore = 0, levelAfter = 0;
 		bool fillBefore = false, fillAfter = false;
 		float before = stage.Fever.GetProgressDirectlyWithLevel( hunt.HuntEndHuntfeverGaugeBefore, ref levelBefore, ref fillBefore );

@@ -122,11 +122,12 @@ public class TradeMng
 
 	/// <summary>
 	/// TradeInfo の出すカード(まだ持っているもの)・カクテルと求めるカード・カクテルで申請する。再申請は選んだ自分の交換をもう一度送り、
-	/// 持っているカードかカクテルを加えていればそれが出す物になる
+	/// 持っているカードを加えていればそれが出す物になる
 	/// </summary>
 	public void RequestSend( int playerId, bool resend, Action<bool> didEnd )
 	{
-		AttachmentEncoder send = new AttachmentEncoder( TradeInfo.SendList.GetInfoArray() );
+		// 再申請ではカクテルは出してあるので送らない
+		AttachmentEncoder send = new AttachmentEncoder( Array.FindAll( TradeInfo.SendList.GetInfoArray(), info => !resend || !info.isCocktail ) );
 		List<int> cards = new List<int>( send.CardList );
 		cards.RemoveAll( id => GameMng.Inst.PlayerInfo.Card.GetCardByID( id ) == null );
 		List<int> request = new List<int>();

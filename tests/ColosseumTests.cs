@@ -199,7 +199,6 @@ namespace ZALDENEXTests
 			// A ticket row has no item slots, so it sorts as invalid (view priority int.MaxValue) and is named after that.
 			Assert.True( Until( () => GameObject.Find( "UIColShop(Clone)/Panel/List/1_ShopItem_2147483647/Button_Buy" ) != null ) );
 			Assert.Equal( "25", GameObject.Find( "UIColShop(Clone)/Panel/Label_Coin" ).GetComponent<UILabel>().text );
-			Assert.Null( GameObject.Find( "UIColShop(Clone)/Panel/Have" ) );	// the medicine counter is out of sight
 			Tap( "1_ShopItem_2147483647/Button_Buy" );
 			Tap( "Button_Yes" );
 			Tap( "Button_Ok" );

@@ -153,7 +153,7 @@ namespace ZALDENEXTests
 		}
 
 		// Stage 2 (listed at login) opens at level 2 with a ticket course (Tm_hunt_ticket: one ticket item 18, price the coin shop's row 1): the
-		// player picks the field (its fever gauge shown), then the course; without the ticket the client refuses it with its price, with one HUNT_START uses it.
+		// player picks the field (its fever gauge shown; Cancel closes the list), then the course; without the ticket the client refuses it with its price, with one HUNT_START uses it.
 		[Fact]
 		public void AFieldAndACourseArePickedAndACourseWithoutItsTicketIsRefused()
 		{
@@ -171,6 +171,8 @@ namespace ZALDENEXTests
 				if( ticket == 0 ) {	// each field shows its fever gauge: level, progress, and when full the fever's time left
 					Assert.StartsWith( "HUNT_STAGE_1 3 HUNT_FEVER Lv5 100% HUNT_FEVER_FULL 0:", GameObject.Find( "Button_Field0/Label" ).GetComponent<UILabel>().text );
 					Assert.Equal( "HUNT_STAGE_2 3 HUNT_FEVER Lv3 60%", GameObject.Find( "Button_Field1/Label" ).GetComponent<UILabel>().text );
+					Tap( "Button_Cancel" );	// the list closes and Home takes taps again
+					Tap( "Button_hunt" );
 				}
 				Tap( "Button_Field1" );
 				Assert.Equal( "HUNT_COURSE_7 5", GameObject.Find( "Button_Course1/Label" ).GetComponent<UILabel>().text );

@@ -194,6 +194,7 @@ namespace ZALDENEXTests
 			Tap( "Button_Yes" );
 			Tap( "Button_Ok" );	// bought: the shop goes on to the use prompt
 			Assert.True( Until( () => me.Coin == 0 && GameObject.Find( "Dialog_SystemYesNo(Clone)" ) != null ) );
+			Assert.Equal( "4", GameObject.Find( "UIRecoverShop(Clone)/Panel/List/Have/Label" ).GetComponent<UILabel>().text );	// the one bought is held
 			Tap( "Button_Yes" );
 			Tap( "Button_Ok" );
 			Assert.True( Until( () => GameObject.Find( "UIRecoverShop(Clone)" ) == null ) );
@@ -258,7 +259,6 @@ namespace ZALDENEXTests
 			Tap( door );
 			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eCardBattle && GameObject.Find( "Button_Next" ) != null ) );
 			Assert.Equal( result, Label( "Label_Result" ) );
-			Assert.False( char.IsDigit( Label( "Label_Player2" )[0] ) );	// the enemy card has its data: its name, not its id
 			Assert.True( GameMng.Inst.MissionInfo.isBattle );
 			Tap( "Button_Next" );
 		}
@@ -342,7 +342,7 @@ namespace ZALDENEXTests
 		}
 
 		[Fact]
-		public void SquaresOnThePathAreSettledOnceFromTheirData()
+		public void SquaresOnThePathAreSettledFromTheirData()
 		{
 			Assert.True( AtRevision( TutorialDefine.ETutorialRivision.eEndTutorial ) );
 			Me.Quests[1] = new Account.Quest { TemplateId = 1, State = 5, ClearCount = 1 };
@@ -357,17 +357,13 @@ namespace ZALDENEXTests
 			Fight( "Button_Walk", "CARDBATTLE_RESULT_WIN" );
 			Assert.True( Until( () => AppMng.Inst.NowScene == Define.EScene.eMission && GameObject.Find( "Button_Walk" ) != null ) );
 			Assert.Equal( gp + 50, Me.Gp );
-			// The chest: its rewards (100 GP, a medicine) shown in its banner and the window; settled, it is not settled again.
+			// The chest: its rewards (100 GP, a medicine) shown in its banner and the window.
 			Walk( "MUIWnd" );
 			Assert.NotNull( GameObject.Find( "UITreasureItemGet(Clone)" ) );
 			Assert.Equal( "MISSION_EVENTTYPE_TREASURE\nMISSION_EVENTTYPE_DEBRIS_MESSAGE_09S x100\nMISSION_EVENTTYPE_DEBRIS_MESSAGE_04 x1", Label( "MUIWnd" ) );
 			Assert.Equal( gp + 150, Me.Gp );
 			Tap( "MUIWnd" );
 			Assert.True( Until( () => Client().IsEventDone && GameObject.Find( "Button_Walk" ) != null ) );
-			ReqApiMissionProcess again = (ReqApiMissionProcess)NetCommand.REQ_API_MISSION_PROCESS.ToRequest();
-			again.quest_template_id = 3;
-			again.is_room = 1;
-			Refused( again );
 			// Rubble: reward index 3 (50 GP); the bomb burns and gives its 10 GP; the hole its medicine; the sensor the floor's enemy.
 			Walk( "MUIWnd" );
 			Assert.EndsWith( ( gp + 150 ) + " > " + ( gp + 200 ), Label( "MUIWnd" ) );

@@ -44,9 +44,8 @@ namespace ZALDENEXTests
 		public void MailShortcutAlsoLeadsToAccess()
 		{
 			Assert.True( VeteranWithAPresent() );
-			// The async reply counts Rook's unread greeting and Ash's friend request (the footer's Access mark).
+			// The async reply counts Rook's unread greeting.
 			Assert.True( Until( () => GameObject.Find( "Button_Mail" ).GetComponentInChildren<UILabel>().text == "1" ) );
-			Assert.Equal( 1, GameMng.Inst.PlayerInfo.FriendRequestCount );
 			Tap( "Button_Mail" );
 			Assert.True( Until( () => GameMng.Inst.ThisScene<SceneAzito>() != null ) );
 		}

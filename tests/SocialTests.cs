@@ -135,11 +135,12 @@ namespace ZALDENEXTests
 			TapAndWait( "Button_TradeSearch", () => Text( "UI/Label_Found" ) == "Zed" );
 			Tap( "Button_TradeCard" );
 			PickCard();	// the two-star card, first by rarity
-			Assert.True( Until( () => Text( "UI/Trade/Label_TradeInfo" ) == "send 106 ask  / other send  ask " ) );
+			PickDrink( "Button_TradeItem", "11" );
+			Assert.True( Until( () => Text( "UI/Trade/Label_TradeInfo" ) == "send 106,11x1 ask  / other send  ask " ) );
 			GameObject.Find( "UI/Trade/Input_TradeAsk" ).GetComponent<UIInput>().text = "203";	// disable_trade: not asked
 			Tap( "Button_TradeAsk" );
 			GameObject.Find( "UI/Trade/Input_TradeAsk" ).GetComponent<UIInput>().text = "105";
-			TapAndWait( "Button_TradeAsk", () => Text( "UI/Trade/Label_TradeInfo" ) == "send 106 ask 105 / other send  ask " );
+			TapAndWait( "Button_TradeAsk", () => Text( "UI/Trade/Label_TradeInfo" ) == "send 106,11x1 ask 105 / other send  ask " );
 			TapAndWait( "Button_TradeSend", () => Text( "UI/Trade/Label_Trade" ) == "Ash:7*,Vera:7*,Zed:1" );
 			Assert.Equal( 7, zed.TradeWith( Me.PlayerId ).State );
 			Assert.Null( Me.Cards.Find( c => c.TemplateId == 106 ) );
@@ -147,7 +148,7 @@ namespace ZALDENEXTests
 
 			zed.TradeWith( Me.PlayerId ).IsNew = false;
 			int presents = Me.Presents.Count;
-			TapAndWait( "Button_TradeResend", () => zed.TradeWith( Me.PlayerId ).IsNew );	// the same cards again
+			TapAndWait( "Button_TradeResend", () => zed.TradeWith( Me.PlayerId ).IsNew );	// the same card and drink again, not taken twice
 			Assert.Equal( presents, Me.Presents.Count );
 			TapAndWait( "Button_TradeCancel", () => Text( "UI/Trade/Label_Trade" ) == "Ash:7*,Vera:7*" );
 			Assert.Null( zed.TradeWith( Me.PlayerId ) );

@@ -467,6 +467,7 @@ namespace ZALDENEXServer
 			object[] async = PlayerAsync( a, now );
 			async[ASYNC_TICKET_PURCHASE] = bought;	// the shop adds what it bought itself (UIColTicketShop.BuyItem)
 			objects.Add( async );
+			objects.Add( RocItemListOf( a ) );
 			return SUCCESS;
 		}
 

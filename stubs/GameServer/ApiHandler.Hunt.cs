@@ -102,14 +102,14 @@ namespace ZALDENEXServer
 		}
 
 		/// <summary>
-		/// Fills the gauge of the hunt that ended (none while its fever runs): pointBase and pointCard for each card won, up to
+		/// Fills the gauge of the hunt that ended (none while its fever runs, nor outside huntFever start-end): pointBase and pointCard for each card won, up to
 		/// the full gauge (the top level's row), where a fever starts. RocHuntEnd's fever slots: status (1 filled, 2 a fever
 		/// started), the gauge before and after, the points, and the fever started.
 		/// </summary>
 		private object[] FillFeverGauge( Account a, int id, int cardsWon, ulong now )
 		{
 			int before = FeverGauge( a, id, now );
-			if( a.FeverEnd.ContainsKey( id ) ) {
+			if( a.FeverEnd.ContainsKey( id ) || now < (ulong)m_data.Setting( "huntFever", "start" ) || now > (ulong)m_data.Setting( "huntFever", "end" ) ) {
 				return new object[] { 0, before, before, 0, new object[0], new object[0] };
 			}
 			int full = 0, level = -1;
