@@ -527,11 +527,7 @@ namespace ZALDENEXServer
 			a.Medal -= medal;
 			a.MedalShop[id] = done + 1;
 			MedalGetMedalShopList( form, a, objects, now );
-			List<object> items = new List<object>();
-			foreach( Account.Item item in a.Items ) {
-				items.Add( new object[] { ROC_ITEM, item.TemplateId, item.Index, item.Count, 0 } );
-			}
-			objects.Add( new object[] { ROC_ITEM_LIST, items.ToArray() } );
+			objects.Add( RocItemListOf( a ) );
 			return SUCCESS;
 		}
 	}

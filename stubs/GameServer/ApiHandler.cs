@@ -155,13 +155,7 @@ namespace ZALDENEXServer
 				objects.Add( new object[] { ROC_DECK_LIST, new object[] {
 					new object[] { ROC_DECK, 0, a.Decks[0] }, new object[] { ROC_DECK, 1, a.Decks[1] } } } );
 				break;
-			case "item_get_list":
-				List<object> items = new List<object>();
-				foreach( Account.Item item in a.Items ) {
-					items.Add( new object[] { ROC_ITEM, item.TemplateId, item.Index, item.Count, 0 } );
-				}
-				objects.Add( new object[] { ROC_ITEM_LIST, items.ToArray() } );
-				break;
+			case "item_get_list":		objects.Add( RocItemListOf( a ) );	break;
 			case "quest_get_list":		objects.Add( RocQuestListOf( a ) );	break;
 			case "hunt_get_list":		objects.Add( HuntList( a, now ) );		break;
 			case "loginbonus_gain":		LoginBonusGain( a, objects, now );		break;
