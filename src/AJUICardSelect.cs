@@ -21,6 +21,8 @@ public class AJUICardSelect : MCView, IDisposable
 
 	private int m_SendIdx;
 
+	private EOpenTarget m_Target;
+
 	public static AJUICardSelect Open( EOpenTarget target )
 	{
 
@@ -64,6 +66,7 @@ public class AJUICardSelect : MCView, IDisposable
 	private void Init( EOpenTarget target )
 	{
         MUIStatus paramWnd = MUIStatus.OpenL( false );
+		m_Target = target;
 		m_Scroll = GetComponentInChildren<AJUICardScroll>();
 
         m_Scroll.DidUpdate = ( CardInfo card ) =>
@@ -99,7 +102,7 @@ public class AJUICardSelect : MCView, IDisposable
 			// GetCardByID is called before the -1 check, so a non-trade card is rejected before
 			// anything is added to the send lists.
 			CardInfo cardInfo = GameMng.Inst.PlayerInfo.Card.GetCardByID( m_Scroll.UniqueCardId );
-			if ( cardInfo.BaseCard.DisableTrade ) { return; }
+			if ( cardInfo == null || cardInfo.BaseCard.DisableTrade ) { return; }
 
 			if ( m_Scroll.UniqueCardId != -1 )
 			{
@@ -275,9 +278,15 @@ public class AJUICardSelect : MCView, IDisposable
 	{
 		CardInfo tmp = GameMng.Inst.PlayerInfo.Card.GetCardByID( m_Scroll.UniqueCardId );
 
-		// The card goes into both the trade send list and the present send manager, each as its
-		// own AttachmentInfo.
-		GameMng.Inst.TradeMng.TradeInfo.SendList.AddInfo( new AttachmentInfo( tmp ) );
-		GameMng.Inst.TradeMng.SendAttachmentMng.AddInfo( new AttachmentInfo( tmp ) );
+		// The card goes into the trade send list or the present send manager, matching the
+		// target the screen was opened for, as its own AttachmentInfo.
+		if ( m_Target == EOpenTarget.eTrade )
+		{
+			GameMng.Inst.TradeMng.TradeInfo.SendList.AddInfo( new AttachmentInfo( tmp ) );
+		}
+		else
+		{
+			GameMng.Inst.TradeMng.SendAttachmentMng.AddInfo( new AttachmentInfo( tmp ) );
+		}
 	}
 }
