@@ -102,6 +102,7 @@ public class AtlasLoader : MonoBehaviour
         }
         switch ( _LoadType ){
         case ELoadType.AttributeIcon:
+            m_State = EState.Load;
             ZALDENEXApp.SharedInstance.AttributeIconAsset.LoadAtlas(
                 fileName
                 , atlas =>
@@ -125,9 +126,10 @@ public class AtlasLoader : MonoBehaviour
         var uiAssets = ZALDENEXApp.SharedInstance.ItemIconAssets.UIAssets;
 
         // Gives up when the atlas is not already held and the store has no free space; m_State is
-        // left unchanged in this case.
+        // set to Failed in this case.
         if (!uiAssets.IsExist(fileName) && !uiAssets.IsSpace())
         {
+            m_State = EState.Failed;
             if ( didEnd != null ){
                 didEnd(false);
             }
