@@ -196,7 +196,10 @@ public class BannerAssetManager : ResourceManagerBase
 			}
 		}
         catch (Exception) {
-			// On a file system failure no callback runs and the loading lock stays set.
+			// On a file system failure the load reports failure and releases the loading lock.
+			IsError = true;
+			didLoad( false );
+			View_NowLoading.SharedInstance.IsVisibleLock = false;
 			return;
         }
 
