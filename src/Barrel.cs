@@ -9,6 +9,7 @@ public class Barrel : MonoBehaviour
 	private GameObject			explosionEffect;
 	private float				explode_range = 5.0f;
 	private int					HIT_DAMAGE_MAX = 500;
+	private bool				exploded = false;
 
 	#region PublicMethod
 	public void Init(Action<bool> didLoad)
@@ -35,9 +36,10 @@ public class Barrel : MonoBehaviour
 
 	public void HitCalc()
 	{
-		if (explosionEffect == null) {
+		if (explosionEffect == null || exploded) {
 			return;
 		}
+		exploded = true;
 		SoundMng.Inst.SE.Play(SoundDefine.SE.SND2006, false, false);
 		// エフェクト生成
 		ExpEffect();
