@@ -116,11 +116,11 @@ public class CUIQuestList : CUIBase
 
 		GameObject teamInfo = transform.FindChild( "Button_TeamInfor" ).gameObject;
 		GameObject teamInfoOff = transform.FindChild( "Button_TeamInfor_Off" ).gameObject;
-		// In single play the team button stays active without a handler. In team play it gets a
+		// In single play the team button is hidden and its "Off" version shows. In team play it gets a
 		// handler and its "Off" version is hidden.
 		if( GameMng.Inst.PlayerInfo.Campaign.IsSingle )
 		{
-			teamInfo.SetActive( true );
+			teamInfo.SetActive( false );
 		}
 		else
 		{
