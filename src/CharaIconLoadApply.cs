@@ -86,7 +86,7 @@ public class CharaIconLoadApply : MonoBehaviour {
         float defaultWidth = icon.transform.localScale.x;
 
         // 倍率を計算して拡大
-        float ratio = 1.0f - defaultWidth / currentScale.x;
+        float ratio = currentScale.x / defaultWidth - 1.0f;
         icon.transform.localScale = new Vector3(
                 icon.transform.localScale.x * (1.0f+ratio),
                 icon.transform.localScale.y * (1.0f+ratio),
