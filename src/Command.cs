@@ -1206,8 +1206,8 @@ public class PhotoFrame : UnityEngine.MonoBehaviour
 		m_BlackBoard.SetActive(false);
 		UnityEngine.MonoBehaviour.Destroy(m_cardObject);
 
-		// Showing the card again is allowed only after cleanup; DispCard sets this flag, and here
-		// it is set back once cleanup ends.
-		m_isEndCheckMoving = true;
+		// The flag stays off after cleanup, so a further close does nothing until DispCard sets it
+		// again.
+		m_isEndCheckMoving = false;
 	}
 }
