@@ -28,17 +28,19 @@ public class DeckInfo
 			if (idx == DeckInfo.InvalidId)
 				continue;
 			CardInfo card = GameMng.Inst.PlayerInfo.Card.GetCardByIdx(idx);
-			list.Add(card);
+			if (card != null)
+				list.Add(card);
 		}
-		// Tops the list up from player card index i, starting at the count already taken, so a
-		// card passed in cardAryIdx can be added a second time.
-		for (int i = list.Count; i < DeckInfo.Capacity; i++)
+		// Tops the list up from player card index i, starting at 0 and skipping cards already
+		// taken from cardAryIdx.
+		for (int i = 0; list.Count < DeckInfo.Capacity; i++)
 		{
 			CardInfo card = GameMng.Inst.PlayerInfo.Card.GetCardByIdx(i);
 			/// リストをこれ以上入れてもカードの情報がない場合中断.
 			if (card == null)
 				break;
-			list.Add(card);
+			if (!list.Exists(c => c.UniqueCardID == card.UniqueCardID))
+				list.Add(card);
 		}
 		return new DeckInfo(list);
 	}
