@@ -72,7 +72,9 @@ public class EditCardTex : MonoBehaviour {
 			if(sprite.atlas != null && sprite.atlas.name.CompareTo(words[ words.Length - 1 ])==0){
 				return;
 			}
-			LoadToSetAtlas(CardResourceDefine.ESpriteType.eSmall, strPath, ref sprite ,sliceName , words[ words.Length - 1 ]);
+			if(finalAtrasName == null){
+				LoadToSetAtlas(CardResourceDefine.ESpriteType.eSmall, strPath, ref sprite ,sliceName , words[ words.Length - 1 ]);
+			}
 		}
 		UISprite tmpSliced = sprite;
 		Load( type, strPath, (atlas) => {
@@ -96,7 +98,9 @@ public class EditCardTex : MonoBehaviour {
 		public void LoadToSetAtlas( CardResourceDefine.ESpriteType type, string strPath, ref UISprite sprite ,System.Action didLoad){
 			UISprite tmpSliced = sprite;
 			Load( type, strPath, (atlas) => {
-				SetAtlas(atlas,tmpSliced,string.Empty);
+				if( this != null){
+					SetAtlas(atlas,tmpSliced,string.Empty);
+				}
 				didLoad();
 			});
 		}
