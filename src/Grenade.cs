@@ -47,8 +47,8 @@ public class Grenade : GimmickBase
 		// Flattening the camera axes keeps the blast box level, so camera pitch does not tilt it.
 		camForward.y = 0.0f;
 		camRight.y = 0.0f;
-		m_CameraForward = camForward;
-		m_CameraRight = camRight;
+		m_CameraForward = camForward.normalized;
+		m_CameraRight = camRight.normalized;
        m_ExplodeRangeX = expRange_2;
        m_ExplodeRangeY = expRange_2;
        m_ExplodeRangeZ = expRange_1;
