@@ -131,6 +131,7 @@ public class HPrisonDog : GimmickModelBase
 		if( m_EnemyBase == null ){
 			// With no return here, the rest of this frame still runs on a destroyed object; the
 			// destroy takes effect at the end of the frame.
+			m_Gimmick.SetLockCreateDog( false );
 			Destroy( gameObject );
 		}
 		m_UpdateTime							+= Time.deltaTime;
@@ -148,7 +149,7 @@ public class HPrisonDog : GimmickModelBase
 		transform.position						= m_MainCamera.transform.position;
 		var moveDist							= GetTargetDistanceForStraight( m_EnemyBase.transform.position );
 		var movePos								= GetMovePosition( 0f, moveDist );
-		transform.forward						= GetTargetDirection( movePos );
+		transform.forward						= GetTargetDirection( m_EnemyBase.transform.position );
 		var animTime							= m_Gimmick.BASE_WALK_TIME;
 		m_MoveSpeed								= moveDist / animTime;
 		m_Step	= EWalkerStep.eRunStep;
@@ -191,8 +192,8 @@ public class HPrisonDog : GimmickModelBase
 			}
 			yield return null;
 		}
-		// The dog lock is released only here and in PlayStraightAttack, so a dog destroyed another
-		// way leaves it set.
+		// The dog lock is released here, in PlayStraightAttack and in Update, so a dog destroyed
+		// another way leaves it set.
 		m_Gimmick.SetLockCreateDog( false );
 		Destroy( gameObject );
 		yield return 0;
@@ -200,9 +201,11 @@ public class HPrisonDog : GimmickModelBase
 	/// <summary>ストレート系の攻撃演出.</summary>
 	private IEnumerator PlayStraightAttack()
 	{
-		// Without an AttackPos list the coroutine just stops: the dog is neither moved nor
-		// destroyed, and the lock is not released.
+		// Without an AttackPos list the dog is not moved; it releases the lock and is
+		// destroyed.
 		if( m_StepList == null ){
+			m_Gimmick.SetLockCreateDog( false );
+			Destroy( gameObject );
 			yield break;
 		}
 		// Ground snapping is disabled so the dog keeps the AttackPos height rather than dropping

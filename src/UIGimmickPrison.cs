@@ -82,8 +82,8 @@ public class UIGimmickPrison : MonoBehaviour
 		if( target == null ) return;
 
 		m_DogModel = Instantiate( dogBase ) as GameObject;
-		m_DogModel.AddComponent<HPrisonDog>().Init( this, m_UIMng.MapCamera, SceneHunt.SharedInstance.EnemyEmitter, target );
 		m_LockCreateDog = true;
+		m_DogModel.AddComponent<HPrisonDog>().Init( this, m_UIMng.MapCamera, SceneHunt.SharedInstance.EnemyEmitter, target );
 		m_Effect.Counter.UpdateCount();
 		if( m_Effect.Counter.IsEnd() ) {
 			// 使い切ったら射撃に戻す
