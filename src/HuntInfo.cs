@@ -166,6 +166,10 @@ public class HuntInfo
 	public void Init()
 	{
 		m_GaminHuntCardInfoList = new ArrayList();
+		if (m_EnemyNameList == null)
+		{
+			m_EnemyNameList = new Dictionary<int, string>();
+		}
 		IsNotGetCard = false;
 		NewCardNum = 0;
 		IsNormalHunt = true;
