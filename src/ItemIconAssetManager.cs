@@ -21,9 +21,8 @@ public class ItemIconAssetManager : AssetManagerBase
     public bool IsLoading {
         get 
         {
-            // This is true only while all three loaders are busy at once, not while any one of
-            // them is.
-            return Atlas.isLoad && EquipAtlas.isLoad && UIAssets.isLoad;
+            // This is true while any one of the three loaders is busy.
+            return Atlas.isLoad || EquipAtlas.isLoad || UIAssets.isLoad;
         }
     }
     //======================================================
