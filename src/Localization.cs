@@ -279,10 +279,13 @@ public class Localization : MonoBehaviour
 				}
 				catch( Exception e )
 				{
-					// An IOException from saving the file returns without calling CheckEnd or
-					// didEnd, so the caller gets no result for this load.
+					// An IOException from saving the file reports failure through didEnd without
+					// stopping the other requests.
 					if( e.GetType() == typeof( System.IO.IOException ) )
+					{
+						mDidEnd( true );
 						return;
+					}
 
 					MCNetManager.SharedInstance.StopForTag( NET_TAG );
 
