@@ -187,6 +187,7 @@ public class MUIDirectionLvup : MCView
     void SetStatus()
     {
         int     pos = 0;
+        m_TPList.Clear();
         
         // The before value is taken as current level minus one, so a gain of several levels shows
         // only the last step.
@@ -200,6 +201,8 @@ public class MUIDirectionLvup : MCView
         // Without both states, only level, next level and AP lines are placed, at lines 1 and 2.
         if (m_prev == null || m_new == null)
         {
+            transform.FindChild( "friends_limit" ).gameObject.SetActive(false);
+            transform.FindChild( "guardian_limit" ).gameObject.SetActive(false);
             SetLabel("next_LV/number", m_Next.ToString(NUM_FORMAT));
             SetPosY("next_LV", pos++);
             SetPosY("AP_recovery", pos++);
@@ -209,6 +212,7 @@ public class MUIDirectionLvup : MCView
 
         if (m_prev.FriendMax != m_new.FriendMax)
         {
+            transform.FindChild( "friends_limit" ).gameObject.SetActive(true);
             SetLabel("friends_limit/number_before", m_prev.FriendMax.ToString(NUM_FORMAT));
             SetLabel("friends_limit/number_after", m_new.FriendMax.ToString(NUM_FORMAT));
             SetPosY("friends_limit", pos++);
@@ -220,6 +224,7 @@ public class MUIDirectionLvup : MCView
 
         if (m_prev.CardMax != m_new.CardMax)
         {
+            transform.FindChild( "guardian_limit" ).gameObject.SetActive(true);
             SetLabel("guardian_limit/number_before", m_prev.CardMax.ToString(NUM_FORMAT));
             SetLabel("guardian_limit/number_after", m_new.CardMax.ToString(NUM_FORMAT));
             SetPosY("guardian_limit", pos++);
@@ -255,8 +260,8 @@ public class MUIDirectionLvup : MCView
         pos.Reset();
         pos.enabled = false;
         
-        // Lines are added on every SetStatus call and the list is never cleared, so reopening adds
-        // more entries.
+        // Lines are added on every SetStatus call; SetStatus clears the list first, so each opening
+        // holds each line once.
         m_TPList.Add(pos);
     }
 
