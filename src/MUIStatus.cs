@@ -606,8 +606,8 @@ public class MUIStatus : MCView , System.IDisposable
 	private void SetAttributeIcon(MergeCardInfo card)
 	{
 		AttrIconLoadApply attrLoad = Sprites["attribute_icon"].gameObject.GetComponent<AttrIconLoadApply>();
-		// The icon loader is added only once, so later cards never change the attribute icon.
-		if (attrLoad != null) { return; }
+		// Any previous icon loader is removed so the new card's attribute is loaded.
+		if (attrLoad != null) { UnityEngine.Object.Destroy(attrLoad); }
 		
 		// attributeの設定
 		attrLoad = Sprites["attribute_icon"].gameObject.AddComponent<AttrIconLoadApply>();
