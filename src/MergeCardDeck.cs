@@ -77,8 +77,8 @@ public class MergeCardDeck
     public int FocusCardIndex
     {
         get { return m_FocusCardIndex; }
-        // Upper bound is CardMax itself, one past the last valid array index.
-        set { m_FocusCardIndex = UnityEngine.Mathf.Clamp(value, 0, m_CardMax); }
+        // Upper bound is the last valid array index (0 when there are no cards).
+        set { m_FocusCardIndex = UnityEngine.Mathf.Clamp(value, 0, UnityEngine.Mathf.Max(0, m_CardMax - 1)); }
     }
 
     // ================================================================
