@@ -304,9 +304,8 @@ public class ParamManager : ParamManagerBase
 
     public Tm_reincarnate_levelup_list GetTmReincarnateLevelupList(int iRarity, int iSpecial)
     {
-        // Only special is matched, so iRarity has no effect and the first row with that special is
-        // returned. GetNeedRedeathCostRate matches both keys.
-        var list = Array.Find(GetParam<Tm_reincarnate_levelup>().items, i => { return i.special == iSpecial; });
+        // Both rarity and special are matched, as in GetNeedRedeathCostRate.
+        var list = Array.Find(GetParam<Tm_reincarnate_levelup>().items, i => { return i.rarity == iRarity && i.special == iSpecial; });
         return list;
     }
 
