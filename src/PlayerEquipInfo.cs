@@ -387,9 +387,13 @@ public class PlayerEquipInfo
 				{
 					if (success2)
 					{
-						// If the user declines the retry, didEnd is never called on this path,
-						// unlike the list, discard and level-up requests.
+						// If the user declines the retry, didEnd reports failure, as with
+						// the list, discard and level-up requests.
 						ReqReading(didEnd);
+					}
+					else
+					{
+						didEnd(false);
 					}
 				}
 				);
@@ -418,8 +422,12 @@ public class PlayerEquipInfo
 				{
 					if (success2)
 					{
-						// Same as ReqReading: declining the retry never calls didEnd.
+						// Same as ReqReading: declining the retry reports failure to didEnd.
 						ReqFavorite(didEnd);
+					}
+					else
+					{
+						didEnd(false);
 					}
 				}
 				);
