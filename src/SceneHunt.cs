@@ -356,6 +356,9 @@ public class SceneHunt : SceneBase
         
         // A kill ends any damage stiffness early and releases the held-button state.
         if ( m_InputInvalid ) {
+            m_UIMng.BulletMng.Button.SetLockShoot( false );
+            m_UIGimmickMng.SetEnableButton( true, false );
+            m_UIMng.Red.Invisible();
             m_InputInvalid = false;
             m_Btn = false;
         }
