@@ -97,6 +97,7 @@ public class Screen_Pay : MCView
 		// UIGridを持ってるオブジェクトを探す
 		GameObject listObj = transform.FindChild ("CoinVendor/List_Coin/Grid").gameObject;
 		
+		m_listItemPayCoinArray = new ListItem_PayCoin[productList.Count];
 		for (int i = 0; i < productList.Count; i++) {
 
 			GameObject goItem = MCUIManager.CreateChild (listObj, itemParentObj);
@@ -104,6 +105,7 @@ public class Screen_Pay : MCView
 			// 親オブジェクトを割り出す
 			ListItem_PayCoin listItem = goItem.GetComponent<ListItem_PayCoin> ();
 			listItem.Init (i, productList [i], requestPaymentStart, didCancelledDialog);
+			m_listItemPayCoinArray [i] = listItem;
 		}
 		
 		// Sorting is turned on before repositionNow so the next layout uses the sorted order.
@@ -149,8 +151,8 @@ public class Screen_Pay : MCView
 
 	public void reDrawListItemPayCoin ()
 	{
-		// This array is never filled in the code shown here, so the null check is what keeps the
-		// call from failing.
+		// This array is filled only by CreateList, so the null check is what keeps the call from
+		// failing before the list exists.
 		if (m_listItemPayCoinArray != null) {
 
 			for (int i = 0; i < m_listItemPayCoinArray.Length; i++) {

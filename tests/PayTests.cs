@@ -80,6 +80,7 @@ namespace ZALDENEXTests
 			// The event's one bonus is used: the shop no longer shows it.
 			Assert.False( GameMng.Inst.PlayerInfo.CoinBonusEvent.isBonusEventCoinActive );
 			Assert.Null( GameObject.Find( "CoinBonus/Label_Bonus" ) );
+			Assert.Null( GameObject.Find( "Grid/001/Label_Bonus" ) );	// nor do the products
 
 			// The next purchase is cancelled again: the paid state was for one purchase only.
 			Tap( "Grid/001" );
