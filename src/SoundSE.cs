@@ -137,8 +137,8 @@ public class SoundSE : MonoBehaviour
 			}
 		}
 
-		// Returns true when no source has ever held this SE.
-		return true;
+		// Returns false when no source has ever held this SE.
+		return false;
 	}
 
 	//---------------------------------------------
