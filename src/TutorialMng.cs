@@ -306,7 +306,8 @@ public class TutorialMng
 			return;
 		}
 	
-		RequestPlayerIncrementTutorial( () => { 
+		System.Action requestCampaign = null;
+		requestCampaign = () => { 
 			ZALDENEXNetManager.SharedInstance.NetAPI.Login.RequestLoginCampaignGain( ( successCmp, presentInfoCmp ) => {
 				if( successCmp == true ) {
 					LoginBonusGain ( ( successBonus ) => { 
@@ -320,15 +321,15 @@ public class TutorialMng
 				else {
 					ZALDENEXApp.SharedInstance.ConnectRetryCheck(( success2 ) => { 
 						if( success2 == true ) {
-							// On campaign failure the retry calls the plain increment with didEnd,
-							// so the campaign and bonus requests are not repeated and the
-							// increment is sent again.
-							RequestPlayerIncrementTutorial( didEnd );
+							// On campaign failure the retry repeats the campaign and bonus
+							// requests only; the increment is not sent again.
+							requestCampaign();
 						}
 					});
 				}
 			});
-		});
+		};
+		RequestPlayerIncrementTutorial( requestCampaign );
 	}
 
 	public void Dump()
