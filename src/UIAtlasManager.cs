@@ -169,8 +169,8 @@ public class UIAtlasManager : ResourceManagerBase
                     }
                 }
 
-                // A bundle without a ".prefab" asset throws here; the catch logs it but didLoad is
-                // not called, so m_bLoading stays true.
+                // A bundle without a ".prefab" asset throws here; the catch logs it and calls
+                // didLoad with null, so m_bLoading is reset.
                 UIAtlas atlas = prefab.GetComponent<UIAtlas>();
                 MemoryCache_Add(fileName, atlas);
                 didLoad(atlas);
@@ -178,6 +178,7 @@ public class UIAtlasManager : ResourceManagerBase
             catch(System.Exception e)
             {
 	            UnityEngine.Debug.LogError(e.Message + "\n" + new StackTrace().ToString());
+                didLoad(null);
     	    }
             finally
             {
