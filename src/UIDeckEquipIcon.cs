@@ -48,6 +48,10 @@ public class UIDeckEquipIcon : MCView
 		}
 		// 装備中かどうか
 		m_IsEquipped = cardInfo.IsEquipped;
+		if (_TextGearEquip != null)
+		{
+			_TextGearEquip.alpha = (this.gameObject.activeSelf && m_IsEquipped == false ? 1f : 0f);
+		}
 		if (m_IsEquipped == false)
 		{
 			UpdateIconInfo(-1, loadedAtlas);
