@@ -16,8 +16,8 @@ public class UIDirCursorItem : MCView
 	}
 	
 	/// <summary>
-	/// Takes the first UIDirCursorItem found under Sight. Returns null when none exists, but Init
-	/// still runs on that result first.
+	/// Takes the first UIDirCursorItem found under Sight. Returns null when none exists; Init
+	/// runs only on a found item.
 	/// </summary>
 	public static UIDirCursorItem Create( )
 	{	
@@ -26,7 +26,10 @@ public class UIDirCursorItem : MCView
 
 		UIDirCursorItem cursorParent = root.GetComponentInChildren<UIDirCursorItem>();
 
-		cursorParent.Init();
+		if (cursorParent != null)
+		{
+			cursorParent.Init();
+		}
 
 		return cursorParent;
 	}
