@@ -137,17 +137,17 @@ public class UIDirCursorMng
 				m_UIDirCursorItem.Exec(false, 0f, false);
 				return;
 			}
-			// There is one arrow for all gimmicks, so the last gimmick in the array decides
-			// whether it shows and where.
+			// There is one arrow for all gimmicks, so the first gimmick in range decides
+			// where it points; it is hidden only when none is in range.
 			for (i = 0; i < gimmickObjs.Length; i++) 
 			{
 				if( JudgeItem(gimmickObjs[i], ref angle) )
 				{
 					m_UIDirCursorItem.Exec(true, angle + 180f, false);
-				}else{
-					m_UIDirCursorItem.Exec(false, 0f, false);
+					return;
 				}
 			}
+			m_UIDirCursorItem.Exec(false, 0f, false);
 
 		}
 
