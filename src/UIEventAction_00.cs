@@ -30,7 +30,7 @@ public class UIEventAction_00 : MonoBehaviour, IDisposable {
 
     /// <summary>
     /// 0 shows the action button only, 1 is touch then action with sound and particles at the end,
-    /// 2 shows the trigger button.
+    /// 2 shows the trigger button, and -1 once the end of the fade has been acted on.
     /// </summary>
     private int     m_type      = 0;        // 0:アクションのみ、 1:タッチ:アクション、 2:トリガー
 
@@ -79,14 +79,15 @@ public class UIEventAction_00 : MonoBehaviour, IDisposable {
             // m_Delay keeps counting toward the longest particle wait; in the default case it is
             // ended at once so nothing waits.
             case 1: SoundMng.Inst.SE.Play( SoundDefine.SE.SND1017 ); foreach( ParticleSystem prt in _Effect ) { prt.Play(true); }  break;
+            case -1: break;
             default:
                 m_Delay.forceEnd();
                 break;
         }
 
-        // Resetting to 0 makes the sound and particle start happen only on the first frame after
+        // Resetting to -1 makes the sound and particle start happen only on the first frame after
         // the fade.
-        m_type = 0;
+        m_type = -1;
 
         // Disposal waits until the delay has run out and no non-looping particle is alive.
         if( IsPlayEff() )       return;
