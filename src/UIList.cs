@@ -149,7 +149,7 @@ public class UIList : MonoBehaviour {
 	}
 
     public void InsertItem( int idx, UIListItem item ) {
-		bool bInsert = Items.Count >= idx;
+		bool bInsert = Items.Count > idx;
         // The item is neither parented nor laid out here; Reposition must run afterwards.
         Items.Insert( idx, item );
 
@@ -204,7 +204,7 @@ public class UIList : MonoBehaviour {
 			float posX = Items[idx].gameObject.transform.localPosition.x;
 			// Drag済みの位置を補正
 			posX += drag.gameObject.transform.localPosition.x - mInitDragPos.x;
-			moveVec = new Vector3( posX, 0f, 0f );
+			moveVec = new Vector3( -posX, 0f, 0f );
 			
 		} else {
 			float posY = Items[idx].gameObject.transform.localPosition.y;
@@ -237,7 +237,7 @@ public class UIList : MonoBehaviour {
 	/// <summary>
 	/// Clamps the move between the start position and the point where the last item's far edge
 	/// meets the clip edge. Example: last item at x = 800, width 200, clip width 600, start 0 gives
-	/// max = 400. Items must not be empty.
+	/// min = -400. Items must not be empty.
 	/// </summary>
 	private Vector3 CorrectMoveVec( Vector3 moveVec, UIDraggablePanel drag ) {
 		Vector3 dragPos = drag.gameObject.transform.localPosition;
@@ -245,10 +245,10 @@ public class UIList : MonoBehaviour {
 
 		float min, max;
 		if( arrangement==Arrangement.Horizontal ) {
-			min = this.mInitDragPos.x;
-			max = lastItem.transform.localPosition.x
-					+lastItem.LocalCellWidth-drag.panel.clipRange.z
+			min = -lastItem.transform.localPosition.x
+					-lastItem.LocalCellWidth+drag.panel.clipRange.z
 						+this.mInitDragPos.x;
+			max = this.mInitDragPos.x;
 			if( moveVec.x + dragPos.x < min ) {
 				moveVec.x = min - dragPos.x;
 			} else if ( max < moveVec.x + dragPos.x ) {
