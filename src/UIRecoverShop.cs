@@ -162,7 +162,7 @@ public class UIRecoverShop : MonoBehaviour
 
 	private void onClickUse()
 	{
-		if (GameMng.Inst.PlayerInfo.Value.Item.Medicine.Item_Count <= 0)
+		if (GameMng.Inst.PlayerInfo.Value.Item.Medicine == null || GameMng.Inst.PlayerInfo.Value.Item.Medicine.Item_Count <= 0)
 		{
 			UIRecoverShop.DialogOk("UI_RECOVER_USE_ERROR_001", null);
 			return;

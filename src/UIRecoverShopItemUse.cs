@@ -13,10 +13,12 @@ public class UIRecoverShopItemUse : IRecoverShopItem
 
 	public override void DispUpdate()
 	{
-		// Only logs a warning when Medicine is null; the next line still reads from it.
+		// Logs a warning and shows 0 when Medicine is null (none held).
 		if (GameMng.Inst.PlayerInfo.Value.Item.Medicine == null)
 		{
 			Debug.LogWarning("GameMng.Inst.PlayerInfo.Value.Item.Medicine == null");
+			this.Labels["Label"].text = "0";
+			return;
 		}
 		this.Labels["Label"].text = GameMng.Inst.PlayerInfo.Value.Item.Medicine.Item_Count.ToString();
 	}

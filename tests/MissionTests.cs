@@ -180,6 +180,23 @@ namespace ZALDENEXTests
 		}
 
 		[Fact]
+		public void WithoutMedicineTheRecoverShopHoldsNoneAndRefusesUse()
+		{
+			EnterMission();
+			Account me = Player( Server );
+			me.Hp = 0;
+			me.Items.RemoveAll( i => i.TemplateId == 1 );
+			bool done = false;
+			AccessMng.RequestSynchroAfterPresent( ok => done = ok );
+			Assert.True( Until( () => done ) );
+			Tap( "Button_Walk" );
+			Assert.True( Until( () => GameObject.Find( "UIRecoverShop(Clone)" ) != null ) );
+			Assert.Equal( "0", Label( "UIRecoverShop(Clone)/Panel/List/Have/Label" ) );
+			Tap( "Button_Use" );
+			Assert.True( Until( () => Label( "Dialog_SystemOk(Clone)/Root/scale/Label" ) == "UI_RECOVER_USE_ERROR_001" ) );
+		}
+
+		[Fact]
 		public void MedicineBoughtWithCoinsInTheRecoverShopIsUsedAtOnceWhenHpIsShort()
 		{
 			EnterMission();
