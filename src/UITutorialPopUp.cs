@@ -105,7 +105,11 @@ public class UITutorialPopUp : MCView
 		{
 			m_UISprite_Android.enabled = true;
 		}
-		else if( Application.platform != RuntimePlatform.IPhonePlayer )
+		else if( Application.platform == RuntimePlatform.IPhonePlayer )
+		{
+			m_UISprite_iPhone.enabled = true;
+		}
+		else
 		{
 			m_UISprite_TabletPC.enabled = true;
 		}
