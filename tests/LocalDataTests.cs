@@ -24,6 +24,7 @@ namespace ZALDENEXTests
 			KeyChainBinding.SetItem( ClientDefine.KeyAccountID, "acc-1" );
 			LocalData first = Load();
 			Assert.True( File.Exists( ClientDefine.SaveDataDirectoryPath + "/0003.dat" ) );
+			Assert.True( File.Exists( ClientDefine.SaveDataDirectoryPath + "/0004.dat" ) );	// the quest part too, on the first run
 			first.Config.BGMVol = 0.25f;
 			first.Config.MsgSpd = 3;
 			first.WriteToConfigFile();

@@ -57,6 +57,7 @@ namespace ZALDENEX
 				WriteToLoginFile();
 				WriteToConfigFile();
 				WriteToGameData();
+				Quest.FileReaded = true;
 				WriteToQuestData();
 				WriteToTutorialData();
 				WriteToAchievementData();
@@ -114,8 +115,7 @@ namespace ZALDENEX
 
 		public void WriteToQuestData()
 		{
-			// In this class, FileReaded is set only on the existing-directory branch of
-			// ReadFromFile.
+			// In this class, FileReaded is set on both branches of ReadFromFile.
 			if( !Quest.FileReaded )
 			{
 				return;
