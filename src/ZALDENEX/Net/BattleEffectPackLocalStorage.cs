@@ -108,7 +108,6 @@ namespace ZALDENEX.Net
                 if (info.Version != dataInfo.Version)
                 {
                     m_dataInfoDB.Remove(info.ID);
-                    needDownloadNum++;
                     dataInfo.DeletePackData(LocalPathOfInfo, LocalPathOfBattleEffect);
                     needDownloadNum++;
                     continue;
