@@ -156,7 +156,6 @@ namespace ZALDENEX.Net {
 				if ( info.Version != dataInfo.Version ) {
 					// 管理情報削除
 					m_dataInfoDB.Remove( info.ID );
-					needDLNum++;
 
 					// 事前に持ってるデータを削除
 					dataInfo.DeletePackData( CharaPackLocalStorage.LocalPathOfInfo, CharaPackLocalStorage.LocalPathOfChara );
@@ -217,7 +216,7 @@ namespace ZALDENEX.Net {
 				// ダウンロード
 				DownloadPackData( info, this.BaseURL, progressData );
 				// Waits for the current pack to be written before requesting the next one.
-				while ( m_isNowDownloading ) {	// ダウンロード完了待ち
+				while ( m_isNowDownloading && m_didEnd != null ) {	// ダウンロード完了待ち
 					yield return null;
 				}
 				// One extra frame between packs.
