@@ -47,6 +47,10 @@ namespace ZALDENEX.Net {
 		/// </summary>
 		private int m_downloadCount = 0;
 		/// <summary>
+		/// True while the coroutine is still issuing requests.
+		/// </summary>
+		private bool m_isRequesting = false;
+		/// <summary>
 		/// The callback argument is true on failure. It is nulled once it has been called.
 		/// </summary>
 		private System.Action<bool> m_didEnd = null;
@@ -213,6 +217,8 @@ namespace ZALDENEX.Net {
 		private IEnumerator DownloadPackData( DownloadingProgessData progressData ) {
 			// Reset on every boot load.
 			m_downloadCount = 0;
+			m_isRequesting = true;
+			bool requested = false;
 
 			// 必須データをダウンロードする
 			foreach ( EventPackInfo info in m_infoList.Items ) {
@@ -230,13 +236,19 @@ namespace ZALDENEX.Net {
 
 				// ダウンロード
 				this.DownloadPackData( info, this.BaseURL, progressData );
+				requested = true;
 			}
+			m_isRequesting = false;
 
 			// 全てのデータがダウンロード済み
 			if ( m_downloadCount <= 0 ) {
-				// Called only when nothing was requested, without writing the container or the
+				// When nothing was requested, ends without writing the container or the
 				// records.
-				m_didEnd( false );
+				if ( requested ) {
+					this.EndProc( true );
+				} else {
+					m_didEnd( false );
+				}
 			}
 		}
 
@@ -279,7 +291,7 @@ namespace ZALDENEX.Net {
 				progressData.AddDownloadEndNum( 1 );
 
 				// カウンタを減らす
-				if ( --m_downloadCount <= 0 ) {
+				if ( --m_downloadCount <= 0 && !m_isRequesting ) {
 					// The last pending pack ends the load with success.
 					this.EndProc( true );
 				}
