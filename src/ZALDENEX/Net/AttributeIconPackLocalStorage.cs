@@ -119,10 +119,7 @@ namespace ZALDENEX.Net
                 if (info.Version != dataInfo.Version)
                 {
                     m_dataInfoDB.Remove(info.ID);
-                    needDownloadNum++;
                     dataInfo.DeletePackData(LocalPathOfInfo, LocalPathOfAttributeIcon);
-                    // An outdated pack counts twice, once for its removal and once for its
-                    // deletion, so its progress total is 2 where a missing pack is 1.
                     needDownloadNum++;
 
                     continue;

@@ -165,7 +165,6 @@ namespace ZALDENEX.Net {
 				if ( info.Version != dataInfo.Version ) {
 					// 管理情報削除
 					m_dataInfoDB.Remove( info.ID );
-					needDLNum++;
 
 					// 事前に持ってるデータを削除
 					dataInfo.DeletePackData( m_dataContainer );
