@@ -202,9 +202,7 @@ namespace ZALDENEX.Net
         {
             MCNetManager.SharedInstance.StartConnectGet(NET_TAG, MCDownloadDataType.Critical.GetNetPriority(), baseURL + info.ID.ToString() + ".dat", MCDownloadDataType.Critical.ToString(), con =>
             {
-                // This path calls EndProc directly rather than didEnd, so the waiting loop never
-                // sees isDownloadEnd set to true.
-                if (con.IsError) { MCNetManager.SharedInstance.StopForTag(NET_TAG); EndProc(false); return; }
+                if (con.IsError) { MCNetManager.SharedInstance.StopForTag(NET_TAG); didEnd(true); return; }
 
                 var co = MCCoroutineObject.Create() as MCCoroutineObject;
                 co.DestroyAutomatically = false;
