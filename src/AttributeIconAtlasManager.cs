@@ -133,7 +133,7 @@ public class AttributeIconAtlasManager : ResourceManagerBase
 					}
 				}
 
-				UIAtlas atlas = game.GetComponent< UIAtlas >();
+				UIAtlas atlas = ( game != null ) ? game.GetComponent< UIAtlas >() : null;
 
 				m_memoryCache.Add( fileName, atlas );
 				// The bundle's memory copy is released once the atlas is in the memory cache.

@@ -120,9 +120,9 @@ public class CharaIconAtlasManager : ResourceManagerBase
                 }
             }
 
-            // If the bundle has no asset whose name contains ".prefab", prefab stays null and this
-            // line throws.
-            UIAtlas atlas = prefab.GetComponent<UIAtlas>();
+            // If the bundle has no asset whose name contains ".prefab", the atlas is null and
+            // didLoad still runs.
+            UIAtlas atlas = (prefab != null) ? prefab.GetComponent<UIAtlas>() : null;
 
             m_memoryCache.Add(fileName, atlas);
             // The bundle's own memory copy is dropped once the atlas is held by the memory cache.

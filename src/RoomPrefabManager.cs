@@ -111,9 +111,8 @@ public class RoomPrefabManager : ResourceManagerBase
                 }
             }
 
-            // A bundle without a ".prefab" asset throws here, and m_bLoading then stays true until
-            // StopLoad.
-            UIAtlas atlas = prefab.GetComponent<UIAtlas>();
+            // A bundle without a ".prefab" asset gives a null atlas, so didLoad still runs.
+            UIAtlas atlas = (prefab != null) ? prefab.GetComponent<UIAtlas>() : null;
 
             m_memoryCache.Add(fileName, atlas);
             // The bundle copy is dropped once the atlas is held by the memory cache.

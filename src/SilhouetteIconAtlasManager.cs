@@ -144,9 +144,9 @@ public class SilhouetteIconAtlasManager : ResourceManagerBase
                             break;
                         }
                     }
-                    // This assumes the bundle holds a prefab carrying a UIAtlas; if no ".prefab"
-                    // asset exists, prefab is null and this line throws.
-                    UIAtlas atlas = prefab.GetComponent<UIAtlas> ();
+                    // The bundle should hold a prefab carrying a UIAtlas; if no ".prefab" asset
+                    // exists, the atlas is null and didLoad still runs.
+                    UIAtlas atlas = (prefab != null) ? prefab.GetComponent<UIAtlas> () : null;
                 m_memoryCache.Add(fileName, atlas);
                     // Only the decoded atlas is kept in memory; the bundle's memory copy is
                     // released after every load.
