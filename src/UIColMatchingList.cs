@@ -105,9 +105,6 @@ public class UIColMatchingList : MCView, System.IDisposable
 	//--
 	private void	setChainLabel( int chain )
 	{
-		// The chain count is wrapped to 0–59 before display, e.g. 61 shows as 1 and is hidden;
-		// only values above 1 are shown, so the 999 cap never applies after the wrap.
-		chain	%= 60;
 		if( chain > 1 )
 		{
 			if( chain > CHAIN_COUNTER_STOP )

@@ -148,10 +148,7 @@ public class UIColosseumOption : MCView, System.IDisposable
 
 	private void setChainLabel(int chain)
 	{
-		// Only the remainder by 60 is shown; 125 gives 5.
-		chain %= 60;
-
-		// A remainder of 0 or 1, or a negative value, hides the counter.
+		// A chain of 0 or 1, or a negative value, hides the counter.
 		if (chain > 1)
 		{
 			// 表示は999まで
