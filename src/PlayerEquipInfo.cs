@@ -246,7 +246,7 @@ public class PlayerEquipInfo
 	{
 		bool isShow = false;
 
-		int nShowLimitLevel = GameMng.Inst.GetRestriction(LevelDefine.HUNT_SHOT_INTERVAL);
+		int nShowLimitLevel = GameMng.Inst.GetRestriction(LevelDefine.RESTRICTION_ID_EQ_MIXING_LV_MIN);
 		// フィルターオブジェクトを作成
 		System.Predicate<EquipInfo> filterObj = i =>
 										 										{

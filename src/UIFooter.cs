@@ -335,7 +335,7 @@ public class UIFooter : MCView, System.IDisposable
 		int result = 0;
 		// スクラップチュートリアルやってない && レベルが全職ブック解放レベルを超えた
 		if(     !ZALDENEXApp.SharedInstance.LocalData.Tutorial.GetFlag(ZALDENEX.ETutorial.eCardScrap)
-		    &&   GameMng.Inst.PlayerInfo.Level >= GameMng.Inst.GetRestriction(ZALDENEX.Net.LevelDefine.PLAYER_NAME_RECOMMEND_WIDTH) 
+		    &&   GameMng.Inst.PlayerInfo.Level >= GameMng.Inst.GetRestriction(ZALDENEX.Net.LevelDefine.RESTRICTION_ID_EQ_SCRAP_LV_MIN) 
 		)
 		{
 			++result;
